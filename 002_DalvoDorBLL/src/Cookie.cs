@@ -1,0 +1,7 @@
+using System.Web;
+namespace DalvoDor.BLL
+{
+    public partial class Cookie
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalvoDor.BLL
+{
+    public partial class MT_ChannelClass
+    {
+        private readonly DalvoDor.IDAL.IMTChannelClass dal = new DalvoDor.DAL.MTChannelClass();
+    }
+}

@@ -1,0 +1,32 @@
+using System.Web;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using PRIRONOR.BLL;
+
+
+namespace PRIRONOR.Web.User
+{
+    /// <summary>
+    /// Exit 的摘要说明
+    /// </summary>
+    [WebService(Namespace = "http://tempuri.org/")]
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    public class Exit : IHttpHandler
+    {
+
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/html";
+            Cookie.delCookie(0);
+            context.Response.Redirect("/User/Login.html?url=" + HttpContext.Current.Request.RawUrl.ToString());
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+namespace PRIRONOR.Web.admin.Class
+{
+    using PRIRONOR.BLL;
+    using PRIRONOR.Common;
+    using PRIRONOR.DBUtility;
+    using DalvoDor.Model;
+    using DalvoDor.TemplateAction;
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+
+    public class Pro_Class__Modify : PageBase
+    {
+        protected HtmlHead Head1;
+        protected HtmlForm form1;
+        protected TextBox Class_Channel;
+        protected TextBox Class_Kind;
+        protected TextBox Parent_ID;
+        protected TextBox Class_Id;
+        protected TextBox Class_Name;
+        protected RequiredFieldValidator RequiredFieldValidator1;
+        protected DropDownList Dbtype;
+        protected Label Class_Depth;
+        protected TextBox Class_Des;
+        protected Button modiBtn;
+        public string channelBar = string.Empty;
+        public string ClassID = string.Empty;
+
+        public void BindClass(string Class_ID)
+        {
+            using (SqlDataReader reader = SqlHelper.ExecuteReader("SELECT id,typename FROM MT_type"))
+            {
+                while (reader.Read())
+                {
+                    this.Dbtype.Items.Add(new ListItem(reader[1].ToString(), reader[0].ToString()));
+                }
+            }
+            MT_ChannelClass class2 = new MT_ChannelClass();
+            TBClass proClassInfo = class2.GetProClassInfo(Class_ID);
+            MT_Channel channel = new MT_Channel();
+            this.Class_Channel.Text = "商品分类";
+            this.channelBar = channel.ChannelNavigation(proClassInfo.Channel_ID.ToString(), "class");
+            if (proClassInfo.Parent_ID.ToString() == "0")
+            {
+                this.Class_Kind.Text = "顶级栏目";
+            }
+            else
+            {
+                this.Class_Kind.Text = class2.GetProClassInfo(proClassInfo.Parent_ID.ToString()).Class_Name.ToString();
+            }
+            this.Class_Name.Text = proClassInfo.Class_Name.ToString();
+            this.Class_Des.Text = proClassInfo.Class_Des.ToString();
+            this.Parent_ID.Text = proClassInfo.Parent_ID.ToString();
+            this.Class_Id.Text = proClassInfo.Class_ID.ToString();
+            this.Dbtype.SelectedValue = proClassInfo.Channel_ID.ToString();
+            this.Class_Depth.Text = "该类别属于第:<b><font color='red'>" + proClassInfo.Class_Depth.ToString() + "</font></b>级类别";
+        }
+
+        protected void modiBtn_Click(object sender, EventArgs e)
+        {
+            string str = this.Class_Name.Text.ToString();
+            string lenght = WebUtility.GetLenghtAll(WebUtility.InputText(this.Class_Des.Text.ToString(), this.Class_Des.Text.ToString().Length), 800);
+            string str3 = WebUtility.InputText(this.Parent_ID.Text.ToString(), this.Parent_ID.Text.ToString().Length);
+            string str4 = WebUtility.InputText(this.Class_Id.Text.ToString(), this.Class_Id.Text.ToString().Length);
+            if (((str != "") && (str3 != "")) && (str4 != ""))
+            {
+                MT_ChannelClass class2 = new MT_ChannelClass();
+                SqlParameter[] parameterArray;
+                SqlParameter[] commandParameters = new SqlParameter[] { new SqlParameter("@Class_ID", SqlDbType.Int), new SqlParameter("@Class_Name", SqlDbType.VarChar, 50), new SqlParameter("@Class_Des", SqlDbType.VarChar, 0x3e8), new SqlParameter("@Class_typeid", SqlDbType.Int) };
+                parameterArray = commandParameters;
+                parameterArray[0].Value = Convert.ToInt32(str4);
+                parameterArray[1].Value = str;
+                parameterArray[2].Value = lenght;
+                parameterArray[3].Value = this.Dbtype.SelectedValue;
+                int num = SqlHelper.ExecuteNonQuery(CommandType.Text, "Update MT_Proclass Set Class_Name = @Class_Name,Class_Des = @Class_Des,Class_typeid=@Class_typeid Where Class_ID = @Class_ID", parameterArray);
+                if (num > 0)
+                {
+                    alert.showAndGo("修改成功!", "Pro_Class.aspx");
+                }
+                else
+                {
+                    alert.showAndGo("修改失败!", base.Request.UrlReferrer.ToString());
+                }
+            }
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!base.Page.IsPostBack)
+            {
+                if (Util.GetStringToInt32(base.Request["Class_ID"]) > 0)
+                {
+                    this.ClassID = base.Request["Class_ID"];
+                }
+                this.BindClass(this.ClassID);
+            }
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using PRIRONOR.BLL;
+using PRIRONOR.Model;
+
+namespace PRIRONOR.Web.admin.Config
+{
+    public partial class Config : PageBase
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                WebUtility.WebControlOnblur(webName);
+                WebUtility.WebControlOnblur(webUrl);
+                WebUtility.WebControlOnblur(webInstallDir);
+                WebUtility.WebControlOnblur(webAdminName);
+                WebUtility.WebControlOnblur(webAdminEmail);
+                WebUtility.WebControlOnblur(companyName);
+                WebUtility.WebControlOnblur(companyTel);
+                WebUtility.WebControlOnblur(companyAddr);
+                WebUtility.WebControlOnblur(companyPost);
+                WebUtility.WebControlOnblur(companyBankNo);
+                WebUtility.WebControlOnblur(companyBankName);
+                WebUtility.WebControlOnblur(companyFax);
+                WebUtility.WebControlOnblur(QQ);
+                WebUtility.WebControlOnblur(emailpwd);
+                WebUtility.WebControlOnblur(emailsmtp);
+                saveBtn.Attributes.Add("onclick", "javascript:return confirm('确认要更新配置信息吗？')");
+                InitDataBind();
+            }
+        }
+
+        /// <summary>
+        /// 网站配置信息
+        /// </summary>
+        public void InitDataBind()
+        {
+            try
+            {
+                PRIRONOR.Model.Config webConfig = new PRIRONOR.BLL.Config().GetConfig();
+                webName.Text = webConfig.WebName;
+                webUrl.Text = webConfig.WebUrl;
+                webInstallDir.Text = webConfig.WebInstallDir;
+                webAdminName.Text = webConfig.WebAdminName;
+                webAdminEmail.Text = webConfig.WebAdminEmail;
+                companyName.Text = webConfig.CompanyName;
+                companyTel.Text = webConfig.CompanyTel;
+                companyAddr.Text = webConfig.CompanyAddr;
+                companyPost.Text = webConfig.CompanyPost;
+                companyBankNo.Text = webConfig.CompanyBankNo;
+                companyBankName.Text = webConfig.CompanyBankName;
+                webCopyRight.Text = webConfig.WebCopyRight;
+                webOpen.SelectedValue = webConfig.WebOpen.ToString();
+                webCloseDes.Text = webConfig.WebCloseDes;
+                companyFax.Text = webConfig.CompanyFax;
+                QQ.Text = webConfig.QQ;
+                score.Text = webConfig.moneyper.ToString();
+                emailsmtp.Text = webConfig.emailsmtp;
+                emailpwd.Text = webConfig.emailpwd;
+            }
+            catch { }
+        }
+
+        protected void saveBtn_Click(object sender, EventArgs e)
+        {
+            if (Page.IsValid)
+            {
+                if (!string.IsNullOrEmpty(webName.Text.ToString()) && !string.IsNullOrEmpty(webUrl.Text.ToString()) && !string.IsNullOrEmpty(webInstallDir.Text.ToString()) && !string.IsNullOrEmpty(companyName.Text.ToString()))
+                {
+                    try
+                    {
+                        PRIRONOR.Model.Config webConfig = new PRIRONOR.Model.Config();
+                        webConfig.WebName = webName.Text.ToString();
+                        webConfig.WebUrl = webUrl.Text.ToString();
+                        webConfig.WebInstallDir = webInstallDir.Text.ToString();
+                        webConfig.WebAdminName = webAdminName.Text.ToString();
+                        webConfig.WebAdminEmail = webAdminEmail.Text.ToString();
+                        webConfig.CompanyName = companyName.Text.ToString();
+                        webConfig.CompanyTel = companyTel.Text.ToString();
+                        webConfig.CompanyAddr = companyAddr.Text.ToString();
+                        webConfig.CompanyPost = companyPost.Text.ToString();
+                        webConfig.CompanyBankNo = companyBankNo.Text.ToString();
+                        webConfig.CompanyBankName = companyBankName.Text.ToString();
+                        webConfig.WebCopyRight = webCopyRight.Text.ToString();
+                        webConfig.WebOpen = int.Parse(webOpen.SelectedValue);
+                        webConfig.WebCloseDes = webCloseDes.Text.ToString();
+                        webConfig.CompanyFax = companyFax.Text.ToString();
+                        webConfig.QQ = QQ.Text;
+                        webConfig.emailpwd = emailpwd.Text;
+                        webConfig.emailsmtp = emailsmtp.Text;
+                        try
+                        {
+                            webConfig.moneyper = int.Parse(score.Text);
+                        }
+                        catch
+                        {
+                            webConfig.moneyper = 10;
+                        }
+                        if (new PRIRONOR.BLL.Config().UpdateConfig(webConfig) == 1)
+                        {
+                            Application["webName"] = webConfig.WebName;
+                            Application["webUrl"] = webConfig.WebUrl;
+                            Application["webInstallDir"] = webConfig.WebInstallDir;
+                            Application["webAdminName"] = webConfig.WebAdminName;
+                            Application["webAdminEmail"] = webConfig.WebAdminEmail;
+                            Application["companyName"] = webConfig.CompanyName;
+                            Application["companyTel"] = webConfig.CompanyTel;
+                            Application["companyAddr"] = webConfig.CompanyAddr;
+                            Application["companyPost"] = webConfig.CompanyPost;
+                            Application["companyBankNo"] = webConfig.CompanyBankNo;
+                            Application["companyBankName"] = webConfig.CompanyBankName;
+                            Application["webCopyRight"] = webConfig.WebCopyRight;
+                            Application["webOpen"] = webConfig.WebOpen;
+                            Application["webCloseDes"] = webConfig.WebCloseDes;
+                            Application["companyFax"] = webConfig.CompanyFax;
+                            Application["QQ"] = webConfig.QQ;
+                            Application["moneyper"] = webConfig.moneyper;
+                            notice.Visible = true;
+                            notice.Text = "(温馨提示：网站配置信息更新成功！)";
+                        }
+                        else
+                        {
+                            notice.Visible = true;
+                            notice.Text = "(温馨提示：抱歉！网站配置信息更新失败！)";
+                        }
+                    }
+                    catch { }
+                }
+            }
+        }
+    }
+}

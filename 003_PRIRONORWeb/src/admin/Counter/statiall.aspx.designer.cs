@@ -1,0 +1,10 @@
+namespace PRIRONOR.Web.admin.Counter
+{
+    public partial class statiall
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox createDate;
+        protected global::System.Web.UI.WebControls.TextBox createDate_text;
+        protected global::System.Web.UI.WebControls.Button addArtBtn;
+    }
+}

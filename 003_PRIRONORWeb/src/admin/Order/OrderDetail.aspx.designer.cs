@@ -1,0 +1,13 @@
+namespace PRIRONOR.Web.admin.Order
+{
+    public partial class OrderDetail
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Label msg;
+        protected global::System.Web.UI.WebControls.Repeater productlist;
+        protected global::System.Web.UI.WebControls.Repeater info;
+        protected global::System.Web.UI.WebControls.Label msgpz;
+        protected global::System.Web.UI.WebControls.TextBox pz;
+        protected global::System.Web.UI.WebControls.Button Button1;
+    }
+}

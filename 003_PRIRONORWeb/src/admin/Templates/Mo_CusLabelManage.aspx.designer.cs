@@ -1,0 +1,8 @@
+namespace PRIRONOR.Web.admin.Templates
+{
+    public partial class Mo_CusLabelManage
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Repeater CusLabel_List;
+    }
+}

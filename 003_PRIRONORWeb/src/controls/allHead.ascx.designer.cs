@@ -1,0 +1,7 @@
+namespace PRIRONOR.Web.controls
+{
+    public partial class allHead
+    {
+        protected global::System.Web.UI.WebControls.Label topStr;
+    }
+}

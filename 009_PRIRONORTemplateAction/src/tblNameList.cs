@@ -1,0 +1,304 @@
+using System;
+using System.Configuration;
+using System.Collections;
+using System.Linq;
+using System.Web;
+using System.Text.RegularExpressions;
+using System.Text;
+
+namespace PRIRONOR.TemplateAction
+{
+public class tblNameList
+{
+    private static readonly string colNames = ConfigurationManager.ConnectionStrings["colNameList"].ConnectionString;//表字段名称
+    private static readonly string tblNames = ConfigurationManager.ConnectionStrings["tblNameList"].ConnectionString;//表名称
+	public tblNameList()
+	{
+	}
+    #region 获取表名
+    /// <summary>
+    /// 通过_val获取对应真是表名
+    /// </summary>
+    /// <param name="_val"></param>
+    /// <returns></returns>
+    public static string GetTBLName(string _val)
+    {
+        string realTBLName = "";
+        try
+        {
+            if (tblNames.Contains(_val))
+            {
+                string[] ee = tblNames.Split(',');
+                string e3 = "";
+                for (int e = 0; e < ee.Length; e++)
+                {
+                    e3 = ee[e];
+                    if (e3.Split('|')[0].Equals(_val))
+                    {
+                        realTBLName = e3.Split('|')[1];
+                        break;
+                    }
+                }
+            }
+        }
+        catch
+        { }
+        return realTBLName;
+    } 
+    #endregion
+
+    #region 获取列名
+    /// <summary>
+    /// 通过_colVal获取对应真实的列名称
+    /// </summary>
+    /// <param name="_colVal"></param>
+    /// <returns></returns>
+    public static string GetColName(string _colVal, string _tblName)
+    {
+        string colName = "";
+        try
+        {
+            StringBuilder eR = new StringBuilder();
+            if ((!string.IsNullOrEmpty(_colVal)) && (!string.IsNullOrEmpty(_tblName)))
+            {
+                string[] eeo = colNames.Split('$');
+                string e1 = "", e2 = "", e3 = "";
+                for (int e = 0; e < eeo.Length; e++)
+                {
+                    e1 = eeo[e];
+                    if (_tblName.Equals(e1.Split('#')[0]))
+                    {
+                        string[] ees = _colVal.Split(',');
+                        for (int i = 0; i < ees.Length; i++)
+                        {
+                            e3 = ees[i];
+                            string[] eet = e1.Split('#')[1].Split(',');
+                            for (int j = 0; j < eet.Length; j++)
+                            {
+                                e2 = eet[j];
+                                if (e3.Equals(e2.Split('|')[0]))
+                                {
+                                    eR.Append("," + e2.Split('|')[1]);
+                                    break;
+                                }
+                            }
+                        }
+                        break;
+                    }
+                }
+            }
+            colName = eR.ToString();
+            if (colName.Length > 1)
+            {
+                colName = colName.Substring(1);
+            }
+            if (!string.IsNullOrEmpty(colName))
+            {
+                if (colName.Contains(","))
+                {
+                    colName = GetNoRepeatStr(colName);
+                }
+            }
+        }
+        catch
+        { }
+        return colName;
+    } 
+    #endregion
+
+    #region 通过tblName获取对应的KeyName
+    /// <summary>
+    /// 通过tblName获取对应的KeyName
+    /// </summary>
+    /// <param name="_tblName"></param>
+    /// <returns></returns>
+    public static string GetKeyName(string _tblName)
+         {
+             string keyName = "";
+             try
+             {
+                 if (!string.IsNullOrEmpty(_tblName))
+                 {
+                     foreach (string e1 in colNames.Split('$'))
+                     {
+                         if (_tblName.Equals(e1.Split('#')[0]))
+                         {
+                             keyName = e1.Split('#')[1].Split(',')[0].Split('|')[1];
+                             break;
+                         }
+                     }
+                 }
+             }
+             catch
+             { }
+             return keyName;
+         } 
+        #endregion
+
+    #region 替换WHERE
+
+    public static string replaceStr(string inputString)
+    {
+
+        string SqlReplaStrNot = "document.write|;|dynsrc|exp|import|behavior|framset|object|embed|eval|+adw-|+ad4-|redirect|echo|cmd=|create|drop|abs|unicode|cmdshel|db_name|net user|exec|insert|xp_cmdshell|sysobjects|select|delete|update|count|chr|mid|master|net localgroup|truncate|declare|col_name|object_id|xtype|where|nchar|script";
+        foreach (string s1 in SqlReplaStrNot.Split(char.Parse("|")))
+        {
+            try
+            {
+                Regex r = new Regex(s1.ToString(), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                inputString = r.Replace(inputString.Trim(), "");
+            }
+            catch { }
+        }
+        return inputString.Trim();
+    }
+    #endregion
+
+    #region 获取WHERE条件
+    /// <summary>
+    /// 获取WHERE条件，将列别名替换为真实列名
+    /// </summary>
+    /// <param name="_where"></param>
+    /// <returns></returns>
+    public static string GetWhere(string _where, string realTBLName)
+    {
+        string whereVal = _where;
+        if (!string.IsNullOrEmpty(whereVal))
+        {
+            try
+            { whereVal = replaceStr(whereVal); }
+            catch
+            { }
+
+            if (!string.IsNullOrEmpty(realTBLName))
+            {
+                string[] eeo = colNames.Split('$');
+                string e1 = "", e2 = "";
+                for (int e = 0; e < eeo.Length; e++)
+                {
+                    e1 = eeo[e];
+                    if (realTBLName.Equals(e1.Split('#')[0]))
+                    {
+                        string[] ees = e1.Split('#')[1].Split(',');
+                        for (int i = 0; i < ees.Length; i++)
+                        {
+                            e2 = ees[i];
+                            whereVal = whereVal.Replace("|" + e2.Split('|')[0] + "|", e2.Split('|')[1]);
+                        }
+                        break;
+                    }
+                }
+            }
+        }
+        return whereVal;
+    } 
+    #endregion
+
+        #region 获取QueryString(a=;b=)，多参数时请用","隔开
+        /// <summary>
+        /// 获取QueryString(_qsval)
+        /// </summary>
+        /// <returns></returns>
+        public static string GetUrl()
+        {
+            string retValue = "";
+
+            #region
+            string qsStr = HttpContext.Current.Request.ServerVariables["QUERY_STRING"];
+            string pinfo = HttpContext.Current.Request.ServerVariables["PATH_INFO"];
+            if (!string.IsNullOrEmpty(qsStr))
+            {
+                retValue = pinfo + "?" + qsStr;
+            }
+            else
+            {
+                retValue = pinfo;
+            }
+
+            string patten = @"[\?|\&]page\=\d+";
+            if (Regex.IsMatch(retValue, patten))
+            {
+                try
+                {
+                    retValue = Regex.Replace(retValue, patten, "");
+                }
+                catch
+                { }
+            }
+            #endregion
+
+            return retValue;
+        }
+
+        /// <summary>
+        /// 通过获取QueryString(a=;b=)，多参数时请用","隔开
+        /// </summary>
+        /// <param name="_wval">将要替换@XX@字段</param>
+        /// <param name="_qsval">获取QueryString值</param>
+        /// <returns></returns>
+        public static string GetQueryStringParams(string _wval, string _qsval)
+        {
+            string qsStr = HttpContext.Current.Request.ServerVariables["QUERY_STRING"];
+
+            #region
+            foreach (string ee1 in _qsval.Split(','))
+            {
+                foreach (string ee2 in qsStr.Split('&'))
+                {
+                    if (ee1.Equals(ee2.Split('=')[0]))
+                    {
+                        try
+                        {
+                            _wval = _wval.Replace("@" + ee1 + "@", ee2.Split('=')[1]);
+                        }
+                        catch
+                        { }
+                        break;
+                    }
+                }
+            }
+            #endregion
+
+            return _wval;
+        }
+        #endregion
+
+
+        #region 获取无重复字符串
+        /// <summary>
+        /// 获取无重复字符串
+        /// </summary>
+        /// <param name="_str"></param>
+        /// <returns></returns>
+        public static string GetNoRepeatStr(string _str)
+             {
+                 string retStr = "";
+                 try
+                 {
+                     if (!string.IsNullOrEmpty(_str))
+                     {
+                         int   _i = 0;
+                         ArrayList _list = new ArrayList();
+                         foreach (string i in _str.Split(','))
+                         {
+                             _list.Add(i);
+                         }
+                         _list.Sort();
+                         for (int i = 0; i < _list.Count; i++)
+                         {
+                             _i = _list.LastIndexOf(_list[i]);
+                             i = _i;
+                             retStr += "," + _list[_i];
+                         }
+                         if (retStr.Length > 1)
+                         {
+                             retStr = retStr.Substring(1);
+                         }
+                     }
+                 }
+                 catch { }
+                 return retStr;
+             } 
+        #endregion
+}
+}
