@@ -45,7 +45,55 @@ namespace PRIRONOR.DBUtility
         {
             get { return this._dsTemp; }
         }
+        /// <summary>
+        /// 返回页码数(PageText 之后有效)
+        /// </summary>
+        public int PageCount
+        {
+            get { return this.pageCount; }
+        }
         #endregion
+
+        public Pager() { }
+
+        /// <summary>
+        /// 主键、每页记录数、当前页(文本，无效或小于1时为1)
+        /// </summary>
+        public Pager(string keyColName, int pageSize, string pageIndexText)
+        {
+            this.fldName = keyColName;
+            this.pageSize = pageSize;
+            if (!int.TryParse(pageIndexText, out this.pageIndex) || this.pageIndex < 1)
+                this.pageIndex = 1;
+        }
+
+        /// <summary>
+        /// 从 DataTable 中取出指定页的记录
+        /// </summary>
+        public DataTable GetPagedTable(DataTable dt, int pageIndex, int pageSize)
+        {
+            this.pageIndex = pageIndex < 1 ? 1 : pageIndex;
+            this.pageSize = pageSize;
+            DataTable page = dt.Clone();
+            for (int i = (this.pageIndex - 1) * pageSize; i < dt.Rows.Count && i < this.pageIndex * pageSize; i++)
+                page.ImportRow(dt.Rows[i]);
+            return page;
+        }
+
+        /// <summary>
+        /// 按总记录数输出与 PageText 相同的翻页样式
+        /// </summary>
+        public string PageHrefByDataTable(string _hrefStr, int recordCount)
+        {
+            DataTable count = new DataTable();
+            count.Columns.Add("total", typeof(int));
+            count.Rows.Add(recordCount);
+            this._dsTemp = new DataSet();
+            this._dsTemp.Tables.Add(new DataTable());
+            this._dsTemp.Tables.Add(count);
+            this.recordCount = recordCount;
+            return PageText(_hrefStr);
+        }
         //返回语句
         /// <summary>
         /// 根据连接字符串、表名、显示的字段名、主健、每页记录数、当前页、排序类型、筛选条件查询数据集

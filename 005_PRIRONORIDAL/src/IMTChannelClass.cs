@@ -56,6 +56,16 @@ namespace PRIRONOR.IDAL
         public abstract TBClass GetSingleClassInfo(string _classID);
 
         /// <summary>
+        /// 得到商品分类(MT_Proclass)的详细信息
+        /// </summary>
+        public abstract TBClass GetProClassInfo(string _classID);
+
+        /// <summary>
+        /// 查询频道分类列表
+        /// </summary>
+        public abstract SqlDataReader SelectChannelClass_Readerlist(string channelId);
+
+        /// <summary>
         /// 查询主频道分类
         /// </summary>
         public abstract DataSet SelectChannelClass(string _channelID);

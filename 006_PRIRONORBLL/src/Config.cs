@@ -20,5 +20,10 @@ namespace PRIRONOR.BLL
         {
             return IDAL.GetConfig();
         }
+
+        public PRIRONOR.Model.Config GetConfig(int configid)
+        {
+            return IDAL.GetConfig(configid);
+        }
     }
 }

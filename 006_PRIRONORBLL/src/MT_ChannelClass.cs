@@ -65,6 +65,19 @@ namespace PRIRONOR.BLL
         {
             return IDAL.GetSingleClassInfo(_classID);
         }
+
+        /// <summary>
+        /// 说明：得到商品分类对象
+        /// </summary>
+        public PRIRONOR.Model.TBClass GetProClassInfo(string _classID)
+        {
+            return IDAL.GetProClassInfo(_classID);
+        }
+
+        public SqlDataReader SelectChannelClass_Readerlist(string _channelID)
+        {
+            return IDAL.SelectChannelClass_Readerlist(_channelID);
+        }
         /// <summary>
         /// 删除指定类别ID，父类或者子类通用
         /// </summary>

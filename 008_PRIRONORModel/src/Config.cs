@@ -38,6 +38,10 @@ namespace PRIRONOR.Model
 		}
 
 		#region Model
+		/// <summary>
+		/// 站点配置ID
+		/// </summary>
+		public int Webid { get; set; }
 		protected string _webName;
 		protected string _webUrl;
 		protected string _webInstallDir;

@@ -3,7 +3,7 @@ using System.Data;
 using System.Text;
 using System.Web;
 using System.Text.RegularExpressions;
-using DBUtility;
+using PRIRONOR.DBUtility;
 
 namespace PRIRONOR.TemplateAction
 {

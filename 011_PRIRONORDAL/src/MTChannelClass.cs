@@ -106,12 +106,27 @@ namespace PRIRONOR.DAL
         /// <returns></returns>
         public override TBClass GetSingleClassInfo(string _classID)
         {
+            return GetClassInfo("Class", _classID);
+        }
+
+        public override TBClass GetProClassInfo(string _classID)
+        {
+            return GetClassInfo("MT_Proclass", _classID);
+        }
+
+        public override SqlDataReader SelectChannelClass_Readerlist(string channelId)
+        {
+            return SelectChannelClass_Reader(channelId);
+        }
+
+        private TBClass GetClassInfo(string table, string _classID)
+        {
             TBClass tbc = new TBClass();
             try
             {
                 if (!string.IsNullOrEmpty(_classID))
                 {
-                    using (SqlDataReader _read = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from Class where Class_ID=" + int.Parse(_classID)))
+                    using (SqlDataReader _read = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from " + table + " where Class_ID=" + int.Parse(_classID)))
                     {
                         while (_read.Read())
                         {

@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Builds every part and runs the tests under Mono. Run from the repository root: bash test.sh
+set -eu
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build PRIRONOR.slnx -nologo -v q
+runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+set +e
+mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee /tmp/xunit-out.txt
+status=${PIPESTATUS[0]}
+set -e
+# The closing line CI reads: N passed, N failed
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/xunit-out.txt |
+  awk '{ t += $1; f += $2 + $3; s += $4 } END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f, s }'
+exit "$status"
