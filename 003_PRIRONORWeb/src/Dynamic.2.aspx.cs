@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
-using DalvoDor.TemplateAction.Model;
+using PRIRONOR.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 namespace PRIRONOR.Web

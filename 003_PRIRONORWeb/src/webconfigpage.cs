@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Text;
 using PRIRONOR.DBUtility;
 

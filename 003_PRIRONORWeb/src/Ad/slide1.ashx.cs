@@ -5,7 +5,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.Services;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.Ad
 {
     /// <summary>

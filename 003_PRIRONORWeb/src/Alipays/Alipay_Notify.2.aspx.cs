@@ -15,7 +15,7 @@ using System.Threading;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 using PRIRONOR.BLL;
 using System.IO;
 
@@ -195,7 +195,7 @@ namespace PRIRONOR.Web.Alipays
                 catch { }
                 #endregion
                 //获取网站设置信息
-                DalvoDor.Model.Config configs = new PRIRONOR.BLL.Config().GetConfig(1);
+                PRIRONOR.Model.Config configs = new PRIRONOR.BLL.Config().GetConfig(1);
                 #region 发送邮件
                 if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(fromEmail) &&
                     !string.IsNullOrEmpty(webSite) && !string.IsNullOrEmpty(fromEmailPwd))

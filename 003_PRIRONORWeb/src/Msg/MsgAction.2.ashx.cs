@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 using System.Web.Services;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.Msg
 {

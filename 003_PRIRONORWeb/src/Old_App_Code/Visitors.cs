@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Security.Cryptography;
 namespace PRIRONOR.Web.Old_App_Code
 {

@@ -4,7 +4,7 @@ namespace PRIRONOR.Web.Product
     using PRIRONOR.DBUtility;
     using PRIRONOR.Web.controls;
     using PRIRONOR.Web.Old_App_Code;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data;
     using System.Data.SqlClient;

@@ -9,8 +9,8 @@ using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 using PRIRONOR.Web.Old_App_Code;
-using DalvoDor.TemplateAction;
-using DalvoDor.TemplateAction.Model;
+using PRIRONOR.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.Product
 {

@@ -10,7 +10,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.Product
 {

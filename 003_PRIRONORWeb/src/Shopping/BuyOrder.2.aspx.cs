@@ -5,11 +5,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Data.SqlClient;
 using PRIRONOR.Web.Old_App_Code;
 using PRIRONOR.BLL;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 
 namespace PRIRONOR.Web.Shopping
 {
@@ -19,7 +19,7 @@ namespace PRIRONOR.Web.Shopping
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            DalvoDor.Model.Config cmodel = new PRIRONOR.BLL.Config().GetConfig(1);
+            PRIRONOR.Model.Config cmodel = new PRIRONOR.BLL.Config().GetConfig(1);
 
             if (string.IsNullOrEmpty(Util.GetCookie("userid")))
             {

@@ -5,7 +5,7 @@ using System.Data;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Common;
 using PRIRONOR.Web.Old_App_Code;
 

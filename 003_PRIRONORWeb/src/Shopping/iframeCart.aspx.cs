@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.BLL;
-using Common;
+using PRIRONOR.Common;
 
 namespace PRIRONOR.Web.Shopping {
     /// <summary>

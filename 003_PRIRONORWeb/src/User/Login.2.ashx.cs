@@ -1,7 +1,7 @@
 namespace PRIRONOR.Web.User
 {
     using PRIRONOR.DBUtility;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data.SqlClient;
     using System.Web;

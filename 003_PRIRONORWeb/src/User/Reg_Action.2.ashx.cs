@@ -6,7 +6,7 @@ using System.Web.Services;
 using System.Data;
 using PRIRONOR.DBUtility;
 using System.Web.Security;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Common;
 
 namespace PRIRONOR.Web.User

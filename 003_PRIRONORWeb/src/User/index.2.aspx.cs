@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using PRIRONOR.BLL;
 using PRIRONOR.Model;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.User
 {
     public class Index : PageBase
@@ -37,18 +37,18 @@ namespace PRIRONOR.Web.User
             }
             else
             { pageIndexNow = 1; }
-            if (DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) > 0)
+            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) > 0)
             {
-                strWhere += " and cart_UID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid"));
-                username = DalvoDor.TemplateAction.Util.ClearUnSafeString(DalvoDor.TemplateAction.Util.GetCookie("username"));
+                strWhere += " and cart_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"));
+                username = PRIRONOR.TemplateAction.Util.ClearUnSafeString(PRIRONOR.TemplateAction.Util.GetCookie("username"));
             }
             if (!IsPostBack)
             {
                 BindData(strWhere);
-                if (DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) > 0)
+                if (PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) > 0)
                 {
 
-                    using (SqlDataReader Reader = DBUtility.SqlHelper.ExecuteReader("select u_ID,u_LoginTimes,u_RName,u_LoginDate from MT_User where u_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid"))))
+                    using (SqlDataReader Reader = DBUtility.SqlHelper.ExecuteReader("select u_ID,u_LoginTimes,u_RName,u_LoginDate from MT_User where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))))
                     {
                         while (Reader.Read())
                         {
@@ -59,14 +59,14 @@ namespace PRIRONOR.Web.User
                         }
                     }
 
-                    no = int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(cart_ID) from MT_Cart where cart_UID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) + " and isfa=0 ").ToString());
-                    no += int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(cart_ID) from MT_Cart where cart_UID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) + " and isfa=1").ToString());
-                    num = int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(msg_ID) from MT_Msg where uid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) + " and cast(msg_BackDes as nvarchar(1000))<>''").ToString());
+                    no = int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(cart_ID) from MT_Cart where cart_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) + " and isfa=0 ").ToString());
+                    no += int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(cart_ID) from MT_Cart where cart_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) + " and isfa=1").ToString());
+                    num = int.Parse(DBUtility.SqlHelper.ExecuteScalar("select count(msg_ID) from MT_Msg where uid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) + " and cast(msg_BackDes as nvarchar(1000))<>''").ToString());
                 }
             }
-            if (DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) > 0)
+            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) > 0)
             {
-                if (DalvoDor.TemplateAction.Util.GetStringToInt32(Request["Exit"]) == 1)
+                if (PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["Exit"]) == 1)
                 {
                     Exit();
                 }
@@ -81,8 +81,8 @@ namespace PRIRONOR.Web.User
         {
 
 
-            DalvoDor.TemplateAction.Util.ClearCookie("userid");
-            DalvoDor.TemplateAction.Util.ClearCookie("username");
+            PRIRONOR.TemplateAction.Util.ClearCookie("userid");
+            PRIRONOR.TemplateAction.Util.ClearCookie("username");
             Response.Redirect("/");
 
 
@@ -97,7 +97,7 @@ namespace PRIRONOR.Web.User
                 while (Reader.Read())
                 {
 
-                    str += "<li><a href='/Channel/news/newsinfo.html?arid=" + Reader[0].ToString() + "'>·" + DalvoDor.TemplateAction.Util.GetSomeString(Reader[1].ToString(), 15) + "</a></li>";
+                    str += "<li><a href='/Channel/news/newsinfo.html?arid=" + Reader[0].ToString() + "'>·" + PRIRONOR.TemplateAction.Util.GetSomeString(Reader[1].ToString(), 15) + "</a></li>";
 
                 }
             }
@@ -113,7 +113,7 @@ namespace PRIRONOR.Web.User
                 while (Reader.Read())
                 {
 
-                    str += "<li><a href='/Channel/service/info.aspx?notice=" + Reader[0].ToString() + "'>·" + DalvoDor.TemplateAction.Util.GetSomeString(Reader[1].ToString(), 15) + "</a></li>";
+                    str += "<li><a href='/Channel/service/info.aspx?notice=" + Reader[0].ToString() + "'>·" + PRIRONOR.TemplateAction.Util.GetSomeString(Reader[1].ToString(), 15) + "</a></li>";
 
                 }
             }

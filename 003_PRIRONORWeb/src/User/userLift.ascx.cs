@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRIRONOR.Web.Old_App_Code;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Web.Old_App_Code;
 using System.Text;
 

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Common;
+using PRIRONOR.Common;
 namespace PRIRONOR.Web.admin {
     public class PageBase : System.Web.UI.Page {
         protected override void OnInit(EventArgs e) {

@@ -5,8 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
-using DalvoDor.CB;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 namespace PRIRONOR.Web.chinabank
 {

@@ -67,7 +67,7 @@ namespace PRIRONOR.Web.chinabank {
 
             //数据查询
             try {
-                using (dr = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["v_oid"]) + "'", null)) {
+                using (dr = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["v_oid"]) + "'", null)) {
                     while (dr.Read()) {
                         v_oid = dr["cart_OrderNo"].ToString();
                         v_rcvname = dr["suser"].ToString();

@@ -23,7 +23,7 @@ namespace PRIRONOR.Web.controls
         public string BindData()//在页面上打印新闻分析
         {
 
-            return DalvoDor.TemplateAction.TemplateDo.GetAnalysisContent(2, 3);
+            return PRIRONOR.TemplateAction.TemplateDo.GetAnalysisContent(2, 3);
         }
     }
 }

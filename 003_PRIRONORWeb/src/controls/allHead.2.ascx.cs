@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Text;
 
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.controls
 {
@@ -38,7 +38,7 @@ namespace PRIRONOR.Web.controls
                         {
                             if (Util.GetStringToInt32(Reader[1].ToString()) == 0)
                             {
-                                classlink = "<a style='color:#ffffff' href='/Product/Pro.aspx?classid=" + Reader[0].ToString() + "&kindname=" + Reader[2].ToString() + "'>" + DalvoDor.TemplateAction.Util.GetSomeString(Reader[2].ToString(), 10) + "</a>";
+                                classlink = "<a style='color:#ffffff' href='/Product/Pro.aspx?classid=" + Reader[0].ToString() + "&kindname=" + Reader[2].ToString() + "'>" + PRIRONOR.TemplateAction.Util.GetSomeString(Reader[2].ToString(), 10) + "</a>";
                             }
                             else
                             {
@@ -47,7 +47,7 @@ namespace PRIRONOR.Web.controls
                                 {
                                     while (tReader.Read())
                                     {
-                                        classlink = "<a style='color:#ffffff' href='/Product/Pro.aspx?classid=" + tReader[0].ToString() + "&kindname=" + tReader[2].ToString() + "'>" + DalvoDor.TemplateAction.Util.GetSomeString(tReader[2].ToString(), 10) + "</a>";
+                                        classlink = "<a style='color:#ffffff' href='/Product/Pro.aspx?classid=" + tReader[0].ToString() + "&kindname=" + tReader[2].ToString() + "'>" + PRIRONOR.TemplateAction.Util.GetSomeString(tReader[2].ToString(), 10) + "</a>";
                                     }
                                 }
                             }
@@ -104,15 +104,15 @@ namespace PRIRONOR.Web.controls
         {
 
             int num = 0;
-            if (!string.IsNullOrEmpty(DalvoDor.TemplateAction.Util.GetCookie("cart")))
+            if (!string.IsNullOrEmpty(PRIRONOR.TemplateAction.Util.GetCookie("cart")))
             {
 
-                string[] carts = DalvoDor.TemplateAction.Util.GetEncryptCookie("cart").Split('&');
+                string[] carts = PRIRONOR.TemplateAction.Util.GetEncryptCookie("cart").Split('&');
                 string[] arr_pro;
                 for (int j = 0; j < carts.Length; j++)
                 {
                     arr_pro = carts[j].Split(',');
-                    num += DalvoDor.TemplateAction.Util.GetStringToInt32(arr_pro[4]);
+                    num += PRIRONOR.TemplateAction.Util.GetStringToInt32(arr_pro[4]);
                 }
 
 

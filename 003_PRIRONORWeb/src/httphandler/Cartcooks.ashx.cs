@@ -33,7 +33,7 @@ namespace PRIRONOR.Web.httphandler
             //获取商品ID
             if (!string.IsNullOrEmpty(context.Request["proid"]))
             {
-                _pid = DalvoDor.TemplateAction.Util.ClearUnSafeString(context.Request["proid"]);
+                _pid = PRIRONOR.TemplateAction.Util.ClearUnSafeString(context.Request["proid"]);
             }
             else
             {
@@ -71,7 +71,7 @@ namespace PRIRONOR.Web.httphandler
                 _psum = WebUtility.replaceStr(_psum);
                 try
                 {
-                    int _buySum = DalvoDor.TemplateAction.Util.GetStringToInt32(_psum);
+                    int _buySum = PRIRONOR.TemplateAction.Util.GetStringToInt32(_psum);
                     if (_buySum > PRIRONOR.Web.Old_App_Code.weballname.GetproNo(_pid))
                     {
                     }
@@ -122,13 +122,13 @@ namespace PRIRONOR.Web.httphandler
             string _picpath = string.Empty;
             //规格大小
             string titletype = string.Empty;
-            if (DalvoDor.TemplateAction.Util.GetStringToInt32(context.Request["proid"]) > 0)
+            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(context.Request["proid"]) > 0)
             {
-                using (SqlDataReader sdr = SqlHelper.ExecuteReader("select pro_id,pro_type,pro_vipprice,pro_brandName,pro_picpath,protypeid from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(context.Request["proid"])))
+                using (SqlDataReader sdr = SqlHelper.ExecuteReader("select pro_id,pro_type,pro_vipprice,pro_brandName,pro_picpath,protypeid from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(context.Request["proid"])))
                 {
                     while (sdr.Read())
                     {
-                        _pid = DalvoDor.TemplateAction.Util.ClearUnSafeString(context.Request["proid"]);
+                        _pid = PRIRONOR.TemplateAction.Util.ClearUnSafeString(context.Request["proid"]);
                         _pname = sdr[1].ToString();
                         _pvipprice = sdr[2].ToString();
                         _brand = sdr[3].ToString();
@@ -166,7 +166,7 @@ namespace PRIRONOR.Web.httphandler
             if (context.Request["all"] == "del")
             {
 
-                DalvoDor.TemplateAction.Util.ClearCookie("cart");
+                PRIRONOR.TemplateAction.Util.ClearCookie("cart");
 
             }
             else
@@ -215,7 +215,7 @@ namespace PRIRONOR.Web.httphandler
                 _isvipprice = "0";
             }
             //页面取Cookies
-            string _getcooks = DalvoDor.TemplateAction.Util.GetEncryptCookie("cart");
+            string _getcooks = PRIRONOR.TemplateAction.Util.GetEncryptCookie("cart");
             //Cookies内容
             string _thishtml = _getcooks;
             #endregion
@@ -224,7 +224,7 @@ namespace PRIRONOR.Web.httphandler
             //添加商品，添加页面必须有商品ID
             if (!string.IsNullOrEmpty(_pid) && _isvipprice == "1")
             {
-                int _xpid = DalvoDor.TemplateAction.Util.GetStringToInt32(_pid);
+                int _xpid = PRIRONOR.TemplateAction.Util.GetStringToInt32(_pid);
                 if (string.IsNullOrEmpty(_getcooks))
                 {
                     //加商品，但cookies里面为空时
@@ -253,8 +253,8 @@ namespace PRIRONOR.Web.httphandler
                         {
                             if (_htmltr.Split(',')[0].ToString() == _pid)
                             {
-                                _updateSum = DalvoDor.TemplateAction.Util.GetStringToInt32(_psum) + DalvoDor.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[4]);
-                                using (SqlDataReader dr = SqlHelper.ExecuteReader("select top 1 protypeid from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[0])))
+                                _updateSum = PRIRONOR.TemplateAction.Util.GetStringToInt32(_psum) + PRIRONOR.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[4]);
+                                using (SqlDataReader dr = SqlHelper.ExecuteReader("select top 1 protypeid from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[0])))
                                 {
                                     while (dr.Read())
                                     {
@@ -329,14 +329,14 @@ namespace PRIRONOR.Web.httphandler
                         int cookid = _getcooks.Split('&').Length;
                         for (int i = 0; i < cookid; i++)
                         {
-                            if (DalvoDor.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) > 20)
+                            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) > 20)
                             {
                                 webconfigpage.Show_Msg("您选择的商品数量超过20，请重新选择", "?");
                             }
                         }
                         for (int i = 0; i < cookid; i++)
                         {
-                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + DalvoDor.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
+                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
                             if (i != cookid - 1)
                             {
                                 sbhtml.Append("&");
@@ -378,9 +378,9 @@ namespace PRIRONOR.Web.httphandler
 
                     _price += _totalprice;
                     sbform.Append("<td>" + HttpUtility.HtmlEncode(_html.Split(',')[2]) + "</td>");
-                    sbform.Append("<td style='text-align:left; '><span style='float:left;'><a style='margin-left:5px;' href='../Product/ProInfo.aspx?id=" + HttpUtility.UrlEncode(_html.Split(',')[0]) + "&classid=" + PRIRONOR.Web.Old_App_Code.weballname.GetClassid(_html.Split(',')[0]) + "' target='parent'><img onerror=\"this.src='/Skins/image/47-47.jpg'\" height=50 width=50 src='" + HttpUtility.HtmlEncode(_html.Split(',')[5]) + "' /></a></span><span style='line-height:20px;'><a  style='margin:5px;' href='../Product/ProInfo.aspx?id=" + HttpUtility.UrlEncode(_html.Split(',')[0]) + "&classid=" + PRIRONOR.Web.Old_App_Code.weballname.GetClassid(_html.Split(',')[0]) + "' target='parent'>" + HttpUtility.HtmlEncode(DalvoDor.TemplateAction.Util.GetSomeString(_html.Split(',')[1], 25)) + "</a><br/><p style=\"margin-top:5px; margin-left:5px; color:#3366CC\">&nbsp;" + HttpUtility.HtmlEncode(_html.Split(',')[6]) + "</p></span></td>");
+                    sbform.Append("<td style='text-align:left; '><span style='float:left;'><a style='margin-left:5px;' href='../Product/ProInfo.aspx?id=" + HttpUtility.UrlEncode(_html.Split(',')[0]) + "&classid=" + PRIRONOR.Web.Old_App_Code.weballname.GetClassid(_html.Split(',')[0]) + "' target='parent'><img onerror=\"this.src='/Skins/image/47-47.jpg'\" height=50 width=50 src='" + HttpUtility.HtmlEncode(_html.Split(',')[5]) + "' /></a></span><span style='line-height:20px;'><a  style='margin:5px;' href='../Product/ProInfo.aspx?id=" + HttpUtility.UrlEncode(_html.Split(',')[0]) + "&classid=" + PRIRONOR.Web.Old_App_Code.weballname.GetClassid(_html.Split(',')[0]) + "' target='parent'>" + HttpUtility.HtmlEncode(PRIRONOR.TemplateAction.Util.GetSomeString(_html.Split(',')[1], 25)) + "</a><br/><p style=\"margin-top:5px; margin-left:5px; color:#3366CC\">&nbsp;" + HttpUtility.HtmlEncode(_html.Split(',')[6]) + "</p></span></td>");
 
-                    string _prolimiy = Convert.ToString(SqlHelper.ExecuteScalar("select top 1 proLiit from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_html.Split(',')[0])));
+                    string _prolimiy = Convert.ToString(SqlHelper.ExecuteScalar("select top 1 proLiit from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_html.Split(',')[0])));
                     if (string.IsNullOrEmpty(_prolimiy))
                     {
                         _prolimiy = "1";
@@ -399,11 +399,11 @@ _fonid++;
 decimal _vipDiscount = 0;
 string _memberName = "游客";
 string _counttotalPrice = string.Empty;
-if (!string.IsNullOrEmpty(DalvoDor.TemplateAction.Util.GetCookie("userid")))
+if (!string.IsNullOrEmpty(PRIRONOR.TemplateAction.Util.GetCookie("userid")))
 {
-    _vipDiscount = Convert.ToDecimal(SqlHelper.ExecuteScalar("select top 1 (select top 1 gradetage from MT_grade as g where u.u_grade=g.id) from MT_User as u where u_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid"))));
+    _vipDiscount = Convert.ToDecimal(SqlHelper.ExecuteScalar("select top 1 (select top 1 gradetage from MT_grade as g where u.u_grade=g.id) from MT_User as u where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))));
     _counttotalPrice = _price.ToString() + " X " + Convert.ToInt32(_vipDiscount * 100) + "% <font style='color:red'>￥" + Convert.ToDouble(_price * _vipDiscount).ToString("0.00") + "</font>";
-    _memberName = (string)SqlHelper.ExecuteScalar("select top 1 (select top 1 gradeName from MT_grade as g where u.u_grade=g.id) from MT_User as u where u_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")));
+    _memberName = (string)SqlHelper.ExecuteScalar("select top 1 (select top 1 gradeName from MT_grade as g where u.u_grade=g.id) from MT_User as u where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")));
 }
 else
 {
@@ -442,13 +442,13 @@ else
             }
             sbform.Append("</table></form>");
             int _countsum = 0;
-            DalvoDor.TemplateAction.Util.SetULoginCookie("cart", HttpContext.Current.Server.UrlEncode(DalvoDor.TemplateAction.Util.GetEncryptString(_thishtml)));
+            PRIRONOR.TemplateAction.Util.SetULoginCookie("cart", HttpContext.Current.Server.UrlEncode(PRIRONOR.TemplateAction.Util.GetEncryptString(_thishtml)));
             //计算总的数量
             try
             {
                 foreach (string _html in _thishtml.Split('&'))
                 {
-                    _countsum += DalvoDor.TemplateAction.Util.GetStringToInt32(_html.Split(',')[4]);
+                    _countsum += PRIRONOR.TemplateAction.Util.GetStringToInt32(_html.Split(',')[4]);
                 }
 
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Services;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Data;
 using System.Text;
 

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.Services;
 using System.Web.SessionState;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Common;
 using PRIRONOR.DBUtility;
 

@@ -6,7 +6,7 @@ using PRIRONOR.Common;
 using PRIRONOR.Web.Old_App_Code;
 using System.Text;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.httphandler
 {

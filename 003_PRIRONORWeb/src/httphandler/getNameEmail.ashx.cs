@@ -1,6 +1,6 @@
 namespace PRIRONOR.Web.httphandler
 {
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System.Drawing.Imaging;
     using System.Web;
     using System.Web.Services;

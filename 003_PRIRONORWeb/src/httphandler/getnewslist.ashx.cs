@@ -1,7 +1,7 @@
 namespace PRIRONOR.Web.httphandler
 {
     using PRIRONOR.Web.Old_App_Code;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data;
     using System.Text;

@@ -1,7 +1,7 @@
 namespace PRIRONOR.Web.httphandler
 {
     using PRIRONOR.DBUtility;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System.Data.SqlClient;
     using System.Web;
     using System.Web.Services;

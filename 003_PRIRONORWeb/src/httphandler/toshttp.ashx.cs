@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.Services;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Web.Old_App_Code;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;

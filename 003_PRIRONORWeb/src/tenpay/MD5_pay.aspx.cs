@@ -4,7 +4,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Web.Old_App_Code;

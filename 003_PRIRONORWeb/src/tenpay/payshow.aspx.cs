@@ -7,11 +7,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Web.controls;
 using PRIRONOR.Web.Old_App_Code;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 namespace PRIRONOR.Web.tenpay
 {
     public class payshow : System.Web.UI.Page

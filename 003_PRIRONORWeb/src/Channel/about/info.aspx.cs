@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Web.Old_App_Code;
 
 namespace PRIRONOR.Web.Channel.about

@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 
@@ -15,8 +15,8 @@ namespace PRIRONOR.Web.Channel.help
         public string webname = string.Empty;
         protected void Page_Load(object sender, EventArgs e)
         {
-            DalvoDor.TemplateAction.SystemLable.GetSysInfo();
-            webname = DalvoDor.TemplateAction.SystemLable.WebName;
+            PRIRONOR.TemplateAction.SystemLable.GetSysInfo();
+            webname = PRIRONOR.TemplateAction.SystemLable.WebName;
             if (!IsPostBack)
             {
                 BindData();

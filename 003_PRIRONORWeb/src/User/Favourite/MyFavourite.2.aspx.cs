@@ -7,10 +7,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Web.controls;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 namespace PRIRONOR.Web.User.Favourite
 {
     /// <summary>

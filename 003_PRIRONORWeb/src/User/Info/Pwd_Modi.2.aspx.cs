@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using PRIRONOR.BLL;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Common;
 
 
@@ -20,7 +20,7 @@ namespace PRIRONOR.Web.User.Info
         public string username = "";
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid"))>0)
+            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))>0)
             {
                 username = Util.ClearUnSafeString(Util.GetCookie("username"));
             }

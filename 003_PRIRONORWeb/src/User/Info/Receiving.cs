@@ -7,8 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
-using DalvoDor.Model;
+using PRIRONOR.TemplateAction;
+using PRIRONOR.Model;
 
 namespace PRIRONOR.Web.User.Info
 {

@@ -17,15 +17,15 @@ namespace PRIRONOR.Web.User.Msg
         public string typename="";
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) > 0)
+            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) > 0)
             {
-                username = DalvoDor.TemplateAction.Util.ClearUnSafeString(DalvoDor.TemplateAction.Util.GetCookie("username"));
+                username = PRIRONOR.TemplateAction.Util.ClearUnSafeString(PRIRONOR.TemplateAction.Util.GetCookie("username"));
             }
             if (!string.IsNullOrEmpty(Request["type"]))
             {
                 try
                 {
-                    int msgType = DalvoDor.TemplateAction.Util.GetStringToInt32(Request["type"]);
+                    int msgType = PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["type"]);
                     if (msgType > 0)
                     {
                         if (msgType == 1)
@@ -45,15 +45,15 @@ namespace PRIRONOR.Web.User.Msg
         }
         protected void modiBtn_Click(object sender, EventArgs e)
         {
-            string username = DalvoDor.TemplateAction.Util.ClearUnSafeString(DalvoDor.TemplateAction.tblNameList.getusername(DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid"))));
-            int type = DalvoDor.TemplateAction.Util.GetStringToInt32(Request["type"]);
-            string title = DalvoDor.TemplateAction.Util.ClearUnSafeString(oldpwd.Text);
-            string contxt = DalvoDor.TemplateAction.Util.ClearUnSafeString(newpwd.Text);
+            string username = PRIRONOR.TemplateAction.Util.ClearUnSafeString(PRIRONOR.TemplateAction.tblNameList.getusername(PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))));
+            int type = PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["type"]);
+            string title = PRIRONOR.TemplateAction.Util.ClearUnSafeString(oldpwd.Text);
+            string contxt = PRIRONOR.TemplateAction.Util.ClearUnSafeString(newpwd.Text);
             if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(title) && !string.IsNullOrEmpty(contxt))
             {
                 try
                 {
-                    string strsql = "insert into MT_Msg(uid, msg_Title,msg_Name,msg_Content,msg_IP,msg_Browser,msg_Flag,msg_Date,msg_type)values(" + DalvoDor.TemplateAction.Util.GetStringToInt32(DalvoDor.TemplateAction.Util.GetCookie("userid")) + ",@_title,@_name,@_con,@_ip,@_browser,1,getdate(),@msg_type)";
+                    string strsql = "insert into MT_Msg(uid, msg_Title,msg_Name,msg_Content,msg_IP,msg_Browser,msg_Flag,msg_Date,msg_type)values(" + PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid")) + ",@_title,@_name,@_con,@_ip,@_browser,1,getdate(),@msg_type)";
                     SqlParameter[] parameters = {
 					    new SqlParameter("@_name", SqlDbType.NVarChar, 10),
 					    new SqlParameter("@_title", SqlDbType.NVarChar, 25),			                                            

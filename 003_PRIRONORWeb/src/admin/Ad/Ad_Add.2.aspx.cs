@@ -98,7 +98,7 @@ namespace PRIRONOR.Web.admin.Ad
                     int width = 100; int hight = 100;
                     try
                     {
-                        width = DalvoDor.TemplateAction.Util.GetStringToInt32(ad_width.Text.ToString());
+                        width = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_width.Text.ToString());
                     }
                     catch
                     {
@@ -106,7 +106,7 @@ namespace PRIRONOR.Web.admin.Ad
                     }
                     try
                     {
-                        hight = DalvoDor.TemplateAction.Util.GetStringToInt32(ad_height.Text.ToString());
+                        hight = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_height.Text.ToString());
                     }
                     catch
                     {

@@ -2,7 +2,7 @@ namespace PRIRONOR.Web.admin.Ad
 {
     using PRIRONOR.Common;
     using PRIRONOR.DBUtility;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data;
     using System.Data.SqlClient;

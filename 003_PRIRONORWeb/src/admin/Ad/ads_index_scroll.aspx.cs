@@ -3,7 +3,7 @@ namespace PRIRONOR.Web.admin.Ad
     using PRIRONOR.Common;
     using PRIRONOR.DBUtility;
     using PRIRONOR.Web.Old_App_Code;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data.SqlClient;
     using System.Web.UI;

@@ -7,8 +7,8 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using DalvoDor.TemplateAction;
-using DalvoDor.Model;
+using PRIRONOR.TemplateAction;
+using PRIRONOR.Model;
 using PRIRONOR.DBUtility;
 
 namespace PRIRONOR.Web.admin.AdminUser
@@ -74,7 +74,7 @@ namespace PRIRONOR.Web.admin.AdminUser
                 int isadmin = (int)SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select count(ID) from MT_admin where username=@username", nameParameters);
                 if (isadmin == 0)
                 {
-                    DalvoDor.Model.MT_admin myadmin = new DalvoDor.Model.MT_admin();
+                    PRIRONOR.Model.MT_admin myadmin = new PRIRONOR.Model.MT_admin();
                     myadmin.username = WebUtility.replaceStr(Request["adminName"]);
                     myadmin.realName = WebUtility.replaceStr(adminRealName.Text);
                     myadmin.Sex = Util.GetStringToInt32(adminSex.SelectedValue);

@@ -9,8 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using PRIRONOR.Common;
 using PRIRONOR.BLL;
 
-using DalvoDor.Model;
-using DalvoDor.TemplateAction;
+using PRIRONOR.Model;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.AdminUser
 {

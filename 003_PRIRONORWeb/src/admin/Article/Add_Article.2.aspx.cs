@@ -10,14 +10,14 @@ using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
 using PRIRONOR.Model;
 using PRIRONOR.BLL;
-using DalvoDor.TemplateAction;
-using Util = DalvoDor.TemplateAction.Util;
+using PRIRONOR.TemplateAction;
+using Util = PRIRONOR.TemplateAction.Util;
 
 namespace PRIRONOR.Web.admin.Article
 {
     public partial class Add_Article : PageBase
     {
-        private DalvoDor.Model.Config _InitObj = new PRIRONOR.BLL.Config().GetConfig(1);
+        private PRIRONOR.Model.Config _InitObj = new PRIRONOR.BLL.Config().GetConfig(1);
         public string channelId_temp = string.Empty;
         public string classId_temp = string.Empty;
         public string caseName = string.Empty;

@@ -5,9 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRIRONOR.BLL;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Common;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 using System.Data.SqlClient;
 using System.Data;
 

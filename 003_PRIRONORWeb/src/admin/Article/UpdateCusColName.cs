@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using PRIRONOR.Common;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.Article
 {
     public class UpdateCusColName : PageBase

@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 
 
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 
 using PRIRONOR.DBUtility;

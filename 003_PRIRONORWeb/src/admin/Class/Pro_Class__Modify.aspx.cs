@@ -3,8 +3,8 @@ namespace PRIRONOR.Web.admin.Class
     using PRIRONOR.BLL;
     using PRIRONOR.Common;
     using PRIRONOR.DBUtility;
-    using DalvoDor.Model;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.Model;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data;
     using System.Data.SqlClient;

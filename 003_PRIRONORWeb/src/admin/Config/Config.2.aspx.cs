@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PRIRONOR.BLL;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 using System.Text;
 using PRIRONOR.DBUtility;
 
@@ -48,7 +48,7 @@ namespace PRIRONOR.Web.admin.Config
         {
             try
             {
-                DalvoDor.Model.Config config = new PRIRONOR.BLL.Config().GetConfig(1);
+                PRIRONOR.Model.Config config = new PRIRONOR.BLL.Config().GetConfig(1);
                 webName.Text = config.WebName;
                 webUrl.Text = config.WebUrl;
                 webAdminName.Text = config.WebAdminName;
@@ -94,7 +94,7 @@ namespace PRIRONOR.Web.admin.Config
                 {
                     try
                     {
-                        DalvoDor.Model.Config config = new DalvoDor.Model.Config();
+                        PRIRONOR.Model.Config config = new PRIRONOR.Model.Config();
                         config.Webid = 1;
                         config.WebName = webName.Text.ToString();
                         config.WebUrl = webUrl.Text.ToString();

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.Config
 {
     public partial class condfiglist : PageBase

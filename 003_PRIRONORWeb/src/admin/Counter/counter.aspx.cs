@@ -6,12 +6,12 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Web.admin;
 using PRIRONOR.Common;
 using PRIRONOR.Web;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 namespace PRIRONOR.Web.admin.Counter
 {
     /// <summary>

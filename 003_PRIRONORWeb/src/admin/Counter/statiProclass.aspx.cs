@@ -8,11 +8,11 @@ using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Web.admin;
 using PRIRONOR.Web;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 namespace PRIRONOR.Web.admin.Counter
 {
     /// <summary>

@@ -75,7 +75,7 @@ namespace PRIRONOR.Web.admin.Counter
             if (!string.IsNullOrEmpty(Request["grade"]))
             {
                 string strSql = string.Empty;
-                using (SqlDataReader sr = SqlHelper.ExecuteReader("select u_ID from MT_User where u_grade=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["grade"])))
+                using (SqlDataReader sr = SqlHelper.ExecuteReader("select u_ID from MT_User where u_grade=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["grade"])))
                 {
                     while (sr.Read())
                     {
@@ -111,7 +111,7 @@ namespace PRIRONOR.Web.admin.Counter
             PRIRONOR.DBUtility.Pager pager = new PRIRONOR.DBUtility.Pager("", 20, Request["page"]);
             ds = SqlHelper.ExecuteDataTable(strSql1);
 
-            articles.DataSource = pager.GetPagedTable(ds, DalvoDor.TemplateAction.Util.GetStringToInt32(Request["page"]), 20);
+            articles.DataSource = pager.GetPagedTable(ds, PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["page"]), 20);
             articles.DataBind();
             if (articles.Items.Count > 0)
             {
@@ -128,13 +128,13 @@ namespace PRIRONOR.Web.admin.Counter
         #region
         public int intsum(string pid)
         {
-            return DalvoDor.TemplateAction.Util.GetStringToInt32(SqlHelper.ExecuteScalar("select count(cart_UID) from MT_Cart where cart_UID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(pid) + " and isfa=2 and cart_IsPay=1").ToString());
+            return PRIRONOR.TemplateAction.Util.GetStringToInt32(SqlHelper.ExecuteScalar("select count(cart_UID) from MT_Cart where cart_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid) + " and isfa=2 and cart_IsPay=1").ToString());
         }
 
         public string SpaceVal(string pid)
         {
             string strSql = string.Empty;
-            strSql = SqlHelper.ExecuteScalar("select sum(o_PPrice*o_PSum) from sysmcartBody where o_UID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
+            strSql = SqlHelper.ExecuteScalar("select sum(o_PPrice*o_PSum) from sysmcartBody where o_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
             if (string.IsNullOrEmpty(strSql))
             {
                 strSql = "0.00";
@@ -145,7 +145,7 @@ namespace PRIRONOR.Web.admin.Counter
         public string userOrder(string pid)
         {
             string uid = string.Empty;
-            uid = SqlHelper.ExecuteScalar("select top 1 u_grade  from MT_User where u_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
+            uid = SqlHelper.ExecuteScalar("select top 1 u_grade  from MT_User where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
             uid = weballname.getlever(uid);
             return uid;
         }

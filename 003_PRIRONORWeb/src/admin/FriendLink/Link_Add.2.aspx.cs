@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using PRIRONOR.BLL;
-using DalvoDor.TemplateAction;
-using DalvoDor.Model;
+using PRIRONOR.TemplateAction;
+using PRIRONOR.Model;
 using PRIRONOR.Common;
 
 namespace PRIRONOR.Web.admin.FriendLink
@@ -22,7 +22,7 @@ namespace PRIRONOR.Web.admin.FriendLink
                 try
                 {
 
-                    DalvoDor.Model.MT_Link model = new DalvoDor.Model.MT_Link();
+                    PRIRONOR.Model.MT_Link model = new PRIRONOR.Model.MT_Link();
                     model.MT_WebName = webname_text.Text;
                     model.MT_Http = url_text.Text;
                     model.MT_Type = this.linktype_cb.Checked == true ? 1 : 0;

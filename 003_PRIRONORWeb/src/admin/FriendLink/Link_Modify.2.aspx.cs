@@ -5,10 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.BLL;
 using PRIRONOR.Common;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 
 namespace PRIRONOR.Web.admin.FriendLink
 {
@@ -53,7 +53,7 @@ namespace PRIRONOR.Web.admin.FriendLink
             try
             {
                 PRIRONOR.BLL.MT_Link bll = new PRIRONOR.BLL.MT_Link();
-                DalvoDor.Model.MT_Link model = new DalvoDor.Model.MT_Link();
+                PRIRONOR.Model.MT_Link model = new PRIRONOR.Model.MT_Link();
                 model = bll.GetModel(Util.GetStringToInt32(_id));
 
                 if (model.MT_Type==1)
@@ -79,7 +79,7 @@ namespace PRIRONOR.Web.admin.FriendLink
             {
                 try
                 {
-                    DalvoDor.Model.MT_Link model = new DalvoDor.Model.MT_Link();
+                    PRIRONOR.Model.MT_Link model = new PRIRONOR.Model.MT_Link();
                     model.MT_LinkID = Util.GetStringToInt32(Id);
                     model.MT_WebName = webname_text.Text;
                     model.MT_Http = url_text.Text;

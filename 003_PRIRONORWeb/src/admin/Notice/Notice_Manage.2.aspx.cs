@@ -5,7 +5,7 @@ using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
 using PRIRONOR.Model;
 using PRIRONOR.BLL;
-using Util = DalvoDor.TemplateAction.Util;
+using Util = PRIRONOR.TemplateAction.Util;
 
 namespace PRIRONOR.Web.admin.Notice
 {

@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using PRIRONOR.Common;
 using PRIRONOR.BLL;
 using DalvoDor.ChartExtents;
-using DalvoDor.Model;
+using PRIRONOR.Model;
 
 namespace PRIRONOR.Web.admin.Notice
 {
@@ -34,7 +34,7 @@ namespace PRIRONOR.Web.admin.Notice
         /// </summary>
         public void BindData()
         {
-            using (SqlDataReader read = SqlHelper.ExecuteReader("select MT_Title,MT_Content from MT_Notice where MT_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["noticId"])))
+            using (SqlDataReader read = SqlHelper.ExecuteReader("select MT_Title,MT_Content from MT_Notice where MT_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["noticId"])))
             {
                 while (read.Read())
                 {

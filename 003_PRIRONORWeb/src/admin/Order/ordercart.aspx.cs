@@ -2,7 +2,7 @@ namespace PRIRONOR.Web.admin.Order
 {
     using PRIRONOR.DBUtility;
     using DalvoDor.ChartExtents;
-    using DalvoDor.TemplateAction;
+    using PRIRONOR.TemplateAction;
     using System;
     using System.Data;
     using System.Data.SqlClient;

@@ -8,7 +8,7 @@ using PRIRONOR.Common;
 using PRIRONOR.DBUtility;
 using PRIRONOR.BLL;
 using PRIRONOR.Model;
-using Util = DalvoDor.TemplateAction.Util;
+using Util = PRIRONOR.TemplateAction.Util;
 
 namespace PRIRONOR.Web.admin.PayType
 {
@@ -25,7 +25,7 @@ namespace PRIRONOR.Web.admin.PayType
                 {
                     try
                     {
-                        int uid = DalvoDor.TemplateAction.Util.GetStringToInt32(Request["payid"]);
+                        int uid = PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["payid"]);
                         User_Flag(Request["payid"], Request["actionFlag"]);
                         Response.Redirect(Request.UrlReferrer.ToString());
                     }

@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 using System.Text;
 using PRIRONOR.Common;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.Pro
 {
     public partial class ProType_Modify : PageBase

@@ -7,7 +7,7 @@ using PRIRONOR.Web.Old_App_Code;
 using PRIRONOR.DBUtility;
 using System.Data;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Text;
 
 

@@ -7,7 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Data.SqlClient;
 using  PRIRONOR.DBUtility;
 
@@ -188,20 +188,20 @@ namespace PRIRONOR.Web.admin.Pro
                 {
                     StringBuilder strb = new StringBuilder();
                     //删除商品图片
-                    using (SqlDataReader dr = PRIRONOR.DBUtility.SqlHelper.ExecuteReader("select pro_picpath,pro_des from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id)))
+                    using (SqlDataReader dr = PRIRONOR.DBUtility.SqlHelper.ExecuteReader("select pro_picpath,pro_des from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id)))
                     {
                         while (dr.Read())
                         {
-                            DalvoDor.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
+                            PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
 
                             //商品描述图片
-                            string arrsImg = DalvoDor.TemplateAction.Util.GetImgSrcListByString(dr[1].ToString());
+                            string arrsImg = PRIRONOR.TemplateAction.Util.GetImgSrcListByString(dr[1].ToString());
                             string Imgs = arrsImg;
                             string[] arr = Imgs.Split(',');
                             for (int i = 0; i < arr.Length; i++)
                             {
                                 string st = arr[i];
-                                DalvoDor.TemplateAction.Util.DelFile(Server.MapPath("~" + st));
+                                PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~" + st));
                             }
                         }
                     }
@@ -211,25 +211,25 @@ namespace PRIRONOR.Web.admin.Pro
 
 
 
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id));
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id));
 
 
 
 
                     //商品相关图片
-                    using (SqlDataReader dr = PRIRONOR.DBUtility.SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id)))
+                    using (SqlDataReader dr = PRIRONOR.DBUtility.SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id)))
                     {
                         while (dr.Read())
                         {
-                            DalvoDor.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
+                            PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
                         }
                     }
-                    strb.Append("delete from MT_Propic where proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id) + ";");
+                    strb.Append("delete from MT_Propic where proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id) + ";");
 
                     //删除评论
-                    strb.Append("delete from MT_ProCommen where proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id) + ";");
+                    strb.Append("delete from MT_ProCommen where proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id) + ";");
                     //删除同时收藏
-                    strb.Append("delete from MT_Fav where pid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id) + ";");
+                    strb.Append("delete from MT_Fav where pid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id) + ";");
                     if (!string.IsNullOrEmpty(strb.ToString()))
                     {
                         PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery(CommandType.Text, strb.ToString(), null);
@@ -263,29 +263,29 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         StringBuilder strb = new StringBuilder();
 
-                        using (SqlDataReader dr = SqlHelper.ExecuteReader("select pro_picpath,pro_des from MT_Pro where Stock=1 and pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str)))
+                        using (SqlDataReader dr = SqlHelper.ExecuteReader("select pro_picpath,pro_des from MT_Pro where Stock=1 and pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str)))
                         {
                             while (dr.Read())
                             {
-                                DalvoDor.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
+                                PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
                             }
                         }
-                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str));
+                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str));
                         //商品相关图片
-                        using (SqlDataReader dr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str)))
+                        using (SqlDataReader dr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str)))
                         {
                             while (dr.Read())
                             {
-                                DalvoDor.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
+                                PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
                             }
                         }
 
-                        strb.Append("delete from MT_Propic where proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str) + ";");
+                        strb.Append("delete from MT_Propic where proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str) + ";");
 
                         //删除评论
-                        strb.Append("delete from MT_ProCommen where proid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str) + ";");
+                        strb.Append("delete from MT_ProCommen where proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str) + ";");
                         //删除同时收藏
-                        strb.Append("delete from MT_Fav where pid=" + DalvoDor.TemplateAction.Util.GetStringToInt32(str) + ";");
+                        strb.Append("delete from MT_Fav where pid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str) + ";");
                         if (!string.IsNullOrEmpty(strb.ToString()))
                         {
                             PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery(CommandType.Text, strb.ToString(), null);
@@ -342,7 +342,7 @@ namespace PRIRONOR.Web.admin.Pro
 
 
 
-                        kindid.Items.Add(new ListItem(DalvoDor.TemplateAction.Util.GetSomeString(archiveTreeLevel, 8), dr[0].ToString()));
+                        kindid.Items.Add(new ListItem(PRIRONOR.TemplateAction.Util.GetSomeString(archiveTreeLevel, 8), dr[0].ToString()));
                     }
                 }
 
@@ -393,7 +393,7 @@ namespace PRIRONOR.Web.admin.Pro
             string strText = string.Empty;
             try
             {
-                strText = (string)SqlHelper.ExecuteScalar("select Class_Name from MT_Proclass where Class_ID=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_classId));
+                strText = (string)SqlHelper.ExecuteScalar("select Class_Name from MT_Proclass where Class_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_classId));
                 if (string.IsNullOrEmpty(strText))
                 {
                     strText = "<Font color='gray'>暂无类别</Font>";
@@ -420,7 +420,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 if (!string.IsNullOrEmpty(_id))
                 {
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  flag=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id));
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  flag=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id));
                 }
             }
             catch
@@ -436,7 +436,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 if (!string.IsNullOrEmpty(_id))
                 {
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  ishot=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(_id));
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  ishot=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id));
                 }
             }
             catch
@@ -453,7 +453,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 if (_id > 0)
                 {
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  isRecomm=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + _id);
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set  isRecomm=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + _id);
                 }
             }
             catch
@@ -469,7 +469,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 if (_id > 0)
                 {
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set status=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + _id);
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("update MT_Pro set status=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["action"]) + "where pro_id=" + _id);
                 }
             }
             catch

@@ -11,7 +11,7 @@ using PRIRONOR.Common;
 using PRIRONOR.DBUtility;
 using PRIRONOR.BLL;
 using PRIRONOR.Model;
-using Util = DalvoDor.TemplateAction.Util;
+using Util = PRIRONOR.TemplateAction.Util;
 
 
 namespace PRIRONOR.Web.admin.Pro

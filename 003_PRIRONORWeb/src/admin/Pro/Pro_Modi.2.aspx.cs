@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.Model;
 using System.Text;
 
@@ -251,7 +251,7 @@ namespace PRIRONOR.Web.admin.Pro
                     //当商品是否能够发布状态为真时，执行保存操作！
                     if (proupload)
                     {
-                        string sqlStr = "update MT_Pro set classID=@classID, pro_kind=@pro_kind,pro_brandName=@pro_brandName,pro_type=@pro_type,pro_type1=@pro_type1,pro_oldtype=@pro_oldtype,pro_sum=@pro_sum,pro_vipprice=@pro_vipprice,pro_price=@pro_price,pro_des=@pro_des,pro_ispic=@pro_ispic,pro_picpath=@pro_picpath,Stock=@Stock,djguige =@djguige,dxguige=@dxguige,bandID=@bandID,status=@status,ishot=@ishot,isRecomm=@isRecomm,protypeid=@protypeid, btnid=@btnid,score=@score,Stockst=@Stockst,proLiit=@proLiit where pro_id=" + DalvoDor.TemplateAction.Util.GetStringToInt32(Request.QueryString["id"]);
+                        string sqlStr = "update MT_Pro set classID=@classID, pro_kind=@pro_kind,pro_brandName=@pro_brandName,pro_type=@pro_type,pro_type1=@pro_type1,pro_oldtype=@pro_oldtype,pro_sum=@pro_sum,pro_vipprice=@pro_vipprice,pro_price=@pro_price,pro_des=@pro_des,pro_ispic=@pro_ispic,pro_picpath=@pro_picpath,Stock=@Stock,djguige =@djguige,dxguige=@dxguige,bandID=@bandID,status=@status,ishot=@ishot,isRecomm=@isRecomm,protypeid=@protypeid, btnid=@btnid,score=@score,Stockst=@Stockst,proLiit=@proLiit where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request.QueryString["id"]);
                         SqlParameter[] parm = {
 												 new SqlParameter("@classID",SqlDbType.Int),
 												 new SqlParameter("@pro_kind",SqlDbType.Int),
@@ -315,7 +315,7 @@ namespace PRIRONOR.Web.admin.Pro
                         parm[11].Value = this.hidpic.Value.Split(new char[] { ',' })[0];
 
 
-                        parm[12].Value = DalvoDor.TemplateAction.Util.ClearUnSafeString(this.dbStock.SelectedValue);
+                        parm[12].Value = PRIRONOR.TemplateAction.Util.ClearUnSafeString(this.dbStock.SelectedValue);
                         parm[13].Value = FCKeditor2.Text;
                         parm[14].Value = txtshou.Text;
                         parm[15].Value = this.brandnameList.SelectedValue;
@@ -348,7 +348,7 @@ namespace PRIRONOR.Web.admin.Pro
                         // 属性选择的值
                         parm[20].Value = butesname;
                         // 会员购买商品的积分
-                        parm[21].Value = DalvoDor.TemplateAction.Util.ClearUnSafeString(this.txtscore.Text);
+                        parm[21].Value = PRIRONOR.TemplateAction.Util.ClearUnSafeString(this.txtscore.Text);
                         // 规格存储
                         parm[22].Value = this.hidstyoe.Value;
                         //活动商品报名数

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 
 namespace PRIRONOR.Web.admin.Pro

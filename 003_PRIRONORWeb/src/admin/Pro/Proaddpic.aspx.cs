@@ -7,11 +7,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Common;
+using PRIRONOR.Common;
 using System.Data.SqlClient;
 using System.Text;
 using System.IO;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 namespace PRIRONOR.Web.admin.Pro
 {

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.Pro
 {

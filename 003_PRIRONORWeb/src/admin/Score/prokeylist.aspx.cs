@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.Score
 {
@@ -44,7 +44,7 @@ namespace PRIRONOR.Web.admin.Score
                 pageIndexNow = 1;
             }
 
-            string _keywords = DalvoDor.TemplateAction.Util.ClearUnSafeString(Server.UrlDecode(Request["keyword"]));
+            string _keywords = PRIRONOR.TemplateAction.Util.ClearUnSafeString(Server.UrlDecode(Request["keyword"]));
 
             if (!string.IsNullOrEmpty(_keywords))
             {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.Templates
 {
     public class CusLabelKind_Add : PageBase
@@ -33,11 +33,11 @@ namespace PRIRONOR.Web.admin.Templates
         {
             if (!string.IsNullOrEmpty(CusLabelKindName.Text))
             {
-                if (DalvoDor.TemplateAction.CusLabelDo.CheckLabelKindNameSame("0", CusLabelKindName.Text) != 1)
+                if (PRIRONOR.TemplateAction.CusLabelDo.CheckLabelKindNameSame("0", CusLabelKindName.Text) != 1)
                 {
                     try
                     {
-                        int id = DalvoDor.TemplateAction.CusLabelDo.CusLabelKind_Add(CusLabelKindName.Text);
+                        int id = PRIRONOR.TemplateAction.CusLabelDo.CusLabelKind_Add(CusLabelKindName.Text);
                         if (id > -1)
                         {
 
@@ -71,7 +71,7 @@ namespace PRIRONOR.Web.admin.Templates
         /// </summary>
         public void BindData()
         {
-            GridView_LabelKind.DataSource = DalvoDor.TemplateAction.CusLabelDo.GetLabelKindName();
+            GridView_LabelKind.DataSource = PRIRONOR.TemplateAction.CusLabelDo.GetLabelKindName();
             this.GridView_LabelKind.DataKeyNames = new string[] { "CusLabelKind_ID" };
             GridView_LabelKind.DataBind();
         }
@@ -94,7 +94,7 @@ namespace PRIRONOR.Web.admin.Templates
         protected void GridView_LabelKind_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
 
-            DalvoDor.TemplateAction.CusLabelDo.DelLabelKindName(GridView_LabelKind.DataKeys[e.RowIndex].Value.ToString());
+            PRIRONOR.TemplateAction.CusLabelDo.DelLabelKindName(GridView_LabelKind.DataKeys[e.RowIndex].Value.ToString());
             BindData();
 
         }
@@ -112,10 +112,10 @@ namespace PRIRONOR.Web.admin.Templates
 
             if (!string.IsNullOrEmpty(labelKindName))
             {
-                if (DalvoDor.TemplateAction.CusLabelDo.CheckLabelKindNameSame(id, labelKindName) != 1)
+                if (PRIRONOR.TemplateAction.CusLabelDo.CheckLabelKindNameSame(id, labelKindName) != 1)
                 {
 
-                    DalvoDor.TemplateAction.CusLabelDo.UpdateLabelKindName(id, labelKindName);
+                    PRIRONOR.TemplateAction.CusLabelDo.UpdateLabelKindName(id, labelKindName);
 
                 }
                 else

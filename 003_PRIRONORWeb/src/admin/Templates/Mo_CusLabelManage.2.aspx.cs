@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using DalvoDor.TemplateAction; 
-using DalvoDor.Model;
+using PRIRONOR.TemplateAction; 
+using PRIRONOR.Model;
 
 namespace PRIRONOR.Web.admin.Templates
 {

@@ -1,5 +1,5 @@
 using System;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
 namespace PRIRONOR.Web.admin.Templates

@@ -48,7 +48,7 @@ namespace PRIRONOR.Web.admin.Templates
                 try
                 {
 
-                    ds = DalvoDor.TemplateAction.TemplateDo.GetDynamicPage("*", _id);
+                    ds = PRIRONOR.TemplateAction.TemplateDo.GetDynamicPage("*", _id);
 
                     if (ds.Tables[0].Rows.Count > 0)
                     {
@@ -77,7 +77,7 @@ namespace PRIRONOR.Web.admin.Templates
             {
                 if (!string.IsNullOrEmpty(DynamicPageName.Text) && !string.IsNullOrEmpty(TemplateContent.Text) && !string.IsNullOrEmpty(Request["dyID"]))
                 {
-                    int id = DalvoDor.TemplateAction.TemplateDo.UpdateDynamicPage(Request["dyID"], DynamicPageName.Text, DynamicPageText.Text, TemplateContent.Text, kindid.SelectedValue, txtkey.Text, txtDyname.Text);
+                    int id = PRIRONOR.TemplateAction.TemplateDo.UpdateDynamicPage(Request["dyID"], DynamicPageName.Text, DynamicPageText.Text, TemplateContent.Text, kindid.SelectedValue, txtkey.Text, txtDyname.Text);
 
                     if (id > -1)
                     {
@@ -110,7 +110,7 @@ namespace PRIRONOR.Web.admin.Templates
                     kindid.Items.Add(new ListItem("请选择", "0"));
                     while (dr.Read())
                     {
-                        kindid.Items.Add(new ListItem(DalvoDor.TemplateAction.Util.GetSomeString("┝" + dr[1].ToString(), 8), dr[0].ToString()));
+                        kindid.Items.Add(new ListItem(PRIRONOR.TemplateAction.Util.GetSomeString("┝" + dr[1].ToString(), 8), dr[0].ToString()));
                     }
                 }
 

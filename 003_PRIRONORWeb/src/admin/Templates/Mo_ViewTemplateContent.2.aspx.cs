@@ -20,7 +20,7 @@ namespace PRIRONOR.Web.admin.Templates
 
                     try
                     {
-                        DalvoDor.TemplateAction.GetStringData GetStr = new DalvoDor.TemplateAction.GetStringData();
+                        PRIRONOR.TemplateAction.GetStringData GetStr = new PRIRONOR.TemplateAction.GetStringData();
                         msg = GetStr.GetResultStr(Request["ProgrammeContent"]);
                     }
                     catch
@@ -48,8 +48,8 @@ namespace PRIRONOR.Web.admin.Templates
                         try
                         {
 
-                            string CusLabel_Contents = DalvoDor.TemplateAction.CusLabelDo.GetCusLabel(Request["LabelID"]).Tables[0].Rows[0]["CusLabel_Content"].ToString();
-                            DalvoDor.TemplateAction.GetStringData GetStr = new DalvoDor.TemplateAction.GetStringData();
+                            string CusLabel_Contents = PRIRONOR.TemplateAction.CusLabelDo.GetCusLabel(Request["LabelID"]).Tables[0].Rows[0]["CusLabel_Content"].ToString();
+                            PRIRONOR.TemplateAction.GetStringData GetStr = new PRIRONOR.TemplateAction.GetStringData();
                             msg = GetStr.GetResultStr(CusLabel_Contents);
                         }
                         catch

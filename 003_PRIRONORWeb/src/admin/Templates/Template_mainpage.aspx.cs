@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.Templates
 {
     public class mainpage : PageBase

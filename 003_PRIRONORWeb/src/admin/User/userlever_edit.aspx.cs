@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.User
 { 
@@ -30,8 +30,8 @@ namespace PRIRONOR.Web.admin.User
             if (!IsPostBack)
             {
                 WebUtility.WebControlOnblur(ad_name);
-                DalvoDor.TemplateAction.Util.TextBoxOnblurClear(ad_content, "[^0-9]");
-                DalvoDor.TemplateAction.Util.TextBoxOnblurClear(ad_url, "[^0-9]");
+                PRIRONOR.TemplateAction.Util.TextBoxOnblurClear(ad_content, "[^0-9]");
+                PRIRONOR.TemplateAction.Util.TextBoxOnblurClear(ad_url, "[^0-9]");
                 int gradeinfodefault = (int)DBUtility.SqlHelper.ExecuteScalar("select count(id) from MT_grade where gradedefault=1");
                 if (gradeinfodefault < 1)
                 {
@@ -86,7 +86,7 @@ namespace PRIRONOR.Web.admin.User
                                                              
                                                    };
                             paras[0].Value = WebUtility.replaceStr(ad_name.Text);
-                            paras[1].Value = Convert.ToDouble((DalvoDor.TemplateAction.Util.GetStringToInt32(ad_content.Text)) / Convert.ToDouble(100));
+                            paras[1].Value = Convert.ToDouble((PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_content.Text)) / Convert.ToDouble(100));
                             paras[2].Value = WebUtility.replaceTextareaStr(ad_url.Text.ToString());
                             paras[3].Value = (ad_isuse.Checked) ? 1 : 0;
 

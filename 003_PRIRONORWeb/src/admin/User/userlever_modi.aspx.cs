@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using PRIRONOR.Common;
 using System.Data.SqlClient;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.User
 {

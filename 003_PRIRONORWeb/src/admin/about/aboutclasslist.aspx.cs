@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
-using Util = DalvoDor.TemplateAction.Util;
+using Util = PRIRONOR.TemplateAction.Util;
 
 namespace PRIRONOR.Web.admin.about
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Data;
 using PRIRONOR.Web.admin;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
-using BLL;
+using PRIRONOR.BLL;
 namespace PRIRONOR.Web.admin.about
 {
     /// <summary>

@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using PRIRONOR.Web;
 using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
-using DalvoDor.TemplateAction;
+using PRIRONOR.TemplateAction;
 
 namespace RalreVan.Web.admin.Templates
 {
