@@ -75,14 +75,5 @@ namespace PRIRONOR.DBUtility
             }
             return strPic;
         }
-
-        /// <summary>
-        /// 同 UploadPicFile，成功时返回从网站根开始的完整路径(如 /Images/Logo2024_1.png)
-        /// </summary>
-        public static string UploadPicFileLong(FileUpload fileUpload, string pathDir, string firstMark, int maxSize)
-        {
-            string strPic = UploadPicFile(fileUpload, pathDir.Trim('/'), firstMark, maxSize);
-            return strPic.StartsWith("error:") || strPic == "" ? strPic : VirtualPathUtility.ToAbsolute("~/" + strPic);
-        }
     }
 }

@@ -153,5 +153,47 @@ namespace PRIRONOR.TemplateAction
             }
             return _source;
         }
+
+        #region 网站信息
+        /// <summary>网站名称(GetSysInfo 之后有效)</summary>
+        public static string WebName = "";
+        /// <summary>网站网址</summary>
+        public static string WebUrl = "";
+        /// <summary>公司电话</summary>
+        public static string WebComTel = "";
+        /// <summary>积分比例：每消费多少元得 1 积分</summary>
+        public static int webmoneyper = 10;
+        /// <summary>正在生成的动态页 ID</summary>
+        public static int pid = 0;
+
+        /// <summary>
+        /// 从 Application(由 Global 的 Application_Start 载入网站配置)读取网站信息到上面的静态字段
+        /// </summary>
+        public static void GetSysInfo()
+        {
+            System.Web.HttpApplicationState app = System.Web.HttpContext.Current.Application;
+            WebName = Convert.ToString(app["webName"]);
+            WebUrl = Convert.ToString(app["webUrl"]);
+            WebComTel = Convert.ToString(app["companyTel"]);
+            int moneyper;
+            if (int.TryParse(Convert.ToString(app["moneyper"]), out moneyper))
+            {
+                webmoneyper = moneyper;
+            }
+        }
+
+        /// <summary>
+        /// 消费金额按积分比例换算成积分(不足 1 分舍去)，比例不大于 0 时为 0
+        /// </summary>
+        public static int Getmoneytype(double _money, int _moneyper)
+        {
+            if (_moneyper <= 0)
+            {
+                return 0;
+            }
+            return (int)Math.Floor(_money / _moneyper);
+        }
+
+        #endregion
     }
 }

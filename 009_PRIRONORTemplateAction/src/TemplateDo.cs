@@ -276,6 +276,75 @@ namespace PRIRONOR.TemplateAction
                 return -1;
             }
         }
+
+        //添加动态页(含所属分类、关键字、动态名称)
+        public static int AddDynamicPage(string _name, string _text, string _content, string _kindid, string _key, string _dyname)
+        {
+            // Same as the three-argument overload, plus the page's class (Dykindid), keywords
+            // (Dynamekey) and dynamic name (Dyname_Name). Returns the ExecuteNonQuery result, or -1
+            // on failure.
+            string sql = "insert into MT_DynamicPage(DynamicPage_Name,DynamicPage_Text,DynamicPage_Content,DynamicPage_Date,Dykindid,Dynamekey,Dyname_Name)values(@DynamicPage_Name,@DynamicPage_Text,@DynamicPage_Content,getdate(),@Dykindid,@Dynamekey,@Dyname_Name)";
+            try
+            {
+                SqlParameter[] mOjbParam ={
+                    new SqlParameter("@DynamicPage_Name",SqlDbType.VarChar,50),
+                    new SqlParameter("@DynamicPage_Text",SqlDbType.Text),
+                    new SqlParameter("@DynamicPage_Content",SqlDbType.Text),
+                    new SqlParameter("@Dykindid",SqlDbType.Int),
+                    new SqlParameter("@Dynamekey",SqlDbType.NVarChar),
+                    new SqlParameter("@Dyname_Name",SqlDbType.NVarChar)
+                                         };
+                mOjbParam[0].Value = _name;
+                mOjbParam[1].Value = _text ?? "";
+                mOjbParam[2].Value = _content;
+                mOjbParam[3].Value = Util.GetStringToInt32(_kindid);
+                mOjbParam[4].Value = _key ?? "";
+                mOjbParam[5].Value = _dyname ?? "";
+                return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, mOjbParam);
+            }
+            catch
+            {
+                return -1;
+            }
+        }
+
+        //修改动态页(含所属分类、关键字、动态名称)
+        public static int UpdateDynamicPage(string _id, string _name, string _text, string _val, string _kindid, string _key, string _dyname)
+        {
+            // Same checks and date reset as the four-argument overload, and also writes Dykindid,
+            // Dynamekey and Dyname_Name. Returns -1 when a check fails or on any exception.
+            if (!string.IsNullOrEmpty(_name) && !string.IsNullOrEmpty(_val) && !string.IsNullOrEmpty(_id))
+            {
+                try
+                {
+                    SqlParameter[] ps ={
+                        new SqlParameter("@Name",SqlDbType.VarChar),
+                        new SqlParameter("@Text",SqlDbType.Text),
+                        new SqlParameter("@Val",SqlDbType.Text),
+                        new SqlParameter("@Dykindid",SqlDbType.Int),
+                        new SqlParameter("@Dynamekey",SqlDbType.NVarChar),
+                        new SqlParameter("@Dyname_Name",SqlDbType.NVarChar),
+                        new SqlParameter("@ID",SqlDbType.Int)
+                                       };
+                    ps[0].Value = _name;
+                    ps[1].Value = _text ?? "";
+                    ps[2].Value = _val;
+                    ps[3].Value = Util.GetStringToInt32(_kindid);
+                    ps[4].Value = _key ?? "";
+                    ps[5].Value = _dyname ?? "";
+                    ps[6].Value = int.Parse(_id);
+                    return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_DynamicPage set DynamicPage_Name=@Name,DynamicPage_Text=@Text,DynamicPage_Content=@Val,DynamicPage_Date=getdate(),Dykindid=@Dykindid,Dynamekey=@Dynamekey,Dyname_Name=@Dyname_Name where DynamicPage_ID=@ID", ps);
+                }
+                catch
+                {
+                    return -1;
+                }
+            }
+            else
+            {
+                return -1;
+            }
+        }
         #endregion
 
         #region 模板
@@ -453,6 +522,32 @@ namespace PRIRONOR.TemplateAction
             {
                 GetStringData gsd = new GetStringData();
                 _content = gsd.GetResultStr(_content);
+            }
+            return _content;
+        }
+
+        //获取当前方案下指定类型(如 "index"、"Login")默认模板解析后的内容
+        public static string GetAnalysisContents(string _type)
+        {
+            // Like GetAnalysisContent, but the template is picked by its type key alone: the
+            // default template of that Mo_Type under the default scheme. No match or a failing
+            // query gives the empty string.
+            string _content = "";
+            try
+            {
+                string sql = "select Mo_Content from MT_Templates mo ,MT_TemplateProgramme tp where mo.Mo_Tp=tp.TP_ID and tp.TP_IsDefault=1 and mo.Mo_Type=@Mo_Type and mo.Mo_IsDefault=1";
+                object val = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, new SqlParameter("@Mo_Type", _type));
+                if (val != null && val != DBNull.Value)
+                {
+                    _content = val.ToString();
+                }
+            }
+            catch
+            {
+            }
+            if (!string.IsNullOrEmpty(_content))
+            {
+                _content = new GetStringData().GetResultStr(_content);
             }
             return _content;
         }

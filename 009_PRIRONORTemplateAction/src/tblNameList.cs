@@ -300,5 +300,18 @@ public class tblNameList
                  return retStr;
              } 
         #endregion
+
+        #region 获取会员名
+        /// <summary>
+        /// 通过会员ID(MT_User.u_ID)获取会员名，没有该会员时返回空字符串
+        /// </summary>
+        /// <param name="_uid"></param>
+        /// <returns></returns>
+        public static string getusername(int _uid)
+        {
+            object name = PRIRONOR.DBUtility.SqlHelper.ExecuteScalar(PRIRONOR.DBUtility.SqlHelper.ConnectionStringLocalTransaction, System.Data.CommandType.Text, "select top 1 u_Name from MT_User where u_ID=@u_ID", new System.Data.SqlClient.SqlParameter("@u_ID", _uid));
+            return Convert.ToString(name);
+        }
+        #endregion
 }
 }

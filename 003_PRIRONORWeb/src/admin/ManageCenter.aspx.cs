@@ -20,8 +20,6 @@ namespace PRIRONOR.Web.admin
 {
     public partial class ManageCenter : PageBase
     {
-        protected HtmlHead Head1;
-        protected HtmlForm form1;
         protected Label title;
         protected LinkButton goOutBtn;
         protected Label copyname;

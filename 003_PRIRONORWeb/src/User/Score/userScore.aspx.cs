@@ -15,6 +15,8 @@ namespace PRIRONOR.Web.User.Score
     /// </summary>
     public partial class userScore : System.Web.UI.Page
     {
+        protected global::System.Web.UI.WebControls.Label msg;
+        protected global::System.Web.UI.WebControls.Label msgdes;
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -19,6 +19,7 @@ namespace PRIRONOR.Web.admin.Ad
         public string strWhere = "";
         public int pageIndexNow = 1;
         public string ShowPageText = "";
+        protected global::System.Web.UI.WebControls.Repeater adlist;
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -20,6 +20,11 @@ namespace PRIRONOR.Web.admin.AdminUser
         public int user_id;
         public string adminName = string.Empty;
         public string url = string.Empty;
+        protected global::System.Web.UI.WebControls.TextBox adminn;
+        protected global::System.Web.UI.WebControls.TextBox adminRealName;
+        protected global::System.Web.UI.WebControls.RadioButtonList adminSex;
+        protected global::System.Web.UI.WebControls.TextBox adminPassword;
+        protected global::System.Web.UI.WebControls.Label msg;
         protected void Page_Load(object sender, System.EventArgs e)
         {
             #region 获取并处理传递参数
@@ -65,7 +70,7 @@ namespace PRIRONOR.Web.admin.AdminUser
 
 
                     int count;
-                    count = (int)SqlHelper.ExecuteScalar("select count(ID) from MT_admin where ID<>" + Util.GetStringToInt32(Request["adminid"]) + " and username='" + WebUtility.replaceStr(adminn.Text).Replace("'", "''") + "'");
+                    count = (int)PRIRONOR.DBUtility.SqlHelper.ExecuteScalar("select count(ID) from MT_admin where ID<>" + Util.GetStringToInt32(Request["adminid"]) + " and username='" + WebUtility.replaceStr(adminn.Text).Replace("'", "''") + "'");
                     if (count == 0)
                     {
                         #region 绑定数据

@@ -24,6 +24,9 @@ namespace PRIRONOR.Web.admin.Article
         public string action = string.Empty;
         public string caseName = string.Empty;
         public string classname = string.Empty;
+        protected global::System.Web.UI.WebControls.Repeater articles;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden valuelist;
+        protected global::System.Web.UI.WebControls.TextBox keyword;
         /// <summary>
         /// 页面加载事件
         /// </summary>
@@ -379,7 +382,7 @@ namespace PRIRONOR.Web.admin.Article
         {
             if ((!string.IsNullOrEmpty(articleId)) && (!string.IsNullOrEmpty(action)) && (!string.IsNullOrEmpty(typeId)))
             {
-                MT_Article ma = new MT_Article();
+                PRIRONOR.BLL.MT_Article ma = new PRIRONOR.BLL.MT_Article();
                 try
                 {
                     ma.Action_Article(articleId, action, typeId);
@@ -415,7 +418,7 @@ namespace PRIRONOR.Web.admin.Article
                             }
                         }
                     }
-                    MT_Article ma = new MT_Article();
+                    PRIRONOR.BLL.MT_Article ma = new PRIRONOR.BLL.MT_Article();
                     if (ma.Del_Article(articleId) != 1)
                     {
                         alert.show("出现异常！删除失败！");

@@ -18,6 +18,13 @@ namespace PRIRONOR.Web.admin.Class
         public string ClassID = "";
 
         public string channelBar = "";
+        protected global::System.Web.UI.WebControls.TextBox Class_Channel;
+        protected global::System.Web.UI.WebControls.TextBox Class_Kind;
+        protected global::System.Web.UI.WebControls.TextBox Parent_ID;
+        protected global::System.Web.UI.WebControls.TextBox Class_Id;
+        protected global::System.Web.UI.WebControls.TextBox Class_Name;
+        protected global::System.Web.UI.WebControls.Label Class_Depth;
+        protected global::System.Web.UI.WebControls.TextBox Class_Des;
         protected void Page_Load(object sender, EventArgs e)
         {
 

@@ -15,7 +15,7 @@ namespace PRIRONOR.Web.admin.User
     /// <summary>
     /// 用户管理
     /// </summary>
-    public partial class User_Manage : PRIRONOR.Web.PageBase
+    public partial class User_Manage : PRIRONOR.Web.admin.PageBase
     {
         public string strWhere = " u_ID<>0";
         public string keys = "";

@@ -13,7 +13,7 @@ using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.admin.User
 {
-    public partial class userlever_modi : PRIRONOR.Web.PageBase
+    public partial class userlever_modi : PRIRONOR.Web.admin.PageBase
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -17,6 +17,7 @@ namespace RalreVan.Web.admin.Templates
     ///</summary>
     public partial class Mo_Style_Manage :PRIRONOR.Web.admin.PageBase
     {
+        protected global::System.Web.UI.WebControls.Repeater Css_List;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
