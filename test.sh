@@ -1,9 +1,11 @@
 #!/usr/bin/env bash
-# Builds every part and runs the tests under Mono. Run from the repository root: bash test.sh
+# Builds every part, starts the SQL Server stand-in and the site on a fresh database (start.sh),
+# runs the tests under Mono, then stops what it started. Run from the repository root: bash test.sh
 set -eu
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet build PRIRONOR.slnx -nologo -v q
+bash start.sh fresh
+trap 'bash start.sh stop' EXIT
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
 mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee /tmp/xunit-out.txt

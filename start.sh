@@ -1,0 +1,82 @@
+#!/usr/bin/env bash
+# Starts the site at http://127.0.0.1:8080/ : the SQL Server stand-in (stubs/SqlServer, port 14330),
+# fastcgi-mono-server4 serving 003_PRIRONORWeb/src with its built bin/ (port 9000), nginx in front.
+#   bash start.sh          build, then start on the database in run/PRIRONOR.db (made from db/schema.sql when missing)
+#   bash start.sh fresh    the same on a new, empty database
+#   bash start.sh stop     stop all three
+set -eu
+cd "$(dirname "$0")"
+root=$(pwd)
+run=$root/run
+site=$root/003_PRIRONORWeb/src
+
+stop() {
+  [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
+  for p in fastcgi sqlserver; do
+    [ -f "$run/$p.pid" ] && kill "$(cat "$run/$p.pid")" 2>/dev/null || true
+    rm -f "$run/$p.pid"
+  done
+  # fastcgi-mono-server4 is a shell wrapper: end the mono process it started as well
+  pkill -f "fastcgi-mono-server4.exe.*$site" 2>/dev/null || true
+}
+
+wait_port() {
+  for _ in $(seq 1 120); do
+    (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+    sleep 0.5
+  done
+  echo "start.sh: nothing listens on port $1; see $run/*.log" >&2
+  return 1
+}
+
+case "${1:-start}" in
+  stop) stop; exit 0 ;;
+  fresh) stop; rm -f "$run/PRIRONOR.db" ;;
+  start) stop ;;
+  *) echo "usage: bash start.sh [start|fresh|stop]" >&2; exit 2 ;;
+esac
+
+mkdir -p "$run/nginx-tmp"
+dotnet build PRIRONOR.slnx -nologo -v q
+dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
+
+nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 "$run/PRIRONOR.db" db/schema.sql > "$run/sqlserver.log" 2>&1 &
+echo $! > "$run/sqlserver.pid"
+wait_port 14330
+
+export MONO_IOMAP=all
+nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 /printlog=true > "$run/fastcgi.log" 2>&1 &
+echo $! > "$run/fastcgi.pid"
+wait_port 9000
+
+cat > "$run/nginx.conf" <<CONF
+worker_processes 1;
+pid $run/nginx.pid;
+error_log $run/nginx-error.log;
+events { worker_connections 64; }
+http {
+  include /etc/nginx/mime.types;
+  access_log $run/nginx-access.log;
+  client_body_temp_path $run/nginx-tmp;
+  fastcgi_temp_path $run/nginx-tmp;
+  proxy_temp_path $run/nginx-tmp;
+  uwsgi_temp_path $run/nginx-tmp;
+  scgi_temp_path $run/nginx-tmp;
+  client_max_body_size 10m;
+  server {
+    listen 127.0.0.1:8080;
+    root $site;
+    index index.aspx;
+    location / {
+      fastcgi_index index.aspx;
+      fastcgi_pass 127.0.0.1:9000;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+    }
+  }
+}
+CONF
+nginx -c "$run/nginx.conf"
+wait_port 8080
+echo "The site runs at http://127.0.0.1:8080/ (stop it with: bash start.sh stop)"
