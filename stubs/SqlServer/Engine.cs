@@ -52,15 +52,17 @@ namespace SqlServerStandIn
         public Engine(string dbPath, string schemaPath)
         {
             string full = Path.GetFullPath(dbPath);
-            bool fresh = !File.Exists(full) || new FileInfo(full).Length == 0;
             Directory.CreateDirectory(Path.GetDirectoryName(full));
+            if (!File.Exists(full) || new FileInfo(full).Length == 0)
+                foreach (var side in new[] { "-wal", "-shm", "-journal" }) File.Delete(full + side);   // leftovers of a deleted database
             conn = new SqliteConnection("Data Source=" + full + ";Pooling=False");
             conn.Open();
             db = conn.Handle;
             Functions.Register(conn);
-            Exec("PRAGMA journal_mode=WAL");
-            Exec("PRAGMA synchronous=NORMAL");
-            if (!fresh && ScalarLong("SELECT count(*) FROM sqlite_master WHERE type='table'") == 0) fresh = true;
+            // one file on disk (no -wal beside it); no fsync: this is a test database
+            Exec("PRAGMA journal_mode=DELETE");
+            Exec("PRAGMA synchronous=OFF");
+            bool fresh = ScalarLong("SELECT count(*) FROM sqlite_master WHERE type IN ('table','view')") == 0;
             string script = File.ReadAllText(schemaPath);
             var batches = Lexer.SplitGo(script);
             if (fresh)

@@ -45,8 +45,10 @@ namespace SqlServerStandIn
             var list = new List<Stmt>();
             while (ps.p < ps.t.Count)
             {
+                int before = ps.p;
                 var s = ps.Statement();
                 if (s != null) list.Add(s);
+                if (ps.p == before) throw Syntax(ps.t[ps.p].Text);   // nothing consumed: a stray token such as ')'
             }
             return list;
         }
@@ -70,8 +72,10 @@ namespace SqlServerStandIn
                         var b = new BlockStmt();
                         while (Cur != null && !CurIs("END"))
                         {
+                            int before = p;
                             var s = Statement();
                             if (s != null) b.Body.Add(s);
+                            if (p == before) throw Syntax(Cur.Text);
                         }
                         if (Cur == null) throw Syntax("BEGIN");
                         p++;
@@ -317,8 +321,10 @@ namespace SqlServerStandIn
             var body = new List<Stmt>();
             while (Cur != null)
             {
+                int before = p;
                 var st = Statement();
                 if (st != null) body.Add(st);
+                if (p == before) throw Syntax(Cur.Text);
             }
             s.Body = body;
             s.Text = Lexer.Join(t.Skip(start));

@@ -160,7 +160,7 @@ namespace SqlServerStandIn
                     i = j - 1;
                     continue;
                 }
-                if ((u == "INSERT" && next != null && !next.Is("INTO")) || (u == "DELETE" && next != null && !next.Is("FROM")))
+                if (i == 0 && ((u == "INSERT" && next != null && !next.Is("INTO")) || (u == "DELETE" && next != null && !next.Is("FROM"))))
                 {
                     o.Add(t);
                     o.Add(Tok.Word(u == "INSERT" ? "INTO" : "FROM"));
@@ -172,6 +172,7 @@ namespace SqlServerStandIn
                     continue;
                 }
                 if (u == "CURRENT_TIMESTAMP") { o.Add(Tok.Word(Now)); continue; }
+                if (u == "COLLATE" && next != null && next.IsName) { o.Add(t); o.Add(Tok.Word("NOCASE")); i++; continue; }   // text columns are NOCASE already
                 if (call)
                 {
                     int end = MatchParen(src, i + 1);
