@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 
 namespace PRIRONOR.Tests
 {
@@ -42,7 +41,7 @@ namespace PRIRONOR.Tests
             foreach (KeyValuePair<string, string> field in fields)
                 all[field.Key] = field.Value;
             foreach (KeyValuePair<string, string> field in all)
-                body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(field.Key)).Append('=').Append(HttpUtility.UrlEncode(field.Value));
+                body.Append(body.Length == 0 ? "" : "&").Append(System.Uri.EscapeDataString(field.Key)).Append('=').Append(System.Uri.EscapeDataString(field.Value));
             HttpWebRequest request = Request(path, "POST");
             request.ContentType = "application/x-www-form-urlencoded";
             byte[] data = Encoding.UTF8.GetBytes(body.ToString());
@@ -61,7 +60,7 @@ namespace PRIRONOR.Tests
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
-                fields[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
+                fields[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
             return fields;
         }
 
