@@ -1177,7 +1177,7 @@ GO
 -- the sort column; @OrderType: non-zero = descending; @strWhere: a condition without
 -- WHERE, may be empty; @PageIndex starts at 1.
 -- Result set 1: the page's rows. Result set 2: one row, one column: the total count.
--- Page 1 is SELECT TOP n ...; later pages use ORDER BY ... OFFSET k ROWS FETCH NEXT n ROWS ONLY.
+-- The page is read by sp_Data_Page_2 (below), ordered by @fldName.
 CREATE PROCEDURE sp_Data_Page
     @tblName      varchar(255),
     @strGetFields varchar(1000) = '*',
@@ -1188,52 +1188,21 @@ CREATE PROCEDURE sp_Data_Page
     @strWhere     varchar(2000) = ''
 AS
 BEGIN
-    DECLARE @sql varchar(4000)
-    DECLARE @where varchar(2010)
-    DECLARE @order varchar(300)
-    SET @where = ''
-    IF ISNULL(@strWhere, '') <> ''
-    BEGIN
-        SET @where = ' WHERE ' + @strWhere
-    END
-    IF ISNULL(@strGetFields, '') = ''
-    BEGIN
-        SET @strGetFields = '*'
-    END
-    IF ISNULL(@PageSize, 0) < 1
-    BEGIN
-        SET @PageSize = 10
-    END
-    IF ISNULL(@PageIndex, 0) < 1
-    BEGIN
-        SET @PageIndex = 1
-    END
-    SET @order = ''
+    DECLARE @sort varchar(300)
+    SET @sort = ''
     IF ISNULL(@fldName, '') <> ''
     BEGIN
         IF ISNULL(@OrderType, 0) <> 0
         BEGIN
-            SET @order = ' ORDER BY ' + @fldName + ' DESC'
+            SET @sort = @fldName + ' DESC'
         END
         ELSE
         BEGIN
-            SET @order = ' ORDER BY ' + @fldName + ' ASC'
+            SET @sort = @fldName + ' ASC'
         END
     END
-    IF @PageIndex = 1 OR @order = ''
-    BEGIN
-        SET @sql = 'SELECT TOP ' + CAST(@PageSize AS varchar(20)) + ' ' + @strGetFields
-            + ' FROM ' + @tblName + @where + @order
-    END
-    ELSE
-    BEGIN
-        SET @sql = 'SELECT ' + @strGetFields + ' FROM ' + @tblName + @where + @order
-            + ' OFFSET ' + CAST((@PageIndex - 1) * @PageSize AS varchar(20))
-            + ' ROWS FETCH NEXT ' + CAST(@PageSize AS varchar(20)) + ' ROWS ONLY'
-    END
-    EXEC(@sql)
-    SET @sql = 'SELECT COUNT(*) AS Total FROM ' + @tblName + @where
-    EXEC(@sql)
+    EXEC sp_Data_Page_2 @TBLName = @tblName, @PageIndex = @PageIndex, @PageSize = @PageSize,
+        @FLDStr = @strGetFields, @KeyID = @fldName, @WhereStr = @strWhere, @SortStr = @sort
 END
 GO
 
@@ -1247,12 +1216,12 @@ CREATE PROCEDURE sp_Data_Page_2
     @PageSize  int = 10,
     @FLDStr    varchar(1000) = '*',
     @KeyID     varchar(255) = '',
-    @WhereStr  varchar(1000) = '',
+    @WhereStr  varchar(2000) = '',
     @SortStr   varchar(255) = ''
 AS
 BEGIN
     DECLARE @sql varchar(4000)
-    DECLARE @where varchar(1010)
+    DECLARE @where varchar(2010)
     DECLARE @order varchar(300)
     SET @where = ''
     IF ISNULL(@WhereStr, '') <> ''
