@@ -122,7 +122,9 @@ namespace SqlServerStandIn
                 {
                     while (i < n && IsIdentChar(sql[i])) i++;
                     string text = sql.Substring(start, i - start);
-                    list.Add(new Tok(TK.Ident, text, text, space));
+                    // SQL Server ends a number at a letter: "CX_Stat=1where" reads as "1 where"
+                    bool afterNumber = list.Count > 0 && list[list.Count - 1].Kind == TK.Number;
+                    list.Add(new Tok(TK.Ident, text, text, space || afterNumber));
                 }
                 else
                 {

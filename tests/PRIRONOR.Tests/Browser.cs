@@ -6,8 +6,9 @@ using System.Text.RegularExpressions;
 
 namespace PRIRONOR.Tests
 {
-    // Drives the running site (bash start.sh) as a browser would: cookies, redirects and the
-    // hidden fields (view state) that a WebForms page posts back.
+    // Drives the running site (bash start.sh) as a browser would: cookies, redirects, the referring
+    // page, and the fields of the form (view state, text, checked boxes, selections) that a WebForms
+    // page posts back.
     public class Browser
     {
         public const string Site = "http://127.0.0.1:8080/";
@@ -33,11 +34,22 @@ namespace PRIRONOR.Tests
             }
         }
 
-        // Posts the form of the page last read at path, with its hidden fields and the given fields.
+        // Signs in to the administration with the captcha's code from its cookie (or a wrong code).
+        public string SignIn(string name, string password, bool rightCode = true)
+        {
+            string page = Get("admin/Index.aspx");
+            GetBytes("admin/tools/CheckCode.aspx");
+            string code = rightCode ? Cookie("CheckCode") : "00000";
+            return PostBack("admin/Index.aspx", page, new Dictionary<string, string> {
+                { "userloginname", name }, { "userloginpwd", password }, { "txtCheckCode", code.ToLower() },
+                { "login.x", "10" }, { "login.y", "10" } });
+        }
+
+        // Posts the form of the page last read at path, with its fields as shown and the given fields.
         public string PostBack(string path, string page, IDictionary<string, string> fields)
         {
             StringBuilder body = new StringBuilder();
-            Dictionary<string, string> all = HiddenFields(page);
+            Dictionary<string, string> all = FormFields(page);
             foreach (KeyValuePair<string, string> field in fields)
                 all[field.Key] = field.Value;
             foreach (KeyValuePair<string, string> field in all)
@@ -56,12 +68,37 @@ namespace PRIRONOR.Tests
             return cookie == null ? null : cookie.Value;
         }
 
-        private static Dictionary<string, string> HiddenFields(string page)
+        // Click on a server control that posts back through __doPostBack (LinkButton, GridView command).
+        public string PostEvent(string path, string page, string target, string argument = "")
+        {
+            return PostBack(path, page, new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", argument } });
+        }
+
+        private static Dictionary<string, string> FormFields(string page)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
+            foreach (Match m in Regex.Matches(page, "<input[^>]*>"))
+            {
+                string type = Attribute(m.Value, "type") ?? "text", name = Attribute(m.Value, "name");
+                if (name == null || type == "submit" || type == "image" || type == "button" || type == "file") continue;
+                if ((type == "radio" || type == "checkbox") && !m.Value.Contains("checked=")) continue;
+                fields[name] = WebUtility.HtmlDecode(Attribute(m.Value, "value") ?? "on");
+            }
+            foreach (Match m in Regex.Matches(page, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(?:\r?\n)?([^<]*)</textarea>"))
                 fields[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            foreach (Match m in Regex.Matches(page, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                if (!option.Success) option = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
+                if (option.Success) fields[m.Groups[1].Value] = WebUtility.HtmlDecode(option.Groups[1].Value);
+            }
             return fields;
+        }
+
+        private static string Attribute(string tag, string name)
+        {
+            Match m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+            return m.Success ? m.Groups[1].Value : null;
         }
 
         private HttpWebRequest Request(string path, string method)
@@ -70,6 +107,7 @@ namespace PRIRONOR.Tests
             request.Method = method;
             request.CookieContainer = Cookies;
             request.AllowAutoRedirect = true;
+            if (Url != null) request.Referer = Url;
             return request;
         }
 

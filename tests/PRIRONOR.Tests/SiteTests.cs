@@ -7,16 +7,6 @@ namespace PRIRONOR.Tests
     // browser would: the home page, the admin captcha, sign-in, the admin frame and sign-out.
     public class SiteTests
     {
-        private static string SignIn(Browser browser, string password, bool rightCode)
-        {
-            string page = browser.Get("admin/Index.aspx");
-            browser.GetBytes("admin/tools/CheckCode.aspx");
-            string code = rightCode ? browser.Cookie("CheckCode") : "00000";
-            return browser.PostBack("admin/Index.aspx", page, new Dictionary<string, string> {
-                { "userloginname", "admin" }, { "userloginpwd", password }, { "txtCheckCode", code.ToLower() },
-                { "login.x", "10" }, { "login.y", "10" } });
-        }
-
         [Fact]
         public void HomePageShowsTheDefaultTemplateWithTheSiteName()
         {
@@ -38,7 +28,7 @@ namespace PRIRONOR.Tests
         public void AdministratorSignsInSeesTheFrameAndSignsOut()
         {
             Browser browser = new Browser();
-            string frame = SignIn(browser, "admin888", true);
+            string frame = browser.SignIn("admin", "admin888");
             Assert.EndsWith("/admin/ManageCenter.aspx", browser.Url);
             Assert.Contains("PRIRONOR管理系统", frame);
             Assert.Contains("Article/Add_Article.aspx?channelID=3", frame);
@@ -57,9 +47,9 @@ namespace PRIRONOR.Tests
         public void WrongPasswordOrCaptchaIsRefused()
         {
             Browser browser = new Browser();
-            Assert.Contains("对不起！登录失败", SignIn(browser, "admin999", true));
+            Assert.Contains("对不起！登录失败", browser.SignIn("admin", "admin999"));
             Assert.EndsWith("/admin/Index.aspx", browser.Url);
-            Assert.Contains("验证码错误", SignIn(new Browser(), "admin888", false));
+            Assert.Contains("验证码错误", new Browser().SignIn("admin", "admin888", false));
         }
     }
 }

@@ -22,7 +22,22 @@
         <asp:Label ID="title" runat="server"></asp:Label>
         &nbsp;|&nbsp;<asp:LinkButton ID="goOutBtn" runat="server" OnClick="goOutBtn_Click">退出</asp:LinkButton>
     </div>
-    <div id="left"><%= channelMenu %></div>
+    <div id="left"><%= channelMenu %>
+        <div class="menutitle" onclick="SwitchMenu('subsys')">系统管理</div>
+        <ul class="submenu" id="subsys">
+            <li><a href="AdminUser/Admin_Add.aspx" target="rightframe">管理员</a> | <a href="AdminUser/webconfiglist.aspx" target="rightframe">管理员列表</a></li>
+            <li><a href="AdminUser/UpdatePwd.aspx" target="rightframe">修改密码</a> | <a href="Loginlog/LoginLog.aspx" target="rightframe">登录日志</a></li>
+            <li><a href="Config/Config.aspx" target="rightframe">网站配置</a> | <a href="Config/condfiglist.aspx" target="rightframe">配置列表</a></li>
+            <li><a href="CacheAction/CacheAction.aspx" target="rightframe">缓存管理</a> | <a href="Database/BackUpDB.aspx" target="rightframe">数据库备份</a></li>
+            <li><a href="Score/UserScore.aspx" target="rightframe">积分规则</a> | <a href="User/User_RegRead.aspx" target="rightframe">注册协议</a></li>
+        </ul>
+        <div class="menutitle" onclick="SwitchMenu('subpay')">支付与配送</div>
+        <ul class="submenu" id="subpay">
+            <li><a href="PayType/PayType.aspx" target="rightframe">在线支付方式</a> | <a href="PayType/payAD.aspx" target="rightframe">线下支付说明</a></li>
+            <li><a href="PayType/Delivery.aspx" target="rightframe">添加配送方式</a> | <a href="PayType/Delivery_Manage.aspx" target="rightframe">配送方式管理</a></li>
+            <li><a href="Phybution/phyadd.aspx" target="rightframe">添加物流公司</a> | <a href="Phybution/phylist.aspx" target="rightframe">物流公司管理</a></li>
+        </ul>
+    </div>
     <div id="right"><iframe name="rightframe" src="welcome.aspx" width="100%" height="600" frameborder="0"></iframe></div>
     <div id="bottom"><asp:Label ID="copyname" runat="server"></asp:Label></div>
     </form>
