@@ -49,14 +49,42 @@ namespace PRIRONOR.Tests
         public string PostBack(string path, string page, IDictionary<string, string> fields)
         {
             StringBuilder body = new StringBuilder();
+            foreach (KeyValuePair<string, string> field in Fields(page, fields))
+                body.Append(body.Length == 0 ? "" : "&").Append(System.Uri.EscapeDataString(field.Key)).Append('=').Append(System.Uri.EscapeDataString(field.Value));
+            return Send(path, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        // The same as multipart/form-data, with a file (name and bytes) chosen in the file field.
+        public string PostFile(string path, string page, IDictionary<string, string> fields, string fileField, string fileName, byte[] content, string contentType)
+        {
+            string boundary = "----PRIRONORTests" + System.DateTime.Now.Ticks;
+            MemoryStream body = new MemoryStream();
+            foreach (KeyValuePair<string, string> field in Fields(page, fields))
+                Write(body, "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n\r\n" + field.Value + "\r\n");
+            Write(body, "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
+            body.Write(content, 0, content.Length);
+            Write(body, "\r\n--" + boundary + "--\r\n");
+            return Send(path, "multipart/form-data; boundary=" + boundary, body.ToArray());
+        }
+
+        private static void Write(Stream stream, string text)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(text);
+            stream.Write(data, 0, data.Length);
+        }
+
+        private static Dictionary<string, string> Fields(string page, IDictionary<string, string> fields)
+        {
             Dictionary<string, string> all = FormFields(page);
             foreach (KeyValuePair<string, string> field in fields)
                 all[field.Key] = field.Value;
-            foreach (KeyValuePair<string, string> field in all)
-                body.Append(body.Length == 0 ? "" : "&").Append(System.Uri.EscapeDataString(field.Key)).Append('=').Append(System.Uri.EscapeDataString(field.Value));
+            return all;
+        }
+
+        private string Send(string path, string contentType, byte[] data)
+        {
             HttpWebRequest request = Request(path, "POST");
-            request.ContentType = "application/x-www-form-urlencoded";
-            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            request.ContentType = contentType;
             using (Stream stream = request.GetRequestStream())
                 stream.Write(data, 0, data.Length);
             return Read(request);
