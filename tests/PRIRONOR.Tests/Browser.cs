@@ -110,7 +110,7 @@ namespace PRIRONOR.Tests
                 string type = Attribute(m.Value, "type") ?? "text", name = Attribute(m.Value, "name");
                 if (name == null || type == "submit" || type == "image" || type == "button" || type == "file") continue;
                 if ((type == "radio" || type == "checkbox") && !m.Value.Contains("checked=")) continue;
-                fields[name] = WebUtility.HtmlDecode(Attribute(m.Value, "value") ?? "on");
+                fields[name] = WebUtility.HtmlDecode(Attribute(m.Value, "value") ?? (type == "checkbox" || type == "radio" ? "on" : ""));
             }
             foreach (Match m in Regex.Matches(page, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(?:\r?\n)?([^<]*)</textarea>"))
                 fields[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
