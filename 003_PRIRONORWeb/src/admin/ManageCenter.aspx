@@ -37,6 +37,17 @@
             <li><a href="PayType/Delivery.aspx" target="rightframe">添加配送方式</a> | <a href="PayType/Delivery_Manage.aspx" target="rightframe">配送方式管理</a></li>
             <li><a href="Phybution/phyadd.aspx" target="rightframe">添加物流公司</a> | <a href="Phybution/phylist.aspx" target="rightframe">物流公司管理</a></li>
         </ul>
+        <div class="menutitle" onclick="SwitchMenu('subcontent')">频道与内容</div>
+        <ul class="submenu" id="subcontent">
+            <li><a href="InforChannel/ChannelAnd.aspx" target="rightframe">添加频道</a> | <a href="InforChannel/ChannelManage.aspx" target="rightframe">频道管理</a></li>
+            <li><a href="about/aboutclass.aspx" target="rightframe">添加关于我们类别</a> | <a href="about/aboutclasslist.aspx?channelID=6" target="rightframe">类别列表</a></li>
+            <li><a href="about/addabout.aspx" target="rightframe">添加关于我们</a> | <a href="about/abouts.aspx" target="rightframe">关于我们管理</a></li>
+            <li><a href="Notice/Notice_Add.aspx" target="rightframe">添加公告</a> | <a href="Notice/Notice_Manage.aspx" target="rightframe">公告管理</a></li>
+            <li><a href="Msg/Msg_Manage.aspx?flag=0" target="rightframe">未回复留言</a> | <a href="Msg/Msg_Manage.aspx?flag=1" target="rightframe">已回复留言</a></li>
+            <li><a href="FriendLink/Link_Add.aspx" target="rightframe">添加友情链接</a></li>
+            <li><a href="Ad/Ad_Add.aspx" target="rightframe">添加广告</a> | <a href="Ad/ad_Manage.aspx" target="rightframe">广告管理</a> | <a href="Ad/Ad_Pic.aspx" target="rightframe">广告图片</a></li>
+            <li><a href="Ad/addads_scroll.aspx" target="rightframe">添加滚动广告</a></li>
+        </ul>
     </div>
     <div id="right"><iframe name="rightframe" src="welcome.aspx" width="100%" height="600" frameborder="0"></iframe></div>
     <div id="bottom"><asp:Label ID="copyname" runat="server"></asp:Label></div>

@@ -100,7 +100,7 @@ namespace PRIRONOR.Web.admin.Article
                 int _counts = Convert.ToInt32(DBUtility.SqlHelper.ExecuteScalar(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql));
                 if (_counts == 0)
                 {
-                    PRIRONOR.Common.alert.showAndGo("对不起!目前暂无任何频道存在，请先添加频道后再添加信息！", "InforChannel/ChannelAnd.aspx");
+                    PRIRONOR.Common.alert.showAndGo("对不起!目前暂无任何频道存在，请先添加频道后再添加信息！", "../InforChannel/ChannelAnd.aspx");
                 }
                 else
                 {

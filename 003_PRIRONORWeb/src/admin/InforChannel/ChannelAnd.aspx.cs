@@ -90,7 +90,7 @@ namespace PRIRONOR.Web.admin.InforChannel
 					DirectoryInfo DirectoryInfo_Channel = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Channel/"));
 					foreach(DirectoryInfo _DirectoryInfo in DirectoryInfo_Channel.GetDirectories())
 					{
-						if(_Folder==_DirectoryInfo.ToString())
+						if(_Folder==_DirectoryInfo.Name)
 						{
 							ClientScript.RegisterStartupScript(this.GetType(),"error","alert('文件夹名称已经存在！');",true);
 							return ;

@@ -61,7 +61,7 @@ namespace PRIRONOR.Web.admin.Msg
                 int rst = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, _parm);
                 if (rst > -1)
                 {
-                    alert.showAndGo("回复成功！", "msg_Manage.aspx?flag=" + Request["flag"]);
+                    alert.showAndGo("回复成功！", "Msg_Manage.aspx?flag=" + Request["flag"]);
                 }
             }
         }

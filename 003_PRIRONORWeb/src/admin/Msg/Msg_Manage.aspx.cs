@@ -93,7 +93,7 @@ namespace PRIRONOR.Web.admin.Msg
               Pager objPage = new Pager();
               msglist.DataSource = objPage.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Msg", "*", "msg_ID", 4, pageIndexNow, 1, Where);
               msglist.DataBind();
-              ShowPageText = objPage.PageText("msg_Manage.aspx?flag=" + Request["flag"]);
+              ShowPageText = objPage.PageText("Msg_Manage.aspx?flag=" + Request["flag"]);
          }
 
     }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" %><%= PRIRONOR.TemplateAction.TemplateDo.getCT(PRIRONOR.TemplateAction.TemplateDo.GetUrlChannel(Request.Path), "index") %>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Article_Pic.aspx.cs" Inherits="PRIRONOR.Web.admin.Article.Article_Pic" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>缩略图管理</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <%= showContent %>
+    <div><%= showPageText %></div>
+    </form>
+</body>
+</html>

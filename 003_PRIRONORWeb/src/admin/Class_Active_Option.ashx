@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="PRIRONOR.Web.admin.Class_Active_Option" %>
