@@ -1359,23 +1359,26 @@ GO
 -- (Mo_Channel, Mo_Type) pair the pages ask for: (1,1) home page; (2,1) header,
 -- (2,2) footer, (2,3) left column; (4,1) and (4,2) guestbook; (7,1) registration,
 -- (7,2) registration terms, (7,3) member login.
+-- The home page, header, footer and left column link the front pages (the labels <!-->[*class*]...
+-- and [*notice*] list rows through web.config's table aliases); the guestbook (4,1) lists the
+-- published messages (msg_Flag=1) and posts its form to /Msg/MsgAction.ashx, (4,2) pages them.
 SET IDENTITY_INSERT MT_TemplateProgramme ON
 GO
 INSERT INTO MT_TemplateProgramme (TP_ID, TP_Name, TP_Des, TP_IsDefault) VALUES (1, '默认方案', '默认模板方案', 1)
 GO
 SET IDENTITY_INSERT MT_TemplateProgramme OFF
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('首页', 1, 1, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>[$WebName$]</title></head><body><div class="index">[$WebName$]</div><div class="foot">[$WebCopyRight$]</div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('首页', 1, 1, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>[$WebName$]</title></head><body><div class="index">[$WebName$]</div><div class="nav"><a href="/Product/Pro.aspx">产品中心</a> <a href="/Product/Product.aspx">耗材</a> <a href="/Product/PrintBrand.aspx">打印机</a> <a href="/Product/ColorPro.aspx?kindname=色带">色带</a> <a href="/Channel/news/news.aspx">新闻中心</a> <a href="/Channel/help/main.aspx">帮助中心</a> <a href="/Msg/index.aspx">在线留言</a></div><div class="foot">[$WebCopyRight$]</div></body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页头', 1, 2, 1, '<div class="head">PRIRONOR</div>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页头', 1, 2, 1, '<div class="head"><a href="/">[$WebName$]</a> <a href="/Product/Pro.aspx">产品中心</a> <a href="/Product/Product.aspx">耗材</a> <a href="/Product/PrintBrand.aspx">打印机</a> <a href="/Product/ColorPro.aspx?kindname=色带">色带</a> <a href="/Channel/news/news.aspx">新闻中心</a> <a href="/Channel/help/main.aspx">帮助中心</a> <a href="/Msg/index.aspx">在线留言</a></div>[$WebCloseAndOpenMsg$]', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页脚', 1, 2, 2, '<div class="foot">Copyright PRIRONOR</div>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页脚', 1, 2, 2, '<div class="foot"><!-->[*class*]{10 where(|channel|=6) order<|id|>}<a href="/Channel/about/info.aspx?adclassid=[id]">[name]</a> </!-->[$WebCopyRight$]</div>[$WebCounter$]', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('左栏', 1, 2, 3, '<div class="left"></div>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('左栏', 1, 2, 3, '<div class="left"><ul><!-->[*class*]{20 where(|channel|=5) order<|id|>}<li><a href="/Product/Pro.aspx?classid=[id]&kindname=[name]">[name]</a></li></!--></ul><ul><!-->[*class*]{20 where(|channel|=1) order<|id|>}<li><a href="/Product/SProduct.aspx?classid=[id]&kindname=[name]">[name]</a></li></!--></ul><ul><!-->[*notice*]{5 order<|id| desc>}<li><a href="/Channel/service/info.aspx?notice=[id]">[title]</a></li></!--></ul></div>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('留言首页', 1, 4, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>留言</title></head><body><div class="msg"></div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('留言首页', 1, 4, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>在线留言</title></head><body><div class="msg"><a href="/">[$WebName$]</a> <a href="/Msg/Msg.aspx">全部留言</a><!-->[*msg*]{10 where(|flag|=1) order<|id| desc>}<dl><dt>[title] - [name] [time]</dt><dd>[content]</dd><dd>回复：[reply]</dd></dl></!--><form action="/Msg/MsgAction.ashx" method="post">姓名 <input type="text" name="Name" maxlength="10" /> 邮箱 <input type="text" name="Email" maxlength="50" /> 标题 <input type="text" name="Title" maxlength="25" /> 内容 <textarea name="content"></textarea> <input type="submit" value="发表留言" /></form></div></body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('留言列表', 1, 4, 2, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>留言列表</title></head><body><div class="msglist"></div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('留言列表', 1, 4, 2, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>留言列表</title></head><body><div class="msglist"><a href="/">[$WebName$]</a> <a href="/Msg/index.aspx">发表留言</a><!-->[*msg*]{where(|flag|=1) order<|id| desc>}<dl><dt>[title] - [name] [time]</dt><dd>[content]</dd><dd>回复：[reply]</dd></dl><page><pager(10,0)></page></!--></div></body></html>', 1)
 GO
 INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('会员注册', 1, 7, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>会员注册</title></head><body><div class="reg"></div></body></html>', 1)
 GO

@@ -250,7 +250,7 @@ namespace PRIRONOR.Web
             StringBuilder sb = new StringBuilder();
             while (dr.Read())
             {
-                sb.Append(dr.GetString(1)).Append("-").Append(dr.GetString(2)).Append("-").Append(HttpContext.Current.Application["webInstallDir"].ToString() + "Channel/news/info.aspx?id="+dr[0].ToString()).Append("|");
+                sb.Append(dr.GetString(1)).Append("-").Append(dr.GetString(2)).Append("-").Append(HttpContext.Current.Application["webInstallDir"].ToString() + "Channel/news/info.aspx?artid="+dr[0].ToString()).Append("|");
             }
             dr.Close();
             return sb.ToString().TrimEnd('|');

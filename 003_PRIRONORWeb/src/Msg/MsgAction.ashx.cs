@@ -23,7 +23,7 @@ namespace PRIRONOR.Web.Msg
     {
         public void ProcessRequest(HttpContext context)
         {
-            context.Response.ContentType = "text/plain";
+            context.Response.ContentType = "text/html";
             string name = WebUtility.replaceStr(context.Request["Name"]);
             string email = WebUtility.replaceTextareaStr(context.Request["Email"]);
             string title = WebUtility.replaceStr(context.Request["Title"]);

@@ -117,7 +117,16 @@ namespace PRIRONOR.Web.Product {
                         price = reader["pro_price"].ToString();
                         protype = reader["pro_type"].ToString();
                         brand = reader["pro_brandName"].ToString();
-
+                        //浏览记录：httphandler/ShowPro.ashx 读取的 showpro Cookie(同 ProInfo.2.aspx.cs)
+                        string ck = TemplateAction.Util.GetCookie("showpro");
+                        if (string.IsNullOrEmpty(ck))
+                        {
+                            TemplateAction.Util.SetULoginCookie("showpro", reader["pro_id"].ToString());
+                        }
+                        else if (!("," + ck + ",").Contains("," + reader["pro_id"] + ","))
+                        {
+                            TemplateAction.Util.SetULoginCookie("showpro", ck + "," + reader["pro_id"]);
+                        }
 
                         if (reader["status"].ToString() == "有" && reader["pro_vipprice"].ToString() != "0.00")
                         {

@@ -311,6 +311,25 @@ namespace PRIRONOR.Web.Product
         }
         #endregion
 
+        #region 商品图片(SProduct.2.aspx.cs 的 GetPic；本页的 pid 是打印机下拉框)
+        public string GetPic()
+        {
+            System.Text.StringBuilder Str = new System.Text.StringBuilder();
+            if (!string.IsNullOrEmpty(Request["pid"]))
+            {
+                int proid = Util.GetStringToInt32(Server.UrlDecode(Request["pid"].ToString()));
+                using (SqlDataReader dr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where proid=" + proid))
+                {
+                    while (dr.Read())
+                    {
+                        Str.Append("<li><a href='/" + dr[0].ToString() + "'><img height='74' width='74' src='/" + dr[0].ToString() + "'></a></li>");
+                    }
+                }
+            }
+            return Str.ToString();
+        }
+        #endregion
+
         #region 获取类别
         public string GetKindName(string _id)
         {

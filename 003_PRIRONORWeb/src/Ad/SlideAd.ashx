@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="SlideAd.ashx.cs" Class="PRIRONOR.Web.Ad.SlideAd" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="MsgAction.ashx.cs" Class="PRIRONOR.Web.Msg.MsgAction" %>

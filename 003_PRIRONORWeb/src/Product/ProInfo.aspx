@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ProInfo.aspx.cs" Inherits="PRIRONOR.Web.Product.ProInfo" %>
+<%@ Register Src="~/controls/allHead.ascx" TagName="allHead" TagPrefix="uc1" %>
+<%@ Register Src="~/controls/Left.ascx" TagName="Left" TagPrefix="uc1" %>
+<%@ Register Src="~/controls/allBottom.ascx" TagName="allBottom" TagPrefix="uc1" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>商品信息</title>
+</head>
+<body>
+    <uc1:allHead ID="allHead1" runat="server" />
+    <uc1:Left ID="Left1" runat="server" />
+    <h1><%= protype %></h1>
+    <p><img src="<%= picpath %>" alt="<%= protype %>" /> <a href="SProduct.aspx?pid=<%= Server.UrlEncode(Request["id"]) %>">商品图片</a></p>
+    <%= proinfo %>
+    <p>品牌：<%= brand %> 市场价：<%= vipprice %> 商城价：<%= price %> <%= buygo %> <%= favhref %></p>
+    <div><%= prodes %></div>
+    <uc1:allBottom ID="allBottom1" runat="server" />
+</body>
+</html>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="Commentary.ashx.cs" Class="PRIRONOR.Web.httphandler.Commentary" %>

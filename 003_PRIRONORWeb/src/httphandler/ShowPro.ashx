@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="ShowPro.ashx.cs" Class="PRIRONOR.Web.httphandler.ShowPro" %>

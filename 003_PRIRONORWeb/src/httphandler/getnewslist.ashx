@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="getnewslist.ashx.cs" Class="PRIRONOR.Web.httphandler.getnewslist" %>

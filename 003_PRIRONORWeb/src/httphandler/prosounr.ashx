@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="prosounr.ashx.cs" Class="PRIRONOR.Web.httphandler.prosounr" %>

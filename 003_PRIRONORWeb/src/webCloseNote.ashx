@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="webCloseNote.ashx.cs" Class="PRIRONOR.Web.webCloseNote" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="webOpenClose.ashx.cs" Class="PRIRONOR.Web.webOpenClose" %>
