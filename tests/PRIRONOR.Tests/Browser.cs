@@ -27,7 +27,7 @@ namespace PRIRONOR.Tests
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             using (MemoryStream bytes = new MemoryStream())
             {
-                Url = response.ResponseUri.ToString();
+                Url = response.ResponseUri.AbsoluteUri;
                 ContentType = response.ContentType;
                 response.GetResponseStream().CopyTo(bytes);
                 return bytes.ToArray();
@@ -147,7 +147,7 @@ namespace PRIRONOR.Tests
             using (response)
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
-                Url = response.ResponseUri.ToString();
+                Url = response.ResponseUri.AbsoluteUri;
                 ContentType = response.ContentType;
                 return reader.ReadToEnd();
             }
