@@ -37,6 +37,8 @@ case "${1:-start}" in
 esac
 
 mkdir -p "$run/nginx-tmp" "$site/App_Data"
+# where the admin pages put uploaded pictures and the generated Js/TradeClass.js
+mkdir -p "$site/UpFile/propic" "$site/ArtUploadPic" "$site/Js"
 dotnet build PRIRONOR.slnx -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 

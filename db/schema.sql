@@ -117,7 +117,7 @@ CREATE TABLE Class (
     Class_Des    nvarchar(1000) NULL,
     Channel_ID   int            NOT NULL DEFAULT 0,
     mt_order     int            NOT NULL DEFAULT 0,
-    Class_typeid int            NULL
+    Class_typeid int            NOT NULL DEFAULT 0
 )
 GO
 

@@ -37,6 +37,16 @@
             <li><a href="PayType/Delivery.aspx" target="rightframe">添加配送方式</a> | <a href="PayType/Delivery_Manage.aspx" target="rightframe">配送方式管理</a></li>
             <li><a href="Phybution/phyadd.aspx" target="rightframe">添加物流公司</a> | <a href="Phybution/phylist.aspx" target="rightframe">物流公司管理</a></li>
         </ul>
+        <div class="menutitle" onclick="SwitchMenu('subpro')">商品管理</div>
+        <ul class="submenu" id="subpro">
+            <li><a href="Pro/Pro_Add.aspx" target="rightframe">添加商品</a> | <a href="Pro/Pro_Manage.aspx" target="rightframe">商品管理</a></li>
+            <li><a href="Pro/Pro_Manageso.aspx" target="rightframe">积分商品</a> | <a href="Pro/ProType_Modify.aspx?tid=1" target="rightframe">商品类型</a></li>
+            <li><a href="Class/Channel_Class_Add.aspx?channelID=5" target="rightframe">添加商品分类</a> | <a href="Class/Channel_Class_Manage.aspx?channelID=5" target="rightframe">商品分类管理</a></li>
+            <li><a href="Pro/addspec.aspx" target="rightframe">添加规格</a> | <a href="Pro/speclist.aspx" target="rightframe">规格管理</a></li>
+            <li><a href="Brand/Trade_Class_Add.aspx" target="rightframe">添加行业分类</a> | <a href="Brand/Trade_Info.aspx" target="rightframe">行业分类管理</a></li>
+            <li><a href="Brand/Trade_Class_Sec.aspx" target="rightframe">添加打印机品牌</a> | <a href="Brand/Trade_Info_Sec.aspx" target="rightframe">打印机品牌管理</a></li>
+            <li><a href="Score/prokeyseach.aspx" target="rightframe">添加热门搜索</a> | <a href="Score/prokeylist.aspx" target="rightframe">热门搜索管理</a></li>
+        </ul>
     </div>
     <div id="right"><iframe name="rightframe" src="welcome.aspx" width="100%" height="600" frameborder="0"></iframe></div>
     <div id="bottom"><asp:Label ID="copyname" runat="server"></asp:Label></div>
