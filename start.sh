@@ -36,7 +36,9 @@ case "${1:-start}" in
   *) echo "usage: bash start.sh [start|fresh|stop]" >&2; exit 2 ;;
 esac
 
-mkdir -p "$run/nginx-tmp" "$site/App_Data" "$site/ArtUploadPic" "$site/AdPic"
+mkdir -p "$run/nginx-tmp" "$site/App_Data"
+# where the admin pages put uploaded pictures and the generated Js/TradeClass.js
+mkdir -p "$site/UpFile/propic" "$site/ArtUploadPic" "$site/AdPic" "$site/Js"
 dotnet build PRIRONOR.slnx -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 
