@@ -13,6 +13,8 @@ namespace PRIRONOR.Web.User
         {
             context.Response.ContentType = "text/plain";
             Cookie.delCookie(0);
+            PRIRONOR.TemplateAction.Util.ClearCookie("userid");
+            PRIRONOR.TemplateAction.Util.ClearCookie("username");
             context.Response.Redirect(context.Application["webInstallDir"].ToString() + "User/Login.aspx");
         }
 

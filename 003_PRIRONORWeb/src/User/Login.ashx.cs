@@ -46,6 +46,8 @@ namespace PRIRONOR.Web.User
                     uid = Rea["u_ID"].ToString();
                     //写Cookie
                     Cookie.setCookie(0, _uName, uid);
+                    PRIRONOR.TemplateAction.Util.SetCookie("username", _uName, 24 * 60);
+                    PRIRONOR.TemplateAction.Util.SetCookie("userid", uid, 24 * 60);
 
                     //写入登入时间及 次数
                     try

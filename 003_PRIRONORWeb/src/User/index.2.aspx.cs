@@ -75,6 +75,8 @@ namespace PRIRONOR.Web.User
         protected void goout_Click(object sender, EventArgs e)
         {
             PRIRONOR.BLL.Cookie.delCookie(0);
+            PRIRONOR.TemplateAction.Util.ClearCookie("userid");
+            PRIRONOR.TemplateAction.Util.ClearCookie("username");
             Response.Redirect("/User/Login.html?url=" + Request.RawUrl.ToString());
         }
         public void Exit()
@@ -83,6 +85,7 @@ namespace PRIRONOR.Web.User
 
             PRIRONOR.TemplateAction.Util.ClearCookie("userid");
             PRIRONOR.TemplateAction.Util.ClearCookie("username");
+            PRIRONOR.BLL.Cookie.delCookie(0);
             Response.Redirect("/");
 
 

@@ -43,6 +43,7 @@ namespace PRIRONOR.Web.User
         {
             Util.ClearCookie("userid");
             Util.ClearCookie("username");
+            PRIRONOR.BLL.Cookie.delCookie(0);
             Response.Redirect("/");
         }
         protected void exitbtn_Click(object sender, EventArgs e)
