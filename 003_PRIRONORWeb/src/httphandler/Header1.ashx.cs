@@ -40,7 +40,7 @@ namespace PRIRONOR.Web.httphandler {
                             if (allcount == 0) {
                                 context.Response.Write("提示：请购买后再评论！");
                             } else {
-                                if (string.Compare(Util.GetCookie("ULVCode"), code_v, true) != 0) {
+                                if (string.Compare(Util.GetCookie("CheckCode"), code_v, true) != 0) {
                                     context.Response.Write("提示：验证码错误");
                                 } else {
                                     int userid = Util.GetStringToInt32(Util.GetCookie("userid"));

@@ -34,7 +34,7 @@ namespace PRIRONOR.Web.httphandler
                         }
                         else if (context.Request["type"] == "1")
                         {
-                            context.Response.Write(FileAccessHelper.IsRegOfUserEmail(Util.ClearUnSafeString(context.Request["val"], @"[^a-zA-Z0-9_-@\.]")));
+                            context.Response.Write(FileAccessHelper.IsRegOfUserEmail(Util.ClearUnSafeString(context.Request["val"], @"[^a-zA-Z0-9_\-@\.]")));
                         }
                     }
                     else
