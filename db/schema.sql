@@ -1377,11 +1377,34 @@ INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_Is
 GO
 INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('留言列表', 1, 4, 2, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>留言列表</title></head><body><div class="msglist"></div></body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('会员注册', 1, 7, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>会员注册</title></head><body><div class="reg"></div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('会员注册', 1, 7, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>会员注册</title></head><body><form method="post" action="/User/Reg_Action.ashx"><table>
+<tr><td>用户名：</td><td><input type="text" name="uName" maxlength="20" onblur="regCheck(this, 0)" /> <span id="uName_msg"></span></td></tr>
+<tr><td>密码：</td><td><input type="password" name="uPass" maxlength="20" /></td></tr>
+<tr><td>电子邮箱：</td><td><input type="text" name="uEmail" maxlength="50" onblur="regCheck(this, 1)" /> <span id="uEmail_msg"></span></td></tr>
+<tr><td>性别：</td><td><input type="radio" name="uSex" value="男" checked="checked" />男 <input type="radio" name="uSex" value="女" />女</td></tr>
+<tr><td>真实姓名：</td><td><input type="text" name="uRName" maxlength="16" /></td></tr>
+<tr><td>电话：</td><td><input type="text" name="uTel" maxlength="25" /></td></tr>
+<tr><td>地址：</td><td><input type="text" name="uAddr" maxlength="100" /></td></tr>
+<tr><td>密码提示问题：</td><td><input type="text" name="upassquestion" maxlength="30" /></td></tr>
+<tr><td>密码提示答案：</td><td><input type="text" name="ukey" maxlength="30" /></td></tr>
+<tr><td></td><td><input type="submit" value="注册" /></td></tr>
+</table></form>
+<script type="text/javascript">function regCheck(box, type) { var x = new XMLHttpRequest(); x.open("POST", "/httphandler/getNameEmail.ashx"); x.setRequestHeader("Content-Type", "application/x-www-form-urlencoded"); x.onload = function () { document.getElementById(box.name + "_msg").innerHTML = x.responseText == "0" ? "可以使用" : "已被使用"; }; x.send("val=" + encodeURIComponent(box.value) + "&par=reg&type=" + type); }</script>
+</body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('注册条款', 1, 7, 2, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>注册条款</title></head><body><div class="regread"></div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('注册条款', 1, 7, 2, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>注册条款</title></head><body><div class="regread">欢迎注册成为本站会员。注册即表示您同意遵守国家法律法规和本站的各项规定，妥善保管自己的帐号和密码。</div>
+<form method="get" action="/User/Reg.aspx"><input type="hidden" name="action" value="1" /><input type="submit" value="同意条款，继续注册" /></form>
+</body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('会员登录', 1, 7, 3, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>会员登录</title></head><body><div class="login"></div></body></html>', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('会员登录', 1, 7, 3, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>会员登录</title></head><body><div id="loginState"></div>
+<form method="post" action="/User/Login.ashx"><table>
+<tr><td>用户名：</td><td><input type="text" name="txtUserName" maxlength="20" /></td></tr>
+<tr><td>密码：</td><td><input type="password" name="txtPwd" maxlength="20" /></td></tr>
+<tr><td></td><td><input type="submit" value="登录" /></td></tr>
+</table></form>
+<p><a href="/User/RegRead.aspx">免费注册</a> <a href="/User/GetPass.aspx">忘记密码</a> <a href="/User/index.aspx">会员中心</a></p>
+<script type="text/javascript">var x = new XMLHttpRequest(); x.open("GET", "/httphandler/topName.ashx"); x.onload = function () { if (x.responseText != "") document.getElementById("loginState").innerHTML = x.responseText + "您好，您已登录！<a href=\"/User/index.aspx\">会员中心</a> <a href=\"/User/Exit.ashx\">退出</a>"; }; x.send();</script>
+</body></html>', 1)
 GO
 
 -- The default member grade (id 1 = MT_User.u_grade's default), full price.

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ProInfo.aspx.cs" Inherits="PRIRONOR.Web.Product.ProInfo" %>
+<%@ Register Src="~/controls/allHead.ascx" TagName="allHead" TagPrefix="uc1" %>
+<%@ Register Src="~/controls/Left.ascx" TagName="Left" TagPrefix="uc1" %>
+<%@ Register Src="~/controls/allBottom.ascx" TagName="allBottom" TagPrefix="uc1" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>商品信息</title>
+</head>
+<body>
+    <uc1:allHead ID="allHead1" runat="server" />
+    <uc1:Left ID="Left1" runat="server" />
+    <p><img src="<%= picpath %>" alt="<%= protype %>" /></p>
+    <%= proinfo %>
+    <p>市场价：<%= price %> 元　会员价：<%= vipprice %> 元</p>
+    <form method="get" action="/Shopping/Cart.aspx">
+        <input type="hidden" name="productID" value="<%= Server.HtmlEncode(Request["id"]) %>" />
+        <input type="hidden" name="productName" value="<%= Server.HtmlEncode(protype) %>" />
+        <input type="hidden" name="productVipPrice" value="<%= vipprice %>" />
+        <input type="hidden" name="brand" value="<%= Server.HtmlEncode(brand) %>" />
+        数量：<input type="text" name="productSum" value="1" size="3" /> <%= buygo %>
+    </form>
+    <p><a href="ProInfo.aspx?id=<%= Server.UrlEncode(Request["id"]) %>&amp;pid=<%= Server.UrlEncode(Request["id"]) %>&amp;pname=<%= Server.UrlEncode(protype) %>&amp;price=<%= price %>&amp;vipprice=<%= vipprice %>">加入收藏夹</a></p>
+    <div><%= prodes %></div>
+    <uc1:allBottom ID="allBottom1" runat="server" />
+</body>
+</html>

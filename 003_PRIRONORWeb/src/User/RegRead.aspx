@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="RegRead.aspx.cs" Inherits="PRIRONOR.Web.User.RegRead" %>
