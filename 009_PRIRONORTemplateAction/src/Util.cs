@@ -244,10 +244,14 @@ namespace PRIRONOR.TemplateAction
         }
 
         /// <summary>
-        /// AES 加密字符串(UTF-8)，返回 Base64(随机 IV + 密文)，用于写入 Cookie 前加密
+        /// AES 加密字符串(UTF-8)，返回 Base64(随机 IV + 密文)，用于写入 Cookie 前加密；空字符串仍为空(空购物车的 Cookie 为空)
         /// </summary>
         public static string GetEncryptString(string _str)
         {
+            if (string.IsNullOrEmpty(_str))
+            {
+                return string.Empty;
+            }
             byte[] data = Encoding.UTF8.GetBytes(_str ?? "");
             using (Aes aes = CreateAes())
             {
