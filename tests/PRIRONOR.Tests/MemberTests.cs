@@ -1,0 +1,407 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using PRIRONOR.DBUtility;
+using Xunit;
+
+namespace PRIRONOR.Tests
+{
+    // Member registration, sign-in and member centre, a member's product actions, carts, checkout and
+    // orders, used as a visitor would on the site that test.sh starts with a fresh database. Products
+    // are setup rows (their admin pages are another area's).
+    public class MemberTests
+    {
+        private static int AddProduct(string name, string price, int score = 0)
+        {
+            SqlHelper.ExecuteNonQuery("insert into MT_Pro(pro_type, pro_brandName, pro_vipprice, pro_price, Stock, status, protypeid, score, proLiit) values('" + name + "', 'Brand', " + price + ", " + price + ", 100, 1, 1, " + score + ", 5)");
+            return (int)SqlHelper.ExecuteScalar("select max(pro_id) from MT_Pro where pro_type='" + name + "'");
+        }
+
+        private static int UserId(string name)
+        {
+            return (int)SqlHelper.ExecuteScalar("select u_ID from MT_User where u_Name='" + name + "'");
+        }
+
+        private static string Register(Browser browser, string name, string password, string email = null)
+        {
+            string form = browser.Get("User/Reg.aspx?action=1");
+            return browser.PostBack("User/Reg_Action.ashx", form, new Dictionary<string, string> {
+                { "uName", name }, { "uPass", password }, { "uEmail", email ?? name + "@test.org" }, { "uRName", "R" + name },
+                { "uTel", "123" }, { "uAddr", "Road 1" }, { "upassquestion", "pet" }, { "ukey", "cat" } });
+        }
+
+        private static string SignIn(Browser browser, string name, string password)
+        {
+            string form = browser.Get("User/Login.aspx");
+            return browser.PostBack("User/Login.ashx", form, new Dictionary<string, string> { { "txtUserName", name }, { "txtPwd", password } });
+        }
+
+        private static Browser Member(string name, string password = "pw123")
+        {
+            Browser browser = new Browser();
+            Register(browser, name, password);
+            SignIn(browser, name, password);
+            return browser;
+        }
+
+        private static bool SignedIn(Browser browser)
+        {
+            return browser.Get("User/loginShow.ashx") == "1";
+        }
+
+        // The product page's buy button: the cart page shows the session cart in its frame with the same query.
+        private static string Buy(Browser browser, int product, string name, string price, int sum)
+        {
+            string cart = browser.Get("Shopping/Cart.aspx?productID=" + product + "&productName=" + name + "&productSum=" + sum + "&productVipPrice=" + price + "&brand=B");
+            return browser.Get("Shopping/" + System.Net.WebUtility.HtmlDecode(Regex.Match(cart, "<iframe[^>]*src=\"([^\"]*)\"").Groups[1].Value));
+        }
+
+        private static string ConfirmConsignee(Browser browser, Dictionary<string, string> fields)
+        {
+            string page = browser.Get("Shopping/CheckBuy.aspx");
+            fields["modiBtn"] = "确认收货人信息";
+            return browser.PostBack("Shopping/CheckBuy.aspx", page, fields);
+        }
+
+        // Checks out the session cart; returns the order number that BuyOrder.aspx shows.
+        private static string PlaceOrder(Browser browser, Dictionary<string, string> consignee)
+        {
+            string confirm = ConfirmConsignee(browser, consignee);
+            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "3" }, { "orderGo", "提交订单" } });
+            Assert.Contains("/Shopping/BuyOrder.aspx?un=", browser.Url);
+            return Regex.Match(done, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+        }
+
+        // --- registration and sign-in
+
+        [Fact]
+        public void TermsLeadToTheRegistrationForm()
+        {
+            Browser browser = new Browser();
+            string terms = browser.Get("User/Reg.aspx");
+            Assert.EndsWith("/User/RegRead.aspx", browser.Url);
+            Assert.Contains("<form method=\"get\" action=\"/User/Reg.aspx\"><input type=\"hidden\" name=\"action\" value=\"1\" />", terms);
+            string form = browser.Get("User/Reg.aspx?action=1");
+            Assert.Contains("action=\"/User/Reg_Action.ashx\"", form);
+            Assert.Contains("name=\"upassquestion\"", form);
+        }
+
+        [Fact]
+        public void MemberRegistersOnceUnderAName()
+        {
+            Browser browser = new Browser();
+            Assert.Contains("注册成功", Register(browser, "reg1", "pw1"));
+            Assert.Contains("该登录帐号已经被人使用", Register(browser, "reg1", "pw1", "reg1b@test.org"));
+            Assert.Contains("该Email(电子邮箱)地址已经被人使用", Register(browser, "reg1b", "pw1", "reg1@test.org"));
+        }
+
+        [Fact]
+        public void RegistrationFormTellsWhetherNameAndEmailAreFree()
+        {
+            Browser browser = new Browser();
+            Register(browser, "regcheck", "pw1");
+            browser.Get("User/Reg.aspx?action=1");
+            string[][] checks = { new[] { "regcheck", "0", "1" }, new[] { "regfree", "0", "0" }, new[] { "regcheck@test.org", "1", "1" }, new[] { "regfree@test.org", "1", "0" } };
+            foreach (string[] check in checks)
+                Assert.Equal(check[2], browser.PostBack("httphandler/getNameEmail.ashx", "", new Dictionary<string, string> { { "val", check[0] }, { "par", "reg" }, { "type", check[1] } }));
+        }
+
+        [Fact]
+        public void SignInIsSeenByThePagesAndHandlersThatReadEitherCookie()
+        {
+            Browser browser = new Browser();
+            Register(browser, "login1", "pw1");
+            Assert.Contains("action=\"/User/Login.ashx\"", browser.Get("User/Login.aspx"));
+            SignIn(browser, "login1", "wrong");
+            Assert.False(SignedIn(browser));
+            Assert.Contains("请重新登录", browser.Get("User/index.aspx"));
+            SignIn(browser, "login1", "pw1");
+            Assert.EndsWith("/User/Login.aspx", browser.Url);
+            Assert.True(SignedIn(browser));
+            Assert.Equal("login1 ", browser.Get("httphandler/topName.ashx"));
+            Assert.Contains("Index.aspx?Exit=1", browser.Get("httphandler/toshttp.ashx"));
+            // PageBase reads the Person cookie, the side box and the page the username cookie
+            string home = browser.Get("User/index.aspx");
+            Assert.Contains("用户名：login1", home);
+            Assert.Contains("login1（Rlogin1），欢迎回到会员中心", home);
+        }
+
+        [Fact]
+        public void EverySignOutEndsBothSignIns()
+        {
+            string[] ways = { "Exit.ashx", "side box", "Exit=1", "home link" };
+            for (int i = 0; i < ways.Length; i++)
+            {
+                string way = ways[i];
+                Browser browser = Member("out" + i);
+                string home = browser.Get("User/index.aspx");
+                Assert.Contains("会员等级：普通会员", home);
+                if (way == "Exit.ashx") browser.Get("User/Exit.ashx");
+                if (way == "side box") browser.PostEvent("User/index.aspx", home, "lefts$linkbin");
+                if (way == "Exit=1") browser.Get("User/index.aspx?Exit=1");
+                if (way == "home link") browser.PostEvent("User/index.aspx", home, "goout");
+                Assert.False(SignedIn(browser), way);
+                Assert.Equal("", browser.Get("httphandler/topName.ashx"));
+                Assert.Contains("请重新登录", browser.Get("User/index.aspx"));
+            }
+        }
+
+        [Fact]
+        public void ForgottenPasswordIsResetByQuestionAnswerAndEmail()
+        {
+            Register(new Browser(), "forgot1", "pw1");
+            Browser browser = new Browser();
+            string page = browser.Get("User/GetPass.aspx");
+            Dictionary<string, string> answers = new Dictionary<string, string> { { "uname", "forgot1" }, { "passqst", "pet" }, { "passkey", "dog" }, { "email", "forgot1@test.org" }, { "findBtn", "下一步" } };
+            Assert.Contains("你输入的信息有误", browser.PostBack("User/GetPass.aspx", page, answers));
+            answers["passkey"] = "cat";
+            page = browser.PostBack("User/GetPass.aspx", page, answers);
+            Assert.Contains("第一步(信息验证)成功", page);
+            Assert.Contains("修改密码成功", browser.PostBack("User/GetPass.aspx", page, new Dictionary<string, string> { { "newpwd", "new1" }, { "newcpwd", "new1" }, { "changeBtn", "修改密码" } }));
+            SignIn(browser, "forgot1", "new1");
+            Assert.True(SignedIn(browser));
+        }
+
+        // --- member centre
+
+        [Fact]
+        public void ProfileIsSavedButNotWithoutEmail()
+        {
+            Browser browser = Member("profile1");
+            string page = browser.Get("User/Info/UserInfo.aspx");
+            Assert.Contains("value=\"profile1@test.org\"", page);
+            string refused = browser.PostBack("User/Info/UserInfo.aspx", page, new Dictionary<string, string> { { "email", "" }, { "tel", "555" }, { "modiBtn", "修改" } });
+            Assert.DoesNotContain("更新基本资料成功", refused);
+            Assert.Contains("更新基本资料成功", browser.PostBack("User/Info/UserInfo.aspx", page, new Dictionary<string, string> { { "tel", "555" }, { "sex", "女" }, { "modiBtn", "修改" } }));
+            page = browser.Get("User/Info/UserInfo.aspx");
+            Assert.Contains("value=\"555\"", page);
+            Assert.Contains("value=\"女\" checked=\"checked\"", page);
+        }
+
+        [Fact]
+        public void PasswordIsChangedOnlyWithTheOldOne()
+        {
+            Browser browser = Member("pwdmem1", "old1");
+            string page = browser.Get("User/Info/Pwd_Modi.aspx");
+            Dictionary<string, string> fields = new Dictionary<string, string> { { "oldpwd", "bad1" }, { "newpwd", "new1" }, { "newcpwd", "new1" }, { "modiBtn", "修改密码" } };
+            Assert.Contains("旧密码错误", browser.PostBack("User/Info/Pwd_Modi.aspx", page, fields));
+            fields["oldpwd"] = "old1";
+            Assert.Contains("修改密码成功", browser.PostBack("User/Info/Pwd_Modi.aspx", page, fields));
+            Browser again = new Browser();
+            SignIn(again, "pwdmem1", "old1");
+            Assert.False(SignedIn(again));
+            SignIn(again, "pwdmem1", "new1");
+            Assert.True(SignedIn(again));
+        }
+
+        [Fact]
+        public void AddressesAreListedEditedMadeDefaultAndDeleted()
+        {
+            Browser browser = Member("addr1");
+            int uid = UserId("addr1");
+            SqlHelper.ExecuteNonQuery("insert into escdress(uid, uname, uphont, uades, uemail, flag) values(" + uid + ", 'Home', '111', 'Home Road', 'h@test.org', 1)");
+            SqlHelper.ExecuteNonQuery("insert into escdress(uid, uname, uphont, uades, uemail, flag) values(" + uid + ", 'Office', '222', 'Office Road', 'o@test.org', 0)");
+            int office = (int)SqlHelper.ExecuteScalar("select id from escdress where uid=" + uid + " and uname='Office'");
+            Assert.Contains("Office Road", browser.Get("User/Info/Receiving.aspx"));
+            string path = "User/Info/Receiving_Modi.aspx?dressid=" + office;
+            string page = browser.Get(path);
+            Assert.DoesNotContain("修改收货地址成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtname", "" }, { "modiBtn", "修改" } }));
+            Assert.Contains("修改收货地址成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtname", "Office2" }, { "chudess", "on" }, { "modiBtn", "修改" } }));
+            Assert.Equal("Office2", SqlHelper.ExecuteScalar("select uname from escdress where flag=1 and uid=" + uid));
+            browser.Get("User/Info/Receiving.aspx");
+            string list = browser.Get("User/Info/Receiving.aspx?dsid=" + office + "&action=del");
+            Assert.DoesNotContain("Office2", list);
+            Assert.Contains("Home Road", list);
+        }
+
+        [Fact]
+        public void FavouritesFromTheProductPageAreListedAndDeleted()
+        {
+            int ink = AddProduct("FavInk", "10.50"), paper = AddProduct("FavPaper", "20.00");
+            Browser browser = Member("fav1");
+            string product = browser.Get("Product/ProInfo.aspx?id=" + ink);
+            string link = System.Net.WebUtility.HtmlDecode(Regex.Match(product, "href=\"(ProInfo.aspx\\?id=" + ink + "&amp;pid=[^\"]*)\"").Groups[1].Value);
+            Assert.Contains("添加入收藏夹成功", browser.Get("Product/" + link));
+            Assert.Contains("你已经收藏过该商品了", browser.Get("Product/" + link));
+            Browser guest = new Browser();
+            guest.Get("Product/" + link);
+            Assert.EndsWith("/User/Login.aspx", guest.Url);
+            Assert.Equal("", guest.Get("Product/fav.ashx?pid=" + paper + "&pname=FavPaper&price=20&vipprice=20"));
+            Assert.Contains("添加入收藏夹成功", browser.Get("Product/fav.ashx?pid=" + paper + "&pname=FavPaper&price=20&vipprice=20"));
+            string list = browser.Get("User/Favourite/MyFavourite.aspx");
+            Assert.Contains("../../Product/ProInfo.aspx?id=" + ink + "\">FavInk", list);
+            Assert.Contains("FavPaper", list);
+            int fav = (int)SqlHelper.ExecuteScalar("select id from MT_Fav where pname='FavPaper'");
+            list = browser.Get("User/Favourite/MyFavourite.aspx?id=" + fav + "&action=del");
+            Assert.DoesNotContain("FavPaper", list);
+            Assert.Contains("FavInk", list);
+        }
+
+        [Fact]
+        public void MemberSendsASuggestionButNotWithoutTitle()
+        {
+            Browser browser = Member("msg1");
+            string page = browser.Get("User/Msg/addMsg.aspx?type=2");
+            Assert.Contains("请填写您的建议", page);
+            Assert.DoesNotContain("感谢您的意见和建议", browser.PostBack("User/Msg/addMsg.aspx?type=2", page, new Dictionary<string, string> { { "oldpwd", "" }, { "newpwd", "text" }, { "modiBtn", "提交" } }));
+            Assert.Contains("感谢您的意见和建议", browser.PostBack("User/Msg/addMsg.aspx?type=2", page, new Dictionary<string, string> { { "oldpwd", "Colours" }, { "newpwd", "Add blue" }, { "modiBtn", "提交" } }));
+            Assert.Equal(2, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select msg_type from MT_Msg where msg_Name='msg1' and msg_Title='Colours' and uid=" + UserId("msg1"))));
+        }
+
+        [Fact]
+        public void PointsPageShowsTheMembersOwnPoints()
+        {
+            Browser browser = Member("points1");
+            SqlHelper.ExecuteNonQuery("update MT_User set score=77 where u_Name='points1'");
+            Assert.Contains("<span id=\"msg\" style=\"color:Red;\">77</span>", browser.Get("User/Score/userScore.aspx"));
+            Assert.Contains("<span id=\"msg\" style=\"color:Red;\"></span>", new Browser().Get("User/Score/userScore.aspx"));
+        }
+
+        // --- a member's actions on a product
+
+        [Fact]
+        public void OnlyABuyerCommentsAndWithTheCaptchasCode()
+        {
+            int product = AddProduct("CmtInk", "5.00");
+            Browser buyer = Member("cmtbuyer"), other = Member("cmtother");
+            Buy(buyer, product, "CmtInk", "5.00", 1);
+            PlaceOrder(buyer, new Dictionary<string, string> { { "rname", "Buyer" } });
+            Dictionary<string, string> comment = new Dictionary<string, string> { { "proid_v", product.ToString() }, { "content_v", "Fine ink" }, { "score_v", "4" }, { "NS_Code_V", "00000" } };
+            foreach (Browser browser in new[] { buyer, other })
+            {
+                browser.Get("Product/ProInfo.aspx?id=" + product);
+                browser.GetBytes("admin/tools/CheckCode.aspx");
+            }
+            Assert.Equal("提示：请购买后再评论！", other.PostBack("httphandler/Header1.ashx", "", comment));
+            Assert.Equal("提示：验证码错误", buyer.PostBack("httphandler/Header1.ashx", "", comment));
+            comment["NS_Code_V"] = buyer.Cookie("CheckCode").ToLower();
+            Assert.Equal("1", buyer.PostBack("httphandler/Header1.ashx", "", comment));
+            Assert.Equal(4, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select points from MT_Pro where pro_id=" + product)));
+            Assert.Contains("评论人：cmtbuyer", other.PostBack("httphandler/Commentary.ashx", "", new Dictionary<string, string> { { "pid", product.ToString() } }));
+        }
+
+        [Fact]
+        public void PointsBuyAProductOnlyWhenTheyAreEnough()
+        {
+            int product = AddProduct("ScoreMug", "30.00", 50);
+            Browser browser = Member("redeem1");
+            SqlHelper.ExecuteNonQuery("update MT_User set score=120, u_Tel='321', u_Addr='Mug Road' where u_Name='redeem1'");
+            string path = "Product/addscore.aspx?proid=" + product;
+            string page = browser.Get(path);
+            Assert.Contains("需要积分50", page);
+            Assert.Contains("兑换成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtnum", "1" }, { "btnadd", "兑换" } }));
+            Assert.Equal(70, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select score from MT_User where u_Name='redeem1'")));
+            page = browser.Get(path);
+            Assert.Contains("你的积分不足", browser.PostBack(path, page, new Dictionary<string, string> { { "txtnum", "2" }, { "btnadd", "兑换" } }));
+            Assert.Equal(50, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select integral from MT_Integral where tests='Mug Road' and proid=" + product)));
+            Assert.Contains("请登录后兑换", new Browser().Get(path));
+        }
+
+        // --- carts, checkout and orders
+
+        [Fact]
+        public void SessionCartAddsUpdatesAndRemoves()
+        {
+            int ink = AddProduct("CartInk", "10.50"), paper = AddProduct("CartPaper", "20.00");
+            Browser browser = new Browser();
+            Buy(browser, ink, "CartInk", "10.50", 1);
+            Assert.Contains("金额总计：￥30.50", Buy(browser, paper, "CartPaper", "20.00", 1));
+            Assert.Contains("金额总计：￥41.00", browser.PostBack("Shopping/iframeCart.aspx", "", new Dictionary<string, string> { { "newsum", "2,1" }, { "buyBtn", "更新购物数量" } }));
+            string cart = browser.Get("Shopping/iframeCart.aspx?pd=" + ink);
+            Assert.DoesNotContain("CartInk", cart);
+            Assert.Contains("金额总计：￥20.00", cart);
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("Shopping/iframeCart.aspx?pd=" + paper));
+        }
+
+        [Fact]
+        public void MemberBuysTwoProductsAndSeesTheOrderInTheMemberCentre()
+        {
+            int ink = AddProduct("BuyInk", "10.50"), paper = AddProduct("BuyPaper", "20.00");
+            Browser browser = Member("buyer1");
+            Buy(browser, ink, "BuyInk", "10.50", 2);
+            Buy(browser, paper, "BuyPaper", "20.00", 1);
+            string refused = ConfirmConsignee(browser, new Dictionary<string, string> { { "rname", "" } });
+            Assert.DoesNotContain("name='payid'", refused);
+            Assert.Contains("name=\"rname\"", refused);
+            string confirm = ConfirmConsignee(browser, new Dictionary<string, string> { { "rname", "Li" }, { "telldes", "ring twice" } });
+            Assert.Contains("用户登录名(帐号)： buyer1", confirm);
+            Assert.Contains("name='payid' value='3'", confirm);
+            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "4" }, { "orderGo", "提交订单" } });
+            Assert.Contains("<u>buyer1</u>&nbsp;您好", done);
+            Assert.Contains("本次购物金额：<font color='red'>41.00</font>", done);
+            string no = Regex.Match(done, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+            string home = browser.Get("User/index.aspx");
+            Assert.Contains("<td>" + no + "</td><td>41.00</td>", home);
+            string detail = browser.Get("User/Order/OrderDetail.aspx?" + Regex.Match(home, "od=\\d+&amp;on=" + no).Value.Replace("&amp;", "&"));
+            Assert.Contains("BuyInk</a></td><td>2</td><td>10.50</td>", detail);
+            Assert.Contains("ring twice", detail);
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("Shopping/iframeCart.aspx"));
+        }
+
+        [Fact]
+        public void OrderIsLookedUpByNumberOnlyByItsBuyer()
+        {
+            int product = AddProduct("FindInk", "8.00");
+            Browser buyer = Member("finder1"), other = Member("finder2");
+            Buy(buyer, product, "FindInk", "8.00", 1);
+            string no = PlaceOrder(buyer, new Dictionary<string, string> { { "rname", "Finder" } });
+            Assert.Contains("请登录后进行此操作", new Browser().Get("Shopping/Order.aspx"));
+            foreach (Browser browser in new[] { buyer, other })
+            {
+                string page = browser.Get("Shopping/Order.aspx");
+                string found = browser.PostBack("Shopping/Order.aspx", page, new Dictionary<string, string> { { "no", no }, { "searchBtn", "查询" } });
+                Assert.Equal(browser == buyer, found.Contains("FindInk"));
+            }
+        }
+
+        [Fact]
+        public void GuestCheckoutRegistersTheBuyerUnderAFreeName()
+        {
+            int product = AddProduct("GuestInk", "6.00");
+            Register(new Browser(), "takenname", "pw1");
+            Browser guest = new Browser();
+            guest.Get("Shopping/CheckBuy.aspx");
+            Assert.EndsWith("/Shopping/Cart.aspx", guest.Url);
+            Buy(guest, product, "GuestInk", "6.00", 3);
+            Dictionary<string, string> consignee = new Dictionary<string, string> { { "lname", "takenname" }, { "rname", "Guest" }, { "tel", "789" }, { "addr", "Guest Road" }, { "email", "guest1@test.org" } };
+            Assert.Contains("该登录帐号已经被人使用", ConfirmConsignee(guest, consignee));
+            consignee["lname"] = "guest1";
+            string no = PlaceOrder(guest, consignee);
+            Browser member = new Browser();
+            SignIn(member, "guest1", "guest1");
+            Assert.Contains("<td>" + no + "</td><td>18.00</td>", member.Get("User/index.aspx"));
+        }
+
+        [Fact]
+        public void CookieCartAddsCountsRemovesAndClears()
+        {
+            int ink = AddProduct("CookieInk", "10.50"), paper = AddProduct("CookiePaper", "20.00");
+            Browser browser = new Browser();
+            Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
+            Assert.Contains("CookieInk", browser.Get("httphandler/Cartcooks.ashx?proid=" + ink + "&productSum=2"));
+            Assert.Contains("￥41.00", browser.Get("httphandler/Cartcooks.ashx?proid=" + paper));
+            Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
+            Assert.DoesNotContain("CookieInk", browser.Get("httphandler/Cartcooks.ashx?pd=" + ink));
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("httphandler/Cartcooks.ashx?pd=" + paper));
+            Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
+            browser.Get("httphandler/Cartcooks.ashx?proid=" + ink);
+            browser.Get("httphandler/Cartcooks.ashx?all=del");
+            Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
+        }
+
+        [Fact]
+        public void MemberCentreCartAddsUpdatesAndClears()
+        {
+            int ink = AddProduct("UcInk", "10.50");
+            Assert.Contains("请重新登录", new Browser().Get("User/UserCart.aspx"));
+            Browser browser = Member("uccart1");
+            string path = "User/UserCart.aspx?productID=" + ink + "&productName=UcInk&productVipPrice=10.50&brand=B";
+            string cart = browser.Get(path);
+            Assert.Contains("UcInk", cart);
+            Assert.Contains("您是普通会员", cart);
+            Assert.Contains("金额:<font style='color:red'>31.50</font>", browser.PostBack(path, cart, new Dictionary<string, string> { { "newsum", "3" }, { "buyBtn", "更新购物数量" } }));
+            Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("User/UserCart.aspx?all=del"));
+            Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
+        }
+    }
+}
