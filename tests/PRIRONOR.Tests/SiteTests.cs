@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PRIRONOR.DBUtility;
 using Xunit;
 
 namespace PRIRONOR.Tests
@@ -36,7 +37,7 @@ namespace PRIRONOR.Tests
 
             string welcome = browser.Get("admin/welcome.aspx");
             Assert.Contains("网站信息</b>：PRIRONOR,网址：http://localhost/", welcome);
-            Assert.Contains("<span id=\"vipuser\">0</span>", welcome);
+            Assert.Contains("<span id=\"vipuser\">" + SqlHelper.ExecuteScalar("select count(u_ID) from MT_User") + "</span>", welcome);
 
             browser.PostBack("admin/ManageCenter.aspx", frame, new Dictionary<string, string> { { "__EVENTTARGET", "goOutBtn" }, { "__EVENTARGUMENT", "" } });
             Assert.EndsWith("/admin/Index.aspx", browser.Url);
