@@ -14,7 +14,15 @@
     <h1><%= protype %></h1>
     <p><img src="<%= picpath %>" alt="<%= protype %>" /> <a href="SProduct.aspx?pid=<%= Server.UrlEncode(Request["id"]) %>">商品图片</a></p>
     <%= proinfo %>
-    <p>品牌：<%= brand %> 市场价：<%= vipprice %> 商城价：<%= price %> <%= buygo %> <%= favhref %></p>
+    <p>品牌：<%= brand %> 市场价：<%= price %> 元　会员价：<%= vipprice %> 元</p>
+    <form method="get" action="/Shopping/Cart.aspx">
+        <input type="hidden" name="productID" value="<%= Server.HtmlEncode(Request["id"]) %>" />
+        <input type="hidden" name="productName" value="<%= Server.HtmlEncode(protype) %>" />
+        <input type="hidden" name="productVipPrice" value="<%= vipprice %>" />
+        <input type="hidden" name="brand" value="<%= Server.HtmlEncode(brand) %>" />
+        数量：<input type="text" name="productSum" value="1" size="3" /> <%= buygo %>
+    </form>
+    <p><a href="ProInfo.aspx?id=<%= Server.UrlEncode(Request["id"]) %>&amp;pid=<%= Server.UrlEncode(Request["id"]) %>&amp;pname=<%= Server.UrlEncode(protype) %>&amp;price=<%= price %>&amp;vipprice=<%= vipprice %>">加入收藏夹</a> <%= favhref %></p>
     <div><%= prodes %></div>
     <uc1:allBottom ID="allBottom1" runat="server" />
 </body>
