@@ -1,7 +1,7 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Threading;
 using PRIRONOR.DBUtility;
 using Xunit;
 
@@ -38,12 +38,19 @@ namespace PRIRONOR.Tests
             }
         }
 
-        // Application_Start reads the settings once: touching web.config restarts the site.
-        private static void Restart(string path, string shown)
+        // Application_Start reads the settings once: the site is started again the README's way
+        // (bash start.sh keeps the database), and the pooled connections to the old database server go.
+        private static void Restart()
         {
-            File.SetLastWriteTime(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/web.config"), System.DateTime.Now);
-            for (int i = 0; i < 60 && !new Browser().Get(path).Contains(shown); i++)
-                Thread.Sleep(500);
+            ProcessStartInfo start = new ProcessStartInfo("bash", "start.sh") { UseShellExecute = false, RedirectStandardOutput = true,
+                WorkingDirectory = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../..") };
+            using (Process process = Process.Start(start))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
         }
 
         // --- application ---
@@ -51,11 +58,12 @@ namespace PRIRONOR.Tests
         [Fact]
         public void SiteSettingsAreReadAtStartSoAChangedNameAndClosingShowAfterARestart()
         {
+            Assert.Contains("<a href=\"/\">PRIRONOR</a>", new Browser().Get("Msg/index.aspx"));
             SqlHelper.ExecuteNonQuery("update MT_Config set webName='新站名', webOpen=2 where id=1");
             try
             {
                 Assert.Contains("<a href=\"/\">PRIRONOR</a>", new Browser().Get("Msg/index.aspx"));
-                Restart("Msg/index.aspx", "新站名");
+                Restart();
                 Assert.Contains("<a href=\"/\">新站名</a>", new Browser().Get("Msg/index.aspx"));
                 Assert.Contains("网站维护中，请稍后访问。</td></tr></table>')", new Browser().Get("webOpenClose.ashx"));
                 Assert.Contains("<title>新站名网站信息提示!</title>", new Browser().Get("webCloseNote.ashx"));
@@ -63,7 +71,7 @@ namespace PRIRONOR.Tests
             finally
             {
                 SqlHelper.ExecuteNonQuery("update MT_Config set webName='PRIRONOR', webOpen=1 where id=1");
-                Restart("Msg/index.aspx", "<a href=\"/\">PRIRONOR</a>");
+                Restart();
             }
             Assert.Equal("", new Browser().Get("webOpenClose.ashx"));
         }

@@ -48,10 +48,17 @@ namespace PRIRONOR.Tests
             return browser.Get("User/loginShow.ashx") == "1";
         }
 
-        // The product page's buy button: the cart page shows the session cart in its frame with the same query.
-        private static string Buy(Browser browser, int product, string name, string price, int sum)
+        // The product page's buy button posts its form to the cart page, which shows the session cart in
+        // its frame with the same query.
+        private static string Buy(Browser browser, int product, int sum)
         {
-            string cart = browser.Get("Shopping/Cart.aspx?productID=" + product + "&productName=" + name + "&productSum=" + sum + "&productVipPrice=" + price + "&brand=B");
+            string page = browser.Get("Product/ProInfo.aspx?id=" + product);
+            Assert.Contains("<input type='image'", page);
+            string form = Regex.Match(page, "<form method=\"get\" action=\"/Shopping/Cart.aspx\">(.*?)</form>", RegexOptions.Singleline).Groups[1].Value;
+            string query = "x=5&y=5";
+            foreach (Match field in Regex.Matches(form, "name=\"([^\"]*)\" value=\"([^\"]*)\""))
+                query += "&" + field.Groups[1].Value + "=" + System.Uri.EscapeDataString(field.Groups[1].Value == "productSum" ? sum.ToString() : System.Net.WebUtility.HtmlDecode(field.Groups[2].Value));
+            string cart = browser.Get("Shopping/Cart.aspx?" + query);
             return browser.Get("Shopping/" + System.Net.WebUtility.HtmlDecode(Regex.Match(cart, "<iframe[^>]*src=\"([^\"]*)\"").Groups[1].Value));
         }
 
@@ -263,7 +270,7 @@ namespace PRIRONOR.Tests
         {
             int product = AddProduct("CmtInk", "5.00");
             Browser buyer = Member("cmtbuyer"), other = Member("cmtother");
-            Buy(buyer, product, "CmtInk", "5.00", 1);
+            Buy(buyer, product, 1);
             PlaceOrder(buyer, new Dictionary<string, string> { { "rname", "Buyer" } });
             Dictionary<string, string> comment = new Dictionary<string, string> { { "proid_v", product.ToString() }, { "content_v", "Fine ink" }, { "score_v", "4" }, { "NS_Code_V", "00000" } };
             foreach (Browser browser in new[] { buyer, other })
@@ -303,8 +310,8 @@ namespace PRIRONOR.Tests
         {
             int ink = AddProduct("CartInk", "10.50"), paper = AddProduct("CartPaper", "20.00");
             Browser browser = new Browser();
-            Buy(browser, ink, "CartInk", "10.50", 1);
-            Assert.Contains("金额总计：￥30.50", Buy(browser, paper, "CartPaper", "20.00", 1));
+            Buy(browser, ink, 1);
+            Assert.Contains("金额总计：￥30.50", Buy(browser, paper, 1));
             Assert.Contains("金额总计：￥41.00", browser.PostBack("Shopping/iframeCart.aspx", "", new Dictionary<string, string> { { "newsum", "2,1" }, { "buyBtn", "更新购物数量" } }));
             string cart = browser.Get("Shopping/iframeCart.aspx?pd=" + ink);
             Assert.DoesNotContain("CartInk", cart);
@@ -317,8 +324,8 @@ namespace PRIRONOR.Tests
         {
             int ink = AddProduct("BuyInk", "10.50"), paper = AddProduct("BuyPaper", "20.00");
             Browser browser = Member("buyer1");
-            Buy(browser, ink, "BuyInk", "10.50", 2);
-            Buy(browser, paper, "BuyPaper", "20.00", 1);
+            Buy(browser, ink, 2);
+            Buy(browser, paper, 1);
             string refused = ConfirmConsignee(browser, new Dictionary<string, string> { { "rname", "" } });
             Assert.DoesNotContain("name='payid'", refused);
             Assert.Contains("name=\"rname\"", refused);
@@ -342,7 +349,7 @@ namespace PRIRONOR.Tests
         {
             int product = AddProduct("FindInk", "8.00");
             Browser buyer = Member("finder1"), other = Member("finder2");
-            Buy(buyer, product, "FindInk", "8.00", 1);
+            Buy(buyer, product, 1);
             string no = PlaceOrder(buyer, new Dictionary<string, string> { { "rname", "Finder" } });
             Assert.Contains("请登录后进行此操作", new Browser().Get("Shopping/Order.aspx"));
             foreach (Browser browser in new[] { buyer, other })
@@ -361,7 +368,7 @@ namespace PRIRONOR.Tests
             Browser guest = new Browser();
             guest.Get("Shopping/CheckBuy.aspx");
             Assert.EndsWith("/Shopping/Cart.aspx", guest.Url);
-            Buy(guest, product, "GuestInk", "6.00", 3);
+            Buy(guest, product, 3);
             Dictionary<string, string> consignee = new Dictionary<string, string> { { "lname", "takenname" }, { "rname", "Guest" }, { "tel", "789" }, { "addr", "Guest Road" }, { "email", "guest1@test.org" } };
             Assert.Contains("该登录帐号已经被人使用", ConfirmConsignee(guest, consignee));
             consignee["lname"] = "guest1";

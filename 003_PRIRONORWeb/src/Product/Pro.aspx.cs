@@ -71,7 +71,7 @@ namespace PRIRONOR.Web.Product
         public string GetP(string status, string p)
         {
             string pp = "";
-            if (status == "有" && p != "0.00")
+            if (status == "1" && p != "0.00")
             {
                 pp = "<input type='image' src='../Skins/image/s19.gif' border='0'  style=' border-style:none'/>";
             }

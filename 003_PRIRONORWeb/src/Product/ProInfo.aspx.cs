@@ -128,7 +128,7 @@ namespace PRIRONOR.Web.Product {
                             TemplateAction.Util.SetULoginCookie("showpro", ck + "," + reader["pro_id"]);
                         }
 
-                        if (reader["status"].ToString() == "有" && reader["pro_vipprice"].ToString() != "0.00")
+                        if (reader["status"].ToString() == "1" && reader["pro_vipprice"].ToString() != "0.00")
                         {
                             buygo = "<input type='image' src='../Skins/image/s19.gif' border='0'  style=' border-style:none'/>";
                         }
