@@ -5,13 +5,14 @@ set -eu
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 bash start.sh fresh
-trap 'bash start.sh stop' EXIT
+out=$(mktemp)
+trap 'bash start.sh stop; rm -f "$out"' EXIT
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
-mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee /tmp/xunit-out.txt
+mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee "$out"
 status=${PIPESTATUS[0]}
 set -e
 # The closing line CI reads: N passed, N failed
-sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/xunit-out.txt |
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$out" |
   awk '{ t += $1; f += $2 + $3; s += $4 } END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f, s }'
 exit "$status"
