@@ -36,7 +36,7 @@ case "${1:-start}" in
   *) echo "usage: bash start.sh [start|fresh|stop]" >&2; exit 2 ;;
 esac
 
-mkdir -p "$run/nginx-tmp" "$site/App_Data"
+mkdir -p "$run/nginx-tmp" "$site/App_Data" "$site/Skins/Css"
 dotnet build PRIRONOR.slnx -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 

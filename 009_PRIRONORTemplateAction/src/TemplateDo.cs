@@ -526,30 +526,29 @@ namespace PRIRONOR.TemplateAction
             return _content;
         }
 
-        //获取当前方案下指定类型(如 "index"、"Login")默认模板解析后的内容
-        public static string GetAnalysisContents(string _type)
+        //静态生成的固定页(admin/Templates/mainpage.aspx)及其动态页所显示模板的频道、类型:
+        //index.aspx 1/1、User/Login1.aspx 7/3、User/Reg.aspx 7/1;其余键(integral、news、newsinfo)在本版没有模板
+        private static readonly string[] FixedPageKeys = { "index", "Login", "Reg" };
+        private static readonly int[,] FixedPageTemplates = { { 1, 1 }, { 7, 3 }, { 7, 1 } };
+
+        //模板的频道、类型所对应的固定页键,没有时为 ""
+        public static string GetFixedPageKey(int _channelId, int _type)
         {
-            // Like GetAnalysisContent, but the template is picked by its type key alone: the
-            // default template of that Mo_Type under the default scheme. No match or a failing
-            // query gives the empty string.
-            string _content = "";
-            try
+            for (int i = 0; i < FixedPageKeys.Length; i++)
             {
-                string sql = "select Mo_Content from MT_Templates mo ,MT_TemplateProgramme tp where mo.Mo_Tp=tp.TP_ID and tp.TP_IsDefault=1 and mo.Mo_Type=@Mo_Type and mo.Mo_IsDefault=1";
-                object val = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, new SqlParameter("@Mo_Type", _type));
-                if (val != null && val != DBNull.Value)
+                if (FixedPageTemplates[i, 0] == _channelId && FixedPageTemplates[i, 1] == _type)
                 {
-                    _content = val.ToString();
+                    return FixedPageKeys[i];
                 }
             }
-            catch
-            {
-            }
-            if (!string.IsNullOrEmpty(_content))
-            {
-                _content = new GetStringData().GetResultStr(_content);
-            }
-            return _content;
+            return "";
+        }
+
+        //获取当前方案下固定页(如 "index"、"Login")默认模板解析后的内容,没有模板的键为 ""
+        public static string GetAnalysisContents(string _type)
+        {
+            int i = Array.IndexOf(FixedPageKeys, _type);
+            return i < 0 ? "" : GetAnalysisContent(FixedPageTemplates[i, 0], FixedPageTemplates[i, 1]);
         }
 
         //根据栏目目录获取栏目模板解析后的内容

@@ -37,6 +37,15 @@
             <li><a href="PayType/Delivery.aspx" target="rightframe">添加配送方式</a> | <a href="PayType/Delivery_Manage.aspx" target="rightframe">配送方式管理</a></li>
             <li><a href="Phybution/phyadd.aspx" target="rightframe">添加物流公司</a> | <a href="Phybution/phylist.aspx" target="rightframe">物流公司管理</a></li>
         </ul>
+        <div class="menutitle" onclick="SwitchMenu('subtpl')">模板与页面</div>
+        <ul class="submenu" id="subtpl">
+            <li><a href="Templates/Mo_Add.aspx" target="rightframe">添加模板方案</a> | <a href="Templates/Mo_Manage.aspx" target="rightframe">模板方案管理</a></li>
+            <li><a href="Templates/Mo_TemplateContent_Add.aspx" target="rightframe">添加模板</a> | <a href="Templates/Mo_TemplateContent_Manage.aspx?TP_ID=<%= defaultTemplateID %>" target="rightframe">模板管理</a></li>
+            <li><a href="Templates/Mo_Style_Add.aspx" target="rightframe">添加CSS样式</a> | <a href="Templates/Mo_Style_Manage.aspx" target="rightframe">CSS样式管理</a></li>
+            <li><a href="Templates/CusLabelKind_Add.aspx" target="rightframe">标签类型</a> | <a href="Templates/Mo_CustomLabel_Add.aspx" target="rightframe">添加标签</a> | <a href="Templates/Mo_CusLabelManage.aspx" target="rightframe">标签管理</a></li>
+            <li><a href="Templates/Mo_Dynamic.aspx" target="rightframe">添加动态页</a> | <a href="Templates/Mo_Dynamic_Manage.aspx" target="rightframe">动态页管理</a></li>
+            <li><a href="Templates/mainpage.aspx" target="rightframe">生成静态页</a></li>
+        </ul>
     </div>
     <div id="right"><iframe name="rightframe" src="welcome.aspx" width="100%" height="600" frameborder="0"></iframe></div>
     <div id="bottom"><asp:Label ID="copyname" runat="server"></asp:Label></div>

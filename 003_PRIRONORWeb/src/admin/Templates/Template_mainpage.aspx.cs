@@ -78,12 +78,12 @@ namespace PRIRONOR.Web.admin.Templates
         {
 
             indexpagelist.Items.Clear();
-            using (SqlDataReader dr = DBUtility.SqlHelper.ExecuteReader("select Mo_ID,Mo_Name,Mo_Type from MT_templates mo ,MT_TemplateProgramme tp where mo.Mo_Tp=tp.TP_ID  and mo.Mo_IsDefault=1 and tp.TP_IsDefault=1"))
+            using (SqlDataReader dr = DBUtility.SqlHelper.ExecuteReader("select Mo_ID,Mo_Name,Mo_Type,Mo_Channel from MT_templates mo ,MT_TemplateProgramme tp where mo.Mo_Tp=tp.TP_ID  and mo.Mo_IsDefault=1 and tp.TP_IsDefault=1"))
             {
                 while (dr.Read())
                 {
 
-                    indexpagelist.Items.Add(new ListItem(dr[1].ToString(), dr[2].ToString()));
+                    indexpagelist.Items.Add(new ListItem(dr[1].ToString(), TemplateDo.GetFixedPageKey((int)dr[3], (int)dr[2])));
                 }
 
             }
@@ -163,6 +163,7 @@ namespace PRIRONOR.Web.admin.Templates
 
                         CreateHtml("Channel/news", "newsinfo");
                     }
+                }
 
 
 
@@ -195,7 +196,6 @@ namespace PRIRONOR.Web.admin.Templates
                     }
 
 
-                }
                 if (!string.IsNullOrEmpty(pagelist))
                 {
 
@@ -227,10 +227,11 @@ namespace PRIRONOR.Web.admin.Templates
         {
             GetStringData GetStr = new GetStringData();
 
-            if (!string.IsNullOrEmpty(fileName))
+            string content = TemplateDo.GetAnalysisContents(fileName);
+            if (!string.IsNullOrEmpty(content))
             {
 
-                Util.WriteFileText(Server.MapPath("~/" + (string.IsNullOrEmpty(CreateDir) ? "" : CreateDir + "/") + fileName + ".html"), TemplateDo.GetAnalysisContents(fileName), false);
+                Util.WriteFileText(Server.MapPath("~/" + (string.IsNullOrEmpty(CreateDir) ? "" : CreateDir + "/") + fileName + ".html"), content, false);
 
 
             }
