@@ -7,6 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
+    <div>当前使用方案：<%= nowTp %></div>
     <table cellpadding="4" border="1">
         <tr><th>ID</th><th>名称</th><th>描述</th><th>状态</th><th>操作</th></tr>
         <asp:Repeater ID="Templates_List" runat="server">
