@@ -149,21 +149,22 @@ namespace PRIRONOR.Tests
         {
             Browser browser = Admin();
             string page = browser.Get("admin/CacheAction/CacheAction.aspx");
-            browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn");
+            // Mono drops the cached page a moment after the cache file changes: wait, then cache the page again
+            Assert.Contains("清除首页缓存成功", browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn"));
+            System.Threading.Thread.Sleep(1500);
             new Browser().Get("");
             string change = "update MT_Templates set Mo_Content=replace(Mo_Content, '{0}', '{1}') where Mo_Channel=1 and Mo_Type=1";
             SqlHelper.ExecuteNonQuery(string.Format(change, "<body>", "<body>新首页"));
             try
             {
                 Assert.DoesNotContain("新首页", new Browser().Get(""));
-                Assert.Contains("清除首页缓存成功", browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn"));
-                Assert.Contains("新首页", new Browser().Get(""));
+                Assert.Contains("新首页", AdminTemplateTests.HomeAfterClear(browser, home => home.Contains("新首页")));
                 Assert.Contains("清除在线留言缓存成功", browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheMsgBtn"));
             }
             finally
             {
                 SqlHelper.ExecuteNonQuery(string.Format(change, "<body>新首页", "<body>"));
-                browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn");
+                AdminTemplateTests.HomeAfterClear(browser, home => !home.Contains("新首页"));
             }
         }
 

@@ -52,7 +52,7 @@ namespace PRIRONOR.Tests
 
         // Clears the home page's cache and reads the home page until it is ready: under Mono the
         // cache sees its file dependency change within a second or two, not at once.
-        private static string HomeAfterClear(Browser browser, System.Func<string, bool> ready)
+        internal static string HomeAfterClear(Browser browser, System.Func<string, bool> ready)
         {
             string page = browser.Get("admin/CacheAction/CacheAction.aspx");
             browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn");
