@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
 # Starts the site at http://127.0.0.1:8080/ : the SQL Server stand-in (stubs/SqlServer, port 14330),
-# fastcgi-mono-server4 serving 003_PRIRONORWeb/src with its built bin/ (port 9000), nginx in front.
+# fastcgi-mono-server4 serving 003_PRIRONORWeb/src with its built bin/ (port 9000), nginx in front, and the mail
+# server the site sends to (aiosmtpd on port 2525, keeping each mail in the Maildir run/mail).
 #   bash start.sh          build, then start on the database in run/PRIRONOR.db (made from db/schema.sql when missing)
 #   bash start.sh fresh    the same on a new, empty database
-#   bash start.sh stop     stop all three
+#   bash start.sh stop     stop them all
 set -eu
 cd "$(dirname "$0")"
 root=$(pwd)
@@ -12,7 +13,7 @@ site=$root/003_PRIRONORWeb/src
 
 stop() {
   [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
-  for p in fastcgi sqlserver; do
+  for p in fastcgi sqlserver smtp; do
     [ -f "$run/$p.pid" ] && kill "$(cat "$run/$p.pid")" 2>/dev/null || true
     rm -f "$run/$p.pid"
   done
@@ -45,6 +46,10 @@ dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 "$run/PRIRONOR.db" db/schema.sql > "$run/sqlserver.log" 2>&1 &
 echo $! > "$run/sqlserver.pid"
 wait_port 14330
+
+nohup aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$run/mail" > "$run/smtp.log" 2>&1 &
+echo $! > "$run/smtp.pid"
+wait_port 2525
 
 export MONO_IOMAP=all
 nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 /printlog=true > "$run/fastcgi.log" 2>&1 &

@@ -1308,7 +1308,8 @@ GO
 -- 4. Seed rows
 -- -------------------------------------------------------------------------------------
 
--- Site settings, row id=1 (read by Application_Start through sp_Config_Select).
+-- Site settings, row id=1 (read by Application_Start through sp_Config_Select); emailsmtp is the
+-- mail server that start.sh starts, which asks no password (mail is sent only when emailpwd is set).
 SET IDENTITY_INSERT MT_Config ON
 GO
 INSERT INTO MT_Config (id, webName, webUrl, webInstallDir, webAdminName, webAdminEmail,
@@ -1317,7 +1318,7 @@ INSERT INTO MT_Config (id, webName, webUrl, webInstallDir, webAdminName, webAdmi
     score, userReg, paycontent)
 VALUES (1, 'PRIRONOR', 'http://localhost/', '/', 'admin', 'admin@example.com',
     'PRIRONOR', '', '', '', '', '',
-    'Copyright PRIRONOR', 1, '网站维护中，请稍后访问。', '', '', 10, '', '',
+    'Copyright PRIRONOR', 1, '网站维护中，请稍后访问。', '', '', 10, '127.0.0.1', 'localmail',
     '', '', '')
 GO
 SET IDENTITY_INSERT MT_Config OFF

@@ -75,6 +75,7 @@ namespace PRIRONOR.Web.Alipays
                 }
 
                 strResult = strBuilder.ToString();
+                HttpWResp.Close();
             }
             catch (Exception exp)
             {

@@ -62,7 +62,7 @@ namespace PRIRONOR.Web._99bill
                 Response.Write("查询网银信息时出错！");
             }
             //MD5签名密钥
-            string prekey = _pname;
+            string prekey = _account;
             //接收以下返回参数进行校验md5签名,校验通过则按照支付结果说明做相应处理
             v_oid = Request["v_oid"];
             v_pstatus = Request["v_pstatus"];
@@ -83,7 +83,7 @@ namespace PRIRONOR.Web._99bill
                 if (v_pstatus.Equals("20"))
                 {
 
-                    sql = "update MT_Cart set cart_IsPay=1 where cart_ID='" + (v_oid ?? string.Empty).Replace("'", "''") + "'";
+                    sql = "update MT_Cart set cart_IsPay=1 where cart_OrderNo='" + (v_oid ?? string.Empty).Replace("'", "''") + "'";
                     SqlHelper.ExecuteNonQuery(sql);
                     Response.Write("success");
                 }
