@@ -243,12 +243,14 @@ namespace PRIRONOR.Tests
             string no = OrderNo(PlaceOrder(new Browser(), "tenbuyer2", 4));
             Dictionary<string, string> reply = new Dictionary<string, string> { { "cmdno", "12" }, { "retcode", "0" }, { "status", "3" }, { "mch_vno", no }, { "chnid", "1200000013" }, { "attach", "CreateIdeal" } };
             reply["sign"] = Md5(Signed(reply) + "&key=otherkey").ToUpper();
+            Func<int> score = () => Convert.ToInt32(SqlHelper.ExecuteScalar("select score from MT_User where u_Name='tenbuyer2'"));
             Assert.Contains("认证签名失败", new Browser().Get("tenpay/payshow.aspx?" + Encode(reply)));
             Assert.False(Paid(no));
+            Assert.Equal(0, score());
             reply["sign"] = Md5(Signed(reply) + "&key=tenkey").ToUpper();
             Assert.Contains("支付成功", new Browser().Get("tenpay/payshow.aspx?" + Encode(reply)));
             Assert.True(Paid(no));
-            Assert.Equal(4, Convert.ToInt32(SqlHelper.ExecuteScalar("select score from MT_User where u_Name='tenbuyer2'")));
+            Assert.Equal(4, score());
         }
     }
 }
