@@ -49,6 +49,17 @@ namespace PRIRONOR.Web
 
         }
 
+        protected void Application_EndRequest(object sender, EventArgs e)
+        {
+            // Under Mono 6.8 the abort of Response.Redirect/End stays pending on the thread when page
+            // code catches it (try { ...Response.Redirect(url); } catch { }), and it would end the next
+            // request that this thread serves: cancel it when the request is done.
+            if ((System.Threading.Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+            {
+                System.Threading.Thread.ResetAbort();
+            }
+        }
+
         protected void Application_Error(object sender, EventArgs e)
         {
 
