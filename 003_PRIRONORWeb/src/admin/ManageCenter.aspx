@@ -67,6 +67,15 @@
             <li><a href="Templates/Mo_Dynamic.aspx" target="rightframe">添加动态页</a> | <a href="Templates/Mo_Dynamic_Manage.aspx" target="rightframe">动态页管理</a></li>
             <li><a href="Templates/mainpage.aspx" target="rightframe">生成静态页</a></li>
         </ul>
+        <div class="menutitle" onclick="SwitchMenu('subord')">订单会员与统计</div>
+        <ul class="submenu" id="subord">
+            <li><a href="Order/Order_Manage.aspx" target="rightframe">订单管理</a> | <a href="Order/ordercart.aspx" target="rightframe">订单统计图</a></li>
+            <li><a href="User/User_Manage.aspx" target="rightframe">会员管理</a></li>
+            <li><a href="User/userlever_edit.aspx" target="rightframe">添加会员等级</a> | <a href="User/Userleverlist.aspx" target="rightframe">会员等级管理</a></li>
+            <li><a href="Counter/Counters.aspx" target="rightframe">访问记录</a> | <a href="Counter/CouterIPOrTimes.aspx" target="rightframe">访问统计</a></li>
+            <li><a href="Counter/statiall.aspx" target="rightframe">销售概况</a> | <a href="Counter/statiproclass.aspx" target="rightframe">分类排行</a> | <a href="Counter/statiproband.aspx" target="rightframe">品牌排行</a></li>
+            <li><a href="Counter/statiUserorder.aspx" target="rightframe">会员排行</a> | <a href="Counter/Counterspro.aspx" target="rightframe">等级统计</a></li>
+        </ul>
     </div>
     <div id="right"><iframe name="rightframe" src="welcome.aspx" width="100%" height="600" frameborder="0"></iframe></div>
     <div id="bottom"><asp:Label ID="copyname" runat="server"></asp:Label></div>

@@ -115,7 +115,7 @@ namespace PRIRONOR.Web.admin.Counter
             articles.DataBind();
             if (articles.Items.Count > 0)
             {
-                ShowPageText = pager.PageHrefByDataTable("statiproclass.aspx?" + url, ds.Rows.Count);
+                ShowPageText = pager.PageHrefByDataTable("statiUserorder.aspx?" + url, ds.Rows.Count);
             }
             else
             {

@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.Order
                 this.orderlist.DataBind();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = pager.PageText("Order_Manage.aspx?" + this.posts);
+                    ShowPageText = pager.PageText("ordercart.aspx?" + this.posts);
                     if (!(pager.PageCount > 1))
                     {
                         ShowPageText = string.Empty;
