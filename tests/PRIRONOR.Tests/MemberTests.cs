@@ -29,13 +29,13 @@ namespace PRIRONOR.Tests
                 { "uTel", "123" }, { "uAddr", "Road 1" }, { "upassquestion", "pet" }, { "ukey", "cat" } });
         }
 
-        private static string SignIn(Browser browser, string name, string password)
+        internal static string SignIn(Browser browser, string name, string password)
         {
             string form = browser.Get("User/Login.aspx");
             return browser.PostBack("User/Login.ashx", form, new Dictionary<string, string> { { "txtUserName", name }, { "txtPwd", password } });
         }
 
-        private static Browser Member(string name, string password = "pw123")
+        internal static Browser Member(string name, string password = "pw123")
         {
             Browser browser = new Browser();
             Register(browser, name, password);
@@ -50,7 +50,7 @@ namespace PRIRONOR.Tests
 
         // The product page's buy button posts its form to the cart page, which shows the session cart in
         // its frame with the same query.
-        private static string Buy(Browser browser, int product, int sum)
+        internal static string Buy(Browser browser, int product, int sum)
         {
             string page = browser.Get("Product/ProInfo.aspx?id=" + product);
             Assert.Contains("<input type='image'", page);
@@ -70,7 +70,7 @@ namespace PRIRONOR.Tests
         }
 
         // Checks out the session cart; returns the order number that BuyOrder.aspx shows.
-        private static string PlaceOrder(Browser browser, Dictionary<string, string> consignee)
+        internal static string PlaceOrder(Browser browser, Dictionary<string, string> consignee)
         {
             string confirm = ConfirmConsignee(browser, consignee);
             string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "3" }, { "orderGo", "提交订单" } });
