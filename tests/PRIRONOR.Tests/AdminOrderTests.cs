@@ -30,6 +30,14 @@ namespace PRIRONOR.Tests
             return Scalar("select max(pro_id) from MT_Pro where pro_type='" + name + "'");
         }
 
+        // One member, signed in once, places the orders whose buyer does not matter.
+        private static readonly System.Lazy<Browser> Buyer = new System.Lazy<Browser>(() => MemberTests.Member("obuyer"));
+
+        private static void Register(string name)
+        {
+            MemberTests.Register(new Browser(), name, "pw123");
+        }
+
         // The member buys on the product page and checks out; returns the order's id (cart_ID).
         private static int Order(Browser member, int product, int sum)
         {
@@ -110,7 +118,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void PaymentIsSetOnlyWhileTheOrderIsNotShipped()
         {
-            int cart = Order(MemberTests.Member("ostate1"), Product("StateInk", "9.00"), 1);
+            int cart = Order(Buyer.Value, Product("StateInk", "9.00"), 1);
             Browser admin = Admin();
             string list = FromList(admin, "pay=1&oid=" + cart + "&action=pay");
             Assert.Contains("pay=0&oid=" + cart + "&action=pay'>已付款", list);
@@ -127,7 +135,7 @@ namespace PRIRONOR.Tests
         public void OrderIsShippedWithAWaybillNumberUsedOnce()
         {
             int product = Product("ShipInk", "7.00");
-            Browser member = MemberTests.Member("oship1");
+            Browser member = Buyer.Value;
             int first = Order(member, product, 1), second = Order(member, product, 1);
             Browser admin = Admin();
             string link = Regex.Match(admin.Get("admin/Order/Order_Manage.aspx"), "href='(orderbuy.aspx\\?oid=" + first + "&fa=\\d+)'>发货").Groups[1].Value;
@@ -147,7 +155,7 @@ namespace PRIRONOR.Tests
         public void OrdersAreDeletedOneOrSeveralWithTheirItems()
         {
             int product = Product("DelInk", "5.00");
-            Browser member = MemberTests.Member("odel1");
+            Browser member = Buyer.Value;
             int one = Order(member, product, 1), two = Order(member, product, 1);
             string twoNo = OrderNo(two);
             Browser admin = Admin();
@@ -162,7 +170,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void OrderDetailShowsItemsMarksAndDeletesOneAndKeepsANote()
         {
-            Browser member = MemberTests.Member("odetail1");
+            Browser member = Buyer.Value;
             MemberTests.Buy(member, Product("DetailPaper", "20.00"), 1);
             int cart = Order(member, Product("DetailInk", "10.50"), 2);
             Browser admin = Admin();
@@ -209,8 +217,8 @@ namespace PRIRONOR.Tests
         [Fact]
         public void MembersAreFoundByNameAndLockedOutOfSignIn()
         {
-            MemberTests.Member("ulist1");
-            MemberTests.Member("ulist2");
+            Register("ulist1");
+            Register("ulist2");
             Browser admin = Admin();
             string list = admin.Get("admin/User/User_Manage.aspx");
             string found = admin.PostBack("admin/User/User_Manage.aspx", list, new Dictionary<string, string> { { "dbsta", "2" }, { "txtuname", "Rulist2" }, { "btnsech", "搜索" } });
@@ -233,8 +241,8 @@ namespace PRIRONOR.Tests
         {
             Browser buyer = MemberTests.Member("udel1");
             int cart = Order(buyer, Product("UdelInk", "3.00"), 1);
-            MemberTests.Member("udel2");
-            MemberTests.Member("udel3");
+            Register("udel2");
+            Register("udel3");
             Browser admin = Admin();
             admin.Get("admin/User/User_Manage.aspx");
             admin.Get("admin/User/User_Manage.aspx?uid=" + UserId("udel1") + "&action=del");
@@ -275,7 +283,7 @@ namespace PRIRONOR.Tests
             Browser admin = Admin();
             AddGrade(admin, "银卡会员", "95");
             int grade = GradeId("银卡会员");
-            MemberTests.Member("ugrade2");
+            Register("ugrade2");
             EditMember(admin, "ugrade2", new Dictionary<string, string> { { "bdlever", grade.ToString() } });
             string list = admin.Get("admin/User/Userleverlist.aspx");
             Assert.Contains("User_Manage.aspx?gid=" + grade + "\">银卡会员</a></td><td>95%</td>", list);
@@ -332,7 +340,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void SalesOverviewCountsTheOrdersOfTheDateRange()
         {
-            Order(MemberTests.Member("osum1"), Product("SumInk", "4.00"), 1);
+            Order(Buyer.Value, Product("SumInk", "4.00"), 1);
             Browser admin = Admin();
             string page = admin.Get("admin/Counter/statiall.aspx");
             string today = System.DateTime.Now.ToString("yyyy-MM-dd");
@@ -351,7 +359,7 @@ namespace PRIRONOR.Tests
             int cls = Scalar("select max(Class_ID) from Class");
             SqlHelper.ExecuteNonQuery("insert into MT_band(bandName) values('统计品牌')");
             int brand = Scalar("select max(ID) from MT_band");
-            Browser member = MemberTests.Member("orank1");
+            Browser member = Buyer.Value;
             MemberTests.Buy(member, Product("RankInk", "6.00", cls, brand), 3);
             Order(member, Product("RankToner", "10.00", cls, brand), 2);
             Browser admin = Admin();
@@ -388,7 +396,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void OrderChartDrawsTheYearsMonthsAndListsTheChosenMonthsOrders()
         {
-            Order(MemberTests.Member("ograph1"), Product("ChartInk", "2.00"), 1);
+            int cart = Order(Buyer.Value, Product("ChartInk", "2.00"), 1);
             Browser admin = Admin();
             string page = admin.Get("admin/Order/ordercart.aspx");
             string image = Regex.Match(page, "<img src=\"(/temp/userreginfo.png)\\?\\d+\" alt=\"\\d{4}年各月订单量\"").Groups[1].Value;
@@ -399,7 +407,7 @@ namespace PRIRONOR.Tests
             int month = System.DateTime.Now.Month;
             string chosen = admin.PostBack("admin/Order/ordercart.aspx", page, new Dictionary<string, string> { { "dbordermath", month.ToString() }, { "addArtBtn", "查询" } });
             Assert.EndsWith("&yer=" + System.DateTime.Now.Year + "&mch=" + month, admin.Url);
-            Assert.Contains("ograph1", chosen);
+            Assert.Contains("<td><a href=\"OrderDetail.aspx?cartid=" + cart + "\">" + OrderNo(cart) + "</a></td>", chosen);
             string other = admin.PostBack("admin/Order/ordercart.aspx", page, new Dictionary<string, string> { { "dbordermath", (month % 12 + 1).ToString() }, { "addArtBtn", "查询" } });
             Assert.Equal("0", Cell(other, "numberall"));
             Assert.Contains("暂时没有订单信息", other);

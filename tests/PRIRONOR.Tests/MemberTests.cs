@@ -21,7 +21,7 @@ namespace PRIRONOR.Tests
             return (int)SqlHelper.ExecuteScalar("select u_ID from MT_User where u_Name='" + name + "'");
         }
 
-        private static string Register(Browser browser, string name, string password, string email = null)
+        internal static string Register(Browser browser, string name, string password, string email = null)
         {
             string form = browser.Get("User/Reg.aspx?action=1");
             return browser.PostBack("User/Reg_Action.ashx", form, new Dictionary<string, string> {
