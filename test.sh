@@ -4,26 +4,14 @@
 set -eu
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+bash start.sh fresh
 out=$(mktemp)
 trap 'bash start.sh stop; rm -f "$out"' EXIT
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-
-run_tests() {
-  rm -f run/nginx-error.log
-  bash start.sh fresh
-  set +e
-  mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee "$out"
-  status=${PIPESTATUS[0]}
-  set -e
-}
-
-run_tests
-# Mono 6.8's FastCGI host now and then loses the reply of a request (nginx logs "upstream sent
-# unexpected FastCGI record", fastcgi.log "Unable to reset abort"); the tests then run once more.
-if [ "$status" -ne 0 ] && { grep -qs "upstream sent unexpected FastCGI record" run/nginx-error.log || grep -qs "Unable to reset abort" run/fastcgi.log; }; then
-  echo "test.sh: the FastCGI host lost a reply (run/nginx-error.log, run/fastcgi.log); running the tests once more"
-  run_tests
-fi
+set +e
+mono "$runner" tests/PRIRONOR.Tests/bin/Debug/net48/PRIRONOR.Tests.dll | tee "$out"
+status=${PIPESTATUS[0]}
+set -e
 # The closing line CI reads: N passed, N failed
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$out" |
   awk '{ t += $1; f += $2 + $3; s += $4 } END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f, s }'
