@@ -149,7 +149,7 @@ namespace dotnetCHARTING
                     legendTop += 16;
                 }
 
-                // Value range: bars reach from YValueStart to YValue, lines go through YValue; 0 is always shown.
+                // Value range: bars reach from 0 to YValue, lines go through YValue; 0 is always shown.
                 int slots = 0;
                 double min = 0, max = 0;
                 foreach (Series series in seriesCollection)
@@ -159,11 +159,6 @@ namespace dotnetCHARTING
                     {
                         min = Math.Min(min, element.YValue);
                         max = Math.Max(max, element.YValue);
-                        if (DefaultSeriesType == SeriesType.Bar)
-                        {
-                            min = Math.Min(min, element.YValueStart);
-                            max = Math.Max(max, element.YValueStart);
-                        }
                     }
                 }
                 double step = NiceStep((max - min) / 5);
@@ -219,8 +214,8 @@ namespace dotnetCHARTING
                         for (int i = 0; i < elements.Count; i++)
                         {
                             float left = plot.Left + i * slot + slot * 0.15f + s * barWidth;
-                            float top = Math.Min(y(elements[i].YValue), y(elements[i].YValueStart));
-                            float bottom = Math.Max(y(elements[i].YValue), y(elements[i].YValueStart));
+                            float top = Math.Min(y(elements[i].YValue), y(0));
+                            float bottom = Math.Max(y(elements[i].YValue), y(0));
                             DrawBar(g, colour, new RectangleF(left, top, barWidth - depth, Math.Max(bottom - top, 1f)), depth);
                         }
                     }

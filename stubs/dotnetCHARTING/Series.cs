@@ -17,7 +17,8 @@ namespace dotnetCHARTING
     }
 
     /// <summary>
-    /// One value of a series: its label on the X axis and its bar from YValueStart to YValue.
+    /// One value of a series: its label on the X axis and its value (a bar from 0, or a point of the line).
+    /// YValueStart is kept as callers set it; the plain bar and line charts drawn here do not use it.
     /// </summary>
     public class Element
     {
