@@ -37,9 +37,8 @@ case "${1:-start}" in
   *) echo "usage: bash start.sh [start|fresh|stop]" >&2; exit 2 ;;
 esac
 
-mkdir -p "$run/nginx-tmp" "$site/App_Data"
-# where the admin pages put uploaded pictures, the generated Js/TradeClass.js and the CSS styles
-mkdir -p "$site/UpFile/propic" "$site/ArtUploadPic" "$site/AdPic" "$site/Js" "$site/Skins/Css"
+# the backups, the uploaded pictures, the generated Js/TradeClass.js and the CSS styles of the admin pages
+mkdir -p "$run/nginx-tmp" "$site/App_Data" "$site/UpFile/propic" "$site/ArtUploadPic" "$site/AdPic" "$site/Js" "$site/Skins/Css"
 dotnet build PRIRONOR.slnx -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 

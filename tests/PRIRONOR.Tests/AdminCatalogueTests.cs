@@ -13,15 +13,7 @@ namespace PRIRONOR.Tests
     // browser would, on the site that test.sh starts with a fresh database.
     public class AdminCatalogueTests
     {
-        private static readonly string Site = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/");
         private static readonly byte[] Png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3 };
-
-        private static Browser Admin()
-        {
-            Browser browser = new Browser();
-            browser.SignIn("admin", "admin888");
-            return browser;
-        }
 
         private static int Scalar(string sql)
         {
@@ -83,7 +75,7 @@ namespace PRIRONOR.Tests
         {
             int type = NewType("喷墨类");
             SqlHelper.ExecuteNonQuery("insert into MT_butes(typeid, butesname, butesdes, butestyint) values(" + type + ", '材质', '塑料,金属', 1)");
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = ChooseClass(browser, NewClass("墨盒", type));
             Assert.Contains("<option value=\"" + type + "\">喷墨类</option>", page);
             Assert.Contains("<select name=\"Senbtn0\" id=\"Senbtn0\"><option value='n'>请选择</option><option value='0'>塑料</option><option value='1'>金属</option>", page);
@@ -94,7 +86,7 @@ namespace PRIRONOR.Tests
 
             // the picture as the page's uploader leaves it under ~/UpFile (the code holds no such uploader)
             string picture = "add" + System.DateTime.Now.Ticks + ".png";
-            File.WriteAllBytes(Site + "UpFile/" + picture, Png);
+            File.WriteAllBytes(Browser.SiteFile("UpFile/" + picture), Png);
             Assert.Contains("添加商品信息成功", PostProduct(browser, page, "墨盒一号", new Dictionary<string, string> {
                 { "Senbtn0", "1" }, { "hidstyoe", "1|黑色" }, { "hidpic", "/UpFile/" + picture } }));
             int id = ProductId("墨盒一号");
@@ -111,7 +103,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ProductListSearchesByNameClassAndStock()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int printers = NewClass("打印机配件", 1);
             AddProduct(browser, "FindA", printers);
             AddProduct(browser, "FindB", NewClass("纸张", 1));
@@ -130,7 +122,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ProductFlagsAreSwitchedFromTheList()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int id = AddProduct(browser, "开关商品", NewClass("开关类", 1));
             browser.Get("admin/Pro/Pro_Manage.aspx");
             string list = browser.Get("admin/Pro/Pro_Manage.aspx?hotid=" + id + "&action=1");
@@ -147,12 +139,12 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ProductIsDeletedWithItsPicturesOneOrSeveralAtATime()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int classId = NewClass("删除类", 1);
             int one = AddProduct(browser, "删除甲", classId), two = AddProduct(browser, "删除乙", classId);
             string page = browser.Get("admin/Pro/Proaddpic.aspx?proid=" + one);
             browser.PostFile("admin/Pro/Proaddpic.aspx?proid=" + one, page, new Dictionary<string, string> { { "slupbtn", "上 传" } }, "slupfile", "g.png", Png, "image/png");
-            string picture = Site + SqlHelper.ExecuteScalar("select propicUrl from MT_Propic where proid=" + one);
+            string picture = Browser.SiteFile(SqlHelper.ExecuteScalar("select propicUrl from MT_Propic where proid=" + one).ToString());
             Assert.True(File.Exists(picture));
 
             browser.Get("admin/Pro/Pro_Manage.aspx");
@@ -168,7 +160,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ProductIsEditedButNotWithoutADescription()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int classId = NewClass("修改类", 1);
             int id = AddProduct(browser, "修改前", classId);
             string path = "admin/Pro/Pro_Modi.aspx?id=" + id + "&classid=" + classId;
@@ -185,7 +177,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ProductPricesAreChanged()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int id = AddProduct(browser, "改价商品", NewClass("改价类", 1));
             string path = "admin/Pro/Pro_ModiPrice.aspx?id=" + id;
             string page = browser.Get(path);
@@ -199,7 +191,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ThumbnailIsUploadedAndShownButOnlyAPicture()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int id = AddProduct(browser, "缩略图商品", NewClass("缩略图类", 1));
             string path = "admin/Pro/Pro_Pic.aspx?id=" + id;
             string page = browser.Get(path);
@@ -215,7 +207,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void GalleryPictureIsUploadedShownAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int id = AddProduct(browser, "图片商品", NewClass("图片类", 1));
             string path = "admin/Pro/Proaddpic.aspx?proid=" + id;
             string page = browser.Get(path);
@@ -228,14 +220,14 @@ namespace PRIRONOR.Tests
             Assert.Contains("<img src=\"../../" + url + "\"", page);
             int picture = Scalar("select id from MT_Propic where proid=" + id);
             Assert.Contains("暂无任何商品图片", browser.Get(path + "&IID=" + picture + "&P=" + url));
-            Assert.False(File.Exists(Site + url));
+            Assert.False(File.Exists(Browser.SiteFile(url)));
             Assert.Contains("返回商品管理", browser.PostBack(path, page, new Dictionary<string, string> { { "btnnext", "完 成" } }));
         }
 
         [Fact]
         public void PointsProductIsSetListedSwitchedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int classId = NewClass("积分类", 1);
             int one = AddProduct(browser, "PointsA", classId), two = AddProduct(browser, "PointsB", classId);
             foreach (int id in new[] { one, two })
@@ -262,7 +254,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void SpecIsAddedListedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Pro/addspec.aspx");
             string refused = browser.PostBack("admin/Pro/addspec.aspx", page, new Dictionary<string, string> { { "ad_name", "" }, { "ad_des", "" }, { "txtspace", "A4" }, { "AdAddBtn", "添 加" } });
             Assert.Contains("必须值未填写", Message(refused));
@@ -283,7 +275,7 @@ namespace PRIRONOR.Tests
         public void ProductTypeGetsSpecsAndAttributes()
         {
             int type = NewType("待改类型");
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string path = "admin/Pro/ProType_Modify.aspx?tid=" + type;
             string page = browser.Get(path);
             Assert.Contains("value=\"待改类型\"", page);
@@ -306,7 +298,7 @@ namespace PRIRONOR.Tests
         {
             int type = NewType("分类用类型");
             int classId = NewClass("新分类", 0);
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             // a class that has no type yet can be chosen (the type list is then empty)
             Assert.Contains("<option value=\"0\"></option>", ChooseClass(browser, classId));
             string path = "admin/Class/Pro_Class__Modify.aspx?Class_ID=" + classId;
@@ -321,7 +313,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void TradeCategoryIsAddedRenamedDeletedAndWrittenToJs()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Brand/Trade_Class_Add.aspx");
             Assert.Contains("请输入分类名称", browser.PostBack("admin/Brand/Trade_Class_Add.aspx", page, new Dictionary<string, string> { { "tradeName", "" }, { "addBtn", "添 加" } }));
             foreach (string name in new[] { "行业甲", "行业乙" })
@@ -349,7 +341,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void PrinterBrandIsAddedRenamedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Brand/Trade_Class_Sec.aspx");
             Assert.Contains("请输入品牌名称", browser.PostBack("admin/Brand/Trade_Class_Sec.aspx", page, new Dictionary<string, string> { { "tradeName", "" }, { "addBtn", "添 加" } }));
             foreach (string name in new[] { "品牌甲", "品牌乙" })
@@ -369,7 +361,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void HotKeywordIsAddedEditedSearchedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Score/prokeyseach.aspx");
             foreach (string key in new[] { "HotA", "HotB" })
                 Assert.Contains("添加成功", Message(browser.PostBack("admin/Score/prokeyseach.aspx", page, new Dictionary<string, string> { { "vipprice", key }, { "price", "5" }, { "modiBtn", "保 存" } })));

@@ -14,18 +14,6 @@ namespace PRIRONOR.Tests
         private const string C = "ctl00$ContentPlaceHolder1$";
         private static readonly byte[] Picture = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
 
-        private static Browser Admin()
-        {
-            Browser browser = new Browser();
-            browser.SignIn("admin", "admin888");
-            return browser;
-        }
-
-        private static string SitePath(string path)
-        {
-            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/" + path);
-        }
-
         private static int Id(string sql)
         {
             return (int)SqlHelper.ExecuteScalar(sql);
@@ -64,25 +52,25 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ChannelIsAddedWithItsFolderEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("InforChannel/ChannelManage.aspx", browser.Get("admin/ManageCenter.aspx"));
             Assert.Contains("<span id=\"ctl00_lblName\">频道添加</span>", browser.Get("admin/InforChannel/ChannelAnd.aspx"));
             Assert.Contains("添加频道成功", AddChannel(browser, "测试频道", "testch1"));
-            Assert.True(File.Exists(SitePath("Channel/testch1/Index.aspx")));
+            Assert.True(File.Exists(Browser.SiteFile("Channel/testch1/Index.aspx")));
             Assert.Contains("文件夹名称已经存在", AddChannel(browser, "重名频道", "testch1"));
             int id = Id("select MT_ID from MT_InforChannel where MT_DirName='testch1'");
             Assert.Contains("修改频道成功", Post(browser, "admin/InforChannel/ChannelAnd.aspx?id=" + id, new Dictionary<string, string> { { C + "txtName", "测试频道二" }, { C + "submit", "保存" } }));
             string list = browser.Get("admin/InforChannel/ChannelManage.aspx");
             Assert.Contains("<td>测试频道二</td><td>testch1</td>", list);
             Assert.Contains("删除成功", browser.PostEvent("admin/InforChannel/ChannelManage.aspx", list, Target(list, "<td>" + id + "</td>", "delBtn")));
-            Assert.False(Directory.Exists(SitePath("Channel/testch1")));
+            Assert.False(Directory.Exists(Browser.SiteFile("Channel/testch1")));
             Assert.DoesNotContain("testch1", browser.Get("admin/InforChannel/ChannelManage.aspx"));
         }
 
         [Fact]
         public void ChannelListSwitchesAChannelAndDeletesChannelsInABatch()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddChannel(browser, "批量频道一", "testch2");
             AddChannel(browser, "批量频道二", "testch3");
             int first = Id("select MT_ID from MT_InforChannel where MT_DirName='testch2'"), second = first + 1;
@@ -93,13 +81,13 @@ namespace PRIRONOR.Tests
             Assert.Equal(1, Id("select IsUse from MT_InforChannel where MT_ID=" + first));
             list = browser.PostBack("admin/InforChannel/ChannelManage.aspx", list, new Dictionary<string, string> { { C + "valuelist", first + "," + second }, { C + "Button1", "删除所选" } });
             Assert.DoesNotContain("批量频道", list);
-            Assert.False(Directory.Exists(SitePath("Channel/testch2")) || Directory.Exists(SitePath("Channel/testch3")));
+            Assert.False(Directory.Exists(Browser.SiteFile("Channel/testch2")) || Directory.Exists(Browser.SiteFile("Channel/testch3")));
         }
 
         [Fact]
         public void NewChannelFolderShowsItsDefaultTemplates()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddChannel(browser, "模板频道", "testch4");
             int id = Id("select MT_ID from MT_InforChannel where MT_DirName='testch4'");
             try
@@ -135,7 +123,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ClassesAreAddedAndDeletedOnlyWithoutSubClasses()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("添加类别成功", AddClass(browser, "测试大类", 0));
             int root = Id("select Class_ID from Class where Class_Name='测试大类'");
             AddClass(browser, "测试小类", root);
@@ -150,7 +138,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ClassIsRenamed()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddClass(browser, "改名前类", 0);
             string path = "admin/Class/Channel_Class_Modify.aspx?Class_ID=" + Id("select Class_ID from Class where Class_Name='改名前类'");
             Assert.Contains("value=\"改名前类\"", browser.Get(path));
@@ -161,7 +149,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ClassIsMovedButNotUnderItsOwnSubClass()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddClass(browser, "移动甲", 0);
             AddClass(browser, "移动乙", 0);
             int a = Id("select Class_ID from Class where Class_Name='移动甲'"), b = Id("select Class_ID from Class where Class_Name='移动乙'");
@@ -174,7 +162,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ClassHandlersListOptionsAndMoveByDragging()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddClass(browser, "拖动甲", 0);
             int a = Id("select Class_ID from Class where Class_Name='拖动甲'");
             AddClass(browser, "拖动乙", a);
@@ -192,7 +180,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ArticleIsAddedWithAPictureButNotWithoutContent()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Article/Add_Article.aspx?channelID=4");
             string added = browser.PostFile("admin/Article/Add_Article.aspx?channelID=4", page, new Dictionary<string, string> {
                 { "classId_droplistVal", "0" }, { "title_text", "图片帮助" }, { "artDes_text", "摘要" }, { "artKeyword_text", "关键词" },
@@ -200,8 +188,8 @@ namespace PRIRONOR.Tests
             Assert.Contains("添加信息成功", added);
             string picture = (string)SqlHelper.ExecuteScalar("select picPath from MT_Article where title='图片帮助'");
             Assert.StartsWith("ArtUploadPic/help", picture);
-            Assert.True(File.Exists(SitePath(picture)));
-            File.Delete(SitePath(picture));
+            Assert.True(File.Exists(Browser.SiteFile(picture)));
+            File.Delete(Browser.SiteFile(picture));
             Assert.Contains("请输入信息内容", AddArticle(browser, "无内容帮助", ""));
             Assert.Equal(0, Id("select count(*) from MT_Article where title='无内容帮助'"));
         }
@@ -209,9 +197,9 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ArticlePicturesOfAChannelAreListedAndDeleted()
         {
-            string file = SitePath("ArtUploadPic/help_test.png");
+            string file = Browser.SiteFile("ArtUploadPic/help_test.png");
             File.WriteAllBytes(file, Picture);
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string list = browser.Get("admin/Article/Article_Pic.aspx?_pathFront=help_");
             Assert.Contains("help_test.png", list);
             Assert.DoesNotContain("help_test.png", browser.Get("admin/Article/Article_Pic.aspx?_pathFront=news"));
@@ -223,7 +211,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ArticlesAreListedSearchedAndFlagged()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddArticle(browser, "列表帮助甲", "<p>甲</p>");
             AddArticle(browser, "列表帮助乙", "<p>乙</p>");
             int a = Id("select articleID from MT_Article where title='列表帮助甲'");
@@ -245,7 +233,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ArticlesAreDeletedOneByOneAndInABatch()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             foreach (string title in new[] { "删帮助甲", "删帮助乙", "删帮助丙" })
                 AddArticle(browser, title, "<p>删</p>");
             int a = Id("select articleID from MT_Article where title='删帮助甲'");
@@ -258,7 +246,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void CustomColumnIsRenamedForTheAddPage()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string path = "admin/Article/UpdateCusColName.aspx?channelID=4&colname=CusCol2";
             try
             {
@@ -280,7 +268,7 @@ namespace PRIRONOR.Tests
             try
             {
                 SqlHelper.ExecuteNonQuery("delete from MT_InforChannel");
-                Assert.Contains("location.href='../InforChannel/ChannelAnd.aspx'", Admin().Get("admin/Article/Add_Article.aspx?channelID=3"));
+                Assert.Contains("location.href='../InforChannel/ChannelAnd.aspx'", Browser.Admin().Get("admin/Article/Add_Article.aspx?channelID=3"));
             }
             finally
             {
@@ -292,7 +280,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AboutClassIsAddedRenamedListedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("添加类别成功", Post(browser, "admin/about/aboutclass.aspx", new Dictionary<string, string> { { "ClassName_Text", "公司简介" }, { "ClassAddBtn", "保存" } }));
             int id = Id("select Class_ID from Class where Channel_ID=6 and Class_Name='公司简介'");
             Assert.Contains("修改类别成功", Post(browser, "admin/about/aboutclass.aspx?id=" + id, new Dictionary<string, string> { { "ClassName_Text", "公司介绍" }, { "ClassAddBtn", "保存" } }));
@@ -307,7 +295,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AboutPageIsAddedOnceUnderANameEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Post(browser, "admin/about/aboutclass.aspx", new Dictionary<string, string> { { "ClassName_Text", "联系方式" }, { "ClassAddBtn", "保存" } });
             string cls = Id("select Class_ID from Class where Class_Name='联系方式'").ToString();
             Dictionary<string, string> fields = new Dictionary<string, string> { { "DBlist", cls }, { "title", "联系电话" }, { "content", "<p>电话</p>" }, { "actionbtn", "保存" } };
@@ -325,7 +313,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void NoticeNeedsATitleAndIsEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("请输入标题", Post(browser, "admin/Notice/Notice_Add.aspx", new Dictionary<string, string> { { "title", "" }, { "FCKeditor1", "<p>无题</p>" }, { "addBtn", "添加" } }));
             foreach (string title in new[] { "放假通知", "上新通知" })
                 Assert.Contains("添加成功", Post(browser, "admin/Notice/Notice_Add.aspx", new Dictionary<string, string> { { "title", title }, { "FCKeditor1", "<p>" + title + "</p>" }, { "addBtn", "添加" } }));
@@ -344,7 +332,7 @@ namespace PRIRONOR.Tests
             foreach (string title in new[] { "问价格", "问发货" })
                 SqlHelper.ExecuteNonQuery("insert into MT_Msg(msg_Title, msg_Name, msg_Content) values('" + title + "', '访客', '请回复')");
             int id = Id("select msg_ID from MT_Msg where msg_Title='问价格'");
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("location.href='Msg_Manage.aspx?flag=0'", browser.Get("admin/Msg/Msg_Manage.aspx"));
             string list = browser.Get("admin/Msg/Msg_Manage.aspx?flag=0");
             Assert.Contains("action=1&id=" + id + "'>未发布", list);
@@ -360,7 +348,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void FriendLinkIsAddedAndEditedWithANumericOrder()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Dictionary<string, string> fields = new Dictionary<string, string> { { "webname_text", "示例网" }, { "url_text", "http://link.example/" }, { "logo_text", "" }, { "webman_text", "站长" }, { "order_text", "x1" }, { "add_btn", "添加" } };
             Assert.Contains("排序号只能是数字", Post(browser, "admin/FriendLink/Link_Add.aspx", fields));
             fields["order_text"] = "3";
@@ -375,7 +363,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdIsAddedWithAPictureListedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("请输入广告名称", Post(browser, "admin/Ad/Ad_Add.aspx", new Dictionary<string, string> { { "ad_name", "" }, { "ad_content", "x" }, { "ad_url", "http://ad.example/" }, { "AdAddBtn", "添加广告" } }));
             string page = browser.Get("admin/Ad/Ad_Add.aspx");
             Assert.Contains("添加广告成功", browser.PostFile("admin/Ad/Ad_Add.aspx", page, new Dictionary<string, string> {
@@ -387,14 +375,14 @@ namespace PRIRONOR.Tests
             string pictures = browser.Get("admin/Ad/Ad_Pic.aspx");
             string full = Regex.Match(pictures, "name=delname value=(\\S+" + Path.GetFileName(picture) + ")>").Groups[1].Value;
             Assert.DoesNotContain("value=" + full, browser.Get("admin/Ad/Ad_Pic.aspx?delname=," + System.Uri.EscapeDataString(full)));
-            Assert.False(File.Exists(SitePath(picture)));
+            Assert.False(File.Exists(Browser.SiteFile(picture)));
             Assert.DoesNotContain("横幅广告", browser.Get("admin/Ad/ad_Manage.aspx?action=del&delid=" + id));
         }
 
         [Fact]
         public void ScrollAdGroupIsAddedAndRenamed()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("请输入名称", Post(browser, "admin/Ad/addads_scroll.aspx", new Dictionary<string, string> { { "scrollname", "" }, { "actionbtn", "添  加" } }));
             Assert.Contains("添加成功", Post(browser, "admin/Ad/addads_scroll.aspx", new Dictionary<string, string> { { "scrollname", "首页滚动" }, { "orderno", "2" }, { "actionbtn", "添  加" } }));
             int id = Id("select id from MT_webscrolladlist where scrollname='首页滚动'");
@@ -409,7 +397,7 @@ namespace PRIRONOR.Tests
             int group = Id("select id from MT_webscrolladlist where scrollname='内页滚动'");
             foreach (string name in new[] { "图一", "图二", "图三" })
                 SqlHelper.ExecuteNonQuery("insert into MT_webadvscroll(adid, adpicpath, adurl, adname) values(" + group + ", 'AdPic/none.png', 'http://ad.example/', '" + name + "')");
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string path = "admin/Ad/ads_index_scroll.aspx?adid=" + group;
             string list = browser.Get(path);
             Assert.Contains("<span id=\"aditemname\">内页滚动</span>", list);

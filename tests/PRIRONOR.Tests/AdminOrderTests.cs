@@ -10,13 +10,6 @@ namespace PRIRONOR.Tests
     // site's pages (the site that test.sh starts with a fresh database).
     public class AdminOrderTests
     {
-        private static Browser Admin()
-        {
-            Browser browser = new Browser();
-            browser.SignIn("admin", "admin888");
-            return browser;
-        }
-
         private static int Scalar(string sql)
         {
             return System.Convert.ToInt32(SqlHelper.ExecuteScalar(sql));
@@ -95,7 +88,7 @@ namespace PRIRONOR.Tests
         {
             int product = Product("ListInk", "12.00");
             int unpaid = Order(MemberTests.Member("olist1"), product, 1), paid = Order(MemberTests.Member("olist2"), product, 2);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             FromList(admin, "pay=1&oid=" + paid + "&action=pay");
             string list = admin.Get("admin/Order/Order_Manage.aspx");
             Assert.Contains("<td>" + OrderNo(unpaid) + "</td><td>olist1</td>", list);
@@ -119,7 +112,7 @@ namespace PRIRONOR.Tests
         public void PaymentIsSetOnlyWhileTheOrderIsNotShipped()
         {
             int cart = Order(Buyer.Value, Product("StateInk", "9.00"), 1);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string list = FromList(admin, "pay=1&oid=" + cart + "&action=pay");
             Assert.Contains("pay=0&oid=" + cart + "&action=pay'>已付款", list);
             FromList(admin, "fa=2&oid=" + cart + "&action=fa");
@@ -137,7 +130,7 @@ namespace PRIRONOR.Tests
             int product = Product("ShipInk", "7.00");
             Browser member = Buyer.Value;
             int first = Order(member, product, 1), second = Order(member, product, 1);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string link = Regex.Match(admin.Get("admin/Order/Order_Manage.aspx"), "href='(orderbuy.aspx\\?oid=" + first + "&fa=\\d+)'>发货").Groups[1].Value;
             string page = admin.Get("admin/Order/" + link);
             Assert.Contains("<span id=\"DBphy\">快递公司</span>", page);
@@ -158,7 +151,7 @@ namespace PRIRONOR.Tests
             Browser member = Buyer.Value;
             int one = Order(member, product, 1), two = Order(member, product, 1);
             string twoNo = OrderNo(two);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             FromList(admin, "cartid=" + one + "&action=del");
             Assert.Equal(0, Scalar("select count(*) from MT_Cart where cart_ID=" + one) + Scalar("select count(*) from MT_Order where o_CartID=" + one));
             string list = admin.Get("admin/Order/Order_Manage.aspx");
@@ -173,7 +166,7 @@ namespace PRIRONOR.Tests
             Browser member = Buyer.Value;
             MemberTests.Buy(member, Product("DetailPaper", "20.00"), 1);
             int cart = Order(member, Product("DetailInk", "10.50"), 2);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string path = "admin/Order/OrderDetail.aspx?cartid=" + cart;
             string detail = admin.Get(path);
             Assert.Contains("<span id=\"msg\">" + OrderNo(cart) + "</span>", detail);
@@ -201,7 +194,7 @@ namespace PRIRONOR.Tests
             string page = member.Get("Product/addscore.aspx?proid=" + product);
             Assert.Contains("兑换成功", member.PostBack("Product/addscore.aspx?proid=" + product, page, new Dictionary<string, string> { { "txtnum", "1" }, { "btnadd", "兑换" } }));
             int redemption = Scalar("select max(id) from MT_Integral where proid=" + product);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string path = "admin/Pro/progral.aspx?oid=" + redemption;
             page = admin.Get(path);
             Assert.Contains("<span id=\"lebname\">Rordm1</span>", page);
@@ -219,7 +212,7 @@ namespace PRIRONOR.Tests
         {
             Register("ulist1");
             Register("ulist2");
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string list = admin.Get("admin/User/User_Manage.aspx");
             string found = admin.PostBack("admin/User/User_Manage.aspx", list, new Dictionary<string, string> { { "dbsta", "2" }, { "txtuname", "Rulist2" }, { "btnsech", "搜索" } });
             Assert.Contains("<td>ulist2</td><td>Rulist2</td>", found);
@@ -243,7 +236,7 @@ namespace PRIRONOR.Tests
             int cart = Order(buyer, Product("UdelInk", "3.00"), 1);
             Register("udel2");
             Register("udel3");
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             admin.Get("admin/User/User_Manage.aspx");
             admin.Get("admin/User/User_Manage.aspx?uid=" + UserId("udel1") + "&action=del");
             Assert.Equal(0, Scalar("select count(*) from MT_User where u_Name='udel1'") + Scalar("select count(*) from MT_Cart where cart_ID=" + cart) + Scalar("select count(*) from MT_Order where o_CartID=" + cart));
@@ -256,7 +249,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AddedGradeGivenToAMemberDiscountsTheMembersCart()
         {
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             int grades = Scalar("select count(*) from MT_grade");
             string refused = AddGrade(admin, "", "80");
             Assert.DoesNotContain("添加等级成功", refused);
@@ -280,7 +273,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void GradeListEditsAGradeAndDeletingItMovesItsMembersToTheDefault()
         {
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             AddGrade(admin, "银卡会员", "95");
             int grade = GradeId("银卡会员");
             Register("ugrade2");
@@ -316,7 +309,7 @@ namespace PRIRONOR.Tests
             SqlHelper.ExecuteNonQuery("insert into MT_Counter(ip, counts, fromlink) values('10.0.0.1', 3, '')");
             SqlHelper.ExecuteNonQuery("insert into MT_Counter(ip, counts, fromlink) values('10.0.0.2', 2, '')");
             SqlHelper.ExecuteNonQuery("insert into MT_Counter(ip, counts, fromlink) values('10.0.0.3', 1, '')");
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string totals = admin.Get("admin/Counter/CouterIPOrTimes.aspx");
             Assert.Contains("一共有<font color='red'>" + Scalar("select count(*) from MT_Counter") + "</font>个访问IP", totals);
             Assert.Contains("一共有<font color='red'>" + Scalar("select sum(counts) from MT_Counter") + "</font>次访问", totals);
@@ -341,7 +334,7 @@ namespace PRIRONOR.Tests
         public void SalesOverviewCountsTheOrdersOfTheDateRange()
         {
             Order(Buyer.Value, Product("SumInk", "4.00"), 1);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string page = admin.Get("admin/Counter/statiall.aspx");
             string today = System.DateTime.Now.ToString("yyyy-MM-dd");
             string range = admin.PostBack("admin/Counter/statiall.aspx", page, new Dictionary<string, string> { { "createDate", today }, { "createDate_text", today }, { "addArtBtn", "统计" } });
@@ -362,7 +355,7 @@ namespace PRIRONOR.Tests
             Browser member = Buyer.Value;
             MemberTests.Buy(member, Product("RankInk", "6.00", cls, brand), 3);
             Order(member, Product("RankToner", "10.00", cls, brand), 2);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string page = admin.Get("admin/Counter/statiproclass.aspx");
             string ranked = admin.PostBack("admin/Counter/statiproclass.aspx", page, new Dictionary<string, string> { { "kind", cls.ToString() }, { "addArtBtn", "统计" } });
             Assert.EndsWith("statiproclass.aspx?&classid=" + cls, admin.Url);
@@ -375,7 +368,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void MemberRankingAndGradeTotalsCountAGradesMembersAndOrders()
         {
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             AddGrade(admin, "统计等级", "90");
             int grade = GradeId("统计等级");
             Browser member = MemberTests.Member("ostat1");
@@ -397,7 +390,7 @@ namespace PRIRONOR.Tests
         public void OrderChartDrawsTheYearsMonthsAndListsTheChosenMonthsOrders()
         {
             int cart = Order(Buyer.Value, Product("ChartInk", "2.00"), 1);
-            Browser admin = Admin();
+            Browser admin = Browser.Admin();
             string page = admin.Get("admin/Order/ordercart.aspx");
             string image = Regex.Match(page, "<img src=\"(/temp/userreginfo.png)\\?\\d+\" alt=\"\\d{4}年各月订单量\"").Groups[1].Value;
             byte[] png = admin.GetBytes(image.TrimStart('/'));

@@ -9,13 +9,6 @@ namespace PRIRONOR.Tests
     // admin frame as a browser would, on the site that test.sh starts with a fresh database.
     public class AdminSettingsTests
     {
-        private static Browser Admin()
-        {
-            Browser browser = new Browser();
-            browser.SignIn("admin", "admin888");
-            return browser;
-        }
-
         private static string AddAdministrator(Browser browser, string name, string password)
         {
             string page = browser.Get("admin/AdminUser/Admin_Add.aspx");
@@ -39,7 +32,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorIsAddedOnceUnderAName()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("管理员注册成功", AddAdministrator(browser, "editor1", "pw1"));
             Assert.Contains("管理员登录名己经存在", AddAdministrator(browser, "editor1", "pw1"));
             Assert.Contains("<td>editor1</td>", browser.Get("admin/AdminUser/Admin_Add.aspx"));
@@ -48,7 +41,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorListLocksAndDeletes()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddAdministrator(browser, "editor2", "pw2");
             int id = AdministratorId("editor2");
             browser.Get("admin/AdminUser/Admin_Add.aspx");
@@ -62,7 +55,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorIsEditedButNotToAnotherAdministratorsName()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddAdministrator(browser, "editor3", "pw3");
             string path = "admin/AdminUser/Admin_Modify.aspx?adminid=" + AdministratorId("editor3");
             string page = browser.Get(path);
@@ -77,7 +70,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorChangesOwnPasswordAndSignsInWithIt()
         {
-            AddAdministrator(Admin(), "editor4", "old4");
+            AddAdministrator(Browser.Admin(), "editor4", "old4");
             Browser browser = new Browser();
             browser.SignIn("editor4", "old4");
             string page = browser.Get("admin/AdminUser/UpdatePwd.aspx");
@@ -93,7 +86,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void LoginLogDeletesOneEntryAndClears()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int newest = (int)SqlHelper.ExecuteScalar("select max(ID) from MT_loginLog");
             string log = browser.Get("admin/Loginlog/LoginLog.aspx");
             Assert.Contains("LoginLog.aspx?ID=" + newest + "\">删除", log);
@@ -106,7 +99,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorListOfTheViewDeletesAnAdministrator()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             AddAdministrator(browser, "editor5", "pw5");
             string list = browser.Get("admin/AdminUser/webconfiglist.aspx");
             Assert.Contains("<td>editor5</td>", list);
@@ -116,7 +109,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void SiteSettingsAreSavedShownAndReadByTheFrame()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Config/Config.aspx");
             try
             {
@@ -139,7 +132,7 @@ namespace PRIRONOR.Tests
         {
             SqlHelper.ExecuteNonQuery("insert into MT_Config(webName, webUrl, companyName) values('第二站点', 'http://second/', 'Second')");
             int id = (int)SqlHelper.ExecuteScalar("select max(id) from MT_Config");
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("第二站点", browser.Get("admin/Config/condfiglist.aspx"));
             Assert.DoesNotContain("第二站点", browser.Get("admin/Config/condfiglist.aspx?cid=" + id + "&action=del"));
         }
@@ -147,7 +140,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ClearingTheHomeCacheShowsAChangedTemplate()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/CacheAction/CacheAction.aspx");
             // Mono drops the cached page a moment after the cache file changes: wait, then cache the page again
             Assert.Contains("清除首页缓存成功", browser.PostEvent("admin/CacheAction/CacheAction.aspx", page, "cacheIndexBtn"));
@@ -171,7 +164,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void PointsRulesAndRegistrationTermsAreSaved()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             foreach (string[] form in new[] { new[] { "admin/Score/UserScore.aspx", "Button1", "score" }, new[] { "admin/User/User_RegRead.aspx", "modiBtn", "userReg" } })
             {
                 string page = browser.Get(form[0]);
@@ -185,11 +178,11 @@ namespace PRIRONOR.Tests
         [Fact]
         public void DatabaseIsBackedUpToAppDataListedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Database/BackUpDB.aspx");
             string list = browser.PostBack("admin/Database/BackUpDB.aspx", page, new Dictionary<string, string> { { "txtBackFileName", "testbackup" }, { "Button2", "备份数据库" } });
             Assert.Contains("testbackup.bak", list);
-            string file = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/App_Data/testbackup.bak");
+            string file = Browser.SiteFile("App_Data/testbackup.bak");
             Assert.True(new FileInfo(file).Length > 0);
             Assert.Contains("该备份文件已经存在", browser.PostBack("admin/Database/BackUpDB.aspx", page, new Dictionary<string, string> { { "txtBackFileName", "testbackup" }, { "Button2", "备份数据库" } }));
             Assert.Contains("删除成功", browser.PostEvent("admin/Database/BackUpDB.aspx", list, "GridView1", "Delete$0"));
@@ -199,7 +192,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void PaymentMethodsAreListedSwitchedAndDescribed()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("payid=1&actionFlag=0'>已开启", browser.Get("admin/PayType/PayType.aspx"));
             Assert.Contains("payid=1&actionFlag=1'>已关闭", browser.Get("admin/PayType/PayType.aspx?payid=1&actionFlag=0"));
             Assert.Contains("payid=1&actionFlag=0'>已开启", browser.Get("admin/PayType/PayType.aspx?payid=1&actionFlag=1"));
@@ -211,7 +204,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void DeliveryMethodIsAddedEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/PayType/Delivery.aspx");
             Assert.Contains("添加成功", browser.PostBack("admin/PayType/Delivery.aspx", page, new Dictionary<string, string> { { "dname", "平邮" }, { "ddes", "邮局寄送" }, { "Button1", "保存" } }));
             Assert.Contains("请输入名称", browser.PostBack("admin/PayType/Delivery.aspx", page, new Dictionary<string, string> { { "dname", "" }, { "Button1", "保存" } }));
@@ -228,7 +221,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void ShippingCompanyIsAddedEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Phybution/phyadd.aspx");
             Assert.Contains("添加成功", browser.PostBack("admin/Phybution/phyadd.aspx", page, new Dictionary<string, string> {
                 { "dname", "顺风" }, { "txturl", "http://sf.example/" }, { "ddes", "快" }, { "txtphon", "95338" }, { "Button1", "添 加" } }));

@@ -12,24 +12,12 @@ namespace PRIRONOR.Tests
     // static page generation (admin/Templates), used from the admin frame as a browser would.
     public class AdminTemplateTests
     {
-        private static Browser Admin()
-        {
-            Browser browser = new Browser();
-            browser.SignIn("admin", "admin888");
-            return browser;
-        }
-
         private static Dictionary<string, string> Form(params string[] pairs)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
             for (int i = 0; i < pairs.Length; i += 2)
                 fields[pairs[i]] = pairs[i + 1];
             return fields;
-        }
-
-        private static string Site(string path)
-        {
-            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/" + path);
         }
 
         private static int Newest(string key, string table)
@@ -75,7 +63,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void SchemeIsAddedRenamedCopiedMadeDefaultAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Templates/Mo_Add.aspx");
             browser.PostBack("admin/Templates/Mo_Add.aspx", page, Form("ProgrammeName", "", "ProgrammeDes", "无名方案", "addBtn", "添加方案"));
             int id = AddScheme(browser, "方案十");
@@ -105,7 +93,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void TemplateIsAddedToASchemeListedCopiedEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int tp = AddScheme(browser, "模板测试方案");
             string page = browser.Get("admin/Templates/Mo_TemplateContent_Add.aspx");
             Dictionary<string, string> add = Form("MO_Name", "", "TP_List", tp.ToString(), "channel", "7", "type", "3", "templateContent", "<p>登录页</p>", "AddBtn", "添加模板");
@@ -134,7 +122,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void TemplatePreviewFillsTheLabelsOfThePostedContent()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             Assert.Contains("name=\"ProgrammeContent\"", browser.Get("admin/Templates/Mo_TemplateContent_Add.aspx"));
             string preview = browser.PostBack("admin/Templates/Mo_ViewTemplateContent.aspx", "", Form("ProgrammeContent", "<h1>[$WebName$]</h1>"));
             Assert.Contains("<h1>PRIRONOR</h1>", preview);
@@ -143,7 +131,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void StyleIsWrittenToItsFileChangedAndDeletedWithItsRow()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Templates/Mo_Style_Add.aspx");
             Dictionary<string, string> add = Form("cssName", "测试蓝", "cssFileName", "test10blue", "TP_List", "1", "cssContent", "body{color:blue}", "addBtn", "添加样式");
             Assert.Contains("添加css样式成功", browser.PostBack("admin/Templates/Mo_Style_Add.aspx", page, add));
@@ -158,13 +146,13 @@ namespace PRIRONOR.Tests
             Assert.Contains("修改css样式成功", browser.PostBack(path, page, Form("cssContent", "body{color:navy}", "modiBtn", "修改样式")));
             Assert.Equal("body{color:navy}", browser.Get("Skins/Css/test10blue.css").TrimStart('\uFEFF'));
             Assert.DoesNotContain("测试蓝", browser.Get("admin/Templates/Mo_Style_Manage.aspx?Css_ID=" + id + "&cssName=test10blue&action=del"));
-            Assert.False(File.Exists(Site("Skins/Css/test10blue.css")));
+            Assert.False(File.Exists(Browser.SiteFile("Skins/Css/test10blue.css")));
         }
 
         [Fact]
         public void LabelKindIsAddedOnceRenamedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string path = "admin/Templates/CusLabelKind_Add.aspx";
             string page = browser.Get(path);
             Assert.Contains("标签类型成功", browser.PostBack(path, page, Form("CusLabelKindName", "类型十", "addBtn", "添加类型")));
@@ -181,7 +169,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void LabelIsAddedOnceEditedPreviewedShownOnTheHomePageAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Templates/CusLabelKind_Add.aspx");
             browser.PostBack("admin/Templates/CusLabelKind_Add.aspx", page, Form("CusLabelKindName", "标签测试类", "addBtn", "添加类型"));
             string kind = Newest("CusLabelKind_ID", "MT_CusLabelKind").ToString();
@@ -226,7 +214,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void DynamicPageIsAddedShownEditedAndDeleted()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             string page = browser.Get("admin/Templates/Mo_Dynamic.aspx");
             Assert.DoesNotContain("成功", browser.PostBack("admin/Templates/Mo_Dynamic.aspx", page, Form("DynamicPageName", "", "TemplateContent", "<p>无名</p>", "addBtn", "添加动态页")));
             int id = AddDynamicPage(browser, "关于十", "<html><body>关于 [$WebName$]</body></html>");
@@ -249,7 +237,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void StaticPagesAreWrittenFromTheTemplatesTheirPagesShow()
         {
-            Browser browser = Admin();
+            Browser browser = Browser.Admin();
             int id = AddDynamicPage(browser, "静态十", "<html><body>静态 [$WebName$]</body></html>");
             string path = "admin/Templates/mainpage.aspx";
             string page = browser.Get(path);
@@ -258,25 +246,25 @@ namespace PRIRONOR.Tests
             {
                 // a dynamic page chosen alone is written too
                 browser.PostBack(path, page, Form(Check(page, "pagelist", id.ToString()), id.ToString(), "actionbtn", "生成"));
-                string[] files = Directory.GetFiles(Site("Dynamic"));
+                string[] files = Directory.GetFiles(Browser.SiteFile("Dynamic"));
                 Assert.Single(files);
                 Assert.Equal("<html><body>静态 PRIRONOR</body></html>", File.ReadAllText(files[0]));
 
-                File.Delete(Site("index.html"));
-                File.Delete(Site("User/Login.html"));
+                File.Delete(Browser.SiteFile("index.html"));
+                File.Delete(Browser.SiteFile("User/Login.html"));
                 page = browser.Get(path);
                 string done = browser.PostBack(path, page, Form(Check(page, "indexpagelist", "index"), "index", Check(page, "indexpagelist", "Login"), "Login", "actionbtn", "生成"));
                 Assert.Contains("网站页面信息更新完成", done);
-                Assert.Equal(Shown(browser, 1, 1), File.ReadAllText(Site("index.html")));
-                Assert.Equal(Shown(browser, 7, 3), File.ReadAllText(Site("User/Login.html")));
+                Assert.Equal(Shown(browser, 1, 1), File.ReadAllText(Browser.SiteFile("index.html")));
+                Assert.Equal(Shown(browser, 7, 3), File.ReadAllText(Browser.SiteFile("User/Login.html")));
                 // a key without a template in this version writes nothing
                 Assert.Contains("更新完成", browser.Get(path + "?action=integral,"));
-                Assert.False(File.Exists(Site("integral.html")));
+                Assert.False(File.Exists(Browser.SiteFile("integral.html")));
             }
             finally
             {
                 foreach (string file in new[] { "index.html", "User/Login.html" })
-                    File.Delete(Site(file));
+                    File.Delete(Browser.SiteFile(file));
                 browser.Get("admin/Templates/Mo_Dynamic_Manage.aspx?dyID=" + id + "&delaction=del");
             }
         }

@@ -34,6 +34,20 @@ namespace PRIRONOR.Tests
             }
         }
 
+        // A file or folder of the site (003_PRIRONORWeb/src); the tests run in tests/PRIRONOR.Tests/bin/Debug/net48.
+        public static string SiteFile(string path)
+        {
+            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/" + path);
+        }
+
+        // A browser signed in as the seeded administrator.
+        public static Browser Admin()
+        {
+            Browser browser = new Browser();
+            browser.SignIn("admin", "admin888");
+            return browser;
+        }
+
         // Signs in to the administration with the captcha's code from its cookie (or a wrong code).
         public string SignIn(string name, string password, bool rightCode = true)
         {

@@ -69,13 +69,24 @@ namespace PRIRONOR.Tests
             return browser.PostBack("Shopping/CheckBuy.aspx", page, fields);
         }
 
+        // Checks out the session cart with the payment method; returns BuyOrder.aspx's page.
+        internal static string CheckOut(Browser browser, Dictionary<string, string> consignee, int payid)
+        {
+            string confirm = ConfirmConsignee(browser, consignee);
+            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", payid.ToString() }, { "orderGo", "提交订单" } });
+            Assert.Contains("/Shopping/BuyOrder.aspx?un=", browser.Url);
+            return done;
+        }
+
+        internal static string OrderNo(string buyOrder)
+        {
+            return Regex.Match(buyOrder, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+        }
+
         // Checks out the session cart; returns the order number that BuyOrder.aspx shows.
         internal static string PlaceOrder(Browser browser, Dictionary<string, string> consignee)
         {
-            string confirm = ConfirmConsignee(browser, consignee);
-            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "3" }, { "orderGo", "提交订单" } });
-            Assert.Contains("/Shopping/BuyOrder.aspx?un=", browser.Url);
-            return Regex.Match(done, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+            return OrderNo(CheckOut(browser, consignee, 3));
         }
 
         // --- registration and sign-in

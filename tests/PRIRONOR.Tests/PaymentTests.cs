@@ -74,21 +74,9 @@ namespace PRIRONOR.Tests
         private static string PlaceOrder(Browser browser, string name, int payid)
         {
             SqlHelper.ExecuteNonQuery("insert into MT_Pro(pro_type, pro_brandName, pro_vipprice, pro_price, Stock, status, protypeid, score, proLiit) values('" + name + "', 'Brand', 41.00, 41.00, 100, 1, 1, 0, 5)");
-            object product = SqlHelper.ExecuteScalar("select max(pro_id) from MT_Pro where pro_type='" + name + "'");
-            string form = Regex.Match(browser.Get("Product/ProInfo.aspx?id=" + product), "action=\"/Shopping/Cart.aspx\">(.*?)</form>", RegexOptions.Singleline).Groups[1].Value;
-            string query = "x=5&y=5";
-            foreach (Match field in Regex.Matches(form, "name=\"([^\"]*)\" value=\"([^\"]*)\""))
-                query += "&" + field.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(field.Groups[2].Value));
-            string cart = browser.Get("Shopping/Cart.aspx?" + query);
-            browser.Get("Shopping/" + WebUtility.HtmlDecode(Regex.Match(cart, "<iframe[^>]*src=\"([^\"]*)\"").Groups[1].Value));
-            string confirm = browser.PostBack("Shopping/CheckBuy.aspx", browser.Get("Shopping/CheckBuy.aspx"), new Dictionary<string, string> {
-                { "lname", name }, { "rname", "R" + name }, { "tel", "123" }, { "addr", "Road 1" }, { "email", name + "@test.org" }, { "modiBtn", "确认收货人信息" } });
-            return browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", payid.ToString() }, { "orderGo", "提交订单" } });
-        }
-
-        private static string OrderNo(string buyOrder)
-        {
-            return Regex.Match(buyOrder, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+            MemberTests.Buy(browser, Convert.ToInt32(SqlHelper.ExecuteScalar("select max(pro_id) from MT_Pro where pro_type='" + name + "'")), 1);
+            return MemberTests.CheckOut(browser, new Dictionary<string, string> {
+                { "lname", name }, { "rname", "R" + name }, { "tel", "123" }, { "addr", "Road 1" }, { "email", name + "@test.org" } }, payid);
         }
 
         private static bool Paid(string orderNo)
@@ -152,7 +140,7 @@ namespace PRIRONOR.Tests
             string url = Location(browser, link);
             Assert.StartsWith("https://www.alipay.com/cooperate/gateway.do?", url);
             Dictionary<string, string> query = Query(url);
-            Assert.Equal(OrderNo(page), query["out_trade_no"]);
+            Assert.Equal(MemberTests.OrderNo(page), query["out_trade_no"]);
             Assert.Equal("41.00", query["total_fee"]);
             Assert.Equal("2088013", query["partner"]);
             Assert.False(query.ContainsKey("key"));
@@ -162,7 +150,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AlipayNotifyConfirmedByTheGatewayAnswersSuccessAndMailsTheBuyer()
         {
-            string no = OrderNo(PlaceOrder(new Browser(), "alibuyer2", 3));
+            string no = MemberTests.OrderNo(PlaceOrder(new Browser(), "alibuyer2", 3));
             Dictionary<string, string> notify = new Dictionary<string, string> {
                 { "notify_id", "nid2" }, { "out_trade_no", no }, { "total_fee", "41.00" }, { "trade_status", "TRADE_FINISHED" }, { "sign_type", "MD5" } };
             notify["sign"] = Md5(Signed(notify) + "alikey");
@@ -182,7 +170,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AlipayReturnShowsSuccessOnlyForASignedConfirmedReply()
         {
-            string no = OrderNo(PlaceOrder(new Browser(), "alibuyer3", 3));
+            string no = MemberTests.OrderNo(PlaceOrder(new Browser(), "alibuyer3", 3));
             Dictionary<string, string> reply = new Dictionary<string, string> {
                 { "notify_id", "nid3" }, { "out_trade_no", no }, { "total_fee", "41.00" }, { "trade_status", "TRADE_FINISHED" } };
             reply["sign"] = Md5(Signed(reply) + "alikey");
@@ -201,7 +189,7 @@ namespace PRIRONOR.Tests
         public void ChinaBankFormAndItsReplyMarkTheOrderPaid()
         {
             Browser browser = new Browser();
-            string page = PlaceOrder(browser, "cbbuyer1", 1), no = OrderNo(page);
+            string page = PlaceOrder(browser, "cbbuyer1", 1), no = MemberTests.OrderNo(page);
             string form = browser.Get(WebUtility.HtmlDecode(Regex.Match(page, "<a href=\\.\\./(chinabank/Send\\.aspx\\?[^>]*)>").Groups[1].Value));
             Assert.Contains("action=\"https://pay3.chinabank.com.cn/PayGate\"", form);
             Dictionary<string, string> fields = Regex.Matches(form, "name=\"([^\"]*)\" value=\"([^\"]*)\"").Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
@@ -230,7 +218,7 @@ namespace PRIRONOR.Tests
             string url = Location(browser, "tenpay/MD5_pay.aspx?v_oid=" + Regex.Match(browser.Url, "od=(\\d+)").Groups[1].Value);
             Assert.StartsWith("https://www.tenpay.com/cgi-bin/med/show_opentrans.cgi?", url);
             Dictionary<string, string> query = Query(url);
-            Assert.Equal(OrderNo(page), query["mch_vno"]);
+            Assert.Equal(MemberTests.OrderNo(page), query["mch_vno"]);
             Assert.Equal("4100", query["mch_price"]);
             Assert.Equal("1200000013", query["chnid"]);
             Assert.Equal(Browser.Site + "tenpay/payshow.aspx", query["mch_returl"]);
@@ -240,7 +228,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void TenpayReturnSignedWithTheKeyMarksTheOrderPaidAndAddsPoints()
         {
-            string no = OrderNo(PlaceOrder(new Browser(), "tenbuyer2", 4));
+            string no = MemberTests.OrderNo(PlaceOrder(new Browser(), "tenbuyer2", 4));
             Dictionary<string, string> reply = new Dictionary<string, string> { { "cmdno", "12" }, { "retcode", "0" }, { "status", "3" }, { "mch_vno", no }, { "chnid", "1200000013" }, { "attach", "CreateIdeal" } };
             reply["sign"] = Md5(Signed(reply) + "&key=otherkey").ToUpper();
             Func<int> score = () => Convert.ToInt32(SqlHelper.ExecuteScalar("select score from MT_User where u_Name='tenbuyer2'"));
