@@ -264,10 +264,10 @@ namespace PRIRONOR.Tests
             Assert.Contains("alert('温馨提示：更新基本资料成功！');location.href='User_Manage.aspx'", saved);
             Assert.Equal(150, Scalar("select score from MT_User where u_Name='ugrade1'"));
             Assert.Contains("<option selected=\"selected\" value=\"" + GradeId("金卡会员") + "\">金卡会员</option>", admin.Get("admin/User/User_Modi.aspx?uid=" + UserId("ugrade1")));
-            int product = Product("GradeInk", "25.00");
-            string cart = member.Get("User/UserCart.aspx?productID=" + product + "&productName=GradeInk&productVipPrice=25.00&brand=B");
+            string cart = MemberTests.Buy(member, Product("GradeInk", "25.00"), 1);
             Assert.Contains("您是金卡会员，您现在享有8.0折优惠", cart);
             Assert.Contains("25.00 X 80% <font style='color:red'>￥20.00</font>", cart);
+            Assert.Contains("本次购物金额：<font color='red'>20.00</font>", MemberTests.CheckOut(member, new Dictionary<string, string>(), 3));
         }
 
         [Fact]
@@ -380,7 +380,7 @@ namespace PRIRONOR.Tests
             string page = admin.Get("admin/Counter/statiUserorder.aspx");
             string ranked = admin.PostBack("admin/Counter/statiUserorder.aspx", page, new Dictionary<string, string> { { "kind", grade.ToString() }, { "addArtBtn", "统计" } });
             Assert.Contains("<td>1</td><td>" + UserId("ostat1") + "</td><td>统计等级</td><td>1</td><td>21.00</td>", ranked);
-            Assert.Contains("<td>统计等级</td><td>1</td><td>1</td><td>21.00</td>", admin.Get("admin/Counter/Counterspro.aspx"));
+            Assert.Contains("<td>统计等级</td><td>1</td><td>1</td><td>18.90</td>", admin.Get("admin/Counter/Counterspro.aspx"));
             page = admin.Get("admin/Counter/Counterspro.aspx");
             string empty = admin.PostBack("admin/Counter/Counterspro.aspx", page, new Dictionary<string, string> { { "createDate", "2000-01-01" }, { "createDate_text", "2000-01-31" }, { "addArtBtn", "统计" } });
             Assert.Contains("<td>统计等级</td><td>0</td><td>0</td><td>0.00</td>", empty);

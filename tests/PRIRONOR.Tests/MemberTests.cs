@@ -48,8 +48,7 @@ namespace PRIRONOR.Tests
             return browser.Get("User/loginShow.ashx") == "1";
         }
 
-        // The product page's buy button posts its form to the cart page, which shows the session cart in
-        // its frame with the same query.
+        // The product page's buy button posts its form to the cart page, which shows the cookie cart.
         internal static string Buy(Browser browser, int product, int sum)
         {
             string page = browser.Get("Product/ProInfo.aspx?id=" + product);
@@ -58,22 +57,31 @@ namespace PRIRONOR.Tests
             string query = "x=5&y=5";
             foreach (Match field in Regex.Matches(form, "name=\"([^\"]*)\" value=\"([^\"]*)\""))
                 query += "&" + field.Groups[1].Value + "=" + System.Uri.EscapeDataString(field.Groups[1].Value == "productSum" ? sum.ToString() : System.Net.WebUtility.HtmlDecode(field.Groups[2].Value));
-            string cart = browser.Get("Shopping/Cart.aspx?" + query);
-            return browser.Get("Shopping/" + System.Net.WebUtility.HtmlDecode(Regex.Match(cart, "<iframe[^>]*src=\"([^\"]*)\"").Groups[1].Value));
+            return browser.Get("Shopping/Cart.aspx?" + query);
         }
 
+        // The cart's buttons go where their onclick sends the page.
+        private static string Button(Browser browser, string cart, string value)
+        {
+            return browser.Get(Regex.Match(cart, "location.href=\"/([^\"]*)\"'\\s*name='continueGo' value='" + value + "'").Groups[1].Value);
+        }
+
+        // From the cart (the header's link) to the checkout, and its consignee form confirmed.
         private static string ConfirmConsignee(Browser browser, Dictionary<string, string> fields)
         {
-            string page = browser.Get("Shopping/CheckBuy.aspx");
+            string page = Button(browser, browser.Get("Shopping/Cart.aspx"), "去收银台");
             fields["modiBtn"] = "确认收货人信息";
             return browser.PostBack("Shopping/CheckBuy.aspx", page, fields);
         }
 
-        // Checks out the session cart with the payment method; returns BuyOrder.aspx's page.
+        // Checks out the cart with the payment method (by its id) and the first delivery choices; returns BuyOrder.aspx's page.
         internal static string CheckOut(Browser browser, Dictionary<string, string> consignee, int payid)
         {
             string confirm = ConfirmConsignee(browser, consignee);
-            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", payid.ToString() }, { "orderGo", "提交订单" } });
+            Dictionary<string, string> order = new Dictionary<string, string> { { "payid", (string)SqlHelper.ExecuteScalar("select pay_Name from MT_PayOnLine where pay_ID=" + payid) }, { "orderGo", "提交订单" } };
+            foreach (string radio in new[] { "deliveryid", "deliid" })
+                order[radio] = Regex.Match(confirm, "name='" + radio + "' value='([^']*)'").Groups[1].Value;
+            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, order);
             Assert.Contains("/Shopping/BuyOrder.aspx?un=", browser.Url);
             return done;
         }
@@ -83,7 +91,7 @@ namespace PRIRONOR.Tests
             return Regex.Match(buyOrder, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
         }
 
-        // Checks out the session cart; returns the order number that BuyOrder.aspx shows.
+        // Checks out the cart; returns the order number that BuyOrder.aspx shows.
         internal static string PlaceOrder(Browser browser, Dictionary<string, string> consignee)
         {
             return OrderNo(CheckOut(browser, consignee, 3));
@@ -216,17 +224,17 @@ namespace PRIRONOR.Tests
         {
             Browser browser = Member("addr1");
             int uid = UserId("addr1");
-            SqlHelper.ExecuteNonQuery("insert into escdress(uid, uname, uphont, uades, uemail, flag) values(" + uid + ", 'Home', '111', 'Home Road', 'h@test.org', 1)");
-            SqlHelper.ExecuteNonQuery("insert into escdress(uid, uname, uphont, uades, uemail, flag) values(" + uid + ", 'Office', '222', 'Office Road', 'o@test.org', 0)");
-            int office = (int)SqlHelper.ExecuteScalar("select id from escdress where uid=" + uid + " and uname='Office'");
-            Assert.Contains("Office Road", browser.Get("User/Info/Receiving.aspx"));
+            Buy(browser, AddProduct("AddrPaper", "3.00"), 1);
+            SaveAddress(browser, "Home", "Home Road");
+            SaveAddress(browser, "Office", "Office Road");
+            string office = Regex.Match(browser.Get("User/Info/Receiving.aspx"), "Office Road</td>.*?dressid=(\\d+)", RegexOptions.Singleline).Groups[1].Value;
             string path = "User/Info/Receiving_Modi.aspx?dressid=" + office;
             string page = browser.Get(path);
             Assert.DoesNotContain("修改收货地址成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtname", "" }, { "modiBtn", "修改" } }));
             Assert.Contains("修改收货地址成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtname", "Office2" }, { "chudess", "on" }, { "modiBtn", "修改" } }));
             Assert.Equal("Office2", SqlHelper.ExecuteScalar("select uname from escdress where flag=1 and uid=" + uid));
-            browser.Get("User/Info/Receiving.aspx");
-            string list = browser.Get("User/Info/Receiving.aspx?dsid=" + office + "&action=del");
+            string list = browser.Get("User/Info/Receiving.aspx");
+            list = browser.Get("User/Info/" + System.Net.WebUtility.HtmlDecode(Regex.Match(list, "Receiving.aspx\\?dsid=" + office + "&amp;action=del").Value));
             Assert.DoesNotContain("Office2", list);
             Assert.Contains("Home Road", list);
         }
@@ -321,8 +329,8 @@ namespace PRIRONOR.Tests
         {
             int ink = AddProduct("CartInk", "10.50"), paper = AddProduct("CartPaper", "20.00");
             Browser browser = new Browser();
-            Buy(browser, ink, 1);
-            Assert.Contains("金额总计：￥30.50", Buy(browser, paper, 1));
+            browser.Get("Shopping/iframeCart.aspx?productID=" + ink + "&productName=CartInk&productSum=1&productVipPrice=10.50&brand=B");
+            Assert.Contains("金额总计：￥30.50", browser.Get("Shopping/iframeCart.aspx?productID=" + paper + "&productName=CartPaper&productSum=1&productVipPrice=20.00&brand=B"));
             Assert.Contains("金额总计：￥41.00", browser.PostBack("Shopping/iframeCart.aspx", "", new Dictionary<string, string> { { "newsum", "2,1" }, { "buyBtn", "更新购物数量" } }));
             string cart = browser.Get("Shopping/iframeCart.aspx?pd=" + ink);
             Assert.DoesNotContain("CartInk", cart);
@@ -336,23 +344,21 @@ namespace PRIRONOR.Tests
             int ink = AddProduct("BuyInk", "10.50"), paper = AddProduct("BuyPaper", "20.00");
             Browser browser = Member("buyer1");
             Buy(browser, ink, 2);
-            Buy(browser, paper, 1);
+            Assert.Contains("金额总计：<font>41.00 X 100% <font style='color:red'>￥41.00</font>", Buy(browser, paper, 1));
             string refused = ConfirmConsignee(browser, new Dictionary<string, string> { { "rname", "" } });
             Assert.DoesNotContain("name='payid'", refused);
             Assert.Contains("name=\"rname\"", refused);
-            string confirm = ConfirmConsignee(browser, new Dictionary<string, string> { { "rname", "Li" }, { "telldes", "ring twice" } });
-            Assert.Contains("用户登录名(帐号)： buyer1", confirm);
-            Assert.Contains("name='payid' value='3'", confirm);
-            string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "4" }, { "orderGo", "提交订单" } });
+            string done = CheckOut(browser, new Dictionary<string, string> { { "rname", "Li" }, { "telldes", "ring twice" } }, 3);
             Assert.Contains("<u>buyer1</u>&nbsp;您好", done);
             Assert.Contains("本次购物金额：<font color='red'>41.00</font>", done);
-            string no = Regex.Match(done, "订单号为：<font color='red'><b><u>(\\d+)</u>").Groups[1].Value;
+            string no = OrderNo(done);
             string home = browser.Get("User/index.aspx");
             Assert.Contains("<td>" + no + "</td><td>41.00</td>", home);
+            Assert.Contains("未付款", home);
             string detail = browser.Get("User/Order/OrderDetail.aspx?" + Regex.Match(home, "od=\\d+&amp;on=" + no).Value.Replace("&amp;", "&"));
             Assert.Contains("BuyInk</a></td><td>2</td><td>10.50</td>", detail);
             Assert.Contains("ring twice", detail);
-            Assert.Contains("您的购物车内暂无任何商品", browser.Get("Shopping/iframeCart.aspx"));
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("Shopping/Cart.aspx"));
         }
 
         [Fact]
@@ -372,52 +378,72 @@ namespace PRIRONOR.Tests
         }
 
         [Fact]
-        public void GuestCheckoutRegistersTheBuyerUnderAFreeName()
+        public void GuestIsAskedToSignInBeforeTheOrderIsPlaced()
         {
             int product = AddProduct("GuestInk", "6.00");
-            Register(new Browser(), "takenname", "pw1");
             Browser guest = new Browser();
             guest.Get("Shopping/CheckBuy.aspx");
             Assert.EndsWith("/Shopping/Cart.aspx", guest.Url);
             Buy(guest, product, 3);
-            Dictionary<string, string> consignee = new Dictionary<string, string> { { "lname", "takenname" }, { "rname", "Guest" }, { "tel", "789" }, { "addr", "Guest Road" }, { "email", "guest1@test.org" } };
-            Assert.Contains("该登录帐号已经被人使用", ConfirmConsignee(guest, consignee));
-            consignee["lname"] = "guest1";
-            string no = PlaceOrder(guest, consignee);
-            Browser member = new Browser();
-            SignIn(member, "guest1", "guest1");
-            Assert.Contains("<td>" + no + "</td><td>18.00</td>", member.Get("User/index.aspx"));
+            string confirm = ConfirmConsignee(guest, new Dictionary<string, string> { { "lname", "guest1" }, { "rname", "Guest" }, { "tel", "789" }, { "addr", "Guest Road" } });
+            Assert.Contains("您是游客", confirm);
+            Assert.DoesNotContain("保存为收货地址", confirm);
+            Assert.Contains("请登录后购买", guest.PostBack("Shopping/CheckBuy.aspx", confirm, new Dictionary<string, string> { { "payid", "支付宝" }, { "orderGo", "提交订单" } }));
+            Assert.Equal(0, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select count(*) from MT_Cart where suser='Guest'")));
+        }
+
+        // The checkout's consignee saved as an address (the cart must hold something).
+        private static string SaveAddress(Browser browser, string name, string address)
+        {
+            string page = Button(browser, browser.Get("Shopping/Cart.aspx"), "去收银台");
+            return browser.PostBack("Shopping/CheckBuy.aspx", page, new Dictionary<string, string> { { "rname", name }, { "tel", "246" }, { "addr", address }, { "btnst", "保存为收货地址" } });
         }
 
         [Fact]
-        public void CookieCartAddsCountsRemovesAndClears()
+        public void CheckoutSavesTheConsigneeAsAnAddressAndOffersItNextTime()
+        {
+            Browser browser = Member("addrbuy1");
+            Buy(browser, AddProduct("AddrInk", "7.00"), 1);
+            Assert.Contains("温馨提示：添加成功", SaveAddress(browser, "Wang", "Lake Road"));
+            string page = Button(browser, browser.Get("Shopping/Cart.aspx"), "去收银台");
+            string address = Regex.Match(page, "name=\"raddess\" value='(\\d+)'").Groups[1].Value;
+            string confirm = browser.PostBack("Shopping/CheckBuy.aspx", page, new Dictionary<string, string> { { "raddess", address }, { "rname", "" }, { "modiBtn", "确认收货人信息" } });
+            Assert.Contains("收货人姓名： Wang", confirm);
+            Assert.Contains("收货人联系地址：Lake Road", confirm);
+        }
+
+        [Fact]
+        public void CartAddsCountsRemovesAndClears()
         {
             int ink = AddProduct("CookieInk", "10.50"), paper = AddProduct("CookiePaper", "20.00");
             Browser browser = new Browser();
             Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
-            Assert.Contains("CookieInk", browser.Get("httphandler/Cartcooks.ashx?proid=" + ink + "&productSum=2"));
-            Assert.Contains("￥41.00", browser.Get("httphandler/Cartcooks.ashx?proid=" + paper));
+            Assert.Contains("CookieInk", Buy(browser, ink, 2));
+            string cart = Buy(browser, paper, 1);
+            Assert.Contains("￥41.00", cart);
             Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
-            Assert.DoesNotContain("CookieInk", browser.Get("httphandler/Cartcooks.ashx?pd=" + ink));
-            Assert.Contains("您的购物车内暂无任何商品", browser.Get("httphandler/Cartcooks.ashx?pd=" + paper));
+            Assert.Contains("￥51.50", browser.PostBack("Shopping/Cart.aspx", cart, new Dictionary<string, string> { { "newsum", "3,1" } }));
+            cart = browser.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(cart, "location.href=\"/(Shopping/Cart.aspx\\?pd=" + ink + ")\"").Groups[1].Value));
+            Assert.DoesNotContain("CookieInk", cart);
+            Assert.Equal("1", browser.Get("httphandler/ordernum.ashx"));
+            Button(browser, cart, "清空购物车");
             Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
-            browser.Get("httphandler/Cartcooks.ashx?proid=" + ink);
-            browser.Get("httphandler/Cartcooks.ashx?all=del");
-            Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
+            Assert.Contains("您的购物车内暂无任何商品", browser.Get("Shopping/Cart.aspx"));
         }
 
         [Fact]
-        public void MemberCentreCartAddsUpdatesAndClears()
+        public void MemberCentreCartSharesTheCartAndUpdatesAndClearsIt()
         {
-            int ink = AddProduct("UcInk", "10.50");
+            int ink = AddProduct("UcInk", "10.50"), paper = AddProduct("UcPaper", "4.00");
             Assert.Contains("请重新登录", new Browser().Get("User/UserCart.aspx"));
             Browser browser = Member("uccart1");
-            string path = "User/UserCart.aspx?productID=" + ink + "&productName=UcInk&productVipPrice=10.50&brand=B";
-            string cart = browser.Get(path);
-            Assert.Contains("UcInk", cart);
+            Buy(browser, paper, 1);
+            string cart = browser.Get("User/UserCart.aspx?productID=" + ink + "&productName=UcInk&productVipPrice=10.50&brand=B");
+            Assert.Contains("UcPaper", cart);
             Assert.Contains("您是普通会员", cart);
-            Assert.Contains("金额:<font style='color:red'>31.50</font>", browser.PostBack(path, cart, new Dictionary<string, string> { { "newsum", "3" }, { "buyBtn", "更新购物数量" } }));
-            Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
+            Assert.Contains("金额:<font style='color:red'>31.50</font>", browser.PostBack("User/UserCart.aspx", cart, new Dictionary<string, string> { { "newsum", "1,3" }, { "buyBtn", "更新购物数量" } }));
+            Assert.Contains("UcInk", browser.Get("Shopping/Cart.aspx"));
+            Assert.Equal("4", browser.Get("httphandler/ordernum.ashx"));
             Assert.Contains("您的购物车内暂无任何商品", browser.Get("User/UserCart.aspx?all=del"));
             Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
         }

@@ -22,7 +22,7 @@ namespace PRIRONOR.Tests
         {
             SqlHelper.ExecuteNonQuery("update MT_PayOnLine set pay_ZhangHao='alikey', pay_PrentID='2088013', pay_Email='seller@test.org' where pay_ID=3");
             SqlHelper.ExecuteNonQuery("update MT_PayOnLine set pay_ZhangHao='cbkey', pay_MiYao='cbmerchant' where pay_ID=1");
-            SqlHelper.ExecuteNonQuery("update MT_PayOnLine set pay_ZhangHao='1200000013', pay_MiYao='tenkey' where pay_ID=4");
+            SqlHelper.ExecuteNonQuery("update MT_PayOnLine set pay_ZhangHao='1200000013', pay_MiYao='tenkey' where pay_ID=6");
         }
 
         public void Dispose()
@@ -69,14 +69,15 @@ namespace PRIRONOR.Tests
             }
         }
 
-        // A guest buys a product through its page and checks out with the payment method (the guest is
-        // registered under the name, with the mail address name@test.org); returns BuyOrder.aspx's page.
+        // A member (registered with the mail address name@test.org and signed in) buys a product through
+        // its page and checks out with the payment method; returns BuyOrder.aspx's page.
         private static string PlaceOrder(Browser browser, string name, int payid)
         {
             SqlHelper.ExecuteNonQuery("insert into MT_Pro(pro_type, pro_brandName, pro_vipprice, pro_price, Stock, status, protypeid, score, proLiit) values('" + name + "', 'Brand', 41.00, 41.00, 100, 1, 1, 0, 5)");
+            MemberTests.Register(browser, name, "pw123");
+            MemberTests.SignIn(browser, name, "pw123");
             MemberTests.Buy(browser, Convert.ToInt32(SqlHelper.ExecuteScalar("select max(pro_id) from MT_Pro where pro_type='" + name + "'")), 1);
-            return MemberTests.CheckOut(browser, new Dictionary<string, string> {
-                { "lname", name }, { "rname", "R" + name }, { "tel", "123" }, { "addr", "Road 1" }, { "email", name + "@test.org" } }, payid);
+            return MemberTests.CheckOut(browser, new Dictionary<string, string> { { "rname", "R" + name } }, payid);
         }
 
         private static bool Paid(string orderNo)
@@ -214,8 +215,10 @@ namespace PRIRONOR.Tests
         public void TenpayPageSendsTheBuyerToTheGatewaySignedWithTheKey()
         {
             Browser browser = new Browser();
-            string page = PlaceOrder(browser, "tenbuyer1", 4);
-            string url = Location(browser, "tenpay/MD5_pay.aspx?v_oid=" + Regex.Match(browser.Url, "od=(\\d+)").Groups[1].Value);
+            string page = PlaceOrder(browser, "tenbuyer1", 6);
+            Assert.Contains("财付通", page);
+            Assert.DoesNotContain("银行汇款", page);
+            string url = Location(browser, WebUtility.HtmlDecode(Regex.Match(page, "<a href=\\.\\./(tenpay/md5_pay\\.aspx\\?[^ >]*)").Groups[1].Value));
             Assert.StartsWith("https://www.tenpay.com/cgi-bin/med/show_opentrans.cgi?", url);
             Dictionary<string, string> query = Query(url);
             Assert.Equal(MemberTests.OrderNo(page), query["mch_vno"]);
@@ -228,7 +231,8 @@ namespace PRIRONOR.Tests
         [Fact]
         public void TenpayReturnSignedWithTheKeyMarksTheOrderPaidAndAddsPoints()
         {
-            string no = MemberTests.OrderNo(PlaceOrder(new Browser(), "tenbuyer2", 4));
+            Browser buyer = new Browser();
+            string no = MemberTests.OrderNo(PlaceOrder(buyer, "tenbuyer2", 6));
             Dictionary<string, string> reply = new Dictionary<string, string> { { "cmdno", "12" }, { "retcode", "0" }, { "status", "3" }, { "mch_vno", no }, { "chnid", "1200000013" }, { "attach", "CreateIdeal" } };
             reply["sign"] = Md5(Signed(reply) + "&key=otherkey").ToUpper();
             Func<int> score = () => Convert.ToInt32(SqlHelper.ExecuteScalar("select score from MT_User where u_Name='tenbuyer2'"));
@@ -239,6 +243,7 @@ namespace PRIRONOR.Tests
             Assert.Contains("支付成功", new Browser().Get("tenpay/payshow.aspx?" + Encode(reply)));
             Assert.True(Paid(no));
             Assert.Equal(4, score());
+            Assert.Contains("等待发货", buyer.Get("User/index.aspx"));
         }
     }
 }

@@ -74,6 +74,9 @@ namespace PRIRONOR.Web.Shopping
                     case "5":
                         payType = "货到付款";
                         break;
+                    case "6":
+                        payType = "财付通";
+                        break;
                     default :
                         payType = "银行汇款";
                      break; 
@@ -153,6 +156,10 @@ namespace PRIRONOR.Web.Shopping
                    "<tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>99快钱</u></font>，请继续进行下一步操作：</td></tr>" +
                    "<tr><td height='50' align='right' width='50%'>请点击按钮进入99快钱支付→&nbsp;&nbsp;&nbsp;</td>" +
                    "<td align='left'><a href=../99bill/send.aspx?v_amount=" + proMoneys + "&v_oid=" + Request["od"] + "><img src='../images/99bll.gif'  border=0></a></td></tr></table>");
+                }
+                if (Request["paytype"] == "6")
+                {
+                    sb.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>财付通</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入财付通支付→&nbsp;&nbsp;&nbsp;</td><td align='left'><a href=../tenpay/md5_pay.aspx?v_amount=" + proMoneys + "&v_oid=" + Request["od"] + " target='_blank'><img src='../images/caifutong.jpg'  border=0></a></td></tr></table>");
                 }
                 paymsg.Text = sb.ToString(); 
             }

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" %>
-<%-- No code file: the session cart is Shopping/iframeCart.aspx, shown in the frame with what this page was given (productID, productName, productSum, productVipPrice, brand; pd to remove). --%>
+<%-- No code file: shows the cookie cart of httphandler/Cartcooks.ashx, run with what this page was given (the product page's buy form: productID, productName, productSum, productVipPrice, brand; the cart's own form: newsum; pd to remove, all=del to clear). --%>
 <!DOCTYPE html>
 <html>
 <head>
@@ -7,7 +7,7 @@
     <title>购物车</title>
 </head>
 <body>
-    <iframe name="cartFrame" src="iframeCart.aspx<%= Request.Url.Query %>" width="100%" height="400" frameborder="0"></iframe>
-    <p><a href="/">继续购物</a> <a href="CheckBuy.aspx">去收银台</a></p>
+    <% Server.Execute("~/httphandler/Cartcooks.ashx"); Response.ContentType = "text/html"; %>
+    <p><a href="/">继续购物</a></p>
 </body>
 </html>

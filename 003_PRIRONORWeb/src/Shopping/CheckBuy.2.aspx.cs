@@ -653,7 +653,7 @@ namespace PRIRONOR.Web.Shopping
                         if (_isError)
                         {
                             Util.ClearCookie("cart");
-                            Response.Redirect("BuyOrder.aspx?un=" + _username + "&od=" + _cartID+"&paytype="+Server.UrlEncode(Request["payid"])+"&deliveryid="+Request["deliveryid"]+"&deliid="+deliid);
+                            Response.Redirect("BuyOrder.aspx?un=" + _username + "&od=" + _cartID+"&paytype="+payWayId+"&deliveryid="+Request["deliveryid"]+"&deliid="+deliid);
                         }
                         else
                         {

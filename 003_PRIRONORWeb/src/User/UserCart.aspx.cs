@@ -160,7 +160,7 @@ namespace PRIRONOR.Web.User
                     int pID = Util.GetStringToInt32(_pid);
                     if (String.IsNullOrEmpty(cookiestring))
                     {
-                        str = _pid + "," + _pname + "," + _brand + "," + _pvipprice + "," + _psum + "," + _picpath;
+                        str = _pid + "," + _pname + "," + _brand + "," + _pvipprice + "," + _psum + "," + _picpath + ",";
                     }
                     else
                     {
@@ -231,7 +231,7 @@ namespace PRIRONOR.Web.User
                         }
                         else
                         {
-                            cookiestring = cookiestring + "&" + _pid + "," + _pname + "," + _brand + "," + _pvipprice + "," + _psum + "," + _picpath;
+                            cookiestring = cookiestring + "&" + _pid + "," + _pname + "," + _brand + "," + _pvipprice + "," + _psum + "," + _picpath + ",";
 
                             str = cookiestring;
                         }

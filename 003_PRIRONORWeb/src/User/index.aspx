@@ -22,7 +22,7 @@
             <asp:Repeater ID="respcar" runat="server">
                 <ItemTemplate>
             <tr><td><%# Eval("cart_OrderNo") %></td><td><%# Eval("cart_Amount") %></td><td><%# Eval("cart_AddDate") %></td>
-                <td><%# GetSureOrder(Eval("isfa").ToString(), Eval("isshou").ToString()) %></td>
+                <td><%# GetSureOrder(Eval("cart_IsPay").ToString(), Eval("isfa").ToString()) %></td>
                 <td><a href="Order/OrderDetail.aspx?od=<%# Eval("cart_ID") %>&amp;on=<%# Eval("cart_OrderNo") %>">查看</a></td></tr>
                 </ItemTemplate>
             </asp:Repeater>
