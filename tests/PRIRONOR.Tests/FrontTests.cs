@@ -146,6 +146,33 @@ namespace PRIRONOR.Tests
             Assert.Equal("", new Browser().Get("httphandler/ShowPro.ashx"));
         }
 
+        // Follows the list's link named text, then its pager's 下一页 links; returns every page read.
+        private static string ListPages(Browser browser, string list, string text)
+        {
+            string pages = "", path = "Product/" + WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(list, "<a href=\"([^\"]*)\">" + text + "</a>").Groups[1].Value);
+            for (; path != "Product/"; path = "Product/" + System.Text.RegularExpressions.Regex.Match(list, "<a href='([^']*)'>下一页</a>").Groups[1].Value)
+                pages += list = browser.Get(path);
+            return pages;
+        }
+
+        [Fact]
+        public void ProductListFiltersByPriceBandAndBrandAcrossItsPages()
+        {
+            for (int i = 0; i < 7; i++)
+                Insert("insert into MT_Pro(pro_brandName, pro_type, pro_vipprice, pro_price, bandID) values('晨光', '价位笔" + i + "', 30, 25, " + (i == 0 ? 1 : 0) + ")");
+            Insert("insert into MT_Pro(pro_brandName, pro_type, pro_vipprice, pro_price, bandID) values('晨光', '价位笔贵', 120, 110, 1)");
+            Browser browser = new Browser();
+            string list = browser.Get(System.Text.RegularExpressions.Regex.Match(browser.Get(""), "<a href=\"/([^\"]*)\">产品中心</a>").Groups[1].Value);
+            string band = ListPages(browser, list, "0-49");
+            Assert.Contains("下一页", band);
+            Assert.Contains(">价位笔6</a>", band);
+            Assert.DoesNotContain("价位笔贵", band);
+            string brand = ListPages(browser, list, "默认品牌");
+            Assert.Contains(">价位笔0</a>", brand);
+            Assert.Contains(">价位笔贵</a>", brand);
+            Assert.DoesNotContain(">价位笔1</a>", brand);
+        }
+
         [Fact]
         public void ProductPicturesAreListed()
         {

@@ -14,6 +14,8 @@
     <form action="Pro.aspx" method="get">
         <input type="text" name="keywords" /> <input type="submit" value="搜索产品" />
     </form>
+    <p>价格：<a href="Pro.aspx?proprice=1">0-49</a> <a href="Pro.aspx?proprice=2">50-99</a> <a href="Pro.aspx?proprice=3">100-149</a> <a href="Pro.aspx?proprice=4">150-199</a> <a href="Pro.aspx?proprice=5">200-399</a> <a href="Pro.aspx?proprice=6">400以上</a></p>
+    <p>品牌：<asp:Repeater ID="listpinpai" runat="server"><ItemTemplate><a href="Pro.aspx?pinpaiid=<%# Eval("ID") %>&amp;kindname=<%# Server.UrlEncode(Eval("bandName").ToString()) %>"><%# Eval("bandName") %></a> </ItemTemplate></asp:Repeater></p>
     <p>产品<asp:Label ID="getkey" runat="server"></asp:Label>，共 <asp:Label ID="num" runat="server"></asp:Label> 件</p>
     <table cellpadding="4" border="1">
         <tr><th>名称</th><th>品牌</th><th>市场价</th><th>商城价</th><th>说明</th><th></th></tr>

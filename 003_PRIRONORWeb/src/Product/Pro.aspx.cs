@@ -22,6 +22,7 @@ namespace PRIRONOR.Web.Product
         protected Label getkey;
         protected Label num;
         protected Repeater prodcutlist;
+        protected Repeater listpinpai;
         protected allBottom allBottom1;
 
         public string strWhere = "flag=1";
@@ -62,9 +63,42 @@ namespace PRIRONOR.Web.Product
                 string _key = WebUtility.replaceStr(Request["keywords"]).Replace("'", "''");
                 strWhere += " and (pro_type like '%" + _key + "%'  or pro_brandName like '%" + _key + "%'  or pro_type1 like  '%" + _key + "%'  )";
             }
+            if (Util.GetStringToInt32(Request["pinpaiid"]) > 0)
+            {
+                strWhere = strWhere + " and bandID=" + Util.GetStringToInt32(Request["pinpaiid"]);
+            }
+            switch (Util.GetStringToInt32(Request["proprice"]))
+            {
+                case 1:
+                    strWhere += " and pro_vipprice>0 and pro_vipprice<50";
+                    getkey.Text += " 价格0-49";
+                    break;
+                case 2:
+                    strWhere += " and pro_vipprice>=50 and pro_vipprice<100";
+                    getkey.Text += " 价格50-99";
+                    break;
+                case 3:
+                    strWhere += " and pro_vipprice>=100 and pro_vipprice<150";
+                    getkey.Text += " 价格100-149";
+                    break;
+                case 4:
+                    strWhere += " and pro_vipprice>=150 and pro_vipprice<200";
+                    getkey.Text += " 价格150-199";
+                    break;
+                case 5:
+                    strWhere += " and pro_vipprice>=200 and pro_vipprice<400";
+                    getkey.Text += " 价格200-399";
+                    break;
+                case 6:
+                    strWhere += " and pro_vipprice>=400";
+                    getkey.Text += " 价格400以上";
+                    break;
+            }
             if (!Page.IsPostBack)
             {
                 BindData(strWhere);
+                listpinpai.DataSource = SqlHelper.ExecuteDataSet("select ID,bandName from MT_band ");
+                listpinpai.DataBind();
             }
         }
 
@@ -87,7 +121,7 @@ namespace PRIRONOR.Web.Product
                 num.Text = dbds.dsTemp.Tables[1].Rows[0][0].ToString();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = dbds.PageText("Pro.aspx?classid=" + Request["classid"] + "&kindname=" + Server.UrlEncode(Request["kindname"]));
+                    ShowPageText = dbds.PageText("Pro.aspx?classid=" + Request["classid"] + "&kindname=" + Server.UrlEncode(Request["kindname"]) + "&proprice=" + Server.UrlEncode(Request["proprice"]) + "&pinpaiid=" + Server.UrlEncode(Request["pinpaiid"]));
                 }
                 else
                 {
