@@ -201,10 +201,11 @@ namespace PRIRONOR.Tests
 
             Dictionary<string, string> reply = new Dictionary<string, string> { { "v_oid", no }, { "v_pstatus", "20" }, { "v_amount", "41.00" }, { "v_moneytype", "CNY" } };
             reply["v_md5str"] = Md5(no + "2041.00CNYcbmerchant").ToUpper();
-            Assert.DoesNotContain("success", new Browser().PostBack("_99bill/receive.aspx", "", reply));
+            string receive = new Uri(fields["v_url"]).AbsolutePath.Substring(1);
+            Assert.DoesNotContain("success", new Browser().PostBack(receive, "", reply));
             Assert.False(Paid(no));
             reply["v_md5str"] = Md5(no + "2041.00CNYcbkey").ToUpper();
-            Assert.StartsWith("success", new Browser().PostBack("_99bill/receive.aspx", "", reply));
+            Assert.StartsWith("success", new Browser().PostBack(receive, "", reply));
             Assert.True(Paid(no));
         }
 

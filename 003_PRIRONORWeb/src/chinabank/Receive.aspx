@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="../_99bill/receive.2.aspx.cs" Inherits="PRIRONOR.Web._99bill.receive" %>
+<%= status_msg %>
