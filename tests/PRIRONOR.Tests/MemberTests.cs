@@ -243,8 +243,9 @@ namespace PRIRONOR.Tests
             Browser guest = new Browser();
             guest.Get("Product/" + link);
             Assert.EndsWith("/User/Login.aspx", guest.Url);
-            Assert.Equal("", guest.Get("Product/fav.ashx?pid=" + paper + "&pname=FavPaper&price=20&vipprice=20"));
-            Assert.Contains("添加入收藏夹成功", browser.Get("Product/fav.ashx?pid=" + paper + "&pname=FavPaper&price=20&vipprice=20"));
+            string favLink = "Product/" + System.Net.WebUtility.HtmlDecode(Regex.Match(browser.Get("Product/Pro.aspx?keywords=FavPaper"), "href=\"(fav.ashx\\?pid=" + paper + "&amp;[^\"]*)\"").Groups[1].Value);
+            Assert.Equal("", guest.Get(favLink));
+            Assert.Contains("添加入收藏夹成功", browser.Get(favLink));
             string list = browser.Get("User/Favourite/MyFavourite.aspx");
             Assert.Contains("../../Product/ProInfo.aspx?id=" + ink + "\">FavInk", list);
             Assert.Contains("FavPaper", list);

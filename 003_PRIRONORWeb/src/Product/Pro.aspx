@@ -22,7 +22,8 @@
         <asp:Repeater ID="prodcutlist" runat="server">
             <ItemTemplate>
         <tr><td><a href="ProInfo.aspx?id=<%# Eval("pro_id") %>"><%# Eval("pro_type") %></a></td><td><%# Eval("pro_brandName") %></td><td><%# Eval("pro_vipprice") %></td><td><%# Eval("pro_price") %></td>
-            <td><%# GetDes(Eval("pro_des").ToString(), 50) %></td><td><%# GetP(Eval("status").ToString(), Eval("pro_price").ToString()) %></td></tr>
+            <td><%# GetDes(Eval("pro_des").ToString(), 50) %></td><td><%# GetP(Eval("status").ToString(), Eval("pro_price").ToString()) %>
+                <a href="fav.ashx?pid=<%# Eval("pro_id") %>&amp;pname=<%# Server.UrlEncode(Eval("pro_type").ToString()) %>&amp;price=<%# Eval("pro_price") %>&amp;vipprice=<%# Eval("pro_vipprice") %>">加入收藏夹</a></td></tr>
             </ItemTemplate>
         </asp:Repeater>
     </table>
