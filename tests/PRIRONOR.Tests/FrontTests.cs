@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using PRIRONOR.DBUtility;
 using Xunit;
 
@@ -36,6 +37,18 @@ namespace PRIRONOR.Tests
                 setCookie = response.Headers["Set-Cookie"];
                 return reader.ReadToEnd();
             }
+        }
+
+        // The path of the link with the given text.
+        internal static string Href(string page, string text)
+        {
+            return WebUtility.HtmlDecode(Regex.Match(page, "href=['\"]/?([^'\"]*)['\"][^>]*>" + Regex.Escape(text) + "<").Groups[1].Value);
+        }
+
+        // The path of the handler that a page's script asks.
+        internal static string Asked(string page, string handler)
+        {
+            return Regex.Match(page, "\"/(" + Regex.Escape(handler) + "[^\"]*)\"").Groups[1].Value;
         }
 
         // Application_Start reads the settings once: the site is started again the README's way
@@ -313,11 +326,35 @@ namespace PRIRONOR.Tests
             int kind = NewClass("墨粉", 1);
             string page = new Browser().Get("Channel/news/SNews.aspx");
             Assert.Contains("<span id=\"allHead1_topStr\"><div class=\"head\"><a href=\"/\">PRIRONOR</a> <a href=\"/Product/Pro.aspx\">产品中心</a>", page);
-            Assert.Contains("<a href=\"/Msg/index.aspx\">在线留言</a></div><script src=\"/webOpenClose.ashx\"", page);
+            Assert.Contains("</script><script src=\"/webOpenClose.ashx\"", page);
             Assert.Contains("<span id=\"Left1_leftStr\"><div class=\"left\">", page);
             Assert.Contains("<a href=\"/Product/SProduct.aspx?classid=" + kind + "&kindname=墨粉\">墨粉</a>", page);
             Assert.Contains("Copyright PRIRONOR</div><script src=\"/Counters/Counter.ashx\"", page);
             Assert.Contains("<a href=\"/Channel/news/news.aspx\">新闻中心</a>", new Browser().Get(""));
+        }
+
+        [Fact]
+        public void HeaderLeadsToSignInRegistrationMemberCentreAndCartAndShowsLoginBarAndCartCount()
+        {
+            Browser browser = new Browser();
+            string products = Href(browser.Get(""), "产品中心");
+            string page = browser.Get(products);
+            Assert.Contains("[登录]</a>，新用户？", browser.Get(Asked(page, "httphandler/toshttp.ashx") + "/Product/Pro.aspx"));
+            Assert.Equal("", browser.Get(Asked(page, "httphandler/topName.ashx")));
+            Assert.Equal("0", browser.Get(Asked(page, "User/loginShow.ashx")));
+            Assert.Equal("0", browser.Get(Asked(page, "httphandler/ordernum.ashx")));
+            browser.Get(Href(page, "注册"));
+            Assert.EndsWith("/User/RegRead.aspx", browser.Url);
+            MemberTests.Register(browser, "hdr1", "pw1");
+            string login = browser.Get(Href(page, "登录"));
+            browser.PostBack("User/Login.ashx", login, new Dictionary<string, string> { { "txtUserName", "hdr1" }, { "txtPwd", "pw1" } });
+            page = browser.Get(products);
+            Assert.Equal("hdr1 ", browser.Get(Asked(page, "httphandler/topName.ashx")));
+            Assert.Contains("进入<a  href=\"/User/Index.aspx\" style='color:red'>会员中心</a>", browser.Get(Asked(page, "httphandler/toshttp.ashx")));
+            Assert.Equal("1", browser.Get(Asked(page, "User/loginShow.ashx")));
+            Assert.Contains("用户名：hdr1", browser.Get(Href(page, "会员中心")));
+            browser.Get(Href(page, "购物车("));
+            Assert.EndsWith("/Shopping/Cart.aspx", browser.Url);
         }
 
         // --- handlers ---

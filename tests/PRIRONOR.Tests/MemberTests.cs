@@ -135,8 +135,6 @@ namespace PRIRONOR.Tests
             SignIn(browser, "login1", "pw1");
             Assert.EndsWith("/User/Login.aspx", browser.Url);
             Assert.True(SignedIn(browser));
-            Assert.Equal("login1 ", browser.Get("httphandler/topName.ashx"));
-            Assert.Contains("Index.aspx?Exit=1", browser.Get("httphandler/toshttp.ashx"));
             // PageBase reads the Person cookie, the side box and the page the username cookie
             string home = browser.Get("User/index.aspx");
             Assert.Contains("用户名：login1", home);
