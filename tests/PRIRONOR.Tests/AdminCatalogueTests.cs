@@ -297,11 +297,15 @@ namespace PRIRONOR.Tests
         public void ProductClassGetsTheTypeThatTheAddPageOffers()
         {
             int type = NewType("分类用类型");
-            int classId = NewClass("新分类", 0);
             Browser browser = Browser.Admin();
+            string frame = browser.Get("admin/ManageCenter.aspx"), add = "admin/" + FrontTests.Href(frame, "添加商品分类");
+            Assert.Contains("添加类别成功", browser.PostBack(add, browser.Get(add), new Dictionary<string, string> { { "ClassName_Text", "新分类" }, { "ClassDes_Text", "" }, { "ClassAddBtn", "添加类别" } }));
+            string list = browser.Get("admin/" + FrontTests.Href(frame, "商品分类管理"));
+            Match link = Regex.Match(list, "新分类&nbsp;.*?<a href='(Pro_Class__Modify.aspx\\?Class_ID=(\\d+))'", RegexOptions.Singleline);
+            int classId = int.Parse(link.Groups[2].Value);
             // a class that has no type yet can be chosen (the type list is then empty)
             Assert.Contains("<option value=\"0\"></option>", ChooseClass(browser, classId));
-            string path = "admin/Class/Pro_Class__Modify.aspx?Class_ID=" + classId;
+            string path = "admin/Class/" + link.Groups[1].Value;
             string page = browser.Get(path);
             Assert.Contains("value=\"新分类\"", page);
             Assert.Contains("请输入类别名称", browser.PostBack(path, page, new Dictionary<string, string> { { "Class_Name", "" }, { "modiBtn", "修 改" } }));

@@ -167,7 +167,7 @@ namespace PRIRONOR.Web.admin.Class
                             modulename = string.Empty;
                         }
                     temp.Append(tc + dr[1].ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;");
-                    temp.Append("<font style='font-size:12px; color:red'>" + modulename + "</font></td><td align='center'><a href='Channel_Class_Modify.aspx?Class_ID=" + dr[0].ToString() + "' title='修改类别名称和描述'>修改类名</a>&nbsp;<font color='#4C799D'>编号</font>&nbsp;" + dr[0].ToString() + "&nbsp;");
+                    temp.Append("<font style='font-size:12px; color:red'>" + modulename + "</font></td><td align='center'><a href='Channel_Class_Modify.aspx?Class_ID=" + dr[0].ToString() + "' title='修改类别名称和描述'>修改类名</a>&nbsp;" + (channelId == "5" ? "<a href='Pro_Class__Modify.aspx?Class_ID=" + dr[0].ToString() + "' title='修改类别的商品类型'>修改类型</a>&nbsp;" : "") + "<font color='#4C799D'>编号</font>&nbsp;" + dr[0].ToString() + "&nbsp;");
                     temp.Append("</td><td  align='center'>");
                     temp.Append("&nbsp;<a href='Channel_Class_Manage.aspx?Class_ID=" + dr[0].ToString() + "&action=del&channelID=" + dr["Channel_ID"].ToString() + "'  onclick='javascript:if(confirm(\"确定要删除吗？此操作将删除属于该分类的所有" + bz + "！此操作不可恢复！\"))return true;else return false;'>");
                     temp.Append("删除");
