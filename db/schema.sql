@@ -1359,7 +1359,7 @@ GO
 -- The default template scheme (TP_ID 1) and its default templates, one per
 -- (Mo_Channel, Mo_Type) pair the pages ask for: (1,1) home page; (2,1) header,
 -- (2,2) footer, (2,3) left column; (4,1) and (4,2) guestbook; (7,1) registration,
--- (7,2) registration terms, (7,3) member login.
+-- (7,2) registration terms, (7,3) member login; (3,1) the points shop (static page integral.html).
 -- The home page, header, footer and left column link the front pages (the labels <!-->[*class*]...
 -- and [*notice*] list rows through web.config's table aliases); the guestbook (4,1) lists the
 -- published messages (msg_Flag=1) and posts its form to /Msg/MsgAction.ashx, (4,2) pages them.
@@ -1414,6 +1414,11 @@ INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_Is
 <p><a href="/User/RegRead.aspx">免费注册</a> <a href="/User/GetPass.aspx">忘记密码</a> <a href="/User/index.aspx">会员中心</a></p>
 <script type="text/javascript">var x = new XMLHttpRequest(); x.open("GET", "/httphandler/topName.ashx"); x.onload = function () { if (x.responseText != "") document.getElementById("loginState").innerHTML = x.responseText + "您好，您已登录！<a href=\"/User/index.aspx\">会员中心</a> <a href=\"/User/Exit.ashx\">退出</a>"; }; x.send();</script>
 </body></html>', 1)
+GO
+
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('积分商城', 1, 3, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>积分商城</title></head><body><div class="nav"><a href="/">[$WebName$]</a> <a href="/Product/Pro.aspx">产品中心</a> <a href="/User/index.aspx">会员中心</a></div><div id="prolist"></div>
+<script type="text/javascript">var x = new XMLHttpRequest(); x.open("GET", "/httphandler/prosounr.ashx" + location.search); x.onload = function () { document.getElementById("prolist").innerHTML = x.responseText; }; x.send();</script>
+<div class="foot">[$WebCopyRight$]</div></body></html>', 1)
 GO
 
 -- The default member grade (id 1 = MT_User.u_grade's default), full price.

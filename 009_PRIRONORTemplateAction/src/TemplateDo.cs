@@ -527,9 +527,9 @@ namespace PRIRONOR.TemplateAction
         }
 
         //静态生成的固定页(admin/Templates/mainpage.aspx)及其动态页所显示模板的频道、类型:
-        //index.aspx 1/1、User/Login1.aspx 7/3、User/Reg.aspx 7/1;其余键(integral、news、newsinfo)在本版没有模板
-        private static readonly string[] FixedPageKeys = { "index", "Login", "Reg" };
-        private static readonly int[,] FixedPageTemplates = { { 1, 1 }, { 7, 3 }, { 7, 1 } };
+        //index.aspx 1/1、User/Login1.aspx 7/3、User/Reg.aspx 7/1、积分商城 integral.html 3/1;其余键(news、newsinfo)在本版没有模板
+        private static readonly string[] FixedPageKeys = { "index", "Login", "Reg", "integral" };
+        private static readonly int[,] FixedPageTemplates = { { 1, 1 }, { 7, 3 }, { 7, 1 }, { 3, 1 } };
 
         //模板的频道、类型所对应的固定页键,没有时为 ""
         public static string GetFixedPageKey(int _channelId, int _type)

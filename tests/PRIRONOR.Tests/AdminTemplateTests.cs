@@ -258,8 +258,8 @@ namespace PRIRONOR.Tests
                 Assert.Equal(Shown(browser, 1, 1), File.ReadAllText(Browser.SiteFile("index.html")));
                 Assert.Equal(Shown(browser, 7, 3), File.ReadAllText(Browser.SiteFile("User/Login.html")));
                 // a key without a template in this version writes nothing
-                Assert.Contains("更新完成", browser.Get(path + "?action=integral,"));
-                Assert.False(File.Exists(Browser.SiteFile("integral.html")));
+                Assert.Contains("更新完成", browser.Get(path + "?action=news,"));
+                Assert.False(File.Exists(Browser.SiteFile("Channel/news/news.html")));
             }
             finally
             {

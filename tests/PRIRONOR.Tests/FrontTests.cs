@@ -413,17 +413,32 @@ namespace PRIRONOR.Tests
             Assert.Equal(Browser.Site, stranger.Url);
         }
 
+        // The administrator generates the points shop (integral.html) that the header links.
         [Fact]
-        public void PointsProductsAreListedForTheExchangePage()
+        public void PointsShopFromTheHeaderListsThePointsProducts()
         {
             int id = Insert("insert into MT_Pro(pro_type, score) values('积分台灯', 500)");
-            Browser browser = new Browser();
-            browser.Get("");
-            string list = browser.Get("httphandler/prosounr.ashx");
-            Assert.Contains("href='/Product/ProInfo.aspx?id=" + id + "&classid=0'>积分台灯</a></p><p>现需<strong class='red'>500</strong>积分", list);
-            Browser stranger = new Browser();
-            stranger.Get("httphandler/prosounr.ashx");
-            Assert.Equal(Browser.Site, stranger.Url);
+            Browser admin = Browser.Admin();
+            string generate = Href(admin.Get("admin/ManageCenter.aspx"), "生成静态页");
+            string form = admin.Get("admin/" + generate);
+            string box = Regex.Match(form, "name=\"(indexpagelist\\$\\d+)\" value=\"integral\"").Groups[1].Value;
+            try
+            {
+                Assert.Contains("更新完成", admin.PostBack("admin/" + generate, form, new Dictionary<string, string> { { box, "integral" }, { "actionbtn", "生成" } }));
+                Browser browser = new Browser();
+                string shop = browser.Get(Href(browser.Get(Href(browser.Get(""), "产品中心")), "积分商城"));
+                Assert.Contains("<title>积分商城</title>", shop);
+                string list = browser.Get(Asked(shop, "httphandler/prosounr.ashx"));
+                Assert.Contains("href='/Product/ProInfo.aspx?id=" + id + "&classid=0'>积分台灯</a></p><p>现需<strong class='red'>500</strong>积分", list);
+                Assert.Contains("积分兑换：500 分/件", browser.Get(Href(list, "积分台灯")));
+                Browser stranger = new Browser();
+                stranger.Get("httphandler/prosounr.ashx");
+                Assert.Equal(Browser.Site, stranger.Url);
+            }
+            finally
+            {
+                File.Delete(Browser.SiteFile("integral.html"));
+            }
         }
     }
 }

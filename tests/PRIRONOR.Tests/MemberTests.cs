@@ -301,7 +301,10 @@ namespace PRIRONOR.Tests
             int product = AddProduct("ScoreMug", "30.00", 50);
             Browser browser = Member("redeem1");
             SqlHelper.ExecuteNonQuery("update MT_User set score=120, u_Tel='321', u_Addr='Mug Road' where u_Name='redeem1'");
-            string path = "Product/addscore.aspx?proid=" + product;
+            Match form = Regex.Match(browser.Get("Product/ProInfo.aspx?id=" + product), "<form method=\"get\" action=\"(addscore.aspx)\">(.*?)</form>", RegexOptions.Singleline);
+            string path = "Product/" + form.Groups[1].Value + "?";
+            foreach (Match field in Regex.Matches(form.Groups[2].Value, "name=\"([^\"]*)\" value=\"([^\"]*)\""))
+                path += field.Groups[1].Value + "=" + field.Groups[2].Value + "&";
             string page = browser.Get(path);
             Assert.Contains("需要积分50", page);
             Assert.Contains("兑换成功", browser.PostBack(path, page, new Dictionary<string, string> { { "txtnum", "1" }, { "btnadd", "兑换" } }));

@@ -23,6 +23,12 @@
         数量：<input type="text" name="productSum" value="1" size="3" /> <%= buygo %>
     </form>
     <p><a href="ProInfo.aspx?id=<%= Server.UrlEncode(Request["id"]) %>&amp;pid=<%= Server.UrlEncode(Request["id"]) %>&amp;pname=<%= Server.UrlEncode(protype) %>&amp;price=<%= price %>&amp;vipprice=<%= vipprice %>">加入收藏夹</a> <%= favhref %></p>
+    <% if (PRIRONOR.TemplateAction.Util.GetStringToInt32(score) > 0) { %>
+    <form method="get" action="addscore.aspx">
+        <input type="hidden" name="proid" value="<%= Server.HtmlEncode(Request["id"]) %>" />
+        积分兑换：<%= score %> 分/件 数量：<input type="text" name="productSum" value="1" size="3" /> <input type="submit" value="积分兑换" />
+    </form>
+    <% } %>
     <div><%= prodes %></div>
     <uc1:allBottom ID="allBottom1" runat="server" />
 </body>

@@ -25,6 +25,7 @@ namespace PRIRONOR.Web.Product {
         public string protype = "";
         public string brand = "";
         public string buygo = "";
+        public string score = "";
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!Page.IsPostBack)
@@ -117,6 +118,7 @@ namespace PRIRONOR.Web.Product {
                         price = reader["pro_price"].ToString();
                         protype = reader["pro_type"].ToString();
                         brand = reader["pro_brandName"].ToString();
+                        score = reader["score"].ToString();
                         //浏览记录：httphandler/ShowPro.ashx 读取的 showpro Cookie(同 ProInfo.2.aspx.cs)
                         string ck = TemplateAction.Util.GetCookie("showpro");
                         if (string.IsNullOrEmpty(ck))
