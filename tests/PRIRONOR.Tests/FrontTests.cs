@@ -397,14 +397,15 @@ namespace PRIRONOR.Tests
         }
 
         [Fact]
-        public void PublishedCommentsOfAProductAreListedForItsPage()
+        public void PublishedCommentsOfAProductAreListedOnItsPage()
         {
             int id = Insert("insert into MT_Pro(pro_type) values('评论商品')");
             foreach (string[] c in new[] { new[] { "好用", "1" }, new[] { "一般", "1" }, new[] { "待审核", "0" } })
                 SqlHelper.ExecuteNonQuery("insert into MT_ProCommen(proid, Commendes, flag) values(" + id + ", '" + c[0] + "', " + c[1] + ")");
             Browser browser = new Browser();
-            browser.Get("Product/ProInfo.aspx?id=" + id);
-            string comments = browser.PostBack("httphandler/Commentary.ashx", "", new Dictionary<string, string> { { "pid", id.ToString() } });
+            string page = browser.Get("Product/ProInfo.aspx?id=" + id);
+            Assert.Contains("\"pid=" + id + "\"", page);
+            string comments = browser.PostBack(Asked(page, "httphandler/Commentary.ashx"), "", new Dictionary<string, string> { { "pid", id.ToString() } });
             Assert.Contains("lt5_d2'>&nbsp; &nbsp; 好用</dd>", comments);
             Assert.Contains("lt5_d2'>&nbsp; &nbsp; 一般</dd>", comments);
             Assert.DoesNotContain("待审核", comments);

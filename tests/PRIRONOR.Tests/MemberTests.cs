@@ -274,6 +274,14 @@ namespace PRIRONOR.Tests
 
         // --- a member's actions on a product
 
+        // The product page's comment form, with the captcha's code from its cookie (or a wrong code).
+        private static string Comment(Browser browser, int product, bool rightCode)
+        {
+            Match form = Regex.Match(browser.Get("Product/ProInfo.aspx?id=" + product), "<form id=\"commentForm\" method=\"post\" action=\"/([^\"]*)\">(.*?)</form>", RegexOptions.Singleline);
+            browser.GetBytes(Regex.Match(form.Groups[2].Value, "<img src=\"/([^\"]*)\"").Groups[1].Value);
+            return browser.PostBack(form.Groups[1].Value, form.Groups[2].Value, new Dictionary<string, string> { { "content_v", "Fine ink" }, { "NS_Code_V", rightCode ? browser.Cookie("CheckCode").ToLower() : "00000" } });
+        }
+
         [Fact]
         public void OnlyABuyerCommentsAndWithTheCaptchasCode()
         {
@@ -281,18 +289,12 @@ namespace PRIRONOR.Tests
             Browser buyer = Member("cmtbuyer"), other = Member("cmtother");
             Buy(buyer, product, 1);
             PlaceOrder(buyer, new Dictionary<string, string> { { "rname", "Buyer" } });
-            Dictionary<string, string> comment = new Dictionary<string, string> { { "proid_v", product.ToString() }, { "content_v", "Fine ink" }, { "score_v", "4" }, { "NS_Code_V", "00000" } };
-            foreach (Browser browser in new[] { buyer, other })
-            {
-                browser.Get("Product/ProInfo.aspx?id=" + product);
-                browser.GetBytes("admin/tools/CheckCode.aspx");
-            }
-            Assert.Equal("提示：请购买后再评论！", other.PostBack("httphandler/Header1.ashx", "", comment));
-            Assert.Equal("提示：验证码错误", buyer.PostBack("httphandler/Header1.ashx", "", comment));
-            comment["NS_Code_V"] = buyer.Cookie("CheckCode").ToLower();
-            Assert.Equal("1", buyer.PostBack("httphandler/Header1.ashx", "", comment));
-            Assert.Equal(4, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select points from MT_Pro where pro_id=" + product)));
-            Assert.Contains("评论人：cmtbuyer", other.PostBack("httphandler/Commentary.ashx", "", new Dictionary<string, string> { { "pid", product.ToString() } }));
+            Assert.Equal("提示：请购买后再评论！", Comment(other, product, true));
+            Assert.Equal("提示：验证码错误", Comment(buyer, product, false));
+            Assert.Equal("1", Comment(buyer, product, true));
+            Assert.Equal(5, System.Convert.ToInt32(SqlHelper.ExecuteScalar("select points from MT_Pro where pro_id=" + product)));
+            string page = other.Get("Product/ProInfo.aspx?id=" + product);
+            Assert.Contains("评论人：cmtbuyer", other.PostBack(FrontTests.Asked(page, "httphandler/Commentary.ashx"), "", new Dictionary<string, string> { { "pid", product.ToString() } }));
         }
 
         [Fact]

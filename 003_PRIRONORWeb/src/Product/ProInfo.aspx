@@ -30,6 +30,23 @@
     </form>
     <% } %>
     <div><%= prodes %></div>
+    <div id="comments"></div>
+    <form id="commentForm" method="post" action="/httphandler/Header1.ashx">
+        <input type="hidden" name="proid_v" value="<%= Server.HtmlEncode(Request["id"]) %>" />
+        评分：<select name="score_v"><option value="5">5</option><option value="4">4</option><option value="3">3</option><option value="2">2</option><option value="1">1</option></select>
+        评论：<textarea name="content_v" rows="3" cols="40"></textarea>
+        验证码：<input type="text" name="NS_Code_V" size="5" /> <img src="/admin/tools/CheckCode.aspx" alt="验证码" />
+        <input type="submit" value="发表评论" />
+    </form>
+    <script type="text/javascript">
+        function postText(url, body, show) { var x = new XMLHttpRequest(); x.open("POST", url); x.setRequestHeader("Content-Type", "application/x-www-form-urlencoded"); x.onload = function () { show(x.responseText); }; x.send(body); }
+        function showComments() { postText("/httphandler/Commentary.ashx" + location.search, "pid=<%= Server.UrlEncode(Request["id"]) %>", function (t) { document.getElementById("comments").innerHTML = t; }); }
+        document.getElementById("commentForm").onsubmit = function () {
+            postText(this.action, new URLSearchParams(new FormData(this)).toString(), function (t) { if (t == "1") { showComments(); } else { alert(t); } });
+            return false;
+        };
+        showComments();
+    </script>
     <uc1:allBottom ID="allBottom1" runat="server" />
 </body>
 </html>
