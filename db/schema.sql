@@ -1359,7 +1359,7 @@ GO
 -- The default template scheme (TP_ID 1) and its default templates, one per
 -- (Mo_Channel, Mo_Type) pair the pages ask for: (1,1) home page; (2,1) header,
 -- (2,2) footer, (2,3) left column; (4,1) and (4,2) guestbook; (7,1) registration,
--- (7,2) registration terms, (7,3) member login.
+-- (7,2) registration terms, (7,3) member login; (3,1) the points shop (static page integral.html).
 -- The home page, header, footer and left column link the front pages (the labels <!-->[*class*]...
 -- and [*notice*] list rows through web.config's table aliases); the guestbook (4,1) lists the
 -- published messages (msg_Flag=1) and posts its form to /Msg/MsgAction.ashx, (4,2) pages them.
@@ -1371,7 +1371,12 @@ SET IDENTITY_INSERT MT_TemplateProgramme OFF
 GO
 INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('首页', 1, 1, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>[$WebName$]</title></head><body><div class="index">[$WebName$]</div><div class="nav"><a href="/Product/Pro.aspx">产品中心</a> <a href="/Product/Product.aspx">耗材</a> <a href="/Product/PrintBrand.aspx">打印机</a> <a href="/Product/ColorPro.aspx?kindname=色带">色带</a> <a href="/Channel/news/news.aspx">新闻中心</a> <a href="/Channel/help/main.aspx">帮助中心</a> <a href="/Msg/index.aspx">在线留言</a></div><div class="foot">[$WebCopyRight$]</div></body></html>', 1)
 GO
-INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页头', 1, 2, 1, '<div class="head"><a href="/">[$WebName$]</a> <a href="/Product/Pro.aspx">产品中心</a> <a href="/Product/Product.aspx">耗材</a> <a href="/Product/PrintBrand.aspx">打印机</a> <a href="/Product/ColorPro.aspx?kindname=色带">色带</a> <a href="/Channel/news/news.aspx">新闻中心</a> <a href="/Channel/help/main.aspx">帮助中心</a> <a href="/Msg/index.aspx">在线留言</a></div>[$WebCloseAndOpenMsg$]', 1)
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页头', 1, 2, 1, '<div class="head"><a href="/">[$WebName$]</a> <a href="/Product/Pro.aspx">产品中心</a> <a href="/Product/Product.aspx">耗材</a> <a href="/Product/PrintBrand.aspx">打印机</a> <a href="/Product/ColorPro.aspx?kindname=色带">色带</a> <a href="/Channel/news/news.aspx">新闻中心</a> <a href="/Channel/help/main.aspx">帮助中心</a> <a href="/Msg/index.aspx">在线留言</a> <a href="/integral.html">积分商城</a></div><div class="login"><span id="topName"></span><span id="loginBar"></span> <span id="guestLinks"><a href="/User/Login.aspx">登录</a> <a href="/User/Reg.aspx">注册</a></span> <a href="/User/index.aspx">会员中心</a> <a href="/Shopping/Cart.aspx">购物车(<span id="cartNum">0</span>)</a></div>
+<script type="text/javascript">function headGet(url, show) { var x = new XMLHttpRequest(); x.open("GET", url); x.onload = function () { show(x.responseText); }; x.send(); }
+headGet("/httphandler/topName.ashx", function (t) { document.getElementById("topName").innerHTML = t; });
+headGet("/httphandler/toshttp.ashx?url=" + encodeURIComponent(location.pathname), function (t) { document.getElementById("loginBar").innerHTML = t; });
+headGet("/User/loginShow.ashx", function (t) { if (t == "1") document.getElementById("guestLinks").style.display = "none"; });
+headGet("/httphandler/ordernum.ashx", function (t) { document.getElementById("cartNum").innerHTML = t; });</script>[$WebCloseAndOpenMsg$]', 1)
 GO
 INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('页脚', 1, 2, 2, '<div class="foot"><!-->[*class*]{10 where(|channel|=6) order<|id|>}<a href="/Channel/about/info.aspx?adclassid=[id]">[name]</a> </!-->[$WebCopyRight$]</div>[$WebCounter$]', 1)
 GO
@@ -1409,6 +1414,11 @@ INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_Is
 <p><a href="/User/RegRead.aspx">免费注册</a> <a href="/User/GetPass.aspx">忘记密码</a> <a href="/User/index.aspx">会员中心</a></p>
 <script type="text/javascript">var x = new XMLHttpRequest(); x.open("GET", "/httphandler/topName.ashx"); x.onload = function () { if (x.responseText != "") document.getElementById("loginState").innerHTML = x.responseText + "您好，您已登录！<a href=\"/User/index.aspx\">会员中心</a> <a href=\"/User/Exit.ashx\">退出</a>"; }; x.send();</script>
 </body></html>', 1)
+GO
+
+INSERT INTO MT_Templates (Mo_Name, Mo_Tp, Mo_Channel, Mo_Type, Mo_Content, Mo_IsDefault) VALUES ('积分商城', 1, 3, 1, '<html><head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>积分商城</title></head><body><div class="nav"><a href="/">[$WebName$]</a> <a href="/Product/Pro.aspx">产品中心</a> <a href="/User/index.aspx">会员中心</a></div><div id="prolist"></div>
+<script type="text/javascript">var x = new XMLHttpRequest(); x.open("GET", "/httphandler/prosounr.ashx" + location.search); x.onload = function () { document.getElementById("prolist").innerHTML = x.responseText; }; x.send();</script>
+<div class="foot">[$WebCopyRight$]</div></body></html>', 1)
 GO
 
 -- The default member grade (id 1 = MT_User.u_grade's default), full price.

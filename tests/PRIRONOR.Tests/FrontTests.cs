@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using PRIRONOR.DBUtility;
 using Xunit;
 
@@ -36,6 +37,18 @@ namespace PRIRONOR.Tests
                 setCookie = response.Headers["Set-Cookie"];
                 return reader.ReadToEnd();
             }
+        }
+
+        // The path of the link with the given text.
+        internal static string Href(string page, string text)
+        {
+            return WebUtility.HtmlDecode(Regex.Match(page, "href=['\"]/?([^'\"]*)['\"][^>]*>" + Regex.Escape(text) + "<").Groups[1].Value);
+        }
+
+        // The path of the handler that a page's script asks.
+        internal static string Asked(string page, string handler)
+        {
+            return Regex.Match(page, "\"/(" + Regex.Escape(handler) + "[^\"]*)\"").Groups[1].Value;
         }
 
         // Application_Start reads the settings once: the site is started again the README's way
@@ -340,11 +353,35 @@ namespace PRIRONOR.Tests
             int kind = NewClass("墨粉", 1);
             string page = new Browser().Get("Channel/news/SNews.aspx");
             Assert.Contains("<span id=\"allHead1_topStr\"><div class=\"head\"><a href=\"/\">PRIRONOR</a> <a href=\"/Product/Pro.aspx\">产品中心</a>", page);
-            Assert.Contains("<a href=\"/Msg/index.aspx\">在线留言</a></div><script src=\"/webOpenClose.ashx\"", page);
+            Assert.Contains("</script><script src=\"/webOpenClose.ashx\"", page);
             Assert.Contains("<span id=\"Left1_leftStr\"><div class=\"left\">", page);
             Assert.Contains("<a href=\"/Product/SProduct.aspx?classid=" + kind + "&kindname=墨粉\">墨粉</a>", page);
             Assert.Contains("Copyright PRIRONOR</div><script src=\"/Counters/Counter.ashx\"", page);
             Assert.Contains("<a href=\"/Channel/news/news.aspx\">新闻中心</a>", new Browser().Get(""));
+        }
+
+        [Fact]
+        public void HeaderLeadsToSignInRegistrationMemberCentreAndCartAndShowsLoginBarAndCartCount()
+        {
+            Browser browser = new Browser();
+            string products = Href(browser.Get(""), "产品中心");
+            string page = browser.Get(products);
+            Assert.Contains("[登录]</a>，新用户？", browser.Get(Asked(page, "httphandler/toshttp.ashx") + "/Product/Pro.aspx"));
+            Assert.Equal("", browser.Get(Asked(page, "httphandler/topName.ashx")));
+            Assert.Equal("0", browser.Get(Asked(page, "User/loginShow.ashx")));
+            Assert.Equal("0", browser.Get(Asked(page, "httphandler/ordernum.ashx")));
+            browser.Get(Href(page, "注册"));
+            Assert.EndsWith("/User/RegRead.aspx", browser.Url);
+            MemberTests.Register(browser, "hdr1", "pw1");
+            string login = browser.Get(Href(page, "登录"));
+            browser.PostBack("User/Login.ashx", login, new Dictionary<string, string> { { "txtUserName", "hdr1" }, { "txtPwd", "pw1" } });
+            page = browser.Get(products);
+            Assert.Equal("hdr1 ", browser.Get(Asked(page, "httphandler/topName.ashx")));
+            Assert.Contains("进入<a  href=\"/User/Index.aspx\" style='color:red'>会员中心</a>", browser.Get(Asked(page, "httphandler/toshttp.ashx")));
+            Assert.Equal("1", browser.Get(Asked(page, "User/loginShow.ashx")));
+            Assert.Contains("用户名：hdr1", browser.Get(Href(page, "会员中心")));
+            browser.Get(Href(page, "购物车("));
+            Assert.EndsWith("/Shopping/Cart.aspx", browser.Url);
         }
 
         // --- handlers ---
@@ -387,14 +424,15 @@ namespace PRIRONOR.Tests
         }
 
         [Fact]
-        public void PublishedCommentsOfAProductAreListedForItsPage()
+        public void PublishedCommentsOfAProductAreListedOnItsPage()
         {
             int id = Insert("insert into MT_Pro(pro_type) values('评论商品')");
             foreach (string[] c in new[] { new[] { "好用", "1" }, new[] { "一般", "1" }, new[] { "待审核", "0" } })
                 SqlHelper.ExecuteNonQuery("insert into MT_ProCommen(proid, Commendes, flag) values(" + id + ", '" + c[0] + "', " + c[1] + ")");
             Browser browser = new Browser();
-            browser.Get("Product/ProInfo.aspx?id=" + id);
-            string comments = browser.PostBack("httphandler/Commentary.ashx", "", new Dictionary<string, string> { { "pid", id.ToString() } });
+            string page = browser.Get("Product/ProInfo.aspx?id=" + id);
+            Assert.Contains("\"pid=" + id + "\"", page);
+            string comments = browser.PostBack(Asked(page, "httphandler/Commentary.ashx"), "", new Dictionary<string, string> { { "pid", id.ToString() } });
             Assert.Contains("lt5_d2'>&nbsp; &nbsp; 好用</dd>", comments);
             Assert.Contains("lt5_d2'>&nbsp; &nbsp; 一般</dd>", comments);
             Assert.DoesNotContain("待审核", comments);
@@ -403,17 +441,32 @@ namespace PRIRONOR.Tests
             Assert.Equal(Browser.Site, stranger.Url);
         }
 
+        // The administrator generates the points shop (integral.html) that the header links.
         [Fact]
-        public void PointsProductsAreListedForTheExchangePage()
+        public void PointsShopFromTheHeaderListsThePointsProducts()
         {
             int id = Insert("insert into MT_Pro(pro_type, score) values('积分台灯', 500)");
-            Browser browser = new Browser();
-            browser.Get("");
-            string list = browser.Get("httphandler/prosounr.ashx");
-            Assert.Contains("href='/Product/ProInfo.aspx?id=" + id + "&classid=0'>积分台灯</a></p><p>现需<strong class='red'>500</strong>积分", list);
-            Browser stranger = new Browser();
-            stranger.Get("httphandler/prosounr.ashx");
-            Assert.Equal(Browser.Site, stranger.Url);
+            Browser admin = Browser.Admin();
+            string generate = Href(admin.Get("admin/ManageCenter.aspx"), "生成静态页");
+            string form = admin.Get("admin/" + generate);
+            string box = Regex.Match(form, "name=\"(indexpagelist\\$\\d+)\" value=\"integral\"").Groups[1].Value;
+            try
+            {
+                Assert.Contains("更新完成", admin.PostBack("admin/" + generate, form, new Dictionary<string, string> { { box, "integral" }, { "actionbtn", "生成" } }));
+                Browser browser = new Browser();
+                string shop = browser.Get(Href(browser.Get(Href(browser.Get(""), "产品中心")), "积分商城"));
+                Assert.Contains("<title>积分商城</title>", shop);
+                string list = browser.Get(Asked(shop, "httphandler/prosounr.ashx"));
+                Assert.Contains("href='/Product/ProInfo.aspx?id=" + id + "&classid=0'>积分台灯</a></p><p>现需<strong class='red'>500</strong>积分", list);
+                Assert.Contains("积分兑换：500 分/件", browser.Get(Href(list, "积分台灯")));
+                Browser stranger = new Browser();
+                stranger.Get("httphandler/prosounr.ashx");
+                Assert.Equal(Browser.Site, stranger.Url);
+            }
+            finally
+            {
+                File.Delete(Browser.SiteFile("integral.html"));
+            }
         }
     }
 }
