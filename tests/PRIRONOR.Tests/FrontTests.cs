@@ -278,6 +278,7 @@ namespace PRIRONOR.Tests
         public void NewsIsListedSearchedReadAndCounted()
         {
             int kind = NewClass("行业动态", 3);
+            if (kind == 6) kind = NewClass("行业动态", 3); // the news pages leave class 6 out (ClassID<>6)
             int a = Insert("insert into MT_Article(channelID, classID, title, keyWord, articleInstr, content, stateNow, isPic, picPath) values(3, " + kind + ", '新品发布会', '发布', '新品简介', '<p>正文一</p>', 1, 1, 'ArtUploadPic/a.jpg')");
             int b = Insert("insert into MT_Article(channelID, classID, title, articleInstr, content, stateNow) values(3, " + kind + ", '价格调整', '调价说明', '<p>正文二</p>', 1)");
             Insert("insert into MT_Article(channelID, classID, title, content, stateNow) values(3, " + kind + ", '未审核新闻', 'x', 0)");
