@@ -43,7 +43,7 @@ namespace PRIRONOR.Web
                         { sb.Append("<a href=\"" + sdr["ad_url"].ToString() + "\"   title=" + sdr["ad_Text"].ToString() + "  target=\"_blank\"><img src=\"" + HttpContext.Current.Application["webInstallDir"].ToString() + sdr["ad_PicPath"].ToString() + "\" width=" + sdr["ad_width"].ToString() + " height=" + sdr["ad_height"].ToString() + "  border=0></a>"); }
                         else
                         { sb.Append("<a href=\"" + sdr["ad_url"].ToString() + "\"   target=\"_blank\">" + sdr["ad_Text"].ToString() + "</a>"); }
-                        if (sdr["ad_IsUse"].ToString() == "1")
+                        if (sdr["ad_IsUse"].ToString() == "0")
                         { _IsUse = 0; }
                     }
                     sb.Append("</td></tr></table>");

@@ -322,14 +322,27 @@ namespace PRIRONOR.Tests
 
         // --- handlers ---
 
+        // An ad added on the admin frame's add page (启用 checked, as it opens, unless "ad_isuse" is posted empty).
+        private static int AddAd(Browser admin, string name, Dictionary<string, string> fields)
+        {
+            fields["ad_name"] = name;
+            fields["AdAddBtn"] = "添加广告";
+            admin.PostBack("admin/Ad/Ad_Add.aspx", admin.Get("admin/Ad/Ad_Add.aspx"), fields);
+            return (int)SqlHelper.ExecuteScalar("select ad_ID from MT_Ad where ad_Name='" + name + "'");
+        }
+
         [Fact]
         public void AdIsWrittenAsScript()
         {
-            int text = Insert("insert into MT_Ad(ad_Name, ad_Text, ad_IsPic, ad_Url, ad_IsUse) values('文字', '优惠活动', 0, 'http://ad.example/', 0)");
-            int picture = Insert("insert into MT_Ad(ad_Name, ad_Text, ad_IsPic, ad_PicPath, ad_Width, ad_Height, ad_Url, ad_IsUse) values('图片', '横幅', 1, 'AdPic/a.gif', 468, 60, 'http://ad.example/2', 0)");
+            Browser admin = Browser.Admin();
+            Assert.Contains("<a href=\"Ad/Ad_Add.aspx\" target=\"rightframe\">添加广告</a>", admin.Get("admin/ManageCenter.aspx"));
+            int text = AddAd(admin, "文字广告", new Dictionary<string, string> { { "ad_content", "优惠活动" }, { "ad_url", "http://ad.example/" } });
+            int picture = AddAd(admin, "图片广告", new Dictionary<string, string> { { "ad_content", "横幅" }, { "isPic", "on" }, { "picPath", "AdPic/a.gif" }, { "ad_width", "468" }, { "ad_height", "60" }, { "ad_url", "http://ad.example/2" } });
+            int off = AddAd(admin, "停用广告", new Dictionary<string, string> { { "ad_content", "已停" }, { "ad_url", "http://ad.example/3" }, { "ad_isuse", "" } });
             Browser browser = new Browser();
             Assert.Contains("document.write('<table border=0 cellpadding=0 cellspacing=0 width=\"100%\"><tr><td align=center><a href=\"http://ad.example/\"   target=\"_blank\">优惠活动</a>", browser.Get("Ad_Show.ashx?Ad=" + text));
             Assert.Contains("<img src=\"/AdPic/a.gif\" width=468 height=60", browser.Get("Ad_Show.ashx?Ad=" + picture));
+            Assert.Equal("", browser.Get("Ad_Show.ashx?Ad=" + off));
             Assert.Equal("", browser.Get("Ad_Show.ashx?Ad=abc"));
         }
 
