@@ -1,1 +1,0 @@
-<%@ Page Language="C#" %><%= PRIRONOR.TemplateAction.TemplateDo.getCT(PRIRONOR.TemplateAction.TemplateDo.GetUrlChannel(Request.Path), "index") %>
