@@ -180,7 +180,7 @@ namespace PRIRONOR.Tests
             int brand = Insert("insert into MT_TradeClass(Class_Name) values('兄弟耗材')");
             int printerBrand = Insert("insert into MT_TradeClass_Sec(Class_Name) values('兄弟')");
             int black = Insert("insert into MT_Hc(hc_kind, hc_type, hc_type1, hc_brand, hc_marketprice, hc_vipprice, hc_des) values(" + kind + ", 'TN-黑色粉盒', 'TN1', " + brand + ", 120, 99, '原装粉盒')");
-            int drum = Insert("insert into MT_Hc(hc_kind, hc_type, hc_brand, hc_marketprice, hc_vipprice, hc_des) values(" + kind + ", 'DR-硒鼓', " + brand + ", 300, 260, '长寿命')");
+            int drum = Insert("insert into MT_Hc(hc_kind, hc_type, hc_brand, hc_marketprice, hc_vipprice, hc_des, hc_stockstatus) values(" + kind + ", 'DR-硒鼓', " + brand + ", 300, 260, '长寿命', '有')");
             int printer = Insert("insert into MT_Print(p_type, p_kind, pbrand, p_applytohc) values('HL-2140', " + printerKind + ", " + printerBrand + ", '" + black + "," + drum + "')");
             Insert("insert into MT_Print(p_type, p_kind, pbrand, p_applytohc) values('HL-1110', " + printerKind + ", " + printerBrand + ", '" + black + "')");
             return new[] { kind, brand, printerBrand, black, drum, printer };
@@ -191,7 +191,9 @@ namespace PRIRONOR.Tests
         {
             int[] ids = Consumables();
             Browser browser = new Browser();
-            Assert.Contains("ProductInfo.aspx?id=" + ids[4] + "\">DR-硒鼓</a></td><td>硒鼓</td><td>兄弟耗材</td>", browser.Get("Product/Product.aspx"));
+            string list = browser.Get("Product/Product.aspx");
+            Assert.Contains("ProductInfo.aspx?id=" + ids[4] + "\">DR-硒鼓</a></td><td>硒鼓</td><td>兄弟耗材</td>", list);
+            Assert.Contains("长寿命</td><td><input type='image' src='../Skins/image/s19.gif'", list);
             string found = new Browser().Get("Product/Product.aspx?keywords=TN-黑色");
             Assert.Contains("ProductInfo.aspx?id=" + ids[3] + "\"", found);
             Assert.DoesNotContain("DR-硒鼓", found);

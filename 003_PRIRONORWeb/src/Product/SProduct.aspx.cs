@@ -164,7 +164,7 @@ namespace PRIRONOR.Web.Product
         public string GetP(string status, string p)
         {
             string p_info = "";
-            if (status == "1" && p != "0.00")
+            if (status == "有" && p != "0.00")
             {
                 p_info = "<input type='image' src='../Skins/image/s19.gif' border='0'  style=' border-style:none'/>";
             }
