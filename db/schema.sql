@@ -642,16 +642,15 @@ GO
 -- 3. Stored procedures
 -- -------------------------------------------------------------------------------------
 
--- Site settings: the row @id (1 by default), columns read by name (011 Config.GetConfig).
+-- Site settings: the row id=1, columns read by name (011 Config.GetConfig).
 CREATE PROCEDURE sp_Config_Select
-    @id int = 1
 AS
 BEGIN
     SELECT id, webName, webUrl, webInstallDir, webAdminName, webAdminEmail, companyName,
            companyTel, companyAddr, companyPost, companyBankNo, companyBankName, webCopyRight,
            webOpen, webCloseDes, companyFax, QQ, moneyper, emailsmtp, emailpwd
     FROM MT_Config
-    WHERE id = @id
+    WHERE id = 1
 END
 GO
 

@@ -21,10 +21,5 @@ namespace PRIRONOR.IDAL
         /// </summary>
         /// <returns>查询结果集</returns>
         public abstract Config GetConfig();
-
-        /// <summary>
-        /// 得到指定ID的系统设置
-        /// </summary>
-        public abstract Config GetConfig(int configid);
     }
 }

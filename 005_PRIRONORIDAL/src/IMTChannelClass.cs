@@ -61,11 +61,6 @@ namespace PRIRONOR.IDAL
         public abstract TBClass GetProClassInfo(string _classID);
 
         /// <summary>
-        /// 查询频道分类列表
-        /// </summary>
-        public abstract SqlDataReader SelectChannelClass_Readerlist(string channelId);
-
-        /// <summary>
         /// 查询主频道分类
         /// </summary>
         public abstract DataSet SelectChannelClass(string _channelID);

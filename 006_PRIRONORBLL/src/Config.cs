@@ -20,10 +20,5 @@ namespace PRIRONOR.BLL
         {
             return IDAL.GetConfig();
         }
-
-        public PRIRONOR.Model.Config GetConfig(int configid)
-        {
-            return IDAL.GetConfig(configid);
-        }
     }
 }

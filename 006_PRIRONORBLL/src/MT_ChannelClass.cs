@@ -73,11 +73,6 @@ namespace PRIRONOR.BLL
         {
             return IDAL.GetProClassInfo(_classID);
         }
-
-        public SqlDataReader SelectChannelClass_Readerlist(string _channelID)
-        {
-            return IDAL.SelectChannelClass_Readerlist(_channelID);
-        }
         /// <summary>
         /// 删除指定类别ID，父类或者子类通用
         /// </summary>

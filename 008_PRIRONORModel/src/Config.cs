@@ -38,10 +38,6 @@ namespace PRIRONOR.Model
 		}
 
 		#region Model
-		/// <summary>
-		/// 站点配置ID
-		/// </summary>
-		public int Webid { get; set; }
 		protected string _webName;
 		protected string _webUrl;
 		protected string _webInstallDir;

@@ -2,7 +2,7 @@
  * Saves and loads the site settings through two stored procedures, and neither method lets an
  * exception reach the caller. UpdateConfig copies the model's fields into a fixed, position-based
  * parameter array, runs sp_Config_Update and returns that procedure's return value, or 0 on any
- * failure. GetConfig runs sp_Config_Select for the row id (1 by default) and fills a new model from the result. If the load
+ * failure. GetConfig runs sp_Config_Select and fills a new model from the result. If the load
  * fails, it returns the model with whatever fields were filled before the failure.
  */
 using System.Data;
@@ -100,20 +100,12 @@ namespace PRIRONOR.DAL
         /// </summary>
         public override PRIRONOR.Model.Config GetConfig()
         {
-            return GetConfig(1);
-        }
-
-        /// <summary>
-        /// 得到指定ID的系统设置
-        /// </summary>
-        public override PRIRONOR.Model.Config GetConfig(int configid)
-        {
             // The model is created before the try, so the method never returns null. On an empty
             // result or an early failure, callers get default property values.
             PRIRONOR.Model.Config model = new PRIRONOR.Model.Config();
             try
             {
-                SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Config_Select", new SqlParameter("@id", configid));
+                SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Config_Select");
                 // Every row is read into the same model, so with several rows the last one wins,
                 // and with no rows nothing is set.
                 while (reader.Read())

@@ -114,11 +114,6 @@ namespace PRIRONOR.DAL
             return GetClassInfo("MT_Proclass", _classID);
         }
 
-        public override SqlDataReader SelectChannelClass_Readerlist(string channelId)
-        {
-            return SelectChannelClass_Reader(channelId);
-        }
-
         private TBClass GetClassInfo(string table, string _classID)
         {
             TBClass tbc = new TBClass();

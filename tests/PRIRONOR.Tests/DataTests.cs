@@ -24,7 +24,7 @@ namespace PRIRONOR.Tests
             {
                 model.WebName = "测试商城";
                 Assert.True(config.UpdateConfig(model) > 0);
-                Assert.Equal("测试商城", config.GetConfig(1).WebName);
+                Assert.Equal("测试商城", config.GetConfig().WebName);
             }
             finally
             {
