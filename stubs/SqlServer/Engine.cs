@@ -397,7 +397,7 @@ namespace SqlServerStandIn
                         Exec("DELETE FROM sqlite_sequence WHERE name = '" + table.Replace("'", "''") + "' COLLATE NOCASE");
                         return;
                     }
-                case "BACKUP": case "RESTORE": BackupRestore(t, c, first == "BACKUP"); return;
+                case "BACKUP": Backup(t, c); return;
                 case "SELECT":
                     {
                         int k = 1;
@@ -503,36 +503,23 @@ namespace SqlServerStandIn
             }
         }
 
-        void BackupRestore(List<Tok> t, Ctx c, bool backup)
+        void Backup(List<Tok> t, Ctx c)
         {
             int at = t.FindIndex(x => x.Is("DISK"));
-            if (at < 0 || at + 2 >= t.Count) throw new SqlError(102, "Incorrect syntax near '" + (backup ? "BACKUP" : "RESTORE") + "'.");
+            if (at < 0 || at + 2 >= t.Count) throw new SqlError(102, "Incorrect syntax near 'BACKUP'.");
             var pathTok = t[at + 2];
             string path = pathTok.Kind == TK.Var ? SqlType.ToText(GetVar(c, pathTok.Value).Value) : pathTok.Value;
             if (string.IsNullOrEmpty(path)) throw new SqlError(3201, "Cannot open backup device ''.");
             path = path.Replace('\\', Path.DirectorySeparatorChar);
             try
             {
-                if (backup)
+                string dir = Path.GetDirectoryName(Path.GetFullPath(path));
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+                if (File.Exists(path)) File.Delete(path);
+                using (var dest = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
                 {
-                    string dir = Path.GetDirectoryName(Path.GetFullPath(path));
-                    if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-                    if (File.Exists(path)) File.Delete(path);
-                    using (var dest = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
-                    {
-                        dest.Open();
-                        conn.BackupDatabase(dest);
-                    }
-                }
-                else
-                {
-                    if (!File.Exists(path)) throw new SqlError(3201, "Cannot open backup device '" + path + "'. Operating system error 2(The system cannot find the file specified.).");
-                    using (var src = new SqliteConnection("Data Source=" + path + ";Mode=ReadOnly;Pooling=False"))
-                    {
-                        src.Open();
-                        src.BackupDatabase(conn);
-                    }
-                    LoadCatalog();
+                    dest.Open();
+                    conn.BackupDatabase(dest);
                 }
             }
             catch (Exception e) when (!(e is SqlError))
@@ -775,9 +762,6 @@ namespace SqlServerStandIn
                 case "@@IDENTITY": return cur?.Session.Identity;
                 case "@@ROWCOUNT": return cur?.Session.RowCount ?? 0;
                 case "@@ERROR": case "@@TRANCOUNT": return 0L;
-                case "@@SPID": return 51L;
-                case "@@VERSION": return "Microsoft SQL Server stand-in (SQLite " + raw.sqlite3_libversion().utf8_to_string() + ")";
-                case "@@SERVERNAME": return "STANDIN";
                 default: throw new SqlError(137, "Must declare the scalar variable \"" + name + "\".");
             }
         }
@@ -923,7 +907,7 @@ namespace SqlServerStandIn
                     case TK.Number: return x.Text.Contains('.') ? new SqlType(SqlKind.Decimal) { Precision = 38, Scale = (byte)(x.Text.Length - x.Text.IndexOf('.') - 1) } : long.TryParse(x.Text, out long l) && (l > int.MaxValue) ? SqlType.BigInt : SqlType.Int;
                     case TK.String: return x.National ? SqlType.NVarChar : SqlType.VarChar;
                     case TK.Var: return VarType(x.Value);
-                    case TK.SysVar: return x.Value == "@@identity" ? SqlType.Identity : x.Value == "@@version" || x.Value == "@@servername" ? SqlType.NVarChar : SqlType.Int;
+                    case TK.SysVar: return x.Value == "@@identity" ? SqlType.Identity : SqlType.Int;
                     case TK.Ident: case TK.QIdent: return ColumnType(x.Value, scope);
                 }
                 return null;
@@ -980,7 +964,7 @@ namespace SqlServerStandIn
                 switch (f)
                 {
                     case "count": return SqlType.Int;
-                    case "count_big": case "row_number": case "rank": case "dense_rank": return SqlType.BigInt;
+                    case "row_number": return SqlType.BigInt;
                     case "sum": case "avg":
                         {
                             var a = args.Count > 0 ? Infer(args[0].Where(x => !x.Is("DISTINCT")).ToList(), scope) : null;
@@ -989,7 +973,7 @@ namespace SqlServerStandIn
                             if (a.Kind == SqlKind.Decimal) return new SqlType(SqlKind.Decimal) { Precision = 38, Scale = a.Scale };
                             return a;
                         }
-                    case "max": case "min": case "abs": case "round": case "floor": case "ceiling":
+                    case "max": case "min":
                         return args.Count > 0 ? Infer(args[0], scope) : null;
                     case "isnull": case "coalesce": case "ifnull":
                         return args.Count > 0 ? Infer(args[0], scope) ?? (args.Count > 1 ? Infer(args[1], scope) : null) : null;
@@ -998,14 +982,10 @@ namespace SqlServerStandIn
                             int asAt = e.FindLastIndex(x => x.Is("AS"));
                             return asAt > 0 ? SqlType.Parse(Lexer.Join(e.GetRange(asAt + 1, e.Count - asAt - 2))) : null;
                         }
-                    case "convert": return args.Count > 0 ? SqlType.Parse(Lexer.Join(args[0])) : null;
-                    case "len": case "charindex": case "datediff": case "datepart": case "year": case "month": case "day": case "datalength": case "patindex": case "isnumeric": case "isdate":
+                    case "len": case "charindex": case "datediff": case "year": case "month": case "datalength":
                         return SqlType.Int;
-                    case "getdate": case "dateadd": case "getutcdate": return SqlType.DateTime;
-                    case "scope_identity": case "ident_current": return SqlType.Identity;
-                    case "ltrim": case "rtrim": case "str": case "substring": case "left": case "right": case "upper": case "lower":
-                    case "replace": case "space": case "replicate": case "reverse": case "stuff": case "datename": case "newid": case "char": case "nchar":
-                        return SqlType.NVarChar;
+                    case "getdate": case "dateadd": return SqlType.DateTime;
+                    case "ltrim": case "str": case "substring": return SqlType.NVarChar;
                 }
             }
             return null;

@@ -33,7 +33,7 @@ namespace SqlServerStandIn
         int p;
         static readonly HashSet<string> Starters = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
             "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "ELSE", "WHILE", "BEGIN", "END", "RETURN",
-            "EXEC", "EXECUTE", "PRINT", "TRUNCATE", "CREATE", "ALTER", "DROP", "BACKUP", "RESTORE", "USE", "COMMIT", "ROLLBACK", "BREAK", "CONTINUE" };
+            "EXEC", "EXECUTE", "PRINT", "TRUNCATE", "CREATE", "ALTER", "DROP", "BACKUP", "USE", "COMMIT", "ROLLBACK", "BREAK", "CONTINUE" };
 
         Parser(List<Tok> toks) { t = toks; }
 

@@ -214,7 +214,6 @@ namespace SqlServerStandIn
         readonly Session session;
         int packetSize = 4096;
         string database = "master";
-        static readonly bool Trace = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_TRACE") == "1";
 
         static TdsConnection()
         {
@@ -235,8 +234,6 @@ namespace SqlServerStandIn
                     var msg = ReadMessage(out byte type, out byte status);
                     if (msg == null) break;
                     if ((status & 0x18) != 0) ResetSession();
-                    if (Trace) Console.Error.WriteLine("[trace] packet 0x" + type.ToString("X2") + ((status & 0x18) != 0 ? " (reset connection)" : "")
-                        + (type == 0x01 ? ": " + Encoding.Unicode.GetString(msg, SkipAllHeaders(msg), msg.Length - SkipAllHeaders(msg)) : ""));
                     switch (type)
                     {
                         case 0x12: Send(0x04, PreLoginAnswer()); break;
@@ -429,7 +426,6 @@ namespace SqlServerStandIn
                 r.UShort();   // option flags
                 var ps = new List<RpcParam>();
                 while (!r.AtEnd && r.Peek() != 0x80 && r.Peek() != 0xFF) ps.Add(r.Param());
-                if (Trace) Console.Error.WriteLine("[trace] rpc " + proc + " " + string.Join(", ", ps.ConvertAll(x => x.Name + "=" + (x.Value ?? "NULL") + (x.Output ? " OUTPUT" : ""))));
                 try
                 {
                     engine.ExecuteRpc(session, proc, ps, tw);

@@ -20,19 +20,12 @@ namespace SqlServerStandIn
 
         static readonly Dictionary<string, string> Renames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
             { "isnull", "ifnull" }, { "len", "tsql_len" }, { "charindex", "tsql_charindex" }, { "str", "tsql_str" },
-            { "datalength", "tsql_datalength" }, { "substring", "substr" }, { "left", "tsql_left" }, { "right", "tsql_right" },
-            { "year", "tsql_year" }, { "month", "tsql_month" }, { "day", "tsql_day" }, { "newid", "tsql_newid" },
-            { "count_big", "count" }, { "ceiling", "tsql_ceiling" }, { "floor", "tsql_floor" }, { "space", "tsql_space" },
-            { "patindex", "tsql_patindex" }, { "rand", "tsql_rand" }, { "reverse", "tsql_reverse" }, { "stuff", "tsql_stuff" },
-            { "replicate", "tsql_replicate" }, { "isnumeric", "tsql_isnumeric" }, { "isdate", "tsql_isdate" }, { "power", "tsql_power" },
+            { "datalength", "tsql_datalength" }, { "substring", "substr" }, { "year", "tsql_year" }, { "month", "tsql_month" },
         };
 
-        static readonly HashSet<string> StringFuncs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
-            "ltrim", "rtrim", "str", "substring", "left", "right", "upper", "lower", "replace", "char", "nchar", "space", "reverse", "stuff",
-            "replicate", "newid", "trim", "concat", "quotename", "db_name" };
+        static readonly HashSet<string> StringFuncs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "ltrim", "str", "substring" };
         static readonly HashSet<string> IntFuncs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
-            "len", "charindex", "count", "datediff", "year", "month", "day", "datepart", "datalength", "patindex", "ascii", "unicode",
-            "isnumeric", "isdate", "sign" };
+            "len", "charindex", "count", "datediff", "year", "month", "datalength" };
         static readonly HashSet<string> ChainBreakers = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
             "AND", "OR", "NOT", "WHEN", "THEN", "ELSE", "END", "AS", "FROM", "WHERE", "SELECT", "SET", "VALUES", "ON", "LIKE",
             "IN", "IS", "BETWEEN", "ORDER", "BY", "GROUP", "HAVING", "UNION", "JOIN", "CASE", "TOP", "DISTINCT", "INTO" };
@@ -171,7 +164,6 @@ namespace SqlServerStandIn
                     i = MatchParen(src, i + 1);
                     continue;
                 }
-                if (u == "CURRENT_TIMESTAMP") { o.Add(Tok.Word(Now)); continue; }
                 if (u == "COLLATE" && next != null && next.IsName) { o.Add(t); o.Add(Tok.Word("NOCASE")); i++; continue; }   // text columns are NOCASE already
                 if (call)
                 {
@@ -179,26 +171,14 @@ namespace SqlServerStandIn
                     var args = SplitArgs(src, i + 2, end);
                     switch (u)
                     {
-                        case "GETDATE": case "GETUTCDATE": case "SYSDATETIME":
+                        case "GETDATE":
                             o.Add(new Tok(TK.Ident, Now, Now, t.Space)); i = end; continue;
-                        case "SCOPE_IDENTITY": case "IDENT_CURRENT":
-                            o.Add(Literal(oracle.SysVar("@@IDENTITY"), t.Space)); i = end; continue;
-                        case "DATEADD": case "DATEDIFF": case "DATEPART": case "DATENAME":
+                        case "DATEADD": case "DATEDIFF":
                             if (args.Count >= 2)
                             {
                                 var sb = new List<string> { "'" + Lexer.Join(args[0]).Trim('\'').ToLowerInvariant() + "'" };
                                 for (int a = 1; a < args.Count; a++) sb.Add(Translate(args[a], oracle, usedVars));
                                 o.Add(new Tok(TK.Ident, "tsql_" + u.ToLowerInvariant() + "(" + string.Join(", ", sb) + ")", "", t.Space));
-                                i = end; continue;
-                            }
-                            break;
-                        case "CONVERT":
-                            if (args.Count >= 2)
-                            {
-                                string type = "'" + Lexer.Join(args[0]).Replace("'", "") + "'";
-                                string val = Translate(args[1], oracle, usedVars);
-                                string style = args.Count > 2 ? Translate(args[2], oracle, usedVars) : "NULL";
-                                o.Add(new Tok(TK.Ident, "tsql_convert(" + type + ", " + val + ", " + style + ")", "", t.Space));
                                 i = end; continue;
                             }
                             break;
@@ -214,7 +194,7 @@ namespace SqlServerStandIn
                                 {
                                     string type = Lexer.Join(src.GetRange(asAt + 1, end - asAt - 1)).Replace("[", "").Replace("]", "");
                                     string val = Translate(src.GetRange(i + 2, asAt - i - 2), oracle, usedVars);
-                                    o.Add(new Tok(TK.Ident, "tsql_convert('" + type + "', " + val + ", NULL)", "", t.Space));
+                                    o.Add(new Tok(TK.Ident, "tsql_convert('" + type + "', " + val + ")", "", t.Space));
                                     i = end; continue;
                                 }
                             }
