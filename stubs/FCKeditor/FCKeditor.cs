@@ -28,26 +28,6 @@ namespace FredCK.FCKeditorV2
             set { ViewState["Value"] = value; }
         }
 
-        /// <summary>
-        /// Folder of the editor's script files, as markup sets it (kept, not used: no script is served).
-        /// </summary>
-        [DefaultValue("/fckeditor/")]
-        public string BasePath
-        {
-            get { return (string)(ViewState["BasePath"] ?? "/fckeditor/"); }
-            set { ViewState["BasePath"] = value; }
-        }
-
-        /// <summary>
-        /// Name of the editor's toolbar set, as markup sets it (kept, not used: no toolbar is drawn).
-        /// </summary>
-        [DefaultValue("Default")]
-        public string ToolbarSet
-        {
-            get { return (string)(ViewState["ToolbarSet"] ?? "Default"); }
-            set { ViewState["ToolbarSet"] = value; }
-        }
-
         protected override HtmlTextWriterTag TagKey
         {
             get { return HtmlTextWriterTag.Textarea; }

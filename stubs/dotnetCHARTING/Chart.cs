@@ -1,6 +1,6 @@
 // A stand-in for dotnetCHARTING.Chart (the .netCHARTING image chart control), for this project.
 // Written from this site's caller (admin/Order/ordercart.aspx.cs, through DalvoDor.ChartExtents.Charting):
-// when the page renders, it draws its series with System.Drawing as a plain bar or line chart into
+// when the page renders, it draws its series with System.Drawing as a plain bar chart into
 // a PNG file under TempDirectory and renders an <img> of that file. Under Mono this needs libgdiplus,
 // and Chinese titles need a CJK font on the machine.
 using System;
@@ -29,11 +29,6 @@ namespace dotnetCHARTING
 
         private readonly SeriesCollection seriesCollection = new SeriesCollection();
 
-        public Chart()
-        {
-            DefaultSeriesType = SeriesType.Bar;
-        }
-
         /// <summary>The series drawn by the chart.</summary>
         [Browsable(false)]
         public SeriesCollection SeriesCollection
@@ -59,10 +54,10 @@ namespace dotnetCHARTING
         /// <summary>Name of the image file, without extension; nothing is drawn while it is empty.</summary>
         public string FileName { get; set; }
 
-        /// <summary>How every series is drawn.</summary>
+        /// <summary>How every series is drawn, as the caller sets it (the page asks for bars, the only kind drawn).</summary>
         public SeriesType DefaultSeriesType { get; set; }
 
-        /// <summary>Draw bars with a top and a side face.</summary>
+        /// <summary>Kept as the caller sets it (the page sets false); bars are drawn flat.</summary>
         public bool Use3D { get; set; }
 
         protected override HtmlTextWriterTag TagKey
@@ -149,7 +144,7 @@ namespace dotnetCHARTING
                     legendTop += 16;
                 }
 
-                // Value range: bars reach from 0 to YValue, lines go through YValue; 0 is always shown.
+                // Value range: bars reach from 0 to YValue; 0 is always shown.
                 int slots = 0;
                 double min = 0, max = 0;
                 foreach (Series series in seriesCollection)
@@ -203,78 +198,22 @@ namespace dotnetCHARTING
                     g.DrawString(name, font, Brushes.Black, new RectangleF(plot.Left + i * slot, plot.Bottom + 2, slot, 18), centre);
                 }
 
+                float barWidth = slot * 0.7f / seriesCollection.Count;
                 for (int s = 0; s < seriesCollection.Count; s++)
                 {
-                    Color colour = Palette[s % Palette.Length];
                     ElementCollection elements = seriesCollection[s].Elements;
-                    if (DefaultSeriesType == SeriesType.Bar)
+                    using (Brush brush = new SolidBrush(Palette[s % Palette.Length]))
                     {
-                        float barWidth = slot * 0.7f / seriesCollection.Count;
-                        float depth = Use3D ? Math.Min(8f, barWidth / 3) : 0f;
                         for (int i = 0; i < elements.Count; i++)
                         {
-                            float left = plot.Left + i * slot + slot * 0.15f + s * barWidth;
                             float top = Math.Min(y(elements[i].YValue), y(0));
                             float bottom = Math.Max(y(elements[i].YValue), y(0));
-                            DrawBar(g, colour, new RectangleF(left, top, barWidth - depth, Math.Max(bottom - top, 1f)), depth);
-                        }
-                    }
-                    else
-                    {
-                        PointF[] points = new PointF[elements.Count];
-                        for (int i = 0; i < elements.Count; i++)
-                        {
-                            points[i] = new PointF(plot.Left + (i + 0.5f) * slot, y(elements[i].YValue));
-                        }
-                        using (Pen pen = new Pen(colour, 2f))
-                        using (Brush brush = new SolidBrush(colour))
-                        {
-                            if (points.Length > 1)
-                            {
-                                g.DrawLines(pen, points);
-                            }
-                            foreach (PointF p in points)
-                            {
-                                g.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
-                            }
+                            g.FillRectangle(brush, plot.Left + i * slot + slot * 0.15f + s * barWidth, top, barWidth, Math.Max(bottom - top, 1f));
                         }
                     }
                 }
             }
             return bitmap;
-        }
-
-        private static void DrawBar(Graphics g, Color colour, RectangleF bar, float depth)
-        {
-            if (depth > 0)
-            {
-                PointF[] topFace =
-                {
-                    new PointF(bar.Left, bar.Top), new PointF(bar.Left + depth, bar.Top - depth),
-                    new PointF(bar.Right + depth, bar.Top - depth), new PointF(bar.Right, bar.Top)
-                };
-                PointF[] sideFace =
-                {
-                    new PointF(bar.Right, bar.Top), new PointF(bar.Right + depth, bar.Top - depth),
-                    new PointF(bar.Right + depth, bar.Bottom - depth), new PointF(bar.Right, bar.Bottom)
-                };
-                using (Brush light = new SolidBrush(Shade(colour, 1.3)))
-                using (Brush dark = new SolidBrush(Shade(colour, 0.7)))
-                {
-                    g.FillPolygon(light, topFace);
-                    g.FillPolygon(dark, sideFace);
-                }
-            }
-            using (Brush brush = new SolidBrush(colour))
-            {
-                g.FillRectangle(brush, bar);
-            }
-        }
-
-        private static Color Shade(Color colour, double factor)
-        {
-            Func<int, int> part = c => Math.Min(255, (int)(c * factor));
-            return Color.FromArgb(part(colour.R), part(colour.G), part(colour.B));
         }
 
         private static double NiceStep(double rough)

@@ -6,19 +6,17 @@ using System.Collections.ObjectModel;
 namespace dotnetCHARTING
 {
     /// <summary>
-    /// How a series is drawn. The page casts the number 3; this stand-in names only the kinds it draws.
+    /// How a series is drawn. The page casts the number 3; this stand-in names only the kind it draws.
     /// </summary>
     public enum SeriesType
     {
-        /// <summary>Points joined by a line.</summary>
-        Line = 0,
         /// <summary>Upright bars, one per element.</summary>
         Bar = 3
     }
 
     /// <summary>
-    /// One value of a series: its label on the X axis and its value (a bar from 0, or a point of the line).
-    /// YValueStart is kept as callers set it; the plain bar and line charts drawn here do not use it.
+    /// One value of a series: its label on the X axis and its value (a bar from 0).
+    /// YValueStart is kept as callers set it; the plain bar chart drawn here does not use it.
     /// </summary>
     public class Element
     {
