@@ -3,13 +3,14 @@ using Xunit;
 
 namespace PRIRONOR.Tests
 {
-    // Label and string handling of the template engine; the alias lists come from App.config.
+    // Label and string handling of the template engine; App.config holds the site's alias lists (web.config).
     public class TemplateActionTests
     {
         [Fact]
         public void TableAndColumnAliasesMapToRealNames()
         {
-            Assert.Equal("MT_Article", tblNameList.GetTBLName("news"));
+            Assert.Equal("MT_Article", tblNameList.GetTBLName("article"));
+            Assert.Equal("MT_Notice", tblNameList.GetTBLName("notice"));
             Assert.Equal("", tblNameList.GetTBLName("nothing"));
             Assert.Equal("articleID,title", tblNameList.GetColName("title,id,title", "MT_Article"));
             Assert.Equal("id", tblNameList.GetKeyName("MT_Link"));
