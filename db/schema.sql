@@ -1441,6 +1441,12 @@ INSERT INTO MT_PayOnLine (pay_ID, pay_Name, pay_JieKou, pay_ZhangHao, pay_PrentI
 VALUES (3, '支付宝', 'https://www.alipay.com/cooperate/gateway.do', '', '', '', '人民币', '支付宝支付', '', 1)
 GO
 INSERT INTO MT_PayOnLine (pay_ID, pay_Name, pay_JieKou, pay_ZhangHao, pay_PrentID, pay_Email, pay_ZhiChiHB, pay_MiaoShu, pay_MiYao, pay_IsOpen)
+VALUES (4, '银行汇款', '', '', '', '', '人民币', '银行汇款', '', 1)
+GO
+INSERT INTO MT_PayOnLine (pay_ID, pay_Name, pay_JieKou, pay_ZhangHao, pay_PrentID, pay_Email, pay_ZhiChiHB, pay_MiaoShu, pay_MiYao, pay_IsOpen)
+VALUES (5, '货到付款', '', '', '', '', '人民币', '货到付款', '', 1)
+GO
+INSERT INTO MT_PayOnLine (pay_ID, pay_Name, pay_JieKou, pay_ZhangHao, pay_PrentID, pay_Email, pay_ZhiChiHB, pay_MiaoShu, pay_MiYao, pay_IsOpen)
 VALUES (6, '财付通', 'https://www.tenpay.com/cgi-bin/v1.0/pay_gate.cgi', '', '', '', '人民币', '财付通支付', '', 1)
 GO
 SET IDENTITY_INSERT MT_PayOnLine OFF

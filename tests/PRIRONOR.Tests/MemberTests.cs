@@ -79,6 +79,7 @@ namespace PRIRONOR.Tests
         {
             string confirm = ConfirmConsignee(browser, consignee);
             Dictionary<string, string> order = new Dictionary<string, string> { { "payid", (string)SqlHelper.ExecuteScalar("select pay_Name from MT_PayOnLine where pay_ID=" + payid) }, { "orderGo", "提交订单" } };
+            Assert.Contains("name='payid' value='" + order["payid"] + "'", confirm);
             foreach (string radio in new[] { "deliveryid", "deliid" })
                 order[radio] = Regex.Match(confirm, "name='" + radio + "' value='([^']*)'").Groups[1].Value;
             string done = browser.PostBack("Shopping/CheckBuy.aspx", confirm, order);
@@ -252,6 +253,7 @@ namespace PRIRONOR.Tests
             string favLink = "Product/" + System.Net.WebUtility.HtmlDecode(Regex.Match(browser.Get("Product/Pro.aspx?keywords=FavPaper"), "href=\"(fav.ashx\\?pid=" + paper + "&amp;[^\"]*)\"").Groups[1].Value);
             Assert.Equal("", guest.Get(favLink));
             Assert.Contains("添加入收藏夹成功", browser.Get(favLink));
+            Assert.StartsWith("text/html", browser.ContentType);
             string list = browser.Get("User/Favourite/MyFavourite.aspx");
             Assert.Contains("../../Product/ProInfo.aspx?id=" + ink + "\">FavInk", list);
             Assert.Contains("FavPaper", list);
@@ -426,7 +428,9 @@ namespace PRIRONOR.Tests
             string cart = Buy(browser, paper, 1);
             Assert.Contains("￥41.00", cart);
             Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
-            Assert.Contains("￥51.50", browser.PostBack("Shopping/Cart.aspx", cart, new Dictionary<string, string> { { "newsum", "3,1" } }));
+            Assert.Contains("var setAmount = {", browser.Get(Regex.Match(cart, "<script type=\"text/javascript\" src=\"/([^\"]*)\"").Groups[1].Value));
+            Assert.Contains("<input type='submit' name='buyBtn' value='更新购物数量'", cart);
+            Assert.Contains("￥51.50", browser.PostBack("Shopping/Cart.aspx", cart, new Dictionary<string, string> { { "newsum", "3,1" }, { "buyBtn", "更新购物数量" } }));
             cart = browser.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(cart, "location.href=\"/(Shopping/Cart.aspx\\?pd=" + ink + ")\"").Groups[1].Value));
             Assert.DoesNotContain("CookieInk", cart);
             Assert.Equal("1", browser.Get("httphandler/ordernum.ashx"));

@@ -246,5 +246,17 @@ namespace PRIRONOR.Tests
             Assert.Equal(4, score());
             Assert.Contains("等待发货", buyer.Get("User/index.aspx"));
         }
+
+        // --- offline payment
+
+        [Fact]
+        public void BankTransferOrderShowsTheAdministratorsOfflinePaymentText()
+        {
+            Browser admin = Browser.Admin();
+            admin.PostBack("admin/PayType/payAD.aspx", admin.Get("admin/PayType/payAD.aspx"), new Dictionary<string, string> { { "FCKeditor1", "<p>汇款账号 6222-0001</p>" }, { "Button1", "保存" } });
+            string page = PlaceOrder(new Browser(), "bankbuyer1", 4);
+            Assert.Contains("<u>银行汇款</u>", page);
+            Assert.Contains("<p>汇款账号 6222-0001</p>", page);
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace PRIRONOR.Web.Product
     {
         public void ProcessRequest(HttpContext context)
         {
-            context.Response.ContentType = "text/plain";
+            context.Response.ContentType = "text/html";
             if (!string.IsNullOrEmpty(context.Request["pid"]) && !string.IsNullOrEmpty(context.Request["pname"]) && !string.IsNullOrEmpty(context.Request["price"]) && !string.IsNullOrEmpty(context.Request["vipprice"]))
             {
                 if (!string.IsNullOrEmpty(Cookie.getCookie(0,"userid")))

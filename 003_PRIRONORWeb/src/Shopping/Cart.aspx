@@ -4,6 +4,7 @@
 <html>
 <head>
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <script type="text/javascript" src="/Js/setAmount.js"></script>
     <title>购物车</title>
 </head>
 <body>

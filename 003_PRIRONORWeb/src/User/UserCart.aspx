@@ -6,6 +6,7 @@
 <html>
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <script type="text/javascript" src="/Js/setAmount.js"></script>
     <title>我的购物车</title>
 </head>
 <body>

@@ -428,6 +428,8 @@ else
                 sbform.Append("<tr bgcolor='white'>");
                 sbform.Append("<td colspan='6' height='100'>");
                 sbform.Append("&nbsp;&nbsp;&nbsp;");
+                sbform.Append("<input type='submit' name='buyBtn' value='更新购物数量' class='buttonBg'>");
+                sbform.Append("&nbsp;&nbsp;&nbsp;");
                 sbform.Append("<input type='button' onclick='parent.location.href=\"/Shopping/Cart.aspx?all=del\"'  name='continueGo' value='清空购物车' class='buttonBg'>");
                 sbform.Append("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;");
                 sbform.Append("<input type='button' onclick=\"location.href='/'\"  name='continueGo' value='继续购物' class='buttonBg'>");
