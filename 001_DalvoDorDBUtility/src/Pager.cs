@@ -44,7 +44,9 @@ namespace DalvoDor.DBUtility
         {
             KeyColName = keyColName;
             PageSize = pageSize;
-            bool a = !int.TryParse(pageIndexText, out pageIndex);
+            int parsedIndex;
+            bool a = !int.TryParse(pageIndexText, out parsedIndex);
+            PageIndex = parsedIndex;
             if (!a)
             {
                 a = PageIndex > 0;

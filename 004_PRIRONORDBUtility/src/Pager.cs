@@ -332,6 +332,10 @@ namespace PRIRONOR.DBUtility
                 {
                     pageCount++;
                 }
+                if (pageIndex > pageCount)
+                {
+                    pageIndex = pageCount;
+                }
                 //默认显示页数上限
                 int showPageCountMax = 9;
                 //当前页的左右页,比如，当前页为100，则左右页码显示96，97，98，99，100,101，102，103，104，即左右各显示4个页码
