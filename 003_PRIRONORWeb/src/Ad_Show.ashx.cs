@@ -49,7 +49,7 @@ namespace PRIRONOR.Web
                     sb.Append("</td></tr></table>");
                     sdr.Close();
 
-                    returnString = "document.write('" + sb.ToString() + "')";
+                    returnString = "document.write('" + sb.ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "')";
                     if (_IsUse == 0)
                     { returnString = ""; }
                 }
