@@ -81,15 +81,19 @@ namespace PRIRONOR.Web.Alipays
             {
                 HttpWebRequest hwRequest = (HttpWebRequest)WebRequest.Create(a_strUrl);
                 hwRequest.Timeout = timeout;
-                HttpWebResponse hwResponse = (HttpWebResponse)hwRequest.GetResponse();
-                Stream smData = hwResponse.GetResponseStream();
-                StreamReader srReader = new StreamReader(smData, System.Text.Encoding.Default);
-                StringBuilder temp = new StringBuilder();
-                while (-1 != srReader.Peek())
+                using (HttpWebResponse hwResponse = (HttpWebResponse)hwRequest.GetResponse())
                 {
-                    temp.Append(srReader.ReadLine());
+                    Stream smData = hwResponse.GetResponseStream();
+                    using (StreamReader srReader = new StreamReader(smData, System.Text.Encoding.Default))
+                    {
+                        StringBuilder temp = new StringBuilder();
+                        while (-1 != srReader.Peek())
+                        {
+                            temp.Append(srReader.ReadLine());
+                        }
+                        strResult = temp.ToString();
+                    }
                 }
-                strResult = temp.ToString();
             }
             catch (Exception exp)
             {
