@@ -35,7 +35,11 @@ namespace PRIRONOR.Web.Alipays
             }
             catch
             {
-
+                throw;
+            }
+            if (!orderFound)
+            {
+                return;
             }
             if (string.IsNullOrEmpty(outs_trade_no))
             {
@@ -55,7 +59,7 @@ namespace PRIRONOR.Web.Alipays
             string _body = body + outs_trade_no;//交易描述
             string _subject = body + outs_trade_no; //交易名称
             string _extra_common_param = "1";//公用返回参数(非安全)
-            string _total_fee = orderFound ? total_fee : Request["proPrice"];//总金额￥
+            string _total_fee = total_fee;//总金额￥
             string _quantity = "1";//商品数量(非安全)
             string _show_url = "www.alipay.com";//商品地址(非安全)
             string _seller_email = Request.QueryString["pay_Email"];//卖家支付宝账户
