@@ -43,7 +43,12 @@ namespace PRIRONOR.Web.Channel.about
         /// <param name="abutid"></param>
         public void BindData(int abutid)
         {
-            int classid = int.Parse(Convert.ToString(SqlHelper.ExecuteScalar("select classID from MT_about where id=" + abutid)));
+            int classid;
+            if (!int.TryParse(Convert.ToString(SqlHelper.ExecuteScalar("select classID from MT_about where id=" + abutid)), out classid))
+            {
+                Response.Redirect("/");
+                return;
+            }
             manin = manin + "&nbsp;&gt;&nbsp;" + weballname.ClassName(classid);
             readutlist.DataSource = SqlHelper.ExecuteDataTable("select Class_ID,Class_Name,Parent_ID,Channel_ID from Class where Channel_ID=6 and Class_ID=" + classid);
             readutlist.DataBind();
