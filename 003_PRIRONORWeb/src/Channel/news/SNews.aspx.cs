@@ -36,7 +36,7 @@ namespace PRIRONOR.Web.Channel.news
             }
             if (!string.IsNullOrEmpty(Request["keywords"]))
             {
-                getkey.Text = Request["keywords"];
+                getkey.Text = Server.HtmlEncode(Request["keywords"]);
                 string keywords = WebUtility.replaceStr(Request["keywords"]);
                 string keywordsSql = (Server.UrlDecode(keywords) ?? "").Replace("'", "''");
                 strWhere = strWhere + " and (keyWord like '%" + keywordsSql + "%'  or title like '%" + keywordsSql + "%' or articleInstr like '%" + keywordsSql + "%')";
@@ -66,7 +66,7 @@ namespace PRIRONOR.Web.Channel.news
                 ds = pager.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Article", "*", "articleID", 15, pageIndexNow, 1, Where);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = pager.PageText("SNews.aspx?keywords=" + Server.UrlDecode(Request["keywords"]) + "&kind=" + Request["kind"] + "&come=yes");
+                    ShowPageText = pager.PageText("SNews.aspx?keywords=" + Server.UrlEncode(Request["keywords"]) + "&kind=" + Server.UrlEncode(Request["kind"]) + "&come=yes");
                 }
                 else
                 {
@@ -76,7 +76,11 @@ namespace PRIRONOR.Web.Channel.news
                 newslist.DataSource = ds;
                 newslist.DataBind();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                ShowPageText = "<font color='red' >提示：数据加载失败，请稍后再试！</font>";
+            }
         }
         public void BindDataNewsKind(string _id)//绑定文章栏目
         {
