@@ -72,7 +72,7 @@ namespace PRIRONOR.Web.Channel.news
             renewslist.DataBind();
             if (renewslist.Items.Count > 0)
             {
-                ShowPageText = Pager.PageText("news.aspx?keywords=" + Server.UrlEncode(Request["keywords"]) + "&arid=" + Request["arid"]);
+                ShowPageText = Pager.PageText("news.aspx?keywords=" + Server.UrlEncode(Request["keywords"]) + "&arid=" + Server.UrlEncode(Request["arid"]));
             }
             else
             {
