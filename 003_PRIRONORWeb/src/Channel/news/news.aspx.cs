@@ -41,7 +41,7 @@ namespace PRIRONOR.Web.Channel.news
             #region  查询带关键字
             if (!string.IsNullOrEmpty(Request["keywords"]))
             {
-                getkey.Text = Request["keywords"];
+                getkey.Text = Server.HtmlEncode(Request["keywords"]);
                 string keyword = WebUtility.replaceStr(Server.UrlDecode(Request["keywords"]));
                 strWhere = strWhere + " and (keyWord like '%" + keyword + "%'  or title like '%" + keyword + "%' or articleInstr like '%" + keyword + "%')";
             }
@@ -66,7 +66,7 @@ namespace PRIRONOR.Web.Channel.news
                 ds = p_sel.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Article", "*", "articleID", 10, pageIndexNow, 1, Where);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    this.ShowPageText = p_sel.PageText("news.aspx?keywords=" + Server.UrlDecode(Request["keywords"]));
+                    this.ShowPageText = p_sel.PageText("news.aspx?keywords=" + Server.UrlEncode(Request["keywords"]));
                 }
                 else
                 {
