@@ -25,7 +25,7 @@ namespace PRIRONOR.Web.Channel.service
                 }
                 else
                 {
-                    PRIRONOR.Common.alert.showAndGo("此信息不存在！", Request.UrlReferrer.ToString());
+                    PRIRONOR.Common.alert.showAndGo("此信息不存在！", Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : ResolveUrl("~/"));
                 }
             }
         }
