@@ -44,9 +44,9 @@ namespace PRIRONOR.Web.Counters
             if (IsExit)//由于sql server不像access一样，两个datareader可以并行，因此分段写sql语句，而不是
             //放到一个datareader中执行
             {
-                sql_c = " update MT_Counter set counts=counts+1,fromlink=@fromlink where [ip]=@ip";
+                sql_c = " update MT_Counter set counts=counts+1,lasttime=@lasttime,fromlink=@fromlink where [ip]=@ip";
                 SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql_c,
-                    new SqlParameter[] { new SqlParameter("@fromlink", from), new SqlParameter("@ip", ip) });
+                    new SqlParameter[] { new SqlParameter("@lasttime", System.DateTime.Now.ToString()), new SqlParameter("@fromlink", from), new SqlParameter("@ip", ip) });
             }
             else
             {
