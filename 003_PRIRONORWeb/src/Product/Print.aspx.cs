@@ -64,7 +64,8 @@ namespace PRIRONOR.Web.Product
                         try
                         {
                             string printids = "";
-                            SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(_id));
+                            using (SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(_id)))
+                            {
                             while (dr_id.Read())
                             {
                                 if (!string.IsNullOrEmpty(dr_id[1].ToString()))
@@ -90,6 +91,7 @@ namespace PRIRONOR.Web.Product
                             if (!string.IsNullOrEmpty(printids))
                             {
                                 strSql = "select Class_ID,Class_Name from Class where Class_ID in(select distinct  p_kind from MT_Print where p_flag=1 and  id in(" + printids + ")) order by Class_Name";
+                            }
                             }
                         }
                         catch { }
@@ -165,7 +167,8 @@ namespace PRIRONOR.Web.Product
                         try
                         {
                             string printids = "";
-                            SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(_id));
+                            using (SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(_id)))
+                            {
                             while (dr_id.Read())
                             {
                                 if (!string.IsNullOrEmpty(dr_id[1].ToString()))
@@ -192,6 +195,7 @@ namespace PRIRONOR.Web.Product
                             {
                                 strSql = "select Class_ID,Class_Name from Class where Class_ID in(select distinct  p_kind from MT_Print where p_flag=1 and  id in(" + printids + ")) order by Class_Name";
                             }
+                            }
                         }
                         catch { }
                     }
@@ -216,12 +220,14 @@ namespace PRIRONOR.Web.Product
                         try
                         {
                             string printids = "";
-                            SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(Request["pbrandid"]));
+                            using (SqlDataReader dr_id = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_applytohc from MT_Print where p_flag=1 and pbrand=" + int.Parse(Request["pbrandid"])))
+                            {
                             while (dr_id.Read())
                             {
                                 if (!string.IsNullOrEmpty(dr_id[1].ToString()))
                                 {
-                                    SqlDataReader dr_id1 = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select top 1  id from MT_Hc where id in(" + dr_id[1].ToString() + ") and hc_kind=" + int.Parse(Request["kindid"]));
+                                    using (SqlDataReader dr_id1 = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select top 1  id from MT_Hc where id in(" + dr_id[1].ToString() + ") and hc_kind=" + int.Parse(Request["kindid"])))
+                                    {
 
                                     while (dr_id1.Read())
                                     {
@@ -229,6 +235,7 @@ namespace PRIRONOR.Web.Product
                                         printids += "," + dr_id[0].ToString();
                                     }
                                     dr_id1.Close();
+                                    }
                                 }
                             }
                             dr_id.Close();
@@ -243,11 +250,13 @@ namespace PRIRONOR.Web.Product
                             {
                                 strSql = "select  id,p_type,pbrand from  MT_Print where p_flag=1 and  p_kind=" + int.Parse(_classID) + " and pbrand=" + int.Parse(Request["pbrandid"]) + "  and  id in(" + printids + ") order by p_type";
                             }
+                            }
                         }
                         catch { }
                     }
 
-                    SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+                    using (SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql))
+                    {
                     int s = 1;
                     outPut.Append("<table border='0' width='100%'  style='border:solid 1px #DCDCDC;padding:2px 2px 2px 5px' bgcolor='#FCFCFC' cellpadding='0' cellspacing='0'><tr>");
                     while (dr.Read())
@@ -264,6 +273,7 @@ namespace PRIRONOR.Web.Product
                         s++;
                     }
                     dr.Close();
+                    }
                 }
                 catch { }
                 outPut.Append("</tr><tr><td colspan='3' align='right' >[<a href='#top' style='color:red'>Top</a>]</td></table>");
