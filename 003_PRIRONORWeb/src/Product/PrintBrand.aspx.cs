@@ -14,7 +14,7 @@ namespace PRIRONOR.Web.Product
             {
                 BindDataHc(Request["classid"]);
                 BindDataBrandPrint();
-                kind.Text = Request["kindname"];
+                kind.Text = HttpUtility.HtmlEncode(Request["kindname"]);
             }
         }
 
