@@ -16,7 +16,7 @@ namespace PRIRONOR.Web.Product
 
     public class ProInfo : Page
     {
-        public static int pid;
+        public int pid;
         protected allHead allHead1;
         protected HtmlForm form1;
         protected Repeater listclass;
@@ -48,6 +48,7 @@ namespace PRIRONOR.Web.Product
             {
                 int num = 0;
                 int tyi = 0;
+                int proid = Util.GetStringToInt32(_id);
                 if (!string.IsNullOrEmpty(_id))
                 {
                     using (SqlDataReader reader = SqlHelper.ExecuteReader("select top 1 classID,pro_kind,pro_type,Stock,points,proLiit from MT_Pro where   pro_id=" + Util.GetStringToInt32(_id)))
@@ -72,7 +73,7 @@ namespace PRIRONOR.Web.Product
                     {
                         this.listclass.DataSource = SqlHelper.ExecuteDataTable("select Class_ID,Class_Name from MT_Proclass where Parent_ID=" + tyi);
                         this.listclass.DataBind();
-                        this.listname = this.GetP(num, Util.GetStringToInt32(_id));
+                        this.listname = this.GetP(num, proid);
                     }
                     this.repinpailist.DataSource = SqlHelper.ExecuteDataTable("select * from sysmtbang where classID=" + tyi);
                     this.repinpailist.DataBind();
@@ -80,6 +81,7 @@ namespace PRIRONOR.Web.Product
             }
             catch
             {
+                throw;
             }
         }
 
@@ -104,7 +106,7 @@ namespace PRIRONOR.Web.Product
             finally
             {
             }
-            int length = str.Length - 1;
+            int length = Math.Max(str.Length - 1, 0);
             str = str.Substring(0, length);
             if (str == "，")
             {
@@ -145,6 +147,7 @@ namespace PRIRONOR.Web.Product
             }
             catch
             {
+                throw;
             }
             return builder.ToString();
         }
@@ -361,7 +364,7 @@ namespace PRIRONOR.Web.Product
                 }
                 else
                 {
-                    base.Response.Redirect("../User/Login.html?url=" + base.Request.RawUrl.ToString());
+                    base.Response.Redirect("../User/Login.html?url=" + base.Server.UrlEncode(base.Request.RawUrl.ToString()));
                 }
             }
         }
