@@ -143,7 +143,10 @@ namespace PRIRONOR.Web.Product {
                     proinfo = sb.ToString();
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError("ProInfo.BindData failed for id '" + _id + "': " + ex.ToString());
+            }
 
         }
         public void FavAction(string pid, string pname, string price, string vipprice, string uid)
