@@ -96,7 +96,10 @@ public class Pro : System.Web.UI.Page
         }
             if (Util.GetStringToInt32(Request["pinpaiid"])>0)
             {
-                 getkey = Util.ClearUnSafeString(Server.UrlDecode(Request["kindname"]));
+                if (!string.IsNullOrEmpty(Request["kindname"]))
+                {
+                    getkey = Util.ClearUnSafeString(Server.UrlDecode(Request["kindname"]));
+                }
 
                 keys = keys + "&pinpaiid=" + Request["pinpaiid"];
                 strWhere = strWhere + " and bandID=" + Util.GetStringToInt32(Request["pinpaiid"]);
@@ -288,7 +291,7 @@ public class Pro : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(Request["classid"]))
                 {
-                    key = "classid=" + Request["classid"];
+                    key = "classid=" + Server.UrlEncode(Request["classid"]);
                 }
                 if (!string.IsNullOrEmpty(Request["keywords"]))
                 {
@@ -305,7 +308,7 @@ public class Pro : System.Web.UI.Page
                 }
                 if (!string.IsNullOrEmpty(Request["pinpaiid"]))
                 {
-                    key = key + "&pinpaiid=" +Request["pinpaiid"];
+                    key = key + "&pinpaiid=" + Server.UrlEncode(Request["pinpaiid"]);
                 }
                 ShowPageText = ds2.PageText("Pro.aspx?" + key);
             }else
