@@ -43,7 +43,7 @@ namespace PRIRONOR.Web.Product
             #region  查询带关键字
             if (!string.IsNullOrEmpty(Request["keywords"]))
             {
-                getkey.Text = Request["keywords"];
+                getkey.Text = HttpUtility.HtmlEncode(Request["keywords"]);
                 string keyword = WebUtility.replaceStr(Request["keywords"]);
                 strWhere = strWhere + " and (hc_type like '%" + keyword + "%'  or hc_type1 like '%" + keyword + "%' or hc_typeold like '%" + keyword + "%')";
             }
@@ -110,7 +110,7 @@ namespace PRIRONOR.Web.Product
                 ds = p_sel.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Hc", "*", "id", 5, pageIndexNow, 1, Where);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    this.ShowPageText = p_sel.PageText("Product.aspx?keywords=" + Request["keywords"]);
+                    this.ShowPageText = p_sel.PageText("Product.aspx?keywords=" + Server.UrlEncode(Request["keywords"]));
                 }
                 else
                 {
