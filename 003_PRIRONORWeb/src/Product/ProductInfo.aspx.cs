@@ -158,6 +158,7 @@ namespace PRIRONOR.Web.Product
                 {
                     SqlDataReader sqldrp;
                     sqldrp = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select id,p_applytohc from MT_Print where  p_flag=1", null);
+                    using (sqldrp)
                     while (sqldrp.Read())
                     {
                         if ((("," + sqldrp[1].ToString() + ",").IndexOf("," + _hcid + ",") != -1))
