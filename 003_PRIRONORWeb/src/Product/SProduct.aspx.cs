@@ -53,7 +53,7 @@ namespace PRIRONOR.Web.Product
 
             if (!string.IsNullOrEmpty(Request["kindname"]))
             {
-                kindname.Text = Request["kindname"];
+                kindname.Text = Server.HtmlEncode(Request["kindname"]);
             }
 
             #region 查询带类别
@@ -87,7 +87,7 @@ namespace PRIRONOR.Web.Product
             {
                 try
                 {
-                  getkey.Text = Request["keywords"];
+                  getkey.Text = Server.HtmlEncode(Request["keywords"]);
                   string keyword = WebUtility.replaceStr(Request["keywords"]);
                   strWhere = strWhere + " and (hc_type like '%" + keyword + "%'  or hc_type1 like '%" + keyword + "%' or  hc_des like '%" + keyword + "%'  or hc_typeold like '%" + keyword + "%')";
                 }
@@ -104,8 +104,8 @@ namespace PRIRONOR.Web.Product
                 {
                     if (!string.IsNullOrEmpty(Request["brandpname"]))
                     {
-                        msgb.Text = "<img src='../skins/image/inco1.gif' />&nbsp;打印机品牌：<Font color='#FF5A00'>" + Request["brandpname"] + "</Font>";
-                        forprint.Text = "(适用于<font color='#FF5A00'><b>" + Request["brandpname"] + "->" + Request["printname"] + "</b></font>的商品)";
+                        msgb.Text = "<img src='../skins/image/inco1.gif' />&nbsp;打印机品牌：<Font color='#FF5A00'>" + Server.HtmlEncode(Request["brandpname"]) + "</Font>";
+                        forprint.Text = "(适用于<font color='#FF5A00'><b>" + Server.HtmlEncode(Request["brandpname"]) + "->" + Server.HtmlEncode(Request["printname"]) + "</b></font>的商品)";
                     }
                     //适合耗材s
                     string params_string = (string)SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select p_applytohc from MT_Print where id=" + int.Parse(Request["printid"]));
@@ -128,11 +128,11 @@ namespace PRIRONOR.Web.Product
                             {
                                 if (dr[0].ToString().IndexOf("墨盒") != -1)
                                 {
-                                    strWhere = strWhere + "  or (hc_type like '%墨水%'  and  hctobrand='" + pbrandid + "')";
+                                    strWhere = strWhere.Replace(" and  id in(" + params_string + ") ", " and  (id in(" + params_string + ")  or (hc_type like '%墨水%'  and  hctobrand='" + pbrandid + "')) ");
                                 }
                                 else
                                 {
-                                    strWhere = strWhere + "  or  (hc_type like '%碳粉%'  and  hctobrand='" + pbrandid + "')";
+                                    strWhere = strWhere.Replace(" and  id in(" + params_string + ") ", " and  (id in(" + params_string + ")  or  (hc_type like '%碳粉%'  and  hctobrand='" + pbrandid + "')) ");
                                 }
                             }
                             dr.Close();
@@ -183,7 +183,7 @@ namespace PRIRONOR.Web.Product
                 num.Text = p_select.dsTemp.Tables[1].Rows[0][0].ToString();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    this.ShowPageText = p_select.PageText("SProduct.aspx?keywords=" + Server.UrlEncode(Request["keywords"]) + "&printid=" + Request["printid"] + "&hcno=" + Request["hcno"] + "&brandid=" + Request["brandid"] + "&classid=" + Request["classid"] + "&come=" + Request["come"] + "&kindname=" + Server.UrlEncode(Request["kindname"]) + "&pbrandid=" + Request["pbrandid"] + "&brandpname=" + Server.UrlEncode(Request["brandpname"]) + "&printname=" + Server.UrlEncode(Request["printname"]));
+                    this.ShowPageText = p_select.PageText("SProduct.aspx?keywords=" + Server.UrlEncode(Request["keywords"]) + "&printid=" + Server.UrlEncode(Request["printid"]) + "&hcno=" + Server.UrlEncode(Request["hcno"]) + "&brandid=" + Server.UrlEncode(Request["brandid"]) + "&classid=" + Server.UrlEncode(Request["classid"]) + "&come=" + Server.UrlEncode(Request["come"]) + "&kindname=" + Server.UrlEncode(Request["kindname"]) + "&pbrandid=" + Server.UrlEncode(Request["pbrandid"]) + "&brandpname=" + Server.UrlEncode(Request["brandpname"]) + "&printname=" + Server.UrlEncode(Request["printname"]));
                 }
                 else
                 {
