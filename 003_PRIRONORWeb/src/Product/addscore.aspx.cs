@@ -107,7 +107,7 @@ namespace PRIRONOR.Web.Product
                     }
                     if (Util.GetStringToInt32(Request["dessid"]) > 0)
                     {
-                        using (SqlDataReader reader = SqlHelper.ExecuteReader("select id,uname,uphont,uades,uemail from escdress where id=" + Util.GetStringToInt32(Request["dessid"])))
+                        using (SqlDataReader reader = SqlHelper.ExecuteReader(CommandType.Text, "select id,uname,uphont,uades,uemail from escdress where id=@id and uid=@uid", new SqlParameter("@id", Util.GetStringToInt32(Request["dessid"])), new SqlParameter("@uid", Util.GetStringToInt32(Util.GetCookie("userid")))))
                         {
                             while (reader.Read())
                             {
@@ -192,9 +192,10 @@ namespace PRIRONOR.Web.Product
         protected void btnadd_Click1(object sender, EventArgs e)
         {
             pid = Request["proid"];
+            string stock = string.Empty;
             if (Util.GetStringToInt32(Request.Form["raddess"]) != 0)
             {
-                using (SqlDataReader reader = SqlHelper.ExecuteReader("select id,uname,uphont,uades,uemail from escdress where id=" + Util.GetStringToInt32(Request.Form["raddess"])))
+                using (SqlDataReader reader = SqlHelper.ExecuteReader(CommandType.Text, "select id,uname,uphont,uades,uemail from escdress where id=@id and uid=@uid", new SqlParameter("@id", Util.GetStringToInt32(Request.Form["raddess"])), new SqlParameter("@uid", Util.GetStringToInt32(Util.GetCookie("userid")))))
                 {
                     while (reader.Read())
                     {
@@ -215,16 +216,22 @@ namespace PRIRONOR.Web.Product
                         nums = reader[2].ToString();
                         htddid.Value = reader[0].ToString();
                         Sto = reader[4].ToString();
+                        stock = reader[3].ToString();
                     }
                 }
             }
             if (Util.GetStringToInt32(txtnum.Value) > 0)
             {
+                if (stock == "0" || (Util.GetStringToInt32(Sto) > 0 && Util.GetStringToInt32(txtnum.Value) > Util.GetStringToInt32(Sto)))
+                {
+                    alert.showOnly("提示：库存不足或超过限购数量");
+                    return;
+                }
                 no = Util.GetStringToInt32(txtnum.Value) * Util.GetStringToInt32(lblpro.Text);
                 if (Util.GetStringToInt32(lblusers.Text) >= no)
                 {
                     id = Util.GetStringToInt32(Util.GetCookie("userid"));
-                    if (SqlHelper.ExecuteNonQuery("update MT_User set score=" + (Util.GetStringToInt32(lblusers.Text) - no) + " where u_ID=" + id) > 0)
+                    if (SqlHelper.ExecuteNonQuery(CommandType.Text, "update MT_User set score=score-@no where u_ID=@uid and score>=@no", new SqlParameter("@no", no), new SqlParameter("@uid", id)) > 0)
                     {
                         SqlParameter[] parameter = {
                                                     new SqlParameter("@proid", (object)htddid.Value),
