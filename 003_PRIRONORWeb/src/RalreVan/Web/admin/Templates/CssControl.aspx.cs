@@ -48,19 +48,24 @@ namespace RalreVan.Web.admin.Templates
             {
                 string Str_Sql = "select * from MT_Css where Css_ID=" + int.Parse(_id);
                 SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, Str_Sql);
-
-                while (dr.Read())
+                try
                 {
-                    cssName.Text = dr["Css_Name"].ToString();
-                    TP_List.SelectedValue = dr["Css_TP"].ToString();
-                    cssFileName.Text = dr["Css_FileName"].ToString();
-                    cssContent.Text = PRIRONOR.DBUtility.fileHelper.ReadTextFile(GetCssFilePath(dr["Css_FileName"].ToString()),System.Text.Encoding.Default);
-                    isDefault.Checked = dr["Css_IsDefault"].ToString() == "1" ? true : false;
+                    while (dr.Read())
+                    {
+                        cssName.Text = dr["Css_Name"].ToString();
+                        TP_List.SelectedValue = dr["Css_TP"].ToString();
+                        cssFileName.Text = dr["Css_FileName"].ToString();
+                        cssContent.Text = PRIRONOR.DBUtility.fileHelper.ReadTextFile(GetCssFilePath(dr["Css_FileName"].ToString()),System.Text.Encoding.Default);
+                        isDefault.Checked = dr["Css_IsDefault"].ToString() == "1" ? true : false;
+                    }
                 }
-                dr.Close();
+                finally
+                {
+                    dr.Close();
+                }
             }
             catch
-            { }
+            { msg.Text = "<font color='red'>读取css样式信息失败！ </font>"; }
         }
 
         /// <summary>
