@@ -37,15 +37,18 @@ namespace RalreVan.Web.admin.Templates
             try
             {
                 string Str_Sql = "delete from MT_Css where Css_ID=" + int.Parse(_id);
+                string cssPath = GetCssFilePath(_cssName);
                 SqlParameter[] arrParams = null;
 
                 SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, Str_Sql, arrParams);
 
                 PRIRONOR.DBUtility.fileHelper myDel = new PRIRONOR.DBUtility.fileHelper();
-                myDel.Delete(GetCssFilePath(_cssName));
+                myDel.Delete(cssPath);
             }
             catch
-            { }
+            {
+                ClientScript.RegisterStartupScript(GetType(), "delError", "alert('删除失败');", true);
+            }
         }
 
         //取得css文件在样式目录下的物理路径
@@ -72,7 +75,9 @@ namespace RalreVan.Web.admin.Templates
                 Css_List.DataBind();
             }
             catch
-            { }
+            {
+                ClientScript.RegisterStartupScript(GetType(), "bindError", "alert('读取样式列表失败');", true);
+            }
         }
 
         //显示版方案名称
