@@ -65,7 +65,12 @@ namespace RalreVan.Web.admin.Templates
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                msg.Text = "<font color='red'>读取css样式失败！</font><a href=# onclick='history.back(-1);'>返回</a>";
+                modiBtn.Visible = false;
+                msgbtn.Text = "<font color='red'>读取css样式失败！</font><a href=# onclick='history.back(-1);'>返回</a>";
+            }
         }
         /// <summary>
         /// 绑定模板
