@@ -96,6 +96,7 @@ namespace RalreVan.Web.admin.Templates
                     }
                     catch
                     {
+                        msg.Text = "<font color='red'>温馨提示：添加模板失败！</font>";
                     }
                 } 
             }
