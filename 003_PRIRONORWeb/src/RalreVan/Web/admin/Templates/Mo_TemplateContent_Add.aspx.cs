@@ -63,7 +63,10 @@ namespace RalreVan.Web.admin.Templates
                             isDefault.Checked = false;
                         }
                     }
-                    catch { }
+                    catch
+                    {
+                        msg.Text = "<font color='red'>温馨提示：添加模板<font color='blue'>" + this.MO_Name.Text + "</font>失败！</font>";
+                    }
 
                 }
             }
