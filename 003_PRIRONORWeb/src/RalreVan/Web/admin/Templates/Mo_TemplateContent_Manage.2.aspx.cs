@@ -92,6 +92,7 @@ namespace RalreVan.Web.admin.Templates
             }
             catch
             {
+                throw;
             }
             #endregion
         }
