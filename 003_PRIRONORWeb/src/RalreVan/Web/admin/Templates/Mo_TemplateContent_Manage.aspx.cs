@@ -80,6 +80,7 @@ namespace RalreVan.Web.admin.Templates
             }
             catch
             {
+                throw;
             }
         }
 
