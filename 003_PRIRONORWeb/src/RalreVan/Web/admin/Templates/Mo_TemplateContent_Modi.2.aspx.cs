@@ -74,6 +74,7 @@ namespace RalreVan.Web.admin.Templates
             }
             catch
             {
+                this.msg.Text = "<font color='red'>温馨提示：对不起！读取模板信息失败！</font>";
             }
 
         }
