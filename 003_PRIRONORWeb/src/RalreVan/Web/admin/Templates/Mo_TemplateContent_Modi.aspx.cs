@@ -56,6 +56,8 @@ namespace RalreVan.Web.admin.Templates
             {
                 string sql = "select * from MT_Templates where Mo_ID=" + int.Parse(_id);
                 SqlDataReader sdr = (SqlDataReader)SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, System.Data.CommandType.Text, sql);
+                try
+                {
                 while (sdr.Read())
                 {
                     MO_Name.Text = sdr[1].ToString();
@@ -66,11 +68,17 @@ namespace RalreVan.Web.admin.Templates
                     isDefault.Checked = sdr[6].ToString() == "1" ? true : false;
 
                 }
-                sdr.Close();
+                }
+                finally
+                {
+                    sdr.Close();
+                }
                 
             }
             catch
             {
+                msg.Text = "<font color='red'>温馨提示：对不起！模板信息已经不存在！</font><a href=# onclick='history.back(-1);'>返回</a>";
+                ModiBtn.Visible = false;
             }
         }
         //绑定模板类型下来表
