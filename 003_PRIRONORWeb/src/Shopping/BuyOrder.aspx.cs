@@ -24,7 +24,7 @@ namespace PRIRONOR.Web.Shopping
             { 
                 if (!string.IsNullOrEmpty(Request["un"]))
                 {
-                    msg.Text = "您好！谢谢您在本站购物，您已成为&nbsp;" + Application["webName"].ToString() + "&nbsp;会员！在此购物将拥有更多优惠，为您节省！<br>您的会员中心<a href='../User/Login.aspx' target='_blank'>登录</a>帐号(用户名)为&nbsp;<font color='#1069A1'>" + Request["un"] + "</font>&nbsp;<br>密码为&nbsp;<font color='#1069A1'>" + Request["un"] + "</font>&nbsp;<br>您可以<a href='../User/Login.aspx' target='_blank'>登录</a>会员中心修改您的基本资料细信息，查询订单处理情况,修改登录密码(提示：为安全考虑，请修改密码！)";
+                    msg.Text = "您好！谢谢您在本站购物，您已成为&nbsp;" + Application["webName"].ToString() + "&nbsp;会员！在此购物将拥有更多优惠，为您节省！<br>您的会员中心<a href='../User/Login.aspx' target='_blank'>登录</a>帐号(用户名)为&nbsp;<font color='#1069A1'>" + HttpUtility.HtmlEncode(Request["un"]) + "</font>&nbsp;<br>密码为&nbsp;<font color='#1069A1'>" + HttpUtility.HtmlEncode(Request["un"]) + "</font>&nbsp;<br>您可以<a href='../User/Login.aspx' target='_blank'>登录</a>会员中心修改您的基本资料细信息，查询订单处理情况,修改登录密码(提示：为安全考虑，请修改密码！)";
                 }
             }
             else
@@ -96,7 +96,7 @@ namespace PRIRONOR.Web.Shopping
                             break;
                         case "3":
                             deliveryMethod = "普通快递";
-                            PostType = "EMS";
+                            PostType = "EXPRESS";
                             break;
                         case "4":
                             deliveryMethod = "EMS特快专递";
@@ -130,8 +130,8 @@ namespace PRIRONOR.Web.Shopping
                        "<tr><td colspan='2' height='40'></td></tr>"+
                        "<tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>支付宝支付</u></font>，请继续进行下一步操作：</td></tr>"+
                        "<tr><td height='50' align='right' width='50%'>请点击按钮进入支付宝支付→&nbsp;&nbsp;&nbsp;</td>"+
-                       "<td><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + proMoneys + "&proName=" + Request["od"] + "&proPost=" + PostType + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr>"+
-                       "<tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + proMoneys + "&proName=" + Request["od"] + "&proPost=" + PostType + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br>"+
+                       "<td><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + proMoneys + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr>"+
+                       "<tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + proMoneys + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br>"+
                        "<img src=\"../images/bankpic/yzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jtbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/xybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/sfbank.gif\" border=0><br><img src=\"../images/bankpic/hxbank.gif\" border=0>&nbsp;"+
                        "<img src=\"../images/bankpic/gdbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/pdfzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gfbank.gif\" border=0></a></td></tr></table>");
                     }
@@ -145,7 +145,7 @@ namespace PRIRONOR.Web.Shopping
                    "<tr><td colspan='2' height='40'></td></tr>"+
                    "<tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>易宝支付</u></font>，请继续进行下一步操作：</td></tr>"+
                    "<tr><td height='50' align='right' width='50%'>请点击按钮进入易宝支付→&nbsp;&nbsp;&nbsp;</td>"+
-                   "<td align='left'><a href=../chinabank/Send.aspx?v_amount=" + proMoneys + "&v_oid=" + Request["od"] + "><img src='../images/12060.gif'  border=0></a></td></tr></table>");
+                   "<td align='left'><a href=../chinabank/Send.aspx?v_amount=" + proMoneys + "&v_oid=" + HttpUtility.UrlEncode(Request["od"]) + "><img src='../images/12060.gif'  border=0></a></td></tr></table>");
                 }
                 if (Request["paytype"] == "2")
                 {
@@ -155,11 +155,11 @@ namespace PRIRONOR.Web.Shopping
                    "<tr><td colspan='2' height='40'></td></tr>" +
                    "<tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>99快钱</u></font>，请继续进行下一步操作：</td></tr>" +
                    "<tr><td height='50' align='right' width='50%'>请点击按钮进入99快钱支付→&nbsp;&nbsp;&nbsp;</td>" +
-                   "<td align='left'><a href=../99bill/send.aspx?v_amount=" + proMoneys + "&v_oid=" + Request["od"] + "><img src='../images/99bll.gif'  border=0></a></td></tr></table>");
+                   "<td align='left'><a href=../99bill/send.aspx?v_amount=" + proMoneys + "&v_oid=" + HttpUtility.UrlEncode(Request["od"]) + "><img src='../images/99bll.gif'  border=0></a></td></tr></table>");
                 }
                 if (Request["paytype"] == "6")
                 {
-                    sb.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>财付通</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入财付通支付→&nbsp;&nbsp;&nbsp;</td><td align='left'><a href=../tenpay/md5_pay.aspx?v_amount=" + proMoneys + "&v_oid=" + Request["od"] + " target='_blank'><img src='../images/caifutong.jpg'  border=0></a></td></tr></table>");
+                    sb.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>财付通</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入财付通支付→&nbsp;&nbsp;&nbsp;</td><td align='left'><a href=../tenpay/md5_pay.aspx?v_amount=" + proMoneys + "&v_oid=" + HttpUtility.UrlEncode(Request["od"]) + " target='_blank'><img src='../images/caifutong.jpg'  border=0></a></td></tr></table>");
                 }
                 paymsg.Text = sb.ToString(); 
             }
