@@ -296,7 +296,7 @@ namespace PRIRONOR.Web.Shopping
             }
             else {
 
-                using (SqlDataReader dr = SqlHelper.ExecuteReader("select id,uname,uphont,uades,uemail from escdress where id=" + Util.GetStringToInt32(Request.Form["raddess"])))
+                using (SqlDataReader dr = SqlHelper.ExecuteReader("select id,uname,uphont,uades,uemail from escdress where id=" + Util.GetStringToInt32(Request.Form["raddess"]) + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid"))))
                 {
                     while (dr.Read())
                     {
@@ -604,7 +604,8 @@ namespace PRIRONOR.Web.Shopping
                     if (_cartID != 0)
                     {
                         //生成订单号
-                        string _orderNo = System.DateTime.Now.ToString("yyyyMMddhhmmss") + System.DateTime.Now.Millisecond.ToString();
+                        DateTime _orderTime = System.DateTime.Now;
+                        string _orderNo = _orderTime.ToString("yyyyMMddHHmmss") + _orderTime.Millisecond.ToString("000");
                         try
                         {
                             SqlHelper.ExecuteNonQuery(PRIRONOR.DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set cart_OrderNo='" + _orderNo + "'  where cart_ID=" + _cartID);//生成订单号
