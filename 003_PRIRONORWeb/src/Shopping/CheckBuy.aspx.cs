@@ -577,7 +577,7 @@ namespace PRIRONOR.Web.Shopping
 
 
                             //回写订单号
-                            string OrderNo = DateTime.Now.ToString("yyyyMMddhhmmss") + DateTime.Now.Millisecond.ToString();
+                            string OrderNo = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                             try
                             {
                                 SqlHelper.ExecuteNonQuery(
@@ -586,7 +586,7 @@ namespace PRIRONOR.Web.Shopping
                                 "update MT_Cart set cart_OrderNo='" + OrderNo + "'" +
                                 "  where cart_ID=" + _cid);
                             }
-                            catch { }
+                            catch { throw; }
                             //执行子订单插入
 
                             bool _isOk = false;
@@ -626,7 +626,7 @@ namespace PRIRONOR.Web.Shopping
                                                        OrderInsert,
                                                        prams); //提交执行
                                         }
-                                        catch { }
+                                        catch { throw; }
                                     }
                                 }
                                 _isOk = true;
@@ -647,12 +647,23 @@ namespace PRIRONOR.Web.Shopping
                             }
                         }
                     }
+                    catch (System.Threading.ThreadAbortException)
+                    {
+                        throw;
+                    }
                     catch
                     {
                         Session["cart"] = null;
+                        Response.Redirect("BuyOrder.aspx?err=" + 1);
                     }
                     #endregion
 
+                }
+                else
+                {
+                    userInfoPanel.Visible = true;
+                    userBuyInfoPanel.Visible = false;
+                    msg.Text = "订单提交失败！原因可能是：该登录帐号或Email(电子邮箱)地址已经被人使用，请另换一个！";
                 }
 
 
