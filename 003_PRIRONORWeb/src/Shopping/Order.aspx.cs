@@ -82,7 +82,11 @@ namespace PRIRONOR.Web.Shopping
                     dr.Close();
                     ShowCss.Append("</table>");
                }
-                catch { }   
+                catch
+                {
+                    ShowCss.Length = 0;
+                    ShowCss.Append("订单明细读取失败，请稍后重试！");
+                }
             }
             return ShowCss.ToString();
         }
