@@ -29,7 +29,7 @@ namespace PRIRONOR.Web.Shopping {
                 if (!String.IsNullOrEmpty(_pname)) {
                     _pname = WebUtility.replaceStr(_pname);
                     try {
-                        _pname = _pname.Replace(",", "，");
+                        _pname = _pname.Replace(",", "，").Replace("&", "＆");
                     }
                     catch {
                     }
@@ -41,6 +41,9 @@ namespace PRIRONOR.Web.Shopping {
                     _psum = WebUtility.replaceStr(_psum);
                     try {
                         int testsum=int.Parse(_psum);
+                        if (testsum < 0) {
+                            _psum = "1";
+                        }
                     }
                     catch {                
                         _psum = "1";
@@ -74,6 +77,7 @@ namespace PRIRONOR.Web.Shopping {
                 string _brand = Request["brand"];
                 if (!String.IsNullOrEmpty(_brand)) {
                     _brand = WebUtility.replaceStr(_brand);
+                    _brand = _brand.Replace(",", "，").Replace("&", "＆");
                 }
                 try {
                     BuyBindData(_pid,_pname,_psum,_brand,_pvipprice, _buybtn, _newsum, _pd);
@@ -215,7 +219,7 @@ namespace PRIRONOR.Web.Shopping {
                         {
                             _newcart0.Append(
                             _cart.Split('&')[i0].Split(',')[0] + "," + _cart.Split('&')[i0].Split(',')[1] + "," + _cart.Split('&')[i0].Split(',')[2] + "," + _cart.Split('&')[i0].Split(',')[3]
-                            + "," + int.Parse(_newsum.Split(',')[i0].ToString()));
+                            + "," + Math.Max(1, int.Parse(_newsum.Split(',')[i0].ToString())));
                             if (i0 != length - 1)
                             {
                                 _newcart0.Append("&");
