@@ -18,7 +18,8 @@ namespace PRIRONOR.Web.User
         {
             context.Response.ContentType = "text/html";
             Cookie.delCookie(0);
-            context.Response.Redirect("/User/Login.html?url=" + HttpContext.Current.Request.RawUrl.ToString());
+            System.Uri referrer = context.Request.UrlReferrer;
+            context.Response.Redirect("/User/Login.html" + (referrer != null ? "?url=" + HttpUtility.UrlEncode(referrer.PathAndQuery) : ""));
         }
 
         public bool IsReusable
