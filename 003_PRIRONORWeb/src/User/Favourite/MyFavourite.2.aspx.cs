@@ -77,7 +77,7 @@ namespace PRIRONOR.Web.User.Favourite
             if (!string.IsNullOrEmpty(Request["id"]) && Request["action"] == "del")
             {
                 DelAction(Request["id"]);
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "MyFavourite.aspx");
             }
             this.strWhere = " uid="+Util.GetStringToInt32(Util.GetCookie("userid"));
             if (!Page.IsPostBack)
@@ -145,7 +145,7 @@ namespace PRIRONOR.Web.User.Favourite
                 }
                 catch
                 {
-
+                    throw;
                 }
             }
         }
