@@ -40,7 +40,7 @@ namespace PRIRONOR.Web.User.Favourite
             if (!String.IsNullOrEmpty(Request["id"]) && Request["action"] == "del")
             {
                 DelAction(Request["id"]);
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "MyFavourite.aspx");
             }
              
             strWhere=" uid="+int.Parse(Cookie.getCookie(0,"userid"));
@@ -64,6 +64,7 @@ namespace PRIRONOR.Web.User.Favourite
             }
             catch
             {
+                throw;
 
 
             }
@@ -85,7 +86,7 @@ namespace PRIRONOR.Web.User.Favourite
             {
                 try
                 {
-                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Fav where id=" + int.Parse(_id), null);
+                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Fav where id=" + int.Parse(_id) + " and uid=" + int.Parse(Cookie.getCookie(0, "userid")), null);
 
                 }
                 catch
