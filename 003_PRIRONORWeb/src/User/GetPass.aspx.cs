@@ -88,6 +88,7 @@ namespace PRIRONOR.Web.User
                 }
                 catch
                 {
+                    strMsg = "抱歉！操作失败！请重试！";
                 }
                 msg.Text = strMsg;
             }
