@@ -49,7 +49,7 @@ namespace PRIRONOR.Web.User.Info
             if (!string.IsNullOrEmpty(Request["dsid"]) && Request["action"] == "del")
             {
                 DelAction(Request["dsid"]);
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "Receiving.aspx");
             }
             strWhere = " uid=" + Util.GetStringToInt32(Util.GetCookie("userid"));
             if (!Page.IsPostBack)
