@@ -53,7 +53,7 @@ namespace PRIRONOR.Web.User.Info
         {
             try
             {
-                using (SqlDataReader reader = SqlHelper.ExecuteReader("select  top 1 * from escdress where id=" + dreID))
+                using (SqlDataReader reader = SqlHelper.ExecuteReader("select  top 1 * from escdress where id=" + dreID + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid"))))
                 {
                     while (reader.Read())
                     {
@@ -84,7 +84,7 @@ namespace PRIRONOR.Web.User.Info
                 {
                     if (Util.GetStringToInt32(Request["dressid"]) > 0)
                     {
-                        string sql = "update escdress set uemail=@u_Email,uname=@u_RName,uphont=@u_Tel,uades=@u_Addr,flag=@flag where id=" + Util.GetStringToInt32(Request["dressid"]);
+                        string sql = "update escdress set uemail=@u_Email,uname=@u_RName,uphont=@u_Tel,uades=@u_Addr,flag=@flag where id=" + Util.GetStringToInt32(Request["dressid"]) + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid"));
                         string u_Email = WebUtility.replaceTextareaStr(email.Text);
                         string u_RName = WebUtility.replaceStr(txtname.Text.ToString());
                         string u_Tel = WebUtility.replaceStr(tel.Text.ToString());
@@ -94,7 +94,7 @@ namespace PRIRONOR.Web.User.Info
                         {
                             flag = "1";
 
-                            deesflag = Util.GetStringToInt32(SqlHelper.ExecuteScalar("select id from escdress where uid=" + Util.GetStringToInt32(Util.GetCookie("userid")) + " and flag=1").ToString());
+                            deesflag = Util.GetStringToInt32(Convert.ToString(SqlHelper.ExecuteScalar("select id from escdress where uid=" + Util.GetStringToInt32(Util.GetCookie("userid")) + " and flag=1")));
                             if (deesflag > 0)
                             {
                                 SqlHelper.ExecuteNonQuery("update escdress set flag=0 where id=" + deesflag);
