@@ -39,7 +39,8 @@ namespace PRIRONOR.Web.User.Info
             uName.Text = userName;
             try
             {
-                SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  top 1 * from MT_User where u_ID=" + int.Parse(userID) + "");
+                using (SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  top 1 * from MT_User where u_ID=" + int.Parse(userID) + ""))
+                {
                 while (reader.Read())
                 {
                     email.Text = reader["u_Email"].ToString();
@@ -49,7 +50,8 @@ namespace PRIRONOR.Web.User.Info
                     addr.Text = reader["u_Addr"].ToString();
                     qq.Text = reader["u_QQ"].ToString();
                     msn.Text = reader["u_MSN"].ToString();
-                    borndate.Text = Convert.ToDateTime(reader["u_BornDate"].ToString()).ToShortDateString();
+                    DateTime bornValue;
+                    borndate.Text = DateTime.TryParse(reader["u_BornDate"].ToString(), out bornValue) ? bornValue.ToShortDateString() : reader["u_BornDate"].ToString();
                     fax.Text = reader["u_Fax"].ToString();
                     post.Text = reader["u_Post"].ToString();
                     homeurl.Text = reader["u_HomeUrl"].ToString();
@@ -57,6 +59,7 @@ namespace PRIRONOR.Web.User.Info
                     key.Text = reader["passkey"].ToString();
                 }
                 reader.Close();
+                }
             }
             catch
             {
@@ -110,7 +113,7 @@ namespace PRIRONOR.Web.User.Info
                     param[11].Value = questions;
                     param[12].Value = keys;
                     int result = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlStr,param);
-                    if (result > -1)
+                    if (result > 0)
                     {
                         msg.Text = "温馨提示：更新基本资料成功！";
                     }
