@@ -63,6 +63,7 @@ namespace PRIRONOR.Web.User
             }
             catch
             {
+                throw;
             }
 
             HttpContext.Current.Response.Redirect(HttpContext.Current.Application["webInstallDir"].ToString() + "User/Login.aspx");
