@@ -37,6 +37,7 @@ namespace PRIRONOR.Web.User.Order
             }
             catch
             {
+                msg.Text = "订单信息读取失败，请稍后重试。";
             }
 
             #endregion

@@ -41,7 +41,7 @@ namespace PRIRONOR.Web.admin.Order
                     {
 
                     }
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);
                 }
 
                 if (Request["action"] == "del" && !String.IsNullOrEmpty(Request["oid"]))
@@ -56,7 +56,7 @@ namespace PRIRONOR.Web.admin.Order
 
 
                     }
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace PRIRONOR.Web.admin.Order
             SqlParameter con = new SqlParameter("@con", System.Data.SqlDbType.Text);
             con.Value = pz.Text;
             int result=SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set admindes=@con where cart_ID=" + int.Parse(Request["cartid"]), con);
-            if (result > -1)
+            if (result > 0)
             { 
                 msgpz.Text="订单批注提交成功！";
             }
