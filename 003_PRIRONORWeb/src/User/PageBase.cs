@@ -32,7 +32,7 @@ namespace PRIRONOR.Web.User
 
         public void CheckUserLogin()
         {
-            if (Cookie.getCookie(0, "username") == null && Cookie.getCookie(0, "userid") == null)
+            if (Cookie.getCookie(0, "username") == null || Cookie.getCookie(0, "userid") == null)
             {
                 Response.Write("<script>alert('系统提示：请重新登录！');parent.location.href='" + System.Web.HttpContext.Current.Application["webInstallDir"].ToString() + "User/Login.aspx'</script>");
                 Response.End();
