@@ -42,32 +42,32 @@ namespace PRIRONOR.Web.User
             string uSex = context.Request["uSex"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(uSex))
-                WebUtility.replaceStr(uSex); //采用正则表达式
+                uSex = WebUtility.replaceStr(uSex); //采用正则表达式
 
             string uRName = context.Request["uRName"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(uRName))
-                WebUtility.replaceStr(uRName); //采用正则表达式
+                uRName = WebUtility.replaceStr(uRName); //采用正则表达式
 
             string uTel = context.Request["uTel"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(uTel))
-                WebUtility.replaceStr(uTel); //采用正则表达式
+                uTel = WebUtility.replaceStr(uTel); //采用正则表达式
 
             string uAddr = context.Request["uAddr"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(uAddr))
-                WebUtility.replaceStr(uAddr); //采用正则表达式
+                uAddr = WebUtility.replaceStr(uAddr); //采用正则表达式
 
             string uPassQuestion = context.Request["upassquestion"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(uPassQuestion))
-                WebUtility.replaceTextareaStr(uPassQuestion); //采用正则表达式
+                uPassQuestion = WebUtility.replaceTextareaStr(uPassQuestion); //采用正则表达式
 
             string upasskey = context.Request["ukey"];
             //输入内容过滤
             if (!string.IsNullOrEmpty(upasskey))
-                WebUtility.replaceTextareaStr(upasskey); //采用正则表达式
+                upasskey = WebUtility.replaceTextareaStr(upasskey); //采用正则表达式
             if (!string.IsNullOrEmpty(uName) && !string.IsNullOrEmpty(uPass) && !string.IsNullOrEmpty(uEmail) && !string.IsNullOrEmpty(uPassQuestion) && !string.IsNullOrEmpty(upasskey))
             {
                 //添加到DB中
