@@ -56,7 +56,7 @@ namespace PRIRONOR.Web.User
             string productName = Server.UrlDecode(Request["productName"]);
             if (!String.IsNullOrEmpty(productName))
             {
-                productName = WebUtility.replaceStr(productName);
+                productName = WebUtility.replaceStr(productName).Replace(",", "，");
             }
             //规格
             typename = Server.UrlDecode(Request["typeid"]);
@@ -88,6 +88,10 @@ namespace PRIRONOR.Web.User
             {
                 productVipPrice = WebUtility.replaceStr(productVipPrice);
             }
+            if (!String.IsNullOrEmpty(productID))
+            {
+                productVipPrice = Convert.ToString(SqlHelper.ExecuteScalar(System.Data.CommandType.Text, "select top 1 pro_vipprice from MT_Pro where pro_id=@pro_id", new SqlParameter("@pro_id", Util.GetStringToInt32(productID))));
+            }
             //购买
             string buyBtn = Request["buyBtn"];
             if (!String.IsNullOrEmpty(buyBtn))
@@ -104,7 +108,7 @@ namespace PRIRONOR.Web.User
             string brand = Request["brand"];
             if (!String.IsNullOrEmpty(brand))
             {
-                brand = WebUtility.replaceStr(brand);
+                brand = WebUtility.replaceStr(brand).Replace(",", "，");
             }
             //图片
             string picpath = "";
@@ -199,7 +203,7 @@ namespace PRIRONOR.Web.User
                                                 {
                                                     for (int i = 0; i < rdrstandard[1].ToString().Split(',').Length; i++)
                                                     {
-                                                        if (i == int.Parse(typename.Split('|')[_type]))
+                                                        if (!String.IsNullOrEmpty(typename) && _type < typename.Split('|').Length && i == int.Parse(typename.Split('|')[_type]))
                                                         {
                                                             strtypeid += rdrstandard[0].ToString() + "：" + rdrstandard[1].ToString().Split(',')[i] + "|";
                                                         }
@@ -215,7 +219,7 @@ namespace PRIRONOR.Web.User
                                                                     x.Split(',')[2] + "," +
                                                                     x.Split(',')[3] + "," +
                                                                     nowsum + "," +
-                                                                    x.Split(',')[5] + "," + strtypeid);
+                                                                    x.Split(',')[5] + "," + (strtypeid != "" ? strtypeid : (x.Split(',').Length > 6 ? x.Split(',')[6] : "")));
                                 }
                                 else
                                 {
@@ -362,6 +366,7 @@ namespace PRIRONOR.Web.User
                 decimal discount = 0;
                 string gradeName = string.Empty;
                 string discountText = string.Empty;
+                totalText = total.ToString();
                 if (!String.IsNullOrEmpty(Util.GetCookie("userid")))
                 {
                     int userId = Util.GetStringToInt32(Util.GetCookie("userid"));
