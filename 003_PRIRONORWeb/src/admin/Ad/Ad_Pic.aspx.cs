@@ -85,7 +85,7 @@ namespace PRIRONOR.Web.admin.Ad
             }
             catch (Exception ex)
             {
-                Response.Write("<font color=red><b>删除文件失败！</b>删除" + path + "文件时出错!</font>" + ex.Message + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(path) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
             }
         }
         #endregion
@@ -102,7 +102,7 @@ namespace PRIRONOR.Web.admin.Ad
                 }
                 catch (Exception ex)
                 {
-                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + patharray[i].ToString() + "文件时出错!</font>" + ex.Message + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(patharray[i].ToString()) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
                 }
             }
         }
@@ -126,7 +126,7 @@ namespace PRIRONOR.Web.admin.Ad
             content.Append("<script>function deltrue(){var dt=confirm('你确定要删除吗?');if(dt){getva();}else{return false;}} function getva(){var a = document.getElementsByName('delname');var fname = document.getElementsByName('filenamevalue');var n = a.length;var str='';for (var i=0; i<n; i++) {if(a[i].checked){ str+=','+a[i].value;}}if(str!=''){location.href='?delname='+str;}else{alert('请选择要删除的图片！');} }function sss(){var ii=confirm('你确定要删除吗?');if(ii){return true;}else{return false;}}</script><table border=0 cellpadding=0 cellspacing=0 align=center><tr>");//定义显示内容的表格
             for (int ax = ano; ax <= bno; ax++)
             {
-                content.Append("<td><table border=0 cellpadding=0 cellspacing=0 style='border:solid 1px #C9EBF9'><tr><td align=center ><a href=" + dirpath + "/" + fi[ax].Name + " target=_blanck><img src=" + fi[ax].FullName + " width=60 height=60 border=0> </a><a href=?&ano=" + (bno - perpagenum - 1) + "&bno=" + (bno - 1) + "&id=" + fi[ax].FullName + " onclick='return sss();'>删除</a></td></tr><tr><td align=center><input type=checkbox name=delname value=" + fi[ax].FullName + ">" + fi[ax].Name.ToString() + "</td></tr><tr><td colspan=2 height=10> </td></tr></table><td width=15  ></td>");
+                content.Append("<td><table border=0 cellpadding=0 cellspacing=0 style='border:solid 1px #C9EBF9'><tr><td align=center ><a href=" + dirpath + "/" + fi[ax].Name + " target=_blanck><img src=" + dirpath + fi[ax].Name + " width=60 height=60 border=0> </a><a href=?&ano=" + (bno - perpagenum - 1) + "&bno=" + (bno - 1) + "&id=" + fi[ax].FullName + " onclick='return sss();'>删除</a></td></tr><tr><td align=center><input type=checkbox name=delname value=" + fi[ax].FullName + ">" + fi[ax].Name.ToString() + "</td></tr><tr><td colspan=2 height=10> </td></tr></table><td width=15  ></td>");
                 if (aa % perrownum == 0)
                 {
                     content.Append("</tr><tr>");
@@ -137,13 +137,13 @@ namespace PRIRONOR.Web.admin.Ad
             content.Append("<table width='100%'><tr><td height='25' bgcolor='#DFEEFD' align='left'>");
             content.Append("&nbsp;&nbsp;&nbsp;<input type=button class='buttonBg' name=getva onclick='deltrue()' value=删除所选项>");
             content.Append("&nbsp;&nbsp;<a href=?ano=0&bno=" + shouno + ">首页</a>&nbsp;");
-            if ((ano - perpagenum) >= 0)
+            if ((ano - perpagenum - 1) >= 0)
             {
-                content.Append("<a href=?ano=" + (ano - perpagenum) + "&bno=" + (bno - perpagenum) + ">上一页</a>&nbsp;");
+                content.Append("<a href=?ano=" + (ano - perpagenum - 1) + "&bno=" + (bno - perpagenum - 1) + ">上一页</a>&nbsp;");
             }
-            if ((bno + perpagenum) < weiyeno)
+            if (bno < weiyeno)
             {
-                content.Append("<a href=?ano=" + (ano + perpagenum) + "&bno=" + (bno + perpagenum) + ">下一页</a>&nbsp;");
+                content.Append("<a href=?ano=" + (ano + perpagenum + 1) + "&bno=" + (bno + perpagenum + 1) + ">下一页</a>&nbsp;");
             }
             if ((weiyeno - perpagenum) > 0)
             {
