@@ -71,7 +71,9 @@ namespace PRIRONOR.Web.admin.Ad
                 ShowPageText = page.PageText("ad_Manage.aspx");
             }
             catch
-            { }
+            {
+                ClientScript.RegisterStartupScript(GetType(), "binderr", "alert('数据加载失败');", true);
+            }
         }
 
         //广告信息删除
@@ -85,7 +87,9 @@ namespace PRIRONOR.Web.admin.Ad
                 }
             }
             catch
-            { }
+            {
+                ClientScript.RegisterStartupScript(GetType(), "delerr", "alert('删除失败');", true);
+            }
         }
     }
 }
