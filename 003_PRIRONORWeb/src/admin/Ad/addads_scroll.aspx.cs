@@ -37,7 +37,7 @@ namespace PRIRONOR.Web.admin.Ad
                         {
                             this.actionbtn.Visible = false;
                             this.scrollname.Enabled = false;
-                            this.msg.Text = "<img src='../images/success.gif' border=0 /> 编辑成功！ <a href='addads_scroll.aspx?id=" + base.Request["id"] + "&B=" + base.Request["B"] + "'>继续编辑</a>     <a href='ads_scroll.aspx?page=" + base.Request["page"] + "&B=" + base.Request["B"] + "'>返回管理</a>";
+                            this.msg.Text = "<img src='../images/success.gif' border=0 /> 编辑成功！ <a href='addads_scroll.aspx?id=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["id"])) + "&B=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["B"])) + "'>继续编辑</a>     <a href='ads_scroll.aspx?page=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["page"])) + "&B=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["B"])) + "'>返回管理</a>";
                         }
                         else
                         {
@@ -48,7 +48,7 @@ namespace PRIRONOR.Web.admin.Ad
                     {
                         this.actionbtn.Visible = false;
                         this.scrollname.Enabled = false;
-                        this.msg.Text = " 提示：添加成功！<a href='addads_scroll.aspx?B=" + base.Request["B"] + "'>继续添加</a>   <a href='ads_scroll.aspx?B=" + base.Request["B"] + "'>返回管理</a>";
+                        this.msg.Text = " 提示：添加成功！<a href='addads_scroll.aspx?B=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["B"])) + "'>继续添加</a>   <a href='ads_scroll.aspx?B=" + base.Server.HtmlEncode(base.Server.UrlEncode(base.Request["B"])) + "'>返回管理</a>";
                     }
                     else
                     {
