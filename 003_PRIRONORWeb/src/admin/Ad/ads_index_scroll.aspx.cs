@@ -27,13 +27,21 @@ namespace PRIRONOR.Web.admin.Ad
                 for (int i = 0; i < strArray.Length; i++)
                 {
                     string id = strArray[i];
+                    using (SqlDataReader reader = SqlHelper.ExecuteReader("select top 1 adpicpath from MT_webadvscroll where id=" + int.Parse(id)))
+                    {
+                        while (reader.Read())
+                        {
+                            Util.DelFile(base.Server.MapPath("~/" + reader[0].ToString()));
+                        }
+                    }
                     SqlHelper.ExecuteNonQuery("delete from MT_webadvscroll where id=" + int.Parse(id));
                 }
-                this.Bind(int.Parse(base.Request["adid"]));
             }
-            catch
+            catch (Exception ex)
             {
+                this.msg.Text = ex.Message;
             }
+            this.Bind(int.Parse(base.Request["adid"]));
         }
 
         protected void deloptionbtn_Click(object sender, EventArgs e)
