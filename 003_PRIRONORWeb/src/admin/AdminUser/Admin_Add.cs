@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.AdminUser
                     {
                         int nid = Util.GetStringToInt32(Request["statusid"]);
                         Pro_status(nid);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch { }
                 }
@@ -106,7 +106,11 @@ namespace PRIRONOR.Web.admin.AdminUser
                     SqlHelper.ExecuteNonQuery(stx);
                 }
             }
-            catch { }
+            catch
+            {
+                msg.Text = "<font color='red'>状态更新失败！</font>";
+                throw;
+            }
         }
         public string GetCallbackResult()
         {
@@ -149,6 +153,7 @@ namespace PRIRONOR.Web.admin.AdminUser
             }
             catch
             {
+                msg.Text = "<font color='red'>数据加载失败！</font>";
             }
         }
         public string GetJJ(bool flag)
