@@ -35,7 +35,8 @@ namespace PRIRONOR.Web.admin.AdminUser
             }
             else
             {
-                alert.showAndGo("参数传递错误!", "Admin_Modify.aspx");
+                alert.showAndGo("参数传递错误!", "../AdminUser/Admin_Add.aspx");
+                return;
             }
             url = Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : string.Empty;
             #endregion
