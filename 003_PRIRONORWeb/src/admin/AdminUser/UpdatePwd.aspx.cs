@@ -32,7 +32,7 @@ namespace PRIRONOR.Web.admin.AdminUser
             int m = Convert.ToInt32(SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction,CommandType.Text,sql1, param1));
             if (m > 0)
             {
-                string newPwd = FormsAuthentication.HashPasswordForStoringInConfigFile(NewPwd.Text, "MD5");
+                string newPwd = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(NewPwd.Text), "MD5");
                 //修改密码
                 string sql2 = "Update MT_admin set Password=@password where username=@username";
                 SqlParameter[] param2 = {
