@@ -95,7 +95,9 @@ namespace PRIRONOR.Web.admin.AdminUser
                 }
             }
             catch
-            { }
+            {
+                ShowPageText = "数据加载失败";
+            }
         }
 
         //显示有效
