@@ -91,7 +91,7 @@ namespace PRIRONOR.Web.admin.Article
                 else
                 {
                     BindDropDownList_Channel();
-                    if (_channelId != "")
+                    if (_channelId != "" && channelId_droplist.Items.FindByValue(_channelId) != null)
                     {
                         channelId_droplist.SelectedValue = _channelId;
                     }
@@ -172,7 +172,8 @@ namespace PRIRONOR.Web.admin.Article
                     }
                 }
             }
-            catch {  }
+            catch (System.Threading.ThreadAbortException) { throw; }
+            catch { alert.show("出现异常！添加信息失败！"); }
             #endregion
         }
     }
