@@ -182,6 +182,7 @@ namespace PRIRONOR.Web.admin.Article
                             else
                             {
                                 PRIRONOR.Common.alert.show("上传失败！" + _picResult);
+                                return;
                             }
                         }
                         else
@@ -189,6 +190,7 @@ namespace PRIRONOR.Web.admin.Article
                             if (string.IsNullOrEmpty(picPath.Text.ToString()) == true)
                             {
                                 PRIRONOR.Common.alert.show("你设置该信息为：包含缩略图片，但你当前尚未选择所要上传的图片或直接在 [缩略图片路径]中输入指定图片路径，请检查！");
+                                return;
                             }
                         }
                     }
@@ -236,8 +238,13 @@ namespace PRIRONOR.Web.admin.Article
 
 
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
+            }
             catch
             {
+                PRIRONOR.Common.alert.show("出现异常！添加信息失败！");
             }
 
 
