@@ -63,7 +63,7 @@ namespace PRIRONOR.Web.admin.Article
             }
             if (Request["keyword"] != "")
             {
-                search = Server.UrlDecode(Request["keyword"]);
+                search = Request["keyword"];
             }
             if (Request["Class_ID"] != "")
             {
@@ -136,7 +136,7 @@ namespace PRIRONOR.Web.admin.Article
 
                 if (!string.IsNullOrEmpty(search))
                 {
-                    strwhere = strwhere + " and title like '%" + search.Replace("'", "''") + "%'";
+                    strwhere = strwhere + (string.IsNullOrEmpty(strwhere) ? "" : " and") + " title like '%" + search.Replace("'", "''") + "%'";
                 }
                 if (action == "SH")
                 {
@@ -157,7 +157,7 @@ namespace PRIRONOR.Web.admin.Article
                 articles.DataBind();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    this.ShowPageText = pager.PageText("Article_Manage.aspx?channelID=" + channelID + "&Class_ID=" + classID);
+                    this.ShowPageText = pager.PageText("Article_Manage.aspx?channelID=" + HttpUtility.UrlEncode(channelID) + "&Class_ID=" + HttpUtility.UrlEncode(classID) + "&keyword=" + HttpUtility.UrlEncode(search) + "&action=" + HttpUtility.UrlEncode(action));
                     if (!(pager.PageCount > 1))
                     {
                         this.ShowPageText = string.Empty;
@@ -171,6 +171,7 @@ namespace PRIRONOR.Web.admin.Article
             }
             catch
             {
+                alert.show("出现异常！数据加载失败！");
             }
         }
 
@@ -269,11 +270,11 @@ namespace PRIRONOR.Web.admin.Article
             {
                 if (Util.GetStringToInt32(Request["channelID"]) == 3)
                 {
-                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/news/newsinfo.html?arid=" + Util.GetStringToInt32(id) + "' title='" + str + "'>" + WebUtility.GetLenghtAll(str, 10) + "...</a>";
+                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/news/newsinfo.html?arid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLenghtAll(str, 10)) + "...</a>";
                 }
                 else if (Util.GetStringToInt32(Request["channelID"]) == 4)
                 {
-                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/help/info.aspx?helpid=" + Util.GetStringToInt32(id) + "' title='" + str + "'>" + WebUtility.GetLenghtAll(str, 10) + "...</a>";
+                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/help/info.aspx?helpid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLenghtAll(str, 10)) + "...</a>";
                 }
             }
             return url;
@@ -357,7 +358,7 @@ namespace PRIRONOR.Web.admin.Article
                             for (int j = 0; j < imgsrcList.Length; j++)
                             {
                                 imgpath = imgsrcList[j];
-                                Util.DelFile(Server.MapPath("~" + imgpath));
+                                try { Util.DelFile(Server.MapPath("~" + imgpath)); } catch { }
                             }
                         }
                     }
@@ -365,7 +366,7 @@ namespace PRIRONOR.Web.admin.Article
                     BindDatas();
                 }
                 BindDatas();
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                
             }
             catch { }
@@ -435,10 +436,10 @@ namespace PRIRONOR.Web.admin.Article
         /// <param name="e">参数</param>
         protected void searchBtn_Click(object sender, EventArgs e)
         {
-            string uri = string.Empty;
+            string uri = "Article_Manage.aspx?";
             if (!string.IsNullOrEmpty(Request.QueryString["channelID"]))
             {
-                uri = "Article_Manage.aspx?&channelID=" + Request.QueryString["channelID"];
+                uri = uri + "&channelID=" + HttpUtility.UrlEncode(Request.QueryString["channelID"]);
             }
 
             if (!string.IsNullOrEmpty(keyword.Text))

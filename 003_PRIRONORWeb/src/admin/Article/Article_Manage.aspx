@@ -17,13 +17,13 @@
     <form id="form1" runat="server">
     <div><%= channelBar %></div>
     <p><asp:TextBox ID="keyword" runat="server"></asp:TextBox> <asp:Button ID="searchBtn" runat="server" Text="搜索" OnClick="searchBtn_Click" />
-        <a href="Article_Manage.aspx?channelID=<%= channelID %>&amp;action=SH">已审核的<%= caseName %></a></p>
+        <a href="Article_Manage.aspx?channelID=<%= HttpUtility.UrlEncode(channelID) %>&amp;action=SH">已审核的<%= caseName %></a></p>
     <table cellpadding="4" border="1">
         <tr><th></th><th>ID</th><th>标题</th><th>类别</th><th>作者</th><th>审核</th><th>置顶</th><th>推荐</th><th>时间</th><th>操作</th></tr>
         <asp:Repeater ID="articles" runat="server">
             <ItemTemplate>
         <tr><td><input type="checkbox" name="ids" value="<%# Eval("articleID") %>" /></td><td><%# Eval("articleID") %></td>
-            <td><%# Eval("title") %> <%# CutString(Eval("title").ToString(), Eval("articleID").ToString()) %></td>
+            <td><%# HttpUtility.HtmlEncode(Eval("title").ToString()) %> <%# CutString(Eval("title").ToString(), Eval("articleID").ToString()) %></td>
             <td><%# retChannelOrClass(Eval("classID").ToString(), Eval("channelID").ToString(), "class") %></td>
             <td><%# dealSpaceVal(Eval("author").ToString()) %></td>
             <td><%# changeIntString(Convert.ToInt32(Eval("stateNow")), "<a href='Article_Manage.aspx?channelID=" + channelID + "&articleId=" + Eval("articleID") + "&action=0&typeId=pass'>已审核</a>", "<a href='Article_Manage.aspx?channelID=" + channelID + "&articleId=" + Eval("articleID") + "&action=1&typeId=pass'>未审核</a>") %></td>
