@@ -136,7 +136,7 @@ namespace PRIRONOR.Web.admin.Article
                 // The class filter applies only together with a channel, and both ids are parsed
                 // to int before being joined into the WHERE clause. For example, channelID=3,
                 // Class_ID=12 and action=SH give "channelID=3 AND classID=12 AND stateNow=1". A
-                // non-numeric id throws, and the catch leaves the repeater unbound.
+                // non-numeric id throws, and the catch leaves the repeater unbound and shows the failure alert.
                 if (!string.IsNullOrEmpty(_channelId))
                 {
                     _where = " channelID=" + int.Parse(_channelId);
@@ -164,7 +164,10 @@ namespace PRIRONOR.Web.admin.Article
                 // Paging links carry the channel and class ids, URL-encoded.
                 ShowPageText = ps.PageText("Article_Manage.aspx?channelID=" + HttpUtility.UrlEncode(channelID) + "&Class_ID=" + HttpUtility.UrlEncode(classID));
             }
-            catch { }
+            catch
+            {
+                alert.show("出现异常！数据加载失败！");
+            }
         }
 
 
@@ -252,11 +255,11 @@ namespace PRIRONOR.Web.admin.Article
         {
             try
             {
-                // valuelist holds ids such as "5,9,14". Each id is parsed to int before it goes
-                // into the delete, so for "5,9," ids 5 and 9 are deleted and then the empty entry
-                // throws. The loop stops there, the earlier deletions stand, and no redirect
-                // happens.
-                string[] idArr = valuelist.Value.Split(',');
+                // valuelist holds ids such as "5,9,14". Empty entries are skipped and each id is
+                // parsed to int before it goes into the delete; a non-numeric entry throws, the
+                // loop stops there, the earlier deletions stand, no redirect happens and the
+                // failure alert is shown.
+                string[] idArr = valuelist.Value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < idArr.Length; i++)
                 {
                     string id = idArr[i];
@@ -265,10 +268,16 @@ namespace PRIRONOR.Web.admin.Article
                 }
                 BindDatas();
                 // Goes back to the referring page, which reloads with its own query string.
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch
-            { }
+            {
+                alert.show("出现异常！删除失败！");
+            }
         }
 
         //文章置顶、推荐等
@@ -295,15 +304,17 @@ namespace PRIRONOR.Web.admin.Article
                 {
                     PRIRONOR.BLL.MT_Article mb = new PRIRONOR.BLL.MT_Article();
 
-                    // Any result other than 1 shows the failure alert, while an exception is
-                    // swallowed without a message.
+                    // Any result other than 1 shows the failure alert, and so does an exception.
                     if (mb.Del_Article(articleId) != 1)
                     {
                         alert.show("出现异常！删除失败！");
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                alert.show("出现异常！删除失败！");
+            }
         }
     }
 }
