@@ -84,7 +84,7 @@ namespace PRIRONOR.Web.admin.Article
             }
             catch (Exception ex)
             {
-                Response.Write("<font color=red><b>删除文件失败！</b>删除" + path + "文件时出错!</font>" + ex.Message + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(path) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
             }
             #endregion
         }
@@ -99,7 +99,7 @@ namespace PRIRONOR.Web.admin.Article
                 }
                 catch (Exception ex)
                 {
-                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + delfile[i].ToString() + "文件时出错!</font>" + ex.Message + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(delfile[i].ToString()) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
                 }
             }
 
@@ -122,7 +122,7 @@ namespace PRIRONOR.Web.admin.Article
 
             for (int i = h; i <= k; i++)
             {
-                a.Append("<td><table border=0 cellpadding=0 cellspacing=0 style='border:solid 1px #C9EBF9'><tr><td align=center ><a href=" + dirpath + "/" + fi[i].Name + " target=_blanck><img src=" + dirpath + "/" + fi[i].Name + " width=60 height=60 border=0> </a><a href=?&ano=" + (k - perpagenum - 1) + "&bno=" + (k - 1) + "&id=" + fi[i].FullName + "&_pathFront=" + Request["_pathFront"] + " onclick='return sss();'>删除</a></td></tr><tr><td align=center><input type=checkbox name=delname value=" + fi[i].FullName + ">" + fi[i].Name.ToString() + "</td></tr><tr><td colspan=2 height=10> </td></tr></table><td width=15  ></td>");
+                a.Append("<td><table border=0 cellpadding=0 cellspacing=0 style='border:solid 1px #C9EBF9'><tr><td align=center ><a href=" + dirpath + "/" + fi[i].Name + " target=_blanck><img src=" + dirpath + "/" + fi[i].Name + " width=60 height=60 border=0> </a><a href=?&ano=" + (k - perpagenum - 1) + "&bno=" + (k - 1) + "&id=" + fi[i].FullName + "&_pathFront=" + HttpUtility.UrlEncode(Request["_pathFront"]) + " onclick='return sss();'>删除</a></td></tr><tr><td align=center><input type=checkbox name=delname value=" + fi[i].FullName + ">" + fi[i].Name.ToString() + "</td></tr><tr><td colspan=2 height=10> </td></tr></table><td width=15  ></td>");
                 if (se % perrownum == 0)
                 {
                     a.Append("</tr><tr>");
@@ -131,19 +131,19 @@ namespace PRIRONOR.Web.admin.Article
             }
             a.Append("</tr></table>");
             a.Append("<table width='100%'><tr><td height='25' bgcolor='#DFEEFD' align='left'>");
-            a.Append("&nbsp;&nbsp;&nbsp;<input type=button class='buttonBg' name=getva onclick=\"deltrue('" + Request["_pathFront"] + "')\" value=删除所选项>");
-            a.Append("&nbsp;&nbsp;<a href=?ano=0&bno=" + shouno + "&_pathFront=" + Request["_pathFront"] + ">首页</a>&nbsp;");
-            if ((h - perpagenum >= 0))
+            a.Append("&nbsp;&nbsp;&nbsp;<input type=button class='buttonBg' name=getva onclick=\"deltrue('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Request["_pathFront"])) + "')\" value=删除所选项>");
+            a.Append("&nbsp;&nbsp;<a href=?ano=0&bno=" + shouno + "&_pathFront=" + HttpUtility.UrlEncode(Request["_pathFront"]) + ">首页</a>&nbsp;");
+            if ((h - perpagenum - 1 >= 0))
             {
-                a.Append("<a href=?ano=" + (h - perpagenum) + "&bno=" + (k - perpagenum) + "&_pathFront=" + Request["_pathFront"] + ">上一页</a>&nbsp;");
+                a.Append("<a href=?ano=" + (h - perpagenum - 1) + "&bno=" + (k - perpagenum - 1) + "&_pathFront=" + HttpUtility.UrlEncode(Request["_pathFront"]) + ">上一页</a>&nbsp;");
             }
-            if ((k + perpagenum < weiyeno))
+            if ((k < weiyeno))
             {
-                a.Append("<a href=?ano=" + (h + perpagenum) + "&bno=" + (k + perpagenum) + "&_pathFront=" + Request["_pathFront"] + ">下一页</a>&nbsp;");
+                a.Append("<a href=?ano=" + (h + perpagenum + 1) + "&bno=" + (k + perpagenum + 1) + "&_pathFront=" + HttpUtility.UrlEncode(Request["_pathFront"]) + ">下一页</a>&nbsp;");
             }
             if ((weiyeno - perpagenum) > 0)
             {
-                a.Append("<a href=?ano=" + (weiyeno - perpagenum) + "&bno=" + weiyeno + "&_pathFront=" + Request["_pathFront"] + ">尾页</a>");
+                a.Append("<a href=?ano=" + (weiyeno - perpagenum) + "&bno=" + weiyeno + "&_pathFront=" + HttpUtility.UrlEncode(Request["_pathFront"]) + ">尾页</a>");
             }
             a.Append("</td></tr></table>");
             return a.ToString();
