@@ -25,7 +25,8 @@ namespace PRIRONOR.Web.admin.Article
             {
                 try
                 {
-                    msgcolname.Text = "<a href='?channelID=" + Request["channelID"] + "&colname=CusCol1'>自定义类型名称1</a>&nbsp;&nbsp;<a href='?channelID=" + Request["channelID"] + "&colname=CusCol2'>自定义类型名称2</a>&nbsp;&nbsp;<a href='?channelID=" + Request["channelID"] + "&colname=CusCol3'>自定义类型名称3</a>";
+                    string _channelID = HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(Request["channelID"] ?? ""));
+                    msgcolname.Text = "<a href='?channelID=" + _channelID + "&colname=CusCol1'>自定义类型名称1</a>&nbsp;&nbsp;<a href='?channelID=" + _channelID + "&colname=CusCol2'>自定义类型名称2</a>&nbsp;&nbsp;<a href='?channelID=" + _channelID + "&colname=CusCol3'>自定义类型名称3</a>";
                     PRIRONOR.BLL.MT_Article myArticle = new PRIRONOR.BLL.MT_Article();
                     cuscol_name.Text = myArticle.GetCusColName(Request["channelID"], Request["colname"]);
                     colname.Value = Request["colname"];
