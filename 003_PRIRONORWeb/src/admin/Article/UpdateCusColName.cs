@@ -32,7 +32,8 @@ namespace PRIRONOR.Web.admin.Article
             {
                 try
                 {
-                    msgcolname.Text = "<a href='?channelID=" + Request["channelID"] + "&colname=CusCol1'>自定义类型名称1</a>&nbsp;&nbsp;<a href='?channelID=" + Request["channelID"] + "&colname=CusCol2'>自定义类型名称2</a>&nbsp;&nbsp;<a href='?channelID=" + Request["channelID"] + "&colname=CusCol3'>自定义类型名称3</a>";
+                    string channelID = HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(Request["channelID"]));
+                    msgcolname.Text = "<a href='?channelID=" + channelID + "&colname=CusCol1'>自定义类型名称1</a>&nbsp;&nbsp;<a href='?channelID=" + channelID + "&colname=CusCol2'>自定义类型名称2</a>&nbsp;&nbsp;<a href='?channelID=" + channelID + "&colname=CusCol3'>自定义类型名称3</a>";
                     cuscol_name.Text = new PRIRONOR.BLL.MT_Article().GetCusColName(Request["channelID"], Request["colname"]);
                     colname.Value = Request["colname"];
                 }
