@@ -86,7 +86,7 @@ namespace PRIRONOR.Web.admin.Brand
                 GridView_Class.EditIndex = -1;
                 BindData();
             }
-            catch { }
+            catch { alert.show("更新失败！"); }
         }
 
         protected void GridView_Class_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
@@ -119,10 +119,11 @@ namespace PRIRONOR.Web.admin.Brand
         {
             try
             {
-                // Any error in createjs is swallowed, so a failed write shows no message.
+                // Any error in createjs is reported with a message.
                 createjs();
             }
-            catch { }
+            catch (System.Threading.ThreadAbortException) { throw; }
+            catch { alert.show("Js生成失败！"); }
         }
         
         //生成js文件
@@ -132,7 +133,6 @@ namespace PRIRONOR.Web.admin.Brand
             // The file sits under the site root at Js\TradeClass.js and is overwritten on every
             // run (append false), encoded as UTF-8.
             filename = Server.MapPath("~") + "\\Js\\TradeClass.js";
-            StreamWriter sw = new StreamWriter(filename, false, System.Text.Encoding.UTF8);
             // The whole output is wrapped between a "<!--" line and a "-->" line.
             string strhtm = "<!-- \n";
             string sql1 = "";
@@ -223,6 +223,7 @@ namespace PRIRONOR.Web.admin.Brand
             js += "} \n";
             js += "} \n";
             strhtm += js + "--> \n";
+            StreamWriter sw = new StreamWriter(filename, false, System.Text.Encoding.UTF8);
             sw.Write(strhtm);
             sw.Flush();
             sw.Close();
