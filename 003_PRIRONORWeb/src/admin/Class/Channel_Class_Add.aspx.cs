@@ -63,7 +63,7 @@ namespace PRIRONOR.Web.admin.Class
             }
             catch
             {
-
+                alert.show("提供的频道ID有误！");
             }
         }
 
@@ -112,6 +112,7 @@ namespace PRIRONOR.Web.admin.Class
             }
             catch
             {
+                alert.show("发生异常！添加类别失败！");
             }
         }
     }
