@@ -91,7 +91,7 @@ namespace PRIRONOR.Web.admin.Class
                     #endregion
                     try
                     {
-                        if (Request["channelID"].ToString() == "5")
+                        if (Request["channelID"].ToString() == "5" && Convert.ToInt32(SqlHelper.ExecuteScalar(System.Data.CommandType.Text, "select count(*) from Class where Class_ID=@Class_ID", new SqlParameter("@Class_ID", Util.GetStringToInt32(Request["Class_ID"])))) == 0)
                         {
                             SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_kind=" + Util.GetStringToInt32(Request["Class_ID"]));
                         }
@@ -188,9 +188,10 @@ namespace PRIRONOR.Web.admin.Class
             try
             {
                 BLL.MT_ChannelClass bllChannelClass = new BLL.MT_ChannelClass();
-                if (bllChannelClass.DeleteChannelClass(ClassId) != 0)
+                int result = bllChannelClass.DeleteChannelClass(ClassId);
+                if (result != 0)
                 {
-                    if (bllChannelClass.DeleteChannelClass(ClassId) == 1)
+                    if (result == 1)
                     {
                         Common.alert.show("对不起！不能删除，删除失败！");
                     }
