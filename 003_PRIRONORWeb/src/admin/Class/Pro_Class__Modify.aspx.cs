@@ -82,7 +82,7 @@ namespace PRIRONOR.Web.admin.Class
                 }
                 else
                 {
-                    alert.showAndGo("修改失败!", base.Request.UrlReferrer.ToString());
+                    alert.showAndGo("修改失败!", (base.Request.UrlReferrer != null) ? base.Request.UrlReferrer.ToString() : base.Request.RawUrl);
                 }
             }
         }
