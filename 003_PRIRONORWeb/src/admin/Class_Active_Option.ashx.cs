@@ -17,7 +17,7 @@ namespace PRIRONOR.Web.admin
         public void ProcessRequest(System.Web.HttpContext context)
         {
             context.Response.ContentType = "text/html";
-            if (HttpContext.Current.Request["channelId"] != "")
+            if (!string.IsNullOrEmpty(HttpContext.Current.Request["channelId"]))
             {
                 string Total = Channel_Class_Menu(HttpContext.Current.Request["channelId"]);
                 context.Response.Write(Total);
