@@ -77,7 +77,9 @@ namespace PRIRONOR.Web.admin.Config
             }
             catch
             {
-
+                saveBtn.Enabled = false;
+                notice.Visible = true;
+                notice.Text = "(温馨提示：抱歉！网站配置信息读取失败！)";
             }
         }
 
@@ -135,7 +137,8 @@ namespace PRIRONOR.Web.admin.Config
                     }
                     catch
                     {
-
+                        notice.Visible = true;
+                        notice.Text = "(温馨提示：抱歉！网站配置信息更新失败！)";
                     }
                 }
             }
