@@ -64,7 +64,12 @@ namespace PRIRONOR.Web.admin.Config
                 emailsmtp.Text = webConfig.emailsmtp;
                 emailpwd.Text = webConfig.emailpwd;
             }
-            catch { }
+            catch
+            {
+                saveBtn.Enabled = false;
+                notice.Visible = true;
+                notice.Text = "(温馨提示：抱歉！网站配置信息读取失败！)";
+            }
         }
 
         protected void saveBtn_Click(object sender, EventArgs e)
@@ -130,7 +135,11 @@ namespace PRIRONOR.Web.admin.Config
                             notice.Text = "(温馨提示：抱歉！网站配置信息更新失败！)";
                         }
                     }
-                    catch { }
+                    catch
+                    {
+                        notice.Visible = true;
+                        notice.Text = "(温馨提示：抱歉！网站配置信息更新失败！)";
+                    }
                 }
             }
         }
