@@ -45,7 +45,7 @@ namespace PRIRONOR.Web.admin.Config
                     {
                         int _id = Util.GetStringToInt32(Request["cid"]);
                         User_Del(Request["cid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "condfiglist.aspx");
                     }
                     catch
                     {
@@ -81,7 +81,7 @@ namespace PRIRONOR.Web.admin.Config
             }
             catch
             {
-
+                ShowPageText = "数据读取失败";
             }
         }
 
