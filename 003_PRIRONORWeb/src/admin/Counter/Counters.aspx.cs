@@ -65,6 +65,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "bindError", "alert('数据加载失败');", true);
             }
         }
 
@@ -82,6 +83,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "delError", "alert('删除失败');", true);
             }
         }
         #endregion
@@ -96,11 +98,12 @@ namespace PRIRONOR.Web.admin.Counter
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Counter where id=" + int.Parse(id));
                     BindData(strWhere);
                 }
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
             }
             catch
             {
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "batchDelError", "alert('删除失败');", true);
             }
         }
     }
