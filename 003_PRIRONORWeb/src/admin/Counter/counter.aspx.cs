@@ -109,6 +109,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
+                ShowPageText = "数据加载失败";
             }
 
         }
@@ -152,7 +153,7 @@ namespace PRIRONOR.Web.admin.Counter
                     BindData(strWhere);
                 }
                 #endregion
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
             }
             catch
             {
