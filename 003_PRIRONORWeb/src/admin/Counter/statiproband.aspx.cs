@@ -60,24 +60,30 @@ using PRIRONOR.DBUtility;
         {
             string where = " where o_PID<>0";
             string pa = string.Empty ;
+            string dateWhere = string.Empty;
             //如果传递了品牌，按品牌统计
             if (!string.IsNullOrEmpty(Request["kinid"]))
             {
                 where = where + " and bandID=" + Util.GetStringToInt32(Request["kinid"]);
 
-                brandnameList.SelectedValue = Request["kinid"];
+                if (brandnameList.Items.FindByValue(Request["kinid"]) != null)
+                {
+                    brandnameList.SelectedValue = Request["kinid"];
+                }
                 pa = pa + "&kinid=" + HttpUtility.UrlEncode(Request["kinid"]);
             }
              
             if (!string.IsNullOrEmpty(Request["dataUp"]))
             {   
                 createDate.Text =Request["dataUp"]; 
+                dateWhere = dateWhere + " and (o_AddDate>@dataUp or Dateadd(day,Datediff(day,0, o_AddDate),0)=@dataUp)";
                 pa =pa+ "&dataUp=" + HttpUtility.UrlEncode(Request["dataUp"]);
             }
 
             if (!string.IsNullOrEmpty(Request["datadow"]))
             {
                 createDate_text.Text = Request["datadow"];
+                dateWhere = dateWhere + " and (o_AddDate<@datadow or Dateadd(day,Datediff(day,0, o_AddDate),0)=@datadow)";
                 pa = pa + "&datadow=" + HttpUtility.UrlEncode(Request["datadow"]);
             }
 
@@ -85,12 +91,12 @@ using PRIRONOR.DBUtility;
             if (!string.IsNullOrEmpty(Request["Space"]))
             {
                 price = "<a href='?price=up" + pa + "'>品牌销售量排行</a> | <a href='?Space=up" + pa + "' style='color: #FF6600'>品牌销售额排行</a>";
-                orders = "order by (select sum(o_PPrice*o_PSum) from sysmcartBody where bandID=bodys.bandID";
+                orders = "order by (select sum(o_PPrice*o_PSum) from sysmcartBody where bandID=bodys.bandID" + dateWhere;
             }
             else
             {
                 price = "<a style='color: #FF6600' href='?price=up" + pa + "'>品牌销售量排行</a> | <a href='?Space=up" + pa + "'>品牌销售额排行</a>";
-                orders = "order by (select sum(o_PSum) from sysmcartBody where bandID=bodys.bandID";
+                orders = "order by (select sum(o_PSum) from sysmcartBody where bandID=bodys.bandID" + dateWhere;
             }
 
 
@@ -100,7 +106,15 @@ using PRIRONOR.DBUtility;
 
            
             DBUtility.Pager pager = new DBUtility.Pager("", 20, Request["page"]);
-            ds = SqlHelper.ExecuteDataTable(_sql);
+            SqlParameter[] parms =
+            {
+                new SqlParameter("@dataUp", Request["dataUp"] ?? string.Empty),
+                new SqlParameter("@datadow", Request["datadow"] ?? string.Empty)
+            };
+            using (SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql, parms))
+            {
+                ds.Load(reader);
+            }
             articles.DataSource = pager.GetPagedTable(ds ,Util.GetStringToInt32(Request["page"]), 20);
             articles.DataBind();
             if (articles.Items.Count > 0)
