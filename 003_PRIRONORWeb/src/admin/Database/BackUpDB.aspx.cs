@@ -63,6 +63,8 @@ namespace PRIRONOR.Web.admin.Database
             }
             catch
             {
+                Bind();
+                alert.showAndGo("对不起，创建备份设备失败，请重试！", "BackUpDB.aspx");
             }
         }
 
