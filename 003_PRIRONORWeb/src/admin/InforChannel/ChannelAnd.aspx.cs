@@ -79,7 +79,10 @@ namespace PRIRONOR.Web.admin.InforChannel
 					else
 						ClientScript.RegisterStartupScript(this.GetType(),"error","alert('修改频道失败');",true);
 				}
-				catch{}
+				catch
+				{
+					ClientScript.RegisterStartupScript(this.GetType(),"error","alert('修改频道失败');",true);
+				}
 			}
 			//添加处理
 			else
@@ -118,7 +121,10 @@ namespace PRIRONOR.Web.admin.InforChannel
 					else
 						ClientScript.RegisterStartupScript(this.GetType(),"error","alert('添加频道失败');",true);
 				}
-				catch{}
+				catch
+				{
+					ClientScript.RegisterStartupScript(this.GetType(),"error","alert('添加频道失败');",true);
+				}
 			}
 		}
 	}
