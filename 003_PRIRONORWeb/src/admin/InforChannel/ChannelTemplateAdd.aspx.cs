@@ -85,7 +85,8 @@ namespace PRIRONOR.Web.admin.InforChannel
                 }
 
                 string sql = "Select * from MT_ChannelTemplates where MT_ID=" + ct_Id;
-                SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, null);
+                using (SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, null))
+                {
 
                 // Only the first row is read; with no match the form keeps the values set by
                 // ChannelTBind.
@@ -100,6 +101,7 @@ namespace PRIRONOR.Web.admin.InforChannel
                 }
 
                 sdr.Close();
+                }
             }
             catch
             {
@@ -137,6 +139,8 @@ namespace PRIRONOR.Web.admin.InforChannel
 
             if (!string.IsNullOrEmpty(Request.QueryString["id"]))
             {
+                try
+                {
                 string strSql = "Update MT_ChannelTemplates " +
                                 " set ChannelID=@ChannelID," +
                                 "type=@type," +
@@ -154,8 +158,6 @@ namespace PRIRONOR.Web.admin.InforChannel
                 sp[1].Value = int.Parse(type);
                 sp[2].Value = content;
 
-                try
-                {
                     // Success is judged by the affected row count; an id with no matching row
                     // gives 0 and the failure alert.
                     if (SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, sp) > 0)
