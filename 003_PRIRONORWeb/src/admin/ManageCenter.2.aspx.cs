@@ -84,7 +84,7 @@ namespace PRIRONOR.Web.admin
                             }
 
                             channelMenuStr.Append("<div class='menutitle' onclick=\"SwitchMenu('sub" + inputstr + dr["MT_ID"].ToString() + "')\">" + dr["MT_Name"].ToString() + "</div><ul class='submenu' id='sub" + inputstr + dr["MT_ID"].ToString() + "'>");
-                            channelMenuStr.Append("<li><img src='image/arrow.gif' border='0' /><a href='Article/Add_Article.aspx?channelID=3 ' target='rightframe' >添加" + bianqian + "</a>&nbsp;&nbsp;|&nbsp;&nbsp;<a href='Article/Article_Manage.aspx?channelID=" + dr["MT_ID"].ToString() + "' target='rightframe' >" + bianqian + "管理</a>");
+                            channelMenuStr.Append("<li><img src='image/arrow.gif' border='0' /><a href='Article/Add_Article.aspx?channelID=" + dr["MT_ID"].ToString() + "' target='rightframe' >添加" + bianqian + "</a>&nbsp;&nbsp;|&nbsp;&nbsp;<a href='Article/Article_Manage.aspx?channelID=" + dr["MT_ID"].ToString() + "' target='rightframe' >" + bianqian + "管理</a>");
                             channelMenuStr.Append("</li><li><img src='image/arrow.gif' border='0'/><a href='Class/Channel_Class_Add.aspx?channelID=" + dr["MT_ID"].ToString() + "' target='rightframe' >添加类别</a>&nbsp;&nbsp;|&nbsp;&nbsp;<a href='Class/Channel_Class_Manage.aspx?channelID=" + dr["MT_ID"].ToString() + "' target='rightframe' >类别管理</a>");
                             channelMenuStr.Append("</li><li><img src='image/arrow.gif' border='0'/><a href='Article/Article_Pic.aspx?_pathFront=" + dr["MT_DirName"].ToString() + "' target='rightframe' >" + dr["MT_Name"].ToString() + "缩略图管理</a></li></ul>");
                             i++;
