@@ -33,7 +33,10 @@ namespace PRIRONOR.Web.admin.Msg
                         this.flag.Value = Request["flag"];
                         BindData(int.Parse(Request["id"]));
                     }
-                    catch { }
+                    catch
+                    {
+                        alert.showAndGo("参数传递错误！该信息不存在！", "Msg_Manage.aspx");
+                    }
                 }
             }
         }
