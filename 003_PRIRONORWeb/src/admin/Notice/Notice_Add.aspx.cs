@@ -50,7 +50,11 @@ namespace PRIRONOR.Web.admin.Notice
                         }
 
                     }
-                    catch { }
+                    catch (System.Threading.ThreadAbortException) { throw; }
+                    catch (Exception)
+                    {
+                        ClientScript.RegisterStartupScript(this.GetType(), "addError", "alert('添加失败！');", true);
+                    }
 
 
                 }
