@@ -84,9 +84,12 @@ namespace PRIRONOR.Web.admin.Notice
             try
             {
                 string[] valuelist_value = valuelist.Value.TrimEnd(',').Split(',');
+                bool failed = false;
                 for (int i = 0; i < valuelist_value.Length; i++)
                 {
                     string id = valuelist_value[i];
+                    try
+                    {
 
 
                     //删除文件
@@ -109,9 +112,16 @@ namespace PRIRONOR.Web.admin.Notice
 
                     string NoticeSql = "delete from MT_Notice where MT_ID=" + Util.GetStringToInt32(id).ToString();
                     SqlHelper.ExecuteNonQuery(NoticeSql);
+                    }
+                    catch { failed = true; }
                 }
                 BindData();
-                Response.Redirect(Request.UrlReferrer.ToString());
+                if (failed)
+                {
+                    ClientScript.RegisterStartupScript(GetType(), "delFailed", "alert('部分记录删除失败');", true);
+                    return;
+                }
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
             }
             catch { }
         }
