@@ -53,7 +53,7 @@ namespace PRIRONOR.Web.admin.Notice
                 notice.DataBind();
                 ShowPageText = page.PageText("Notice_Manage.aspx");
             }
-            catch { }
+            catch { throw; }
         }
         public void DelBind()
         {
