@@ -39,7 +39,8 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     {
-
+                        msg.Text = "订单状态更新失败！";
+                        return;
                     }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);
                 }
@@ -53,8 +54,8 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     {
-
-
+                        msg.Text = "订单删除失败！";
+                        return;
                     }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);
                 }
