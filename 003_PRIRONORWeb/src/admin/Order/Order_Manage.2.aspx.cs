@@ -133,13 +133,13 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     { }
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                 }
                 if (!string.IsNullOrEmpty(Request["pay"]) && !string.IsNullOrEmpty(Request["oid"]) && Request["action"] == "pay")
                 {
 
-                    if ((int)SqlHelper.ExecuteScalar("select top 1 isfa from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["oid"])) > 0)
+                    if (((SqlHelper.ExecuteScalar("select top 1 isfa from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["oid"])) as int?) ?? 0) > 0)
                     {
                         alert.show("抱歉！已经发货,不能改变付款设置");
                     }
@@ -147,7 +147,7 @@ namespace PRIRONOR.Web.admin.Order
                     {
                         SqlHelper.ExecuteNonQuery("update MT_Cart set cart_IsPay=" + Util.GetStringToInt32(Request["pay"]) + " where cart_ID=" + Util.GetStringToInt32(Request["oid"]));
 
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                 }
 
@@ -160,7 +160,7 @@ namespace PRIRONOR.Web.admin.Order
                         DBUtility.SqlHelper.ExecuteNonQuery("delete from  MT_Cart   where cart_ID=" + Util.GetStringToInt32(Request["cartid"]));
                         DBUtility.SqlHelper.ExecuteNonQuery("delete from  MT_Order   where o_CartID=" + Util.GetStringToInt32(Request["cartid"]));
 
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch
@@ -228,7 +228,10 @@ namespace PRIRONOR.Web.admin.Order
                 }
 
             }
-            catch { }
+            catch
+            {
+                ShowPageText = "订单信息加载失败";
+            }
         }
 
         public string ShowUserName(string _uid)
@@ -350,7 +353,7 @@ namespace PRIRONOR.Web.admin.Order
                     SqlHelper.ExecuteNonQuery("delete from MT_Order where o_CartID=" + Util.GetStringToInt32(_tid));
 
                 }
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
             }
             catch
