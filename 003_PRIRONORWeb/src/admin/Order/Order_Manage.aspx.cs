@@ -58,9 +58,9 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     {
-
+                        throw;
                     }
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "Order_Manage.aspx");
 
                 }
                 //已付款
@@ -70,7 +70,7 @@ namespace PRIRONOR.Web.admin.Order
                     {
                         SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set cart_IsPay=" + int.Parse(Request["pay"]) + " where cart_ID=" + int.Parse(Request["oid"]), null);
 
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     {
@@ -86,7 +86,7 @@ namespace PRIRONOR.Web.admin.Order
                     {
                         SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from  MT_Cart   where cart_ID=" + int.Parse(Request["cartid"]), null);
                         SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from  MT_Order   where o_CartID=" + int.Parse(Request["cartid"]), null);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch
@@ -124,7 +124,7 @@ namespace PRIRONOR.Web.admin.Order
             }
             catch
             {
-
+                throw;
             }
         }
         /// <summary>
