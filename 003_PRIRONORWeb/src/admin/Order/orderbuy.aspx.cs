@@ -58,7 +58,7 @@ namespace PRIRONOR.Web.admin.Order
                         _parms[1].Value = Util.GetStringToInt32(Request["fa"]);
 
                         int pr = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set isfa=1,o_back=@back,o_phy=@phy where cart_ID=" + Util.GetStringToInt32(Request["oid"]), _parms);
-                        if (pr > -1)
+                        if (pr > 0)
                         {
                             alert.showAndGo ("温馨提示：发货成功！", "Order_Manage.aspx?pay=1&action=1");
                         }
