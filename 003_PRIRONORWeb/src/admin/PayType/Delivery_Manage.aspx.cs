@@ -23,7 +23,7 @@ namespace PRIRONOR.Web.admin.PayType
             if (!string.IsNullOrEmpty(Request["delid"]) && Request["action"] == "del")
             {
                 DelAction(Request["delid"]);
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
             }
         }
 
@@ -50,7 +50,7 @@ namespace PRIRONOR.Web.admin.PayType
                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Delivery where id=" + int.Parse(id));
                }
                catch
-               { }
+               { throw; }
             }
         }
         #endregion
