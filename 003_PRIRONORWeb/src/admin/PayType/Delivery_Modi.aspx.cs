@@ -44,6 +44,8 @@ namespace PRIRONOR.Web.admin.PayType
             }
             catch
             {
+                ViewState["LoadFailed"] = true;
+                msg.Text = "读取失败！";
             }
         }
 
@@ -51,7 +53,7 @@ namespace PRIRONOR.Web.admin.PayType
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (Page.IsValid)
+            if (Page.IsValid && ViewState["LoadFailed"] == null)
             {
                 try
                 {
@@ -65,7 +67,7 @@ namespace PRIRONOR.Web.admin.PayType
                     parm[1].Value = ddes.Text;
                     parm[2].Value = flag.Checked ? 1 : 0;
                     int resCount = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlstr, parm);
-                    if (resCount > -1)
+                    if (resCount > 0)
                     {
                         msg.Text = "修改成功！";
                     }
