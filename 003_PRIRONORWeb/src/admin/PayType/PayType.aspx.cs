@@ -27,10 +27,12 @@ namespace PRIRONOR.Web.admin.PayType
                     {
                         int uid = PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["payid"]);
                         User_Flag(Request["payid"], Request["actionFlag"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "PayType.aspx");
                     }
                     catch
-                    { }
+                    {
+                        ClientScript.RegisterStartupScript(GetType(), "flagError", "alert('操作失败');", true);
+                    }
                 }
                 BindData();
             }
