@@ -21,7 +21,7 @@ namespace PRIRONOR.Web.admin.Phybution
                 if (!string.IsNullOrEmpty(Request["delid"]) && Request["action"]=="Del")
                 {
                     DelAction(Request["delid"]);
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                 }
             }
         }
@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.Phybution
                 {
                   SqlHelper.ExecuteNonQuery( "delete from MT_phydion where id="+      Util.GetStringToInt32(id));
                
-                }catch{}
+                }catch{ throw; }
             }
         }
   
