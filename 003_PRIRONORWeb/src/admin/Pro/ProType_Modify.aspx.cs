@@ -62,7 +62,7 @@ namespace PRIRONOR.Web.admin.Pro
                
                 SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr, param);
                 //保存属性
-                if (Request.Form["ckx_id"].TrimEnd(',') != "" && SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr, param) > 0)
+                if (!string.IsNullOrEmpty(Request.Form["ckx_id"]) && Request.Form["ckx_id"].TrimEnd(',') != "" && SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr, param) > 0)
                 {
                     for (int i = 0; i < Request.Form["ckx_id"].TrimEnd(',').Split(',').Length; i++)
                     {
@@ -96,7 +96,7 @@ namespace PRIRONOR.Web.admin.Pro
                             params2[2].Value = WebUtility.replaceStr(hiddes.Value.TrimEnd('|').Split('|')[i]);//描述   
 
                             params2[3].Value = WebUtility.replaceStr(Hidcbox.Value.TrimEnd(',').Split(',')[i]);//属性类型
-                            _intLine = SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr, params2);
+                            _delsum = SqlHelper.ExecuteNonQuery(CommandType.Text, sqlstr, params2);
                         }
                     }
                 }
