@@ -29,7 +29,7 @@ namespace PRIRONOR.Web.admin.Pro
                 Util.TextBoxOnblurClear(txtscore, "[^0-9]");
                 Util.TextBoxOnblurClear(txtLiit, "[^0-9]");
                 Util.TextBoxOnblurClear(type1, "[^a-zA-Z0-9]");
-                Util.TextBoxOnblurClear(sum, "[0-9]");
+                Util.TextBoxOnblurClear(sum, "[^0-9]");
                 WebUtility.WebControlOnblur(price);
                 Util.TextBoxOnblurClear(price, "[^0-9.]");
                 Util.TextBoxOnblurClear(vipprice, "[^0-9.]");
@@ -51,7 +51,7 @@ namespace PRIRONOR.Web.admin.Pro
 
                 while (dr.Read())
                 {
-                    sb.Append("<tr><th class=\"tabth\" align=\"right\">" + dr[0].ToString() + "(" + dr[2].ToString() + ")</th><td>" + getstandard(dr[1].ToString(),dr[3].ToString()) + "<td></tr>");
+                    sb.Append("<tr><th class=\"tabth\" align=\"right\">" + dr[0].ToString() + "(" + dr[2].ToString() + ")</th><td>" + getstandard(dr[1].ToString(),dr[3].ToString()) + "</td></tr>");
                     hidsname.Value = hidsname.Value + dr[3].ToString() + "|";
                 }
             }
