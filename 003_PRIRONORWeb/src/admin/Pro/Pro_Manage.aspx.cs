@@ -42,7 +42,7 @@ namespace PRIRONOR.Web.admin.Pro
             string keyword = WebUtility.replaceTextareaStr(Server.UrlDecode(Request["keyword"]));
             if (!string.IsNullOrEmpty(keyword))
             {
-                strWhere = strWhere + " and  pro_type like '%" + keyword + "%' ";
+                strWhere = strWhere + " and  pro_type like '%" + keyword.Replace("'", "''") + "%' ";
             }
             if (!string.IsNullOrEmpty(Request["brandtext"]))
             {
@@ -72,7 +72,7 @@ namespace PRIRONOR.Web.admin.Pro
                         int idkkk = int.Parse(Request["id"]);
                         Pro_Action(Request["id"]);
 
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch { }
                 }
@@ -84,7 +84,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int idkkk = int.Parse(Request["delid"]);
                         Pro_Del(Request["delid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     { 
@@ -96,7 +96,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int idkkk = int.Parse(Request["hotid"]);
                         Pro_Hot(Request["hotid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch { }
                 }
@@ -115,7 +115,7 @@ namespace PRIRONOR.Web.admin.Pro
                 }
             }
             catch
-            { }
+            { throw; }
 
 
         }
@@ -133,9 +133,10 @@ namespace PRIRONOR.Web.admin.Pro
         public void BindDataKind()
         {
             //绑定是及联菜单
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  Class_ID,Class_Name,Class_Depth from  Class where Channel_ID=5 order by Class_Order");
+                dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  Class_ID,Class_Name,Class_Depth from  Class where Channel_ID=5 order by Class_Order");
                 kindid.Items.Clear();
                 kindid.Items.Add(new ListItem("不限制", "0"));
                 while (dr.Read())
@@ -155,6 +156,10 @@ namespace PRIRONOR.Web.admin.Pro
             }
             catch
             { }
+            finally
+            {
+                if (dr != null) dr.Close();
+            }
         }
         #endregion
 
