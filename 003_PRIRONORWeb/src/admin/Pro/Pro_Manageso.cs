@@ -85,7 +85,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["id"]);
                         Pro_Action(Request["id"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     { }
@@ -100,7 +100,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["delid"]);
                         Pro_Del(Request["delid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     { }
@@ -113,7 +113,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["hotid"]);
                         Pro_Hot(Request["hotid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     { }
@@ -126,7 +126,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["isid"]);
                         Pro_isr(Request["isid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     { }
@@ -142,9 +142,6 @@ namespace PRIRONOR.Web.admin.Pro
                 if (!string.IsNullOrEmpty(_id))
                 {
                     StringBuilder strSql = new StringBuilder();
-
-                    //删除产品
-                    SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + Util.GetStringToInt32(_id));
 
                     //删除商品图片
                     using (SqlDataReader sr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + Util.GetStringToInt32(_id)))
@@ -163,6 +160,9 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         SqlHelper.ExecuteNonQuery(CommandType.Text, strSql.ToString(), new SqlParameter[] { });
                     }
+
+                    //删除产品
+                    SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + Util.GetStringToInt32(_id));
                 }
             }
             catch
@@ -193,8 +193,6 @@ namespace PRIRONOR.Web.admin.Pro
                                 Util.DelFile(Server.MapPath("~/" + sr[0].ToString()));
                             }
                         }
-                        //删除产品
-                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + Util.GetStringToInt32(_id));
 
                         //删除商品图片
                         using (SqlDataReader sr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + Util.GetStringToInt32(_id)))
@@ -213,9 +211,11 @@ namespace PRIRONOR.Web.admin.Pro
                         {
                             SqlHelper.ExecuteNonQuery(CommandType.Text, strSql.ToString(), new SqlParameter[] { });
                         }
+                        //删除产品
+                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + Util.GetStringToInt32(_id));
                     }
                 }
-                Response.Redirect("Pro_Manage.aspx");
+                Response.Redirect("Pro_Manageso.aspx");
             }
             catch
             { }
@@ -268,7 +268,7 @@ namespace PRIRONOR.Web.admin.Pro
                 prolist.DataBind();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = pager.PageText("Pro_Manage.aspx?classid=" + Request["classid"] + "&brandtext=" + Server.UrlEncode(Request["brandtext"]) +
+                    ShowPageText = pager.PageText("Pro_Manageso.aspx?classid=" + Util.GetStringToInt32(Request["classid"]) + "&brandtext=" + Server.UrlEncode(Request["brandtext"]) +
                         "&keyword=" + Server.UrlEncode(Request["keyword"]));
                     if (pager.PageCount <= 1)
                     {
