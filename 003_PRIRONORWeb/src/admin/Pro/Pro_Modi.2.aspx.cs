@@ -29,7 +29,7 @@ namespace PRIRONOR.Web.admin.Pro
                 Util.TextBoxOnblurClear(this.txtscore, "[^0-9]");
                 Util.TextBoxOnblurClear(this.txtLiit, "[^0-9]");
                 Util.TextBoxOnblurClear(this.type1, "[^a-zA-Z0-9]");
-                Util.TextBoxOnblurClear(this.sum, "[0-9]");
+                Util.TextBoxOnblurClear(this.sum, "[^0-9]");
                 WebUtility.WebControlOnblur(this.price);
                 //绑定
                 BindDataDropDownList();
@@ -58,7 +58,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         while (dr.Read())
                         {
-                            this.brandnameList.SelectedValue = dr["bandID"].ToString();
+                            if (this.brandnameList.Items.FindByValue(dr["bandID"].ToString()) != null) this.brandnameList.SelectedValue = dr["bandID"].ToString();
                             this.type.Text = dr["pro_type"].ToString();
                             this.type1.Text = dr["pro_type1"].ToString();
                             this.txtbao.Text = dr["pro_oldtype"].ToString();
@@ -76,7 +76,7 @@ namespace PRIRONOR.Web.admin.Pro
                                 }
                             }
                             this.hidpic.Value = oldimg.TrimEnd(',');
-                            this.dbStock.SelectedValue = dr["Stock"].ToString();
+                            if (this.dbStock.Items.FindByValue(dr["Stock"].ToString()) != null) this.dbStock.SelectedValue = dr["Stock"].ToString();
                             this.FCKeditor2.Text = dr["djguige"].ToString();
                             this.txtshou.Text = dr["dxguige"].ToString();
                             this.txtscore.Text = dr["score"].ToString();
@@ -104,6 +104,7 @@ namespace PRIRONOR.Web.admin.Pro
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
@@ -122,7 +123,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 while (dr2.Read())
                 {
-                    GetSelectSpec.Append("<tr><th class=\"tabth\" align=\"right\">" + HttpUtility.HtmlEncode(dr2[0].ToString()) + "(" + HttpUtility.HtmlEncode(dr2[2].ToString()) + ")</th><td>" + getstandard(dr2[1].ToString(), dr2[3].ToString()) + "<td></tr>");
+                    GetSelectSpec.Append("<tr><th class=\"tabth\" align=\"right\">" + HttpUtility.HtmlEncode(dr2[0].ToString()) + "(" + HttpUtility.HtmlEncode(dr2[2].ToString()) + ")</th><td>" + getstandard(dr2[1].ToString(), dr2[3].ToString()) + "</td></tr>");
                     this.hidsname.Value += dr2[3].ToString() + "|";
                 }
 
@@ -188,7 +189,7 @@ namespace PRIRONOR.Web.admin.Pro
                         kind.Items.Add(new ListItem(qzstr, dr[0].ToString()));
                     }
                 }
-                if (!string.IsNullOrEmpty(Request.QueryString["classid"]))
+                if (!string.IsNullOrEmpty(Request.QueryString["classid"]) && kind.Items.FindByValue(Request.QueryString["classid"]) != null)
                 {
                     kind.SelectedValue = Request.QueryString["classid"];
                 }
@@ -355,7 +356,7 @@ namespace PRIRONOR.Web.admin.Pro
                         parm[23].Value = Util.GetStringToInt32(this.txtLiit.Text);
                         int resultInt = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlStr, parm);
                         //修改商品信息成功
-                        if (resultInt > -1)
+                        if (resultInt > 0)
                         {
                             msg.Text = "修改商品信息成功！";
                             BindData(Request["id"]);
@@ -409,9 +410,10 @@ namespace PRIRONOR.Web.admin.Pro
                 {
                     if (temp != "0")
                     {
-                        if (temp.Split(new char[] { ',' })[i].Split(new char[] { '|' })[0] == dr[0].ToString())
+                        string buteValue = GetButeValue(temp, dr[0].ToString());
+                        if (buteValue != null)
                         {
-                            getSelectOpet.Append("&nbsp;<span>" + HttpUtility.HtmlEncode(dr[1].ToString()) + "&nbsp;&nbsp;<select name=\"Senbtn" + i + "\" id=\"Senbtn" + i + "\"><option value='n'>请选择</option>" + setopen(dr[2].ToString(), temp.Split(new char[] { ',' })[i].Split(new char[] { '|' })[1]) + "</select></span>");
+                            getSelectOpet.Append("&nbsp;<span>" + HttpUtility.HtmlEncode(dr[1].ToString()) + "&nbsp;&nbsp;<select name=\"Senbtn" + i + "\" id=\"Senbtn" + i + "\"><option value='n'>请选择</option>" + setopen(dr[2].ToString(), buteValue) + "</select></span>");
                         }
                         else
                         {
@@ -429,6 +431,18 @@ namespace PRIRONOR.Web.admin.Pro
             }
             getSelectOpet.Append("</td>");
             return getSelectOpet.ToString();
+        }
+        private string GetButeValue(string temp, string id)
+        {
+            foreach (string part in temp.Split(new char[] { ',' }))
+            {
+                string[] kv = part.Split(new char[] { '|' });
+                if (kv.Length > 1 && kv[0] == id)
+                {
+                    return kv[1];
+                }
+            }
+            return null;
         }
         //设置选定
         public string setopen(string name, string temp)
