@@ -76,6 +76,7 @@ namespace PRIRONOR.Web.admin.Pro
                     while (mRd.Read())
                     {
                         brandname.Text = mRd["pro_brandName"].ToString();
+                        mStoredKind = mRd["pro_kind"].ToString();
 
                         type.Text = mRd["pro_type"].ToString();
                         type1.Text = mRd["pro_type1"].ToString();
@@ -92,10 +93,10 @@ namespace PRIRONOR.Web.admin.Pro
                         isPic.Checked = (mRd["pro_ispic"].ToString() == "1" ? true : false);
                         picPath.Text = mRd["pro_picpath"].ToString();
 
-                        // If the stored status is not one of the list's items, setting
-                        // SelectedValue throws. The catch then skips the detail fields below, so
-                        // they stay blank.
-                        status.SelectedValue = mRd["status"].ToString();
+                        // A stored status that is not one of the list's items is left unselected,
+                        // since setting SelectedValue with it would throw.
+                        if (status.Items.FindByValue(mRd["status"].ToString()) != null)
+                            status.SelectedValue = mRd["status"].ToString();
 
                         //详情
                         djguige.Text = mRd["djguige"].ToString();//签约年限
@@ -111,6 +112,7 @@ namespace PRIRONOR.Web.admin.Pro
                 { }
             }
         }
+        private string mStoredKind;
         public void BindDataDropDownList()
         {
             SqlDataReader mRd;
@@ -125,9 +127,13 @@ namespace PRIRONOR.Web.admin.Pro
 
                 if (!string.IsNullOrEmpty(Request["classid"]))
                 {
-                    // The category is preselected only from the classid query value. An unknown
-                    // value throws, and the catch leaves the default selection.
+                    // The category is preselected from the classid query value, or else from the
+                    // stored category. An unknown classid throws, and the catch leaves the default selection.
                     kind.SelectedValue = Request["classid"];
+                }
+                else if (!string.IsNullOrEmpty(mStoredKind) && kind.Items.FindByValue(mStoredKind) != null)
+                {
+                    kind.SelectedValue = mStoredKind;
                 }
 
 
@@ -260,9 +266,9 @@ namespace PRIRONOR.Web.admin.Pro
                         mProSpar[16].Value = life.Text;
 
                         int mmm = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, mCommand, mProSpar);
-                        // ExecuteNonQuery's row count is compared with -1, so a count of 0, as
-                        // when no row has this id, is also reported as success.
-                        if (mmm > -1)
+                        // ExecuteNonQuery's row count must be above 0, so a count of 0, as
+                        // when no row has this id, is reported as a failure.
+                        if (mmm > 0)
                         {
                             msg.Text = "修改产品信息成功！";
                             // Reloading shows the values as stored, for example 0 where a price
