@@ -57,12 +57,12 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 i1 = Convert.ToDecimal(vipprice.Text);
             }
-            catch { }
+            catch { msg.Text = "温馨提示：抱歉！修改失败！"; return; }
             try
             {
                 i2 = Convert.ToDecimal(price.Text);
             }
-            catch { }
+            catch { msg.Text = "温馨提示：抱歉！修改失败！"; return; }
             SqlParameter[] parameters = {					
 									        new SqlParameter("@pro_vipprice", SqlDbType.Decimal),
                                             new SqlParameter("@pro_price", SqlDbType.Decimal)};
@@ -70,7 +70,7 @@ namespace PRIRONOR.Web.admin.Pro
             parameters[1].Value = i2;
 
             int ret = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,"update MT_Pro  set pro_vipprice=@pro_vipprice,pro_price=@pro_price   where pro_id="+int.Parse(Request["id"]),parameters);
-            if (ret > -1)
+            if (ret > 0)
             {
                 msg.Text = "温馨提示：修改成功！";
                 BindData(Request["id"]);
