@@ -94,6 +94,7 @@ namespace PRIRONOR.Web.admin.Pro
                 }
                 catch
                 {
+                    msg.Text = "温馨提示：抱歉！修改失败！";
                 }
             }
           //结束
