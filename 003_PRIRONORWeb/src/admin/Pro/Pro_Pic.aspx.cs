@@ -76,7 +76,7 @@ namespace PRIRONOR.Web.admin.Pro
                     param[0].Value = isPic.Checked ? "1" : "0";
                     param[1].Value = picPath.Text;
                     int result = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Pro set pro_ispic=@pro_ispic,pro_picpath=@pro_picpath  where pro_id=" + int.Parse(Request["id"]) + "", param);
-                    if (result > -1)
+                    if (result > 0)
                     {
                         msg.Text = "温馨提示：修改成功！";
                         BindData(Request["id"]);
@@ -88,6 +88,7 @@ namespace PRIRONOR.Web.admin.Pro
                 }
                 catch
                 {
+                    msg.Text = "温馨提示：抱歉！修改失败！";
                 }
             }
         }
