@@ -30,7 +30,7 @@ namespace PRIRONOR.Web.admin.Pro
                 if (!String.IsNullOrEmpty(Request["IID"]) && !String.IsNullOrEmpty(Request["P"]))
                 {
                     Delslpic(Request["P"], Request["IID"]);
-                    Response.Redirect(Request.UrlReferrer.ToString());
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "Proaddpic.aspx?proid=" + HttpUtility.UrlEncode(Request["proid"]));
                 }
                 Bind();
             }
@@ -75,7 +75,7 @@ namespace PRIRONOR.Web.admin.Pro
                     stb.Append("<td style='border:solid 1px #DDDDDD; padding:5px'><table border=0 cellpadding=1 cellspacing=1 align=center width='130'   ><tr>");
                     stb.Append("<td height=120 width=85>图片：<a href=\"/" + dr[1].ToString() + "\" target=\"_blank\"><img src=\"../../" + dr[1].ToString() + "\"  height=80 width=80 border=\"0\" /></a></td>");
                     stb.Append("</td> </tr>");
-                    stb.Append("<tr><td colspan=2><a href=\"?IID=" + dr[0].ToString() + "&proid=" + Request["proid"] + "&P=" + dr[1].ToString() + "\"  style=\"color:red\" onclick=\"return confirm('您确定要删除吗？')\">删除</a></td></tr></table>");
+                    stb.Append("<tr><td colspan=2><a href=\"?IID=" + dr[0].ToString() + "&proid=" + HttpUtility.UrlEncode(Request["proid"]) + "&P=" + dr[1].ToString() + "\"  style=\"color:red\" onclick=\"return confirm('您确定要删除吗？')\">删除</a></td></tr></table>");
                     stb.Append("</td>");
                     if (n % 4 == 0)
                     {
