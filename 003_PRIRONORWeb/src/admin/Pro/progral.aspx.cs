@@ -70,7 +70,7 @@ namespace PRIRONOR.Web.admin.Pro
                         param[1].Value = Util.ClearUnSafeString(DBphy.SelectedValue);
 
                         int sum = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Integral set type=1,back=@back,phy=@phy where id=" + Util.GetStringToInt32(Request["oid"]), param);
-                        if (sum > -1)
+                        if (sum > 0)
                         {
                             msg.Text = "温馨提示：发货成功！";
                         }
