@@ -50,6 +50,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["spaceid"]);
                         this.delspaceone(Request["spaceid"]);
+                        InitBindData();
                     }
                     catch
                     {
@@ -90,6 +91,7 @@ namespace PRIRONOR.Web.admin.Pro
             }
             catch
             {
+                ShowPageText = "数据加载失败";
             }
         } 
         /// <summary>
@@ -128,10 +130,16 @@ namespace PRIRONOR.Web.admin.Pro
                     string val = value[i];
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_standard where id=" + Util.GetStringToInt32(val) + "", null);
                 }
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch
             {
+                alert.show("出现异常！删除失败！");
+                InitBindData();
             }
         }
         /// <summary>
