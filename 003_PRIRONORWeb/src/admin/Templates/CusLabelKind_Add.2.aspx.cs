@@ -52,7 +52,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     catch
                     {
-                        msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型成功！</font>";
+                        msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型失败！</font>";
                         CusLabelKindName.Text = "";
                     }
                 }
