@@ -41,24 +41,24 @@ namespace PRIRONOR.Web.admin.Templates
                         int i = CusLabelDo.CusLabelKind_Add(CusLabelKindName.Text);
                         if (i > -1)
                         {
-                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + CusLabelKindName.Text + "</font><font color='red'>标签类型成功！</font>";
+                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型成功！</font>";
                             CusLabelKindName.Text = "";
                         }
                         else
                         {
-                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + CusLabelKindName.Text + "</font><font color='red'>标签类型失败！</font>";
+                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型失败！</font>";
                             CusLabelKindName.Text = "";
                         }
                     }
                     catch
                     {
-                        msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + CusLabelKindName.Text + "</font><font color='red'>标签类型成功！</font>";
+                        msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型失败！</font>";
                         CusLabelKindName.Text = "";
                     }
                 }
                 else
                 {
-                    msg.Text = "<font color='red'>温馨提示：对不起！该</font><font color='blue'>" + CusLabelKindName.Text + "</font><font color='red'>标签类型名称已经存在，请另换一个！</font>";
+                    msg.Text = "<font color='red'>温馨提示：对不起！该</font><font color='blue'>" + HttpUtility.HtmlEncode(CusLabelKindName.Text) + "</font><font color='red'>标签类型名称已经存在，请另换一个！</font>";
                 }
             }
             BindData();
@@ -92,7 +92,7 @@ namespace PRIRONOR.Web.admin.Templates
                 }
                 else
                 {
-                    msg.Text = "<font color='red'>温馨提示：对不起！该</font><font color='blue'>" + LabelKindName + "</font><font color='red'>标签类型名称已经存在，请另换一个！</font>";
+                    msg.Text = "<font color='red'>温馨提示：对不起！该</font><font color='blue'>" + HttpUtility.HtmlEncode(LabelKindName) + "</font><font color='red'>标签类型名称已经存在，请另换一个！</font>";
                 }
             }
             else
