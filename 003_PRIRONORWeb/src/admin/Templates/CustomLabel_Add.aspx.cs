@@ -34,7 +34,11 @@ namespace PRIRONOR.Web.admin.Templates
                 CusLabelKind.DataBind();
             }
             catch
-            { }
+            {
+                msgDiv.Visible = false;
+                msg.Text = "<font color='red'>操作提示：读取用户自定义标签类别失败！</font>";
+                return;
+            }
 
             if (!(CusLabelKind.Items.Count>0))
             {
@@ -59,7 +63,7 @@ namespace PRIRONOR.Web.admin.Templates
                     //判断标签名称是否已经存在
                     if (CusLabelDo.CheckLabelNameSame("0", "{@MT_" + CusLabelName.Text + "}") == 1)
                     {
-                        msg.Text = "<font color='red'>温馨提示：对不起！你所添加的</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
+                        msg.Text = "<font color='red'>温馨提示：对不起！你所添加的</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
                         return;
                     }
 
@@ -71,14 +75,16 @@ namespace PRIRONOR.Web.admin.Templates
                             CusLabelDes.Text = "";
                             CusLabelContent.Text = "";
 
-                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签成功！</font>";
+                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签成功！</font>";
                             CusLabelName.Text = "";
                         }
                         else
-                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签失败！</font>";
+                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
                     }
                     catch
-                    { }
+                    {
+                        msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
+                    }
                 }
             }
         }
