@@ -40,8 +40,14 @@ namespace PRIRONOR.Web.admin.Templates
                         alert.showAndGo("恭喜你！添加模板方案成功！", "Mo_Manage.aspx");
                     }
                 } 
+                catch (System.Threading.ThreadAbortException)
+                {
+                    throw;
+                }
                 catch
-                { }
+                {
+                    Page.ClientScript.RegisterStartupScript(GetType(), "addTemplateError", "alert('添加模板方案失败！');", true);
+                }
             }
         }
     }
