@@ -46,6 +46,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     catch
                     {
+                        ClientScript.RegisterStartupScript(GetType(), "delErr", "alert('删除失败');", true);
                     }
                 }
 
@@ -92,7 +93,7 @@ namespace PRIRONOR.Web.admin.Templates
             }
             catch
             {
-
+                ShowPageText = "<font color='red'>数据加载失败</font>";
             }
         }
         public string CutString(string str)
