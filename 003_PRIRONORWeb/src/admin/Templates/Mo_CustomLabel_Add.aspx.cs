@@ -47,28 +47,31 @@ namespace PRIRONOR.Web.admin.Templates
             {
                 if (!string.IsNullOrEmpty(CusLabelName.Text) && !string.IsNullOrEmpty(CusLabelContent.Text))
                 {
-                    if (CusLabelDo.CheckLabelNameSame("0","{@MT_" + CusLabelName.Text + "}") != 1)
+                    if (CusLabelDo.CheckLabelNameSame("0","{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}") != 1)
                     {
                         try
                         {
-                            int _intLine = CusLabelDo.AddCusLabel("{@MT_" + CusLabelName.Text + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
+                            int _intLine = CusLabelDo.AddCusLabel("{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
                             if (_intLine > -1)
                             {
                                 CusLabelDes.Text = "";
                                 CusLabelContent.Text = "";
-                                msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签成功！</font>";
+                                msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签成功！</font>";
                                 CusLabelName.Text = "";
                             }
                             else
                             {
-                                msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签失败！</font>";
+                                msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
                             }
                         }
-                        catch { }
+                        catch
+                        {
+                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
+                        }
                     }
                     else
                     {
-                        msg.Text = "<font color='red'>温馨提示：对不起！你所添加的</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
+                        msg.Text = "<font color='red'>温馨提示：对不起！你所添加的</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
                     }
                 }
             }
