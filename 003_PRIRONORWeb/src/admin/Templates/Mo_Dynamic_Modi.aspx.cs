@@ -60,7 +60,10 @@ namespace PRIRONOR.Web.admin.Templates
                         TemplateContent.Text = dr["DynamicPage_Content"].ToString();
                         DynamicPageText.Text = dr["DynamicPage_Text"].ToString();
 
-                        kindid.SelectedValue = dr["Dykindid"].ToString();
+                        if (kindid.Items.FindByValue(dr["Dykindid"].ToString()) != null)
+                        {
+                            kindid.SelectedValue = dr["Dykindid"].ToString();
+                        }
                         txtDyname.Text = dr["Dyname_Name"].ToString();
                         txtkey.Text = dr["Dynamekey"].ToString();
                     }
@@ -91,7 +94,9 @@ namespace PRIRONOR.Web.admin.Templates
                 }
             }
             catch 
-            { }
+            {
+                msg.Text = "<font color='red'>修改失败！</font>";
+            }
         }
         /// <summary>
         /// 绑定动态模型栏目类型
