@@ -61,7 +61,10 @@ namespace PRIRONOR.Web.admin.Templates
                         {
                         }
                         CusLabelDes.Text = dr["CusLabel_Des"].ToString();
-                        CusLabelKind.SelectedValue = dr["CusLabel_Kind"].ToString();
+                        if (CusLabelKind.Items.FindByValue(dr["CusLabel_Kind"].ToString()) != null)
+                        {
+                            CusLabelKind.SelectedValue = dr["CusLabel_Kind"].ToString();
+                        }
                         CusLabelContent.Text = dr["CusLabel_Content"].ToString();
                     }
                 }
@@ -107,22 +110,22 @@ namespace PRIRONOR.Web.admin.Templates
                         if (!string.IsNullOrEmpty(CusLabelName.Text) && !string.IsNullOrEmpty(CusLabelContent.Text))
                         {
                             //检查标签名是否已经存在
-                            if (!(CusLabelDo.CheckLabelNameSame(Request["LabelID"], "{@MT_" + CusLabelName.Text + "}") == 1))
+                            if (!(CusLabelDo.CheckLabelNameSame(Request["LabelID"], "{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}") == 1))
                             {
-                                int _result = CusLabelDo.UpdateCusLabel(Request["LabelID"], "{@MT_" + CusLabelName.Text + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
+                                int _result = CusLabelDo.UpdateCusLabel(Request["LabelID"], "{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
                                 if (_result > -1)
                                 {
-                                    msg.Text = "<font color='red'>操作提示：修改</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签成功！</font>";
+                                    msg.Text = "<font color='red'>操作提示：修改</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签成功！</font>";
                                 }
                                 else
                                 {
-                                    msg.Text = "<font color='red'>操作提示：修改</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签失败！</font>";
+                                    msg.Text = "<font color='red'>操作提示：修改</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
                                 }
                             }
                             else
                             {
 
-                                msg.Text = "<font color='red'>温馨提示：对不起！你所修改的</font><font color='blue'>{@MT_" + CusLabelName.Text + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
+                                msg.Text = "<font color='red'>温馨提示：对不起！你所修改的</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签名称已经存在，请另换一个！</font>";
 
                             }
                         }
