@@ -49,7 +49,10 @@ namespace PRIRONOR.Web.admin.Templates
                         DynamicPageText.Text = dr["DynamicPage_Text"].ToString();
                     }
                 }
-                catch { }
+                catch
+                {
+                    msg.Text = "<font color='red'>读取失败！</font>";
+                }
             }
         }
 
@@ -72,7 +75,10 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                msg.Text = "<font color='red'>修改失败！</font>";
+            }
 
         }
     }
