@@ -44,10 +44,14 @@ namespace PRIRONOR.Web.admin.Templates
                         alert.showAndGo("恭喜你！添加模板方案成功！", "Mo_Manage.aspx");
 
                     }
+                    else
+                    {
+                        ClientScript.RegisterStartupScript(GetType(), "addError", "alert('添加模板方案失败！');", true);
+                    }
                 }
                 catch
                 { 
-                
+                    ClientScript.RegisterStartupScript(GetType(), "addError", "alert('添加模板方案失败！');", true);
                 }
             }
 
