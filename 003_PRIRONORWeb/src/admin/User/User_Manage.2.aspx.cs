@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.User
                         {
                             bdflag.SelectedValue = Request["flag"];
                         }
-                        strWhere = "  u_Flag=" + Util.GetStringToInt32(Request["flag"]);
+                        strWhere += " and u_Flag=" + Util.GetStringToInt32(Request["flag"]);
                     }
                     catch
                     { }
@@ -68,27 +68,27 @@ namespace PRIRONOR.Web.admin.User
                 {
                     txtuname.Text = Request.QueryString["uname"];
                     dbsta.SelectedValue = "1";
-                    keys = "&uname=" + Request.QueryString["uname"];
+                    keys += "&uname=" + Request.QueryString["uname"];
                     strWhere += " and u_Name like '%" + Util.ClearUnSafeString(Request.QueryString["uname"]) + "%'";
                 }
                 if (!string.IsNullOrEmpty(Request.QueryString["rname"]))
                 {
                     txtuname.Text = Request.QueryString["rname"];
                     dbsta.SelectedValue = "2";
-                    keys = "&rname=" + Request.QueryString["rname"];
+                    keys += "&rname=" + Request.QueryString["rname"];
                     strWhere += " and u_RName like '%" + Util.ClearUnSafeString(Request.QueryString["rname"]) + "%'";
                 }
                 if (!string.IsNullOrEmpty(Request["ji"]))
                 {
                     txtuname.Text = Request.QueryString["ji"];
                     dbsta.SelectedValue = "3";
-                    keys = "&ji=" + Request.QueryString["ji"];
+                    keys += "&ji=" + Request.QueryString["ji"];
                     strWhere += " and score=" + Util.GetStringToInt32(Request.QueryString["ji"]);
                 }
                 if (!string.IsNullOrEmpty(Request["dattime"]))
                 {
                     createDate.Text = Request.QueryString["dattime"];
-                    keys = "&dattime=" + Request.QueryString["dattime"];
+                    keys += "&dattime=" + Request.QueryString["dattime"];
                     strWhere += " and Dateadd(day,Datediff(day,0, u_AddDate),0)='" + Util.ClearUnSafeString(Request.QueryString["dattime"]) + "'";
                 }
                 BindData(strWhere);
@@ -101,7 +101,7 @@ namespace PRIRONOR.Web.admin.User
                             int id;
                             id = Util.GetStringToInt32(Request["uid"].ToString());
                             User_Del(Request["uid"].ToString());
-                            Response.Redirect(Request.UrlReferrer.ToString());
+                            Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                             return;
                         }
                         catch { }
@@ -114,7 +114,7 @@ namespace PRIRONOR.Web.admin.User
                         int id;
                         id = Util.GetStringToInt32(Request["uid"].ToString());
                         User_Flag(Request["uid"].ToString(), Request["actionFlag"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch { }
                 }
@@ -140,7 +140,7 @@ namespace PRIRONOR.Web.admin.User
                 else
                     ShowPageText = "未找到相关记录!";
             }
-            catch { }
+            catch { ShowPageText = "数据加载失败!"; }
         }
         //删除用户记录
         public void User_Del(string _id)
@@ -172,7 +172,7 @@ namespace PRIRONOR.Web.admin.User
                     SqlHelper.ExecuteNonQuery("delete from MT_Cart where cart_UID=" + idies);/**去掉购物车**/
                 }
 
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
             }
             catch
             { }
