@@ -56,7 +56,7 @@ namespace PRIRONOR.Web.admin.User
                     {
                         int _id = int.Parse(Request["uid"]);
                         User_Del(Request["uid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "User_Manage.aspx?flag=" + Request["flag"]);
                     }
                     catch
                     {
@@ -69,7 +69,7 @@ namespace PRIRONOR.Web.admin.User
                     {
                         int _id = int.Parse(Request["uid"]);
                         User_Flag(Request["uid"], Request["actionFlag"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     {
