@@ -39,9 +39,10 @@ namespace PRIRONOR.Web.admin.User
         }
         public void BindData(string userID)
         {
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  top 1 * from MT_User where u_ID=" + int.Parse(userID));
+                reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  top 1 * from MT_User where u_ID=" + int.Parse(userID));
                 while (reader.Read())
                 {
                     #region  绑定数据
@@ -68,7 +69,14 @@ namespace PRIRONOR.Web.admin.User
                 }
                 reader.Close();
             }
-            catch { }
+            catch
+            {
+                msg.Text = "温馨提示：读取基本资料失败！";
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+            }
         }
         protected void modiBtn_Click(object sender, EventArgs e)
         {
