@@ -104,6 +104,7 @@ namespace PRIRONOR.Web.admin.User
                 }
                 catch
                 {
+                    msg.Text = "提示：修改更新失败！";
                 }
             }
         }
