@@ -53,7 +53,7 @@ namespace PRIRONOR.Web.admin.User
                         msg.Text = "提示：修改注册协议失败！";
                     }
                 }
-                catch { }
+                catch { msg.Text = "提示：修改注册协议失败！"; }
             }
         }
         #endregion
