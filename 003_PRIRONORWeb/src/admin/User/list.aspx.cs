@@ -78,7 +78,7 @@ namespace PRIRONOR.Web.admin.User
                     {
                         uName.Text = dr["u_Name"].ToString();
                         email.Text = dr["u_Email"].ToString();
-                        sex.SelectedValue = dr["u_Sex"].ToString();
+                        if (sex.Items.FindByValue(dr["u_Sex"].ToString()) != null) sex.SelectedValue = dr["u_Sex"].ToString();
                         rname.Text = dr["u_RName"].ToString();
                         tel.Text = dr["u_Tel"].ToString();
                         addr.Text = dr["u_Addr"].ToString();
@@ -88,7 +88,7 @@ namespace PRIRONOR.Web.admin.User
                         catch { }
                         fax.Text = dr["u_Fax"].ToString();
                         post.Text = dr["u_Post"].ToString();
-                        bdlever.SelectedValue = dr["u_grade"].ToString();
+                        if (bdlever.Items.FindByValue(dr["u_grade"].ToString()) != null) bdlever.SelectedValue = dr["u_grade"].ToString();
                         score.Text = dr["score"].ToString();
                     }
                 }
@@ -128,7 +128,7 @@ namespace PRIRONOR.Web.admin.User
 
                         //基本资料
                         string strsql = "update MT_User set u_Email=@u_Email,u_Sex=@u_Sex,u_RName=@u_RName,u_Tel=@u_Tel,u_Addr=@u_Addr,"
-                            + "u_QQ=@u_QQ,u_MSN=@u_MSN,u_BornDate=@u_BornDate,u_Fax=@u_Fax,u_Post=@u_Post,u_grade=@u_grade,score=@score where u_ID=" + Util.GetStringToInt32(Request["uid"]);
+                            + "u_QQ=@u_QQ,u_MSN=@u_MSN,u_BornDate=@u_BornDate,u_Fax=@u_Fax,u_Post=@u_Post,u_grade=@u_grade,score=ISNULL(@score,score) where u_ID=" + Util.GetStringToInt32(Request["uid"]);
 
                         string u_Email = email.Text;
                         string u_Sex = sex.SelectedValue.ToString();
@@ -166,9 +166,10 @@ namespace PRIRONOR.Web.admin.User
                         parms[8].Value = u_Fax;
                         parms[9].Value = u_Post;
                         parms[10].Value = u_grade;
-                        parms[11].Value = score.Text;
+                        int scoreVal;
+                        parms[11].Value = int.TryParse(score.Text, out scoreVal) ? (object)scoreVal : DBNull.Value;
                         int Count = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strsql, parms);
-                        if (Count > -1)
+                        if (Count > 0)
                         {
                             alert.showAndGo("温馨提示：更新基本资料成功！", "User_Manage.aspx");
                         }
