@@ -107,7 +107,7 @@ namespace PRIRONOR.Web.admin.about
                                      new SqlParameter("@Channel_ID",SqlDbType.Int)
                                  };
                 parameters[0].Value = Util.ClearUnSafeString(ClassName_Text.Text);
-                parameters[1].Value = Util.ClearUnSafeString(ClassDes_Text.Text);
+                parameters[1].Value = Util.ClearUnSafeString(catedis);
                 parameters[2].Value = 6;
                 if (Util.GetStringToInt32(Request["id"]) > 0)
                 {
@@ -133,6 +133,10 @@ namespace PRIRONOR.Web.admin.about
                         alert.showAndGo("发生异常！添加类别失败！", "aboutclass.aspx?id=0");
                     }
                 }
+            }
+            catch (SqlException)
+            {
+                alert.showAndGo("发生异常！保存类别失败！", "aboutclass.aspx?id=0");
             }
             catch { }
         }
