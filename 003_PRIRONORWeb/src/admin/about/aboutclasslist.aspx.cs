@@ -18,6 +18,7 @@ namespace PRIRONOR.Web.admin.about
          public string channelID = string.Empty;
          public string allstr = string.Empty;
          public string channelBar = string.Empty;
+         private bool classDeleted = false;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(Request["channelID"]))
@@ -54,7 +55,7 @@ namespace PRIRONOR.Web.admin.about
                     #region 删除栏目下的产品
                     try
                     {
-                        if (Request["channelID"].ToString() == "5")
+                        if (classDeleted && Request["channelID"].ToString() == "5")
                         {
                             SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_kind=" + Util.GetStringToInt32(Request["Class_ID"]));
                         }
@@ -136,9 +137,11 @@ namespace PRIRONOR.Web.admin.about
             try
             {
                 PRIRONOR.BLL.MT_ChannelClass cc = new PRIRONOR.BLL.MT_ChannelClass();
-                if (cc.DeleteChannelClass(ClassId) != 0)
+                var result = cc.DeleteChannelClass(ClassId);
+                classDeleted = result == 0;
+                if (result != 0)
                 {
-                    if (cc.DeleteChannelClass(ClassId) == 1)
+                    if (result == 1)
                     {
                         PRIRONOR.Common.alert.show("对不起！该分类下有子分类，不能删除，删除失败！");
                     }
@@ -149,7 +152,11 @@ namespace PRIRONOR.Web.admin.about
                 }
 
             }
-            catch { }
+            catch
+            {
+                classDeleted = false;
+                PRIRONOR.Common.alert.show("出现异常！删除失败！");
+            }
 
         }
     }
