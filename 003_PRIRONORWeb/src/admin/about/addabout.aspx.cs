@@ -99,7 +99,7 @@ namespace PRIRONOR.Web.admin.about
                         if (!string.IsNullOrEmpty(Request["id"]))
                         {
                             int ret = SqlHelper.ExecuteNonQuery(CommandType.Text, "update MT_about set aboutname=@aboutname,aboutdes=@aboutdes,classID=@classID where id=" + int.Parse(Request["id"]), param);
-                            if (ret > -1)
+                            if (ret > 0)
                             {
                                 msg.Text = "修改成功！<a href='addabout.aspx?id=" + Request["id"] + "'>继续修改</a> <a href='abouts.aspx'>管理</a> ";
                                 title.Enabled = false;
@@ -115,7 +115,7 @@ namespace PRIRONOR.Web.admin.about
                         {
                             int newsid = 0;
                             int.TryParse(SqlHelper.ExecuteScalar(CommandType.Text, "insert into MT_about(aboutname,aboutdes,classID) values(@aboutname,@aboutdes,@classID);select @@identity;", param).ToString(), out newsid);
-                            if (newsid > -1)
+                            if (newsid > 0)
                             {
                                 msg.Text = "添加成功！<a href='addabout.aspx'>继续添加</a> <a href='abouts.aspx'>管理</a> ";
                                 title.Enabled = false;
