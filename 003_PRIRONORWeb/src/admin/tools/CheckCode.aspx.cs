@@ -41,9 +41,9 @@ namespace PRIRONOR.Web.admin.tools
                 number = BitConverter.ToInt32(buffer, 0) & int.MaxValue;
                  
                 if (number % 2 == 0)
-                    code = (char)('0' + (char)(number % 10));
+                    code = (char)('0' + (char)((number / 2) % 10));
                 else
-                    code = (char)('A' + (char)(number % 26));
+                    code = (char)('A' + (char)((number / 2) % 26));
 
                 checkCode += code;//验证码
             }
@@ -76,12 +76,13 @@ namespace PRIRONOR.Web.admin.tools
                     int y1 = random.Next(image.Height);//高度
                     int y2 = random.Next(image.Height);
 
-                    g.DrawLine(new Pen(Color.Silver), x1, y1, x2, y2);//划线 x 的长度 y 的高度 颜色 
+                    using (Pen linePen = new Pen(Color.Silver))
+                        g.DrawLine(linePen, x1, y1, x2, y2);//划线 x 的长度 y 的高度 颜色 
                 }
 
-                Font font = new System.Drawing.Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic));
-                System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Blue, Color.DarkRed, 1.2f, true);
-                g.DrawString(checkCode, font, brush, 2, 2);//字体
+                using (Font font = new System.Drawing.Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic)))
+                using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Blue, Color.DarkRed, 1.2f, true))
+                    g.DrawString(checkCode, font, brush, 2, 2);//字体
 
                 //画图片的前景噪音点
                 for (int i = 0; i < 100; i++)
@@ -92,7 +93,8 @@ namespace PRIRONOR.Web.admin.tools
                     image.SetPixel(x, y, Color.FromArgb(random.Next()));//背景色
                 }
                     //画图片的边框线
-                g.DrawRectangle(new Pen(Color.Silver), 0, 0, image.Width - 1, image.Height - 1);
+                using (Pen borderPen = new Pen(Color.Silver))
+                    g.DrawRectangle(borderPen, 0, 0, image.Width - 1, image.Height - 1);
                 
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
