@@ -56,7 +56,7 @@ namespace PRIRONOR.Web.chinabank {
                         v_mida = dr["pay_MiYao"].ToString();
                     }
                 }
-            } catch { }
+            } catch { throw; }
             string _Url = Application["webUrl"].ToString();
             v_mid = v_mida;
             v_url = _Url + "chinabank/Receive.aspx";  //返回通知URL地址 ,需使用一台在线的主机
