@@ -58,6 +58,7 @@ namespace PRIRONOR.Web.chinabank
             }
             catch
             {
+                throw;
             }
 
     
@@ -79,6 +80,7 @@ namespace PRIRONOR.Web.chinabank
                 while (Rea.Read())
                 {
                     v_oid = Rea["cart_OrderNo"].ToString();
+                    v_amount = Rea["cart_Amount"].ToString();
                     v_rcvname = Rea["suser"].ToString();
                     v_rcvaddr = Rea["saddr"].ToString();
                     v_rcvtel = Rea["stel"].ToString();
