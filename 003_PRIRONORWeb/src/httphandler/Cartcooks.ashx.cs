@@ -49,7 +49,7 @@ namespace PRIRONOR.Web.httphandler
             if (!string.IsNullOrEmpty(_pname))
             {
                 //过滤字符
-                _pname = WebUtility.replaceStr(_pname);
+                _pname = WebUtility.replaceStr(_pname).Replace(",", "，");
             }
             _cart = context.Server.UrlDecode(context.Request["typeid"]);
 
@@ -72,6 +72,10 @@ namespace PRIRONOR.Web.httphandler
                 try
                 {
                     int _buySum = PRIRONOR.TemplateAction.Util.GetStringToInt32(_psum);
+                    if (_buySum < 1)
+                    {
+                        _buySum = 1;
+                    }
                     if (_buySum > PRIRONOR.Web.Old_App_Code.weballname.GetproNo(_pid))
                     {
                     }
@@ -92,6 +96,10 @@ namespace PRIRONOR.Web.httphandler
             if (!string.IsNullOrEmpty(_pvipprice))
             {
                 _pvipprice = WebUtility.replaceStr(_pvipprice);
+            }
+            if (!string.IsNullOrEmpty(_pid))
+            {
+                _pvipprice = Convert.ToString(SqlHelper.ExecuteScalar(System.Data.CommandType.Text, "select top 1 pro_vipprice from MT_Pro where pro_id=@pro_id", new SqlParameter("@pro_id", PRIRONOR.TemplateAction.Util.GetStringToInt32(_pid))));
             }
             //按钮变化
             string _buybtn = context.Request["buyBtn"];
@@ -114,7 +122,7 @@ namespace PRIRONOR.Web.httphandler
             string _brand = context.Request["brand"];
             if (!string.IsNullOrEmpty(_brand))
             {
-                _brand = WebUtility.replaceStr(_brand);
+                _brand = WebUtility.replaceStr(_brand).Replace(",", "，");
             }
             #region  购物车规格
 
@@ -129,12 +137,12 @@ namespace PRIRONOR.Web.httphandler
                     while (sdr.Read())
                     {
                         _pid = PRIRONOR.TemplateAction.Util.ClearUnSafeString(context.Request["proid"]);
-                        _pname = sdr[1].ToString();
+                        _pname = sdr[1].ToString().Replace(",", "，").Replace("&", "＆");
                         _pvipprice = sdr[2].ToString();
-                        _brand = sdr[3].ToString();
-                        _picpath = sdr[4].ToString();
+                        _brand = sdr[3].ToString().Replace(",", "，").Replace("&", "＆");
+                        _picpath = sdr[4].ToString().Replace(",", "%2C").Replace("&", "%26");
 
-                        string standardid = (string)SqlHelper.ExecuteScalar("select standardid from MT_type where id=" + sdr[5].ToString());
+                        string standardid = Convert.ToString(SqlHelper.ExecuteScalar("select standardid from MT_type where id=" + sdr[5].ToString()));
                         if (string.IsNullOrEmpty(standardid))
                         {
                             standardid = "0";
@@ -142,11 +150,12 @@ namespace PRIRONOR.Web.httphandler
                         using (SqlDataReader sdr2 = SqlHelper.ExecuteReader("select standardname,standardtyoe from MT_standard where id in(" + standardid + ")"))
                         {
                             int j = 0;
+                            int _sel;
                             while (sdr2.Read())
                             {
                                 for (int k = 0; k < sdr2[1].ToString().Split(',').Length; k++)
                                 {
-                                    if (k == int.Parse(_cart.Split('|')[j]))
+                                    if (j < _cart.Split('|').Length && int.TryParse(_cart.Split('|')[j], out _sel) && k == _sel)
                                     {
                                         titletype += sdr2[0].ToString() + "：" + sdr2[1].ToString().Split(',')[k] + "|";
 
@@ -336,7 +345,7 @@ namespace PRIRONOR.Web.httphandler
                         }
                         for (int i = 0; i < cookid; i++)
                         {
-                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
+                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + Math.Max(1, PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString())) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
                             if (i != cookid - 1)
                             {
                                 sbhtml.Append("&");
