@@ -55,7 +55,7 @@ namespace PRIRONOR.Web.httphandler
 
                             if (A_3 % col == 0)
                             {
-                                v_str.Append("</li>");
+                                v_str.Append("");
                             }
                             A_3++;
                         }
