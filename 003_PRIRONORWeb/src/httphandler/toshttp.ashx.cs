@@ -27,7 +27,7 @@ namespace PRIRONOR.Web.httphandler
             string output = System.String.Empty;
             if (!string.IsNullOrEmpty(urls)) 
             {
-                urls = "?url=" + urls;
+                urls = "?url=" + HttpUtility.UrlEncode(urls);
             }
             output = "请<a href=\"/User/Login.html" + urls + "\">[登录]</a>，新用户？<a target='_blank' href=\"/User/Reg.html\">[免费注册]</a>"; 
             try
