@@ -33,11 +33,12 @@ namespace PRIRONOR.Web.tenpay
                     if (int.Parse(resHandler.Status) == 3)
                     {
                         //支付成功
-                        strSql = "update MT_Cart set cart_IsPay=1 where cart_OrderNo='"+Util.ClearUnSafeString(resHandler.Mch_vno)+"'";
-                        SqlHelper.ExecuteNonQuery(strSql);
+                        strSql = "update MT_Cart set cart_IsPay=1 where cart_OrderNo='"+Util.ClearUnSafeString(resHandler.Mch_vno)+"' and isnull(cart_IsPay,0)<>1";
+                        int rows = SqlHelper.ExecuteNonQuery(strSql);
                         info = "支付成功";
                         SystemLable.GetSysInfo();
 
+                        if (rows > 0)
                         using (SqlDataReader dr = SqlHelper.ExecuteReader("select cart_Amount,cart_UID from MT_Cart where cart_OrderNo='"+Util.ClearUnSafeString(resHandler.Mch_vno)+"'"))
                         {
                             while (dr.Read())
