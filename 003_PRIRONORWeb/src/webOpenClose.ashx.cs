@@ -36,7 +36,7 @@ namespace PRIRONOR.Web
                     break; 
                 case 2:
                     strback ="document.write('<table border=1 bgcolor=#F8F8F8 bordercolor=#DDDDDD align=center cellpadding=0 cellspacing=0 width=" 
-                        + "\"100%\" valign=top><tr><td valign=top>" + webCloseDes + "</td></tr></table>')";
+                        + "\"100%\" valign=top><tr><td valign=top>" + ReplaceStr(webCloseDes) + "</td></tr></table>')";
                     break;
                     }
             return strback;
