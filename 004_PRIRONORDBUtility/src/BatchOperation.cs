@@ -23,6 +23,7 @@ namespace PRIRONOR.DBUtility
         /// <param name="type">库名</param>
         public static bool Operation(HiddenField valueList, object sender, string type)
         {
+            bool success = true;
             string tagCustomer = ((Button)sender).CommandName;   //控制执行哪种批处理标记
             if (String.IsNullOrEmpty(valueList.Value)) return true;    //标记一定要有
             string[] list = valueList.Value.Split(',');        
@@ -37,7 +38,7 @@ namespace PRIRONOR.DBUtility
                             SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, null);
                         }
                         catch
-                        { }
+                        { success = false; }
                     }
                    break;
                 case "Flag"://标记删除
@@ -220,7 +221,7 @@ namespace PRIRONOR.DBUtility
                 default:
                     break;
             }
-         return true;
+         return success;
         }
 
 
@@ -233,6 +234,7 @@ namespace PRIRONOR.DBUtility
         /// <param name="key">主键字段名</param>
         public static bool Operation(HiddenField valueList, object sender, string type,string key)
         {
+            bool success = true;
             string tagCustomer = ((Button)sender).CommandName;   //控制执行哪种批处理标记
             if (String.IsNullOrEmpty(valueList.Value)) return true;    //标记一定要有
             string[] list = valueList.Value.Split(',');
@@ -248,12 +250,12 @@ namespace PRIRONOR.DBUtility
                             SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, parms);
                         }
                         catch
-                        { }
+                        { success = false; }
                     }
                     break;
               
             }
-            return true;
+            return success;
         }
     }
 }
