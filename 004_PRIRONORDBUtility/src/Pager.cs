@@ -288,6 +288,7 @@ namespace PRIRONOR.DBUtility
                 else
                 {
                     //总记录数小于每页要显示的记录数
+                    pageCount = 1;
                     strLast = "<font color='#999999'>首页&nbsp;&nbsp;上一页&nbsp;&nbsp;下一页&nbsp;&nbsp;尾页</font>";
                 }
                 PageText = "&nbsp;共<font color='red'>" + pageCount.ToString() + "</font>页&nbsp;&nbsp;共<font color='red'>" + sum.ToString() + "</font>条&nbsp;&nbsp;每页显示<font color='red'>" + pageSize.ToString() + "</font>条&nbsp;&nbsp;当前第<font color='red'>" + pageIndex.ToString() + "/" + pageCount.ToString() + "</font>页&nbsp;&nbsp;";
