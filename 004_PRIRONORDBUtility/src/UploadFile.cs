@@ -71,7 +71,7 @@ namespace PRIRONOR.DBUtility
             }
             catch (Exception e)
             { 
-                
+                strPic = "error:对不起！文件上传失败：" + e.Message;
             }
             return strPic;
         }
