@@ -1,7 +1,7 @@
 /*
- * Holds one category with its parent, path, depth, order, description and channel. Each time
- * ClassURL is read, it computes a list-page file name from the current date and the category's own
- * id.
+ * Holds one category with its parent, path, depth, order, description and channel. Reading
+ * ClassURL returns the value assigned to it, or else computes a list-page file name from the
+ * current date and the category's own id.
  */
 using System;
 namespace PRIRONOR.Model
@@ -82,9 +82,9 @@ namespace PRIRONOR.Model
         {
             // For Class_ID 7 the result is "List", then today's short date, then "-7.html". The
             // date follows the current culture's short pattern, so separators such as slashes may
-            // appear, and the name changes when the day changes. The getter does not read
-            // _classURL.
-            get { return string.Format("{0}.html", "List" + DateTime.Now.ToShortDateString() + "-" + Class_ID); }
+            // appear, and the name changes when the day changes. A value assigned to _classURL is
+            // returned instead when present.
+            get { return _classURL ?? string.Format("{0}.html", "List" + DateTime.Now.ToShortDateString() + "-" + Class_ID); }
             set { _classURL = value; }
         }
 	}
