@@ -3,7 +3,7 @@
  * connection string. Categories live in MT_CusLabelKind and labels in MT_CusLabels, linked by
  * CusLabel_Kind holding the category ID. Every method takes IDs as strings and parses them with
  * int.Parse inside a try, so a non-numeric ID ends in the same fallback as a database error: -1,
- * 0, an empty string, an empty DataSet or nothing done. Duplicate names are detected by the two
+ * 1 (the two Check methods, read as a duplicate), an empty string, an empty DataSet or nothing done. Duplicate names are detected by the two
  * Check methods; the add and update methods write whatever name they get.
  */
 using System.Data;
@@ -31,7 +31,7 @@ namespace PRIRONOR.TemplateAction
                 try
                 {
                     string _sqlstr = "insert into MT_CusLabelKind(CusLabelKind_Name,CusLabelKind_Date)values(@_kindName,getdate())";
-                    SqlParameter p = new SqlParameter("@_kindName",SqlDbType.Text);
+                    SqlParameter p = new SqlParameter("@_kindName",SqlDbType.NVarChar);
                     p.Value = _kindName;
                     // Returns what SqlHelper.ExecuteNonQuery reports for the single-row insert;
                     // the creation time comes from the server's getdate(), not the client clock.
@@ -156,9 +156,9 @@ namespace PRIRONOR.TemplateAction
             }
             catch
             {
-                // Errors, including a non-numeric _id, report 0, the same as "no duplicate", so a
-                // failed check cannot be told apart from a free name.
-                return 0;           
+                // Errors, including a non-numeric _id, report 1, the same as a duplicate, so a
+                // failed check is never taken for a free name.
+                return 1;           
             }
         }
         /// <summary>
@@ -202,7 +202,7 @@ namespace PRIRONOR.TemplateAction
             {
                 try
                 {
-                    SqlParameter p = new SqlParameter("@LabelContent", SqlDbType.Text);
+                    SqlParameter p = new SqlParameter("@LabelContent", SqlDbType.NText);
                     p.Value = _content;
                     SqlParameter pName = new SqlParameter("@LabelName", SqlDbType.NVarChar);
                     pName.Value = _name;
@@ -258,7 +258,7 @@ namespace PRIRONOR.TemplateAction
             }
             catch
             {
-                return 0;
+                return 1;
             }
         }
 
@@ -339,7 +339,7 @@ namespace PRIRONOR.TemplateAction
             {
                 try
                 {
-                    SqlParameter p = new SqlParameter("@LabelContent", SqlDbType.Text);
+                    SqlParameter p = new SqlParameter("@LabelContent", SqlDbType.NText);
                     p.Value = _content;
                     SqlParameter pName = new SqlParameter("@LabelName", SqlDbType.NVarChar);
                     pName.Value = _name;
