@@ -108,7 +108,7 @@ namespace PRIRONOR.TemplateAction
 
                     _dsTemp = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Data_Page", parms);
                 }
-                catch { }
+                catch { _dsTemp = null; throw; }
                 return dsTemp;
             }
             #endregion
@@ -152,10 +152,11 @@ namespace PRIRONOR.TemplateAction
                         }
                         catch
                         {
+                            throw;
                         }
                     }
                 }
-                catch { }
+                catch { throw; }
                 return ds;
             }
 
@@ -213,7 +214,7 @@ namespace PRIRONOR.TemplateAction
                         _dsTemp = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Data_Page_2", parms);
                         return dsTemp;
                     }
-                    catch { return null; }
+                    catch { _dsTemp = null; throw; }
                 }
                 else
                 { return null; }
@@ -364,6 +365,11 @@ namespace PRIRONOR.TemplateAction
                         pageCount++;
                     }
 
+
+                    if (pageIndex > pageCount)
+                    {
+                        pageIndex = pageCount;
+                    }
 
                     int eePageMax = 9;//显示页码之最大数：前四、当前、后四
                     int pageCountPre = 4;//当前页前后显示之页数
