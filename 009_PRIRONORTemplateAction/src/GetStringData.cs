@@ -82,7 +82,7 @@ namespace PRIRONOR.TemplateAction
 
         private Regex childItem = new Regex("(?<ChildLabel>\\<child\\>(?<ChildItem>[\\s\\S]*?.*?[\\s\\S]*?)\\</child\\>)");
 
-        private Regex ifItem = new Regex("(?<IfLabel>\\<if\\((?<IfVal>.*)\\)\\>(?<IfItem>[\\s\\S]*?.*?[\\s\\S]*?)(\\<else\\>(?<ElseItem>[\\s\\S]*?.*?[\\s\\S]*?))?\\</if\\>)");
+        private Regex ifItem = new Regex("(?<IfLabel>\\<if\\((?<IfVal>.*?)\\)\\>(?<IfItem>[\\s\\S]*?.*?[\\s\\S]*?)(\\<else\\>(?<ElseItem>[\\s\\S]*?.*?[\\s\\S]*?))?\\</if\\>)");
         //不用写入数据库
         private Regex cusvar = new Regex
                        (
