@@ -141,15 +141,21 @@ public class tblNameList
     {
 
         string SqlReplaStrNot = "document.write|;|dynsrc|exp|import|behavior|framset|object|embed|eval|+adw-|+ad4-|redirect|echo|cmd=|create|drop|abs|unicode|cmdshel|db_name|net user|exec|insert|xp_cmdshell|sysobjects|select|delete|update|count|chr|mid|master|net localgroup|truncate|declare|col_name|object_id|xtype|where|nchar|script";
+        string before;
+        do
+        {
+        before = inputString;
         foreach (string s1 in SqlReplaStrNot.Split(char.Parse("|")))
         {
             try
             {
-                Regex r = new Regex(s1.ToString(), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                Regex r = new Regex(Regex.Escape(s1.ToString()), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
                 inputString = r.Replace(inputString.Trim(), "");
             }
             catch { }
         }
+        }
+        while (before != inputString);
         return inputString.Trim();
     }
     #endregion
@@ -220,6 +226,7 @@ public class tblNameList
             {
                 try
                 {
+                    retValue = Regex.Replace(retValue, @"\?page\=\d+\&", "?");
                     retValue = Regex.Replace(retValue, patten, "");
                 }
                 catch
