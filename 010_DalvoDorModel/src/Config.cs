@@ -11,6 +11,7 @@ namespace DalvoDor.Model
         /// </summary>
         public int Webid
         {
+            get { return _webid; }
             set { _webid = value; }
         }
         /// <summary>
@@ -18,6 +19,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebName
         {
+            get { return _webName; }
             set { _webName = value; }
         }
         /// <summary>
@@ -25,6 +27,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebUrl
         {
+            get { return _webUrl; }
             set { _webUrl = value; }
         }
         /// <summary>
@@ -32,6 +35,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebInstallDir
         {
+            get { return _webInstallDir; }
             set { _webInstallDir = value; }
         }
         /// <summary>
@@ -39,6 +43,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebAdminName
         {
+            get { return _webAdminName; }
             set { _webAdminName = value; }
         }
         /// <summary>
@@ -46,6 +51,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebAdminEmail
         {
+            get { return _webAdminEmail; }
             set { _webAdminEmail = value; }
         }
         /// <summary>
@@ -53,6 +59,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyName
         {
+            get { return _companyName; }
             set { _companyName = value; }
         }
         /// <summary>
@@ -60,6 +67,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyTel
         {
+            get { return _companyTel; }
             set { _companyTel = value; }
         }
         /// <summary>
@@ -67,6 +75,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyAddr
         {
+            get { return _companyAddr; }
             set { _companyAddr = value; }
         }
         /// <summary>
@@ -74,6 +83,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyPost
         {
+            get { return _companyPost; }
             set { _companyPost = value; }
         }
         /// <summary>
@@ -81,6 +91,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyBankNo
         {
+            get { return _companyBankNo; }
             set { _companyBankNo = value; }
         }
         /// <summary>
@@ -88,6 +99,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyBankName
         {
+            get { return _companyBankName; }
             set { _companyBankName = value; }
         }
         /// <summary>
@@ -95,6 +107,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebCopyRight
         {
+            get { return _webCopyRight; }
             set { _webCopyRight = value; }
         }
         /// <summary>
@@ -102,6 +115,7 @@ namespace DalvoDor.Model
         /// </summary>
         public int WebOpen
         {
+            get { return _webOpen; }
             set { _webOpen = value; }
         }
         /// <summary>
@@ -109,6 +123,7 @@ namespace DalvoDor.Model
         /// </summary>
         public string WebCloseDes
         {
+            get { return _webCloseDes; }
             set { _webCloseDes = value; }
         }
         /// <summary>
@@ -116,22 +131,27 @@ namespace DalvoDor.Model
         /// </summary>
         public string CompanyFax
         {
+            get { return _companyFax; }
             set { _companyFax = value; }
         }
         public string QQ
         {
+            get { return _qq; }
             set { _qq = value; }
         }
         public int moneyper
         {
+            get { return _moneyper; }
             set { _moneyper = value; }
         }
         public string emailsmtp
         {
+            get { return _emailsmtp; }
             set { _emailsmtp = value; }
         }
         public string emailpwd
         {
+            get { return _emailpwd; }
             set { _emailpwd = value; }
         }
         #endregion Model
