@@ -83,15 +83,15 @@ namespace PRIRONOR.DAL
 					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
 					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
 					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        (bool)sdr["isOnline"],
-                        (bool)sdr["isManyUserLogin"],
+                        sdr["isOnline"] != DBNull.Value && (bool)sdr["isOnline"],
+                        sdr["isManyUserLogin"] != DBNull.Value && (bool)sdr["isManyUserLogin"],
 					    GetSafeData.ValidateDataReader_N(sdr, "ID")
                         );
                         temList.Add(temModel);
                     }
                 }
             }
-            catch { }
+            catch { throw; }
             return temList;
         }
         /// <summary>
@@ -162,14 +162,14 @@ namespace PRIRONOR.DAL
 					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
 					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
 					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        (bool)sdr["isOnline"],
-                        (bool)sdr["isManyUserLogin"],
+                        sdr["isOnline"] != DBNull.Value && (bool)sdr["isOnline"],
+                        sdr["isManyUserLogin"] != DBNull.Value && (bool)sdr["isManyUserLogin"],
 					    GetSafeData.ValidateDataReader_N(sdr, "ID")
                         );
                     }
                 }
             }
-            catch { }
+            catch { throw; }
             return temModel;
         }
 
@@ -227,7 +227,7 @@ namespace PRIRONOR.DAL
                 paras[0].Value = username;
                 paras[1].Value = FormsAuthentication.HashPasswordForStoringInConfigFile(password, "md5");
                 Object isFlag = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_admin where username=@UserName and Password=@password", paras);
-                if ((int)isFlag != -1)
+                if (isFlag != null && isFlag != DBNull.Value)
                 {
                     result = true;
                 }
