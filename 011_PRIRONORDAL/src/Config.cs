@@ -103,9 +103,10 @@ namespace PRIRONOR.DAL
             // The model is created before the try, so the method never returns null. On an empty
             // result or an early failure, callers get default property values.
             PRIRONOR.Model.Config model = new PRIRONOR.Model.Config();
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Config_Select");
+                reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Config_Select");
                 // Every row is read into the same model, so with several rows the last one wins,
                 // and with no rows nothing is set.
                 while (reader.Read())
@@ -139,6 +140,10 @@ namespace PRIRONOR.DAL
             }
             catch
             {
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
             }
             return model;
         }
