@@ -47,7 +47,7 @@ namespace PRIRONOR.Web.admin.Msg
                     try
                     {
                         SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Msg set  msg_Flag="+int.Parse(Request["action"]) +" where msg_ID=" +int.Parse(Request["id"]));
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     {
@@ -60,7 +60,7 @@ namespace PRIRONOR.Web.admin.Msg
                     try
                     {
                         SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from  MT_Msg  where msg_ID=" + int.Parse(Request["delid"]));
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
                     }
                     catch
                     {

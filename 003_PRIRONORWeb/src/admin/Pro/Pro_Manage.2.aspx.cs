@@ -99,7 +99,7 @@ namespace PRIRONOR.Web.admin.Pro
                         int id = Util.GetStringToInt32(Request["id"]);
 
                         Pro_Action(Request["id"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch
@@ -115,7 +115,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         int id = Util.GetStringToInt32(Request["delid"]);
                         Pro_Del(Request["delid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
 
 
@@ -133,7 +133,7 @@ namespace PRIRONOR.Web.admin.Pro
                         int id = Util.GetStringToInt32(Request["hotid"]);
 
                         Pro_Hot(Request["hotid"]);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch
@@ -149,7 +149,7 @@ namespace PRIRONOR.Web.admin.Pro
                         int id = Util.GetStringToInt32(Request["isid"]);
 
                         Pro_isr(id);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch
@@ -165,7 +165,7 @@ namespace PRIRONOR.Web.admin.Pro
                         int id = Util.GetStringToInt32(Request["statusid"]);
 
                         Pro_status(id);
-                        Response.Redirect(Request.UrlReferrer.ToString());
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                     }
                     catch

@@ -124,7 +124,7 @@ namespace PRIRONOR.Web.admin.Score
                     SqlHelper.ExecuteNonQuery("delete from MT_prokey where id=" + Util.GetStringToInt32(_tid)); 
 
                 }
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
             }
             catch
