@@ -47,7 +47,7 @@ namespace PRIRONOR.Web.Product
                 pageIndexNow = 1;
             }
 
-            getkey.Text = "--" + Request["kindname"];
+            getkey.Text = "--" + Server.HtmlEncode(Request["kindname"]);
             if (!String.IsNullOrEmpty(Request["classid"]))
             {
                try
@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.Product
             }
             if (!String.IsNullOrEmpty(Request["keywords"]))
             {
-                getkey.Text = Request["keywords"];
+                getkey.Text = Server.HtmlEncode(Request["keywords"]);
                 string _key = WebUtility.replaceStr(Request["keywords"]).Replace("'", "''");
                 strWhere += " and (pro_type like '%" + _key + "%'  or pro_brandName like '%" + _key + "%'  or pro_type1 like  '%" + _key + "%'  )";
             }
@@ -121,7 +121,7 @@ namespace PRIRONOR.Web.Product
                 num.Text = dbds.dsTemp.Tables[1].Rows[0][0].ToString();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = dbds.PageText("Pro.aspx?classid=" + Request["classid"] + "&kindname=" + Server.UrlEncode(Request["kindname"]) + "&proprice=" + Server.UrlEncode(Request["proprice"]) + "&pinpaiid=" + Server.UrlEncode(Request["pinpaiid"]));
+                    ShowPageText = dbds.PageText("Pro.aspx?classid=" + Server.UrlEncode(Request["classid"]) + "&kindname=" + Server.UrlEncode(Request["kindname"]) + "&proprice=" + Server.UrlEncode(Request["proprice"]) + "&pinpaiid=" + Server.UrlEncode(Request["pinpaiid"]));
                 }
                 else
                 {
