@@ -67,6 +67,7 @@ namespace PRIRONOR.Web.admin.Ad
                             else
                             {
                                 alert.show("上传失败！" + newPicUrl);
+                                return;
                             }
                         }
                         else
@@ -74,6 +75,7 @@ namespace PRIRONOR.Web.admin.Ad
                             if (string.IsNullOrEmpty(picPath.Text.ToString()))
                             {
                                 alert.show("你设置该信息为：包含缩略图片，但你当前尚未选择所要上传的图片或直接在 [缩略图片路径]中输入指定图片路径，请检查！");
+                                return;
                             }
                         }
                     }
