@@ -71,7 +71,7 @@ namespace PRIRONOR.Web.admin.Pro
                         parameters[0].Value = 0;
                     }
                     int result = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, Cmdtext, parameters);
-                    if (result > -1)
+                    if (result > 0)
                     {
                         msg.Text = "修改商品积分成功！";
                         BindData(Request["id"]);
