@@ -96,7 +96,7 @@ namespace PRIRONOR.Web.admin.Counter
             if (!string.IsNullOrEmpty(Request["classid"]))
             {
                 strWhere += " and classID=" + Util.GetStringToInt32(Request["classid"]);
-                kind.SelectedValue = Request["classid"];
+                if (kind.Items.FindByValue(Request["classid"]) != null) kind.SelectedValue = Request["classid"];
                 paramaer = paramaer + "&classid=" + Request["classid"];
             }
             if (!string.IsNullOrEmpty(Request["dataUp"]))

@@ -89,7 +89,7 @@ namespace PRIRONOR.Web.admin.Counter
                 strSql = strSql.TrimEnd(',');
 
                 strWhere += " and o_UID in(" + strSql + ")";
-                kind.SelectedValue = Request["grade"];
+                if (kind.Items.FindByValue(Request["grade"]) != null) kind.SelectedValue = Request["grade"];
                 url += "&grade=" + Request["grade"];
             }
 
