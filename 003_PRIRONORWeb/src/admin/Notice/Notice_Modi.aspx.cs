@@ -69,7 +69,7 @@ namespace PRIRONOR.Web.admin.Notice
                     }
 
                 }
-                catch { }
+                catch { alert.showAndGo("修改失败！", "Notice_Manage.aspx"); }
 
 
             }
