@@ -211,7 +211,6 @@ namespace PRIRONOR.Web.admin.Pro
 
 
 
-                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id));
 
 
 
@@ -234,6 +233,7 @@ namespace PRIRONOR.Web.admin.Pro
                     {
                         PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery(CommandType.Text, strb.ToString(), null);
                     }
+                    PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id));
 
                 }
             }
@@ -270,7 +270,6 @@ namespace PRIRONOR.Web.admin.Pro
                                 PRIRONOR.TemplateAction.Util.DelFile(Server.MapPath("~/" + dr[0].ToString()));
                             }
                         }
-                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str));
                         //商品相关图片
                         using (SqlDataReader dr = SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str)))
                         {
@@ -290,6 +289,7 @@ namespace PRIRONOR.Web.admin.Pro
                         {
                             PRIRONOR.DBUtility.SqlHelper.ExecuteNonQuery(CommandType.Text, strb.ToString(), null);
                         }
+                        SqlHelper.ExecuteNonQuery("delete from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(str));
                     }
                 }
                 Response.Redirect("Pro_Manage.aspx");
@@ -370,7 +370,7 @@ namespace PRIRONOR.Web.admin.Pro
 
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    ShowPageText = pager.PageText("Pro_Manage.aspx?classid=" + Request["classid"] + "&brandtext=" +Server.UrlEncode(Request["brandtext"])  + "&keyword=" + Server.UrlEncode(Request["keyword"]) + search);
+                    ShowPageText = pager.PageText("Pro_Manage.aspx?classid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["classid"]) + "&brandtext=" +Server.UrlEncode(Request["brandtext"])  + "&keyword=" + Server.UrlEncode(Request["keyword"]) + search);
                     if (!(pager.PageCount > 1))
                     {
                         ShowPageText = string.Empty;
