@@ -40,6 +40,10 @@ namespace PRIRONOR.Web.admin.Templates
                         {
                             PRIRONOR.Common.alert.showAndGo("恭喜你！添加频道页面成功！", "Mo_Dynamic_Manage.aspx");
                         }
+                        else
+                        {
+                            PRIRONOR.Common.alert.showAndGo("添加自定义页面失败！", Request.RawUrl);
+                        }
                     }
                     catch
                     {
