@@ -264,7 +264,7 @@ namespace PRIRONOR.Tests
             int paper = Scalar("select id from MT_standard where standardname='纸型'"), size = Scalar("select id from MT_standard where standardname='容量'");
             string list = browser.Get("admin/Pro/speclist.aspx");
             Assert.Contains("纸型(说明)</a></td><td>甲,乙</td>", list);
-            browser.Get("admin/Pro/speclist.aspx?spaceid=" + paper + "&actionDel=del");
+            Assert.Contains("容量(说明)</a>", browser.Get("admin/Pro/speclist.aspx?spaceid=" + paper + "&actionDel=del"));
             list = browser.Get("admin/Pro/speclist.aspx");
             Assert.DoesNotContain("纸型", list);
             list = browser.PostBack("admin/Pro/speclist.aspx", list, new Dictionary<string, string> { { "valuelist", size + "," }, { "delBtn", "删除选中" } });
@@ -312,6 +312,17 @@ namespace PRIRONOR.Tests
             Assert.Contains("修改成功", browser.PostBack(path, page, new Dictionary<string, string> { { "Class_Name", "改名分类" }, { "Dbtype", type.ToString() }, { "modiBtn", "修 改" } }));
             Assert.Equal("改名分类", SqlHelper.ExecuteScalar("select Class_Name from MT_Proclass where Class_ID=" + classId));
             Assert.Contains("<option value=\"" + type + "\">分类用类型</option>", ChooseClass(browser, classId));
+        }
+
+        [Fact]
+        public void ProductClassWithASubClassIsNotDeletedAndKeepsItsProducts()
+        {
+            Browser browser = Browser.Admin();
+            int parent = NewClass("有子类的分类", 1), product = AddProduct(browser, "父类商品", parent);
+            string frame = browser.Get("admin/ManageCenter.aspx"), add = "admin/" + FrontTests.Href(frame, "添加商品分类");
+            Assert.Contains("添加类别成功", browser.PostBack(add, browser.Get(add), new Dictionary<string, string> { { "ClassName_Text", "子分类" }, { "ParentID_List", parent.ToString() }, { "ClassDes_Text", "" }, { "ClassAddBtn", "添加类别" } }));
+            Assert.Contains("不能删除", browser.Get("admin/Class/Channel_Class_Manage.aspx?Class_ID=" + parent + "&action=del&channelID=5"));
+            Assert.Equal(1, Scalar("select count(*) from MT_Pro where pro_id=" + product));
         }
 
         [Fact]

@@ -75,12 +75,12 @@ namespace PRIRONOR.Tests
             browser.SignIn("editor4", "old4");
             string page = browser.Get("admin/AdminUser/UpdatePwd.aspx");
             Assert.Contains("editor4", page);
-            Dictionary<string, string> wrong = new Dictionary<string, string> { { "OldPwd", "bad" }, { "NewPwd", "new4" }, { "NewPwdValidate", "new4" }, { "submit", "修改密码" } };
+            Dictionary<string, string> wrong = new Dictionary<string, string> { { "OldPwd", "bad" }, { "NewPwd", "new@4" }, { "NewPwdValidate", "new@4" }, { "submit", "修改密码" } };
             Assert.Contains("原始密码错误", browser.PostBack("admin/AdminUser/UpdatePwd.aspx", page, wrong));
             wrong["OldPwd"] = "old4";
             Assert.Contains("密码修改成功", browser.PostBack("admin/AdminUser/UpdatePwd.aspx", page, wrong));
             Assert.EndsWith("/admin/Index.aspx", PageAfterSignIn("editor4", "old4"));
-            Assert.EndsWith("/admin/ManageCenter.aspx", PageAfterSignIn("editor4", "new4"));
+            Assert.EndsWith("/admin/ManageCenter.aspx", PageAfterSignIn("editor4", "new@4"));
         }
 
         [Fact]

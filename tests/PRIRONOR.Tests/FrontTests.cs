@@ -405,10 +405,12 @@ namespace PRIRONOR.Tests
             Assert.Contains("<a href=\"Ad/Ad_Add.aspx\" target=\"rightframe\">添加广告</a>", admin.Get("admin/ManageCenter.aspx"));
             int text = AddAd(admin, "文字广告", new Dictionary<string, string> { { "ad_content", "优惠活动" }, { "ad_url", "http://ad.example/" } });
             int picture = AddAd(admin, "图片广告", new Dictionary<string, string> { { "ad_content", "横幅" }, { "isPic", "on" }, { "picPath", "AdPic/a.gif" }, { "ad_width", "468" }, { "ad_height", "60" }, { "ad_url", "http://ad.example/2" } });
+            int lines = AddAd(admin, "两行广告", new Dictionary<string, string> { { "ad_content", "新品\r\n特价" }, { "ad_url", "http://ad.example/4" } });
             int off = AddAd(admin, "停用广告", new Dictionary<string, string> { { "ad_content", "已停" }, { "ad_url", "http://ad.example/3" }, { "ad_isuse", "" } });
             Browser browser = new Browser();
             Assert.Contains("document.write('<table border=0 cellpadding=0 cellspacing=0 width=\"100%\"><tr><td align=center><a href=\"http://ad.example/\"   target=\"_blank\">优惠活动</a>", browser.Get("Ad_Show.ashx?Ad=" + text));
             Assert.Contains("<img src=\"/AdPic/a.gif\" width=468 height=60", browser.Get("Ad_Show.ashx?Ad=" + picture));
+            Assert.Contains(">新品\\r\\n特价</a>", browser.Get("Ad_Show.ashx?Ad=" + lines));
             Assert.Equal("", browser.Get("Ad_Show.ashx?Ad=" + off));
             Assert.Equal("", browser.Get("Ad_Show.ashx?Ad=abc"));
         }

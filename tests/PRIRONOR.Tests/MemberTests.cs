@@ -26,7 +26,7 @@ namespace PRIRONOR.Tests
             string form = browser.Get("User/Reg.aspx?action=1");
             return browser.PostBack("User/Reg_Action.ashx", form, new Dictionary<string, string> {
                 { "uName", name }, { "uPass", password }, { "uEmail", email ?? name + "@test.org" }, { "uRName", "R" + name },
-                { "uTel", "123" }, { "uAddr", "Road 1" }, { "upassquestion", "pet" }, { "ukey", "cat" } });
+                { "uTel", "123" }, { "uAddr", "Road 1" }, { "upassquestion", "pet" }, { "ukey", "Sandy" } });
         }
 
         internal static string SignIn(Browser browser, string name, string password)
@@ -178,7 +178,7 @@ namespace PRIRONOR.Tests
             string page = browser.Get("User/GetPass.aspx");
             Dictionary<string, string> answers = new Dictionary<string, string> { { "uname", "forgot1" }, { "passqst", "pet" }, { "passkey", "dog" }, { "email", "forgot1@test.org" }, { "findBtn", "下一步" } };
             Assert.Contains("你输入的信息有误", browser.PostBack("User/GetPass.aspx", page, answers));
-            answers["passkey"] = "cat";
+            answers["passkey"] = "Sandy";
             page = browser.PostBack("User/GetPass.aspx", page, answers);
             Assert.Contains("第一步(信息验证)成功", page);
             Assert.Contains("修改密码成功", browser.PostBack("User/GetPass.aspx", page, new Dictionary<string, string> { { "newpwd", "new1" }, { "newcpwd", "new1" }, { "changeBtn", "修改密码" } }));
@@ -207,14 +207,14 @@ namespace PRIRONOR.Tests
         {
             Browser browser = Member("pwdmem1", "old1");
             string page = browser.Get("User/Info/Pwd_Modi.aspx");
-            Dictionary<string, string> fields = new Dictionary<string, string> { { "oldpwd", "bad1" }, { "newpwd", "new1" }, { "newcpwd", "new1" }, { "modiBtn", "修改密码" } };
+            Dictionary<string, string> fields = new Dictionary<string, string> { { "oldpwd", "bad1" }, { "newpwd", "new@1" }, { "newcpwd", "new@1" }, { "modiBtn", "修改密码" } };
             Assert.Contains("旧密码错误", browser.PostBack("User/Info/Pwd_Modi.aspx", page, fields));
             fields["oldpwd"] = "old1";
             Assert.Contains("修改密码成功", browser.PostBack("User/Info/Pwd_Modi.aspx", page, fields));
             Browser again = new Browser();
             SignIn(again, "pwdmem1", "old1");
             Assert.False(SignedIn(again));
-            SignIn(again, "pwdmem1", "new1");
+            SignIn(again, "pwdmem1", "new@1");
             Assert.True(SignedIn(again));
         }
 
@@ -421,12 +421,13 @@ namespace PRIRONOR.Tests
         [Fact]
         public void CartAddsCountsRemovesAndClears()
         {
-            int ink = AddProduct("CookieInk", "10.50"), paper = AddProduct("CookiePaper", "20.00");
+            int ink = AddProduct("CookieInk", "10.50"), paper = AddProduct("Cookie,Paper", "20.00");
             Browser browser = new Browser();
             Assert.Equal("0", browser.Get("httphandler/ordernum.ashx"));
             Assert.Contains("CookieInk", Buy(browser, ink, 2));
             string cart = Buy(browser, paper, 1);
             Assert.Contains("￥41.00", cart);
+            Assert.Contains("Cookie，Paper", cart);
             Assert.Equal("3", browser.Get("httphandler/ordernum.ashx"));
             Assert.Contains("var setAmount = {", browser.Get(Regex.Match(cart, "<script type=\"text/javascript\" src=\"/([^\"]*)\"").Groups[1].Value));
             Assert.Contains("<input type='submit' name='buyBtn' value='更新购物数量'", cart);

@@ -244,6 +244,8 @@ namespace PRIRONOR.Tests
             Assert.Contains("支付成功", new Browser().Get("tenpay/payshow.aspx?" + Encode(reply)));
             Assert.True(Paid(no));
             Assert.Equal(4, score());
+            new Browser().Get("tenpay/payshow.aspx?" + Encode(reply));
+            Assert.Equal(4, score());
             Assert.Contains("等待发货", buyer.Get("User/index.aspx"));
         }
 
