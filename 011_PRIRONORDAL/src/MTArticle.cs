@@ -170,6 +170,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
+                throw;
             }
         } 
         #endregion
@@ -218,13 +219,14 @@ namespace PRIRONOR.DAL
         public override IList<MT_Article> GetInfos(int topItem, int classId, int WordCount, int channelId)//获取ID标题列表list
         {
             IList<MT_Article> __list = new List<MT_Article>();
+            SqlDataReader rdr = null;
             try
             {
                 SqlParameter[] paras = getParas();
                 paras[0].Value = classId;
                 paras[1].Value = channelId;
                 paras[2].Value = topItem;
-                SqlDataReader rdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sql_getArticleList", paras);
+                rdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sql_getArticleList", paras);
                 while (rdr.Read())
                 {
                     MT_Article temModel = new MT_Article(GetSafeData.ValidateDataReader_N(rdr, "articleID"), GetSafeData.ValidateDataReader_S(rdr, "title").Length > WordCount ? rdr.GetString(1).Substring(0, WordCount) + "..." : rdr.GetString(1));
@@ -234,6 +236,10 @@ namespace PRIRONOR.DAL
             }
             catch
             {
+            }
+            finally
+            {
+                if (rdr != null) rdr.Close();
             }
             return __list;
         }
@@ -256,13 +262,14 @@ namespace PRIRONOR.DAL
         public override MT_Article GetSingleArticleInfo(string _articleID)
         {
             MT_Article temModel = new MT_Article();
+            SqlDataReader rdr = null;
             try
             {
                 if (!string.IsNullOrEmpty(_articleID))
                 {
                     SqlParameter para = new SqlParameter("@articleId", SqlDbType.Int);
                     para.Value = Convert.ToInt32(_articleID);
-                    SqlDataReader rdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Article_SingleSelect", para);
+                    rdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Article_SingleSelect", para);
                     while (rdr.Read())
                     {
                         temModel = new MT_Article(
@@ -294,7 +301,11 @@ namespace PRIRONOR.DAL
                     rdr.Close();
                 }
             }
-            catch { }
+            catch { throw; }
+            finally
+            {
+                if (rdr != null) rdr.Close();
+            }
             return temModel;
         }
         #endregion
