@@ -80,6 +80,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
+                throw;
             }
             return _str;
         }
