@@ -45,7 +45,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                return 0;
+                return -1;
             }
 
         }

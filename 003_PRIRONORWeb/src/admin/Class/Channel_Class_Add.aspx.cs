@@ -95,7 +95,7 @@ namespace PRIRONOR.Web.admin.Class
                 if (ParentID_List.SelectedIndex != -1)
                 {
                     int result = dclass.AddChannelClass(ClassName, Convert.ToInt32(ParentID_List.SelectedValue.ToString()), ClassDes, Convert.ToInt32(channelID));
-                    if (result != 0)
+                    if (result > 0)
                     {
 
                         alert.showAndGo("添加类别成功！", "Channel_Class_Manage.aspx?channelID=" + channelID);
