@@ -2,8 +2,8 @@
  * Inserts, updates, deletes and loads single rows of the MT_Link table with SQL text built at run
  * time. Add and Update pass the four text columns as parameters but write MT_Type, MT_Order and
  * the ID directly into the statement text. Delete and GetModel build their WHERE clause the same
- * way. Every method catches all exceptions, so writes fail silently and GetModel returns an empty
- * or partly filled model.
+ * way. The write methods rethrow any exception, while GetModel catches all exceptions and returns
+ * an empty or partly filled model.
  */
 using System.Data;
 using System.Text;
@@ -50,7 +50,7 @@ namespace PRIRONOR.DAL
                     new SqlParameter("@MT_ZhanZhang", model.MT_ZhanZhang ?? ""),
                     new SqlParameter("@MT_Pic", model.MT_Pic ?? "")};
                 // The using block closes the connection even if the insert throws, before the
-                // outer catch swallows the error.
+                // outer catch rethrows the error.
                 using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
                 {
                     conn.Open();
@@ -59,6 +59,7 @@ namespace PRIRONOR.DAL
 			}
 			catch
 			{
+				throw;
 			}
 		}
 		/// <summary>
@@ -89,6 +90,7 @@ namespace PRIRONOR.DAL
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -109,6 +111,7 @@ namespace PRIRONOR.DAL
                 }
 			}
 			catch{
+				throw;
 			}
 		}
 
