@@ -102,7 +102,6 @@ namespace PRIRONOR.DAL
             {
                 conn.Open();
                 SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql.ToString(), parameters);
-                alert.showAndGo("模版修改成功！", "managerTemplate.aspx");
             }
         }
 
@@ -116,7 +115,7 @@ namespace PRIRONOR.DAL
                 SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_loginLog  where ID=" + ID);
             }
             catch
-            { }
+            { throw; }
         }
 
         /// <summary>
@@ -155,7 +154,7 @@ namespace PRIRONOR.DAL
                 }
             }
             catch
-            { }
+            { throw; }
             return model;
         }
 
@@ -177,7 +176,7 @@ namespace PRIRONOR.DAL
                 ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql.ToString());
             }
             catch
-            { }
+            { throw; }
             return ds;
         }
 
