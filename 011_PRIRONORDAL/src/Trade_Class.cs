@@ -29,7 +29,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
         }
 
@@ -47,7 +47,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
         }
 
@@ -64,7 +64,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
             return ds;
         }
@@ -80,7 +80,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
             return ds;
         }
@@ -106,7 +106,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
         }
 
@@ -140,7 +140,7 @@ namespace PRIRONOR.DAL
             }
             catch
             {
-                //do nothing
+                throw;
             }
         }
 
