@@ -388,7 +388,7 @@ namespace PRIRONOR.Web.admin.Article
                 {
                     ma.Action_Article(articleId, action, typeId);
                 }
-                catch { }
+                catch { alert.show("出现异常！操作失败！"); }
             }
         }
         #endregion

@@ -1,7 +1,7 @@
 /*
  * Adds one trade category, using the name typed in tradeName, through Trade_Class.Class_Add and
- * then goes to Trade_Info.aspx. An empty name does nothing, and any exception is swallowed,
- * leaving the page as it was.
+ * then goes to Trade_Info.aspx. An empty name does nothing, and a failed add is reported with a
+ * message.
  */
 using System;
 using System.Web;
@@ -45,7 +45,7 @@ namespace PRIRONOR.Web.admin.Brand
                     alert.GoHref("Trade_Info.aspx");
                 }
             }
-            catch { }
+            catch { alert.show("添加失败！"); }
         }
     }
 }
