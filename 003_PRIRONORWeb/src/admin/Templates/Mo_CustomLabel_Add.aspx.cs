@@ -47,11 +47,11 @@ namespace PRIRONOR.Web.admin.Templates
             {
                 if (!string.IsNullOrEmpty(CusLabelName.Text) && !string.IsNullOrEmpty(CusLabelContent.Text))
                 {
-                    if (CusLabelDo.CheckLabelNameSame("0","{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}") != 1)
+                    if (CusLabelDo.CheckLabelNameSame("0","{@MT_" + CusLabelName.Text + "}") != 1)
                     {
                         try
                         {
-                            int _intLine = CusLabelDo.AddCusLabel("{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
+                            int _intLine = CusLabelDo.AddCusLabel("{@MT_" + CusLabelName.Text + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
                             if (_intLine > -1)
                             {
                                 CusLabelDes.Text = "";

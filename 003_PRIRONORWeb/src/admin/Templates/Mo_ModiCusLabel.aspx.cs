@@ -110,9 +110,9 @@ namespace PRIRONOR.Web.admin.Templates
                         if (!string.IsNullOrEmpty(CusLabelName.Text) && !string.IsNullOrEmpty(CusLabelContent.Text))
                         {
                             //检查标签名是否已经存在
-                            if (!(CusLabelDo.CheckLabelNameSame(Request["LabelID"], "{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}") == 1))
+                            if (!(CusLabelDo.CheckLabelNameSame(Request["LabelID"], "{@MT_" + CusLabelName.Text + "}") == 1))
                             {
-                                int _result = CusLabelDo.UpdateCusLabel(Request["LabelID"], "{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
+                                int _result = CusLabelDo.UpdateCusLabel(Request["LabelID"], "{@MT_" + CusLabelName.Text + "}", CusLabelKind.SelectedValue, CusLabelDes.Text, CusLabelContent.Text);
                                 if (_result > -1)
                                 {
                                     msg.Text = "<font color='red'>操作提示：修改</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签成功！</font>";
