@@ -317,7 +317,7 @@ namespace PRIRONOR.TemplateAction
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_CusLabels where CusLabel_ID=" + int.Parse(_id));
                 }
                 catch
-                { }
+                { throw; }
             }
 
         }

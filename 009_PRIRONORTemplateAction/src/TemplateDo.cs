@@ -244,7 +244,7 @@ namespace PRIRONOR.TemplateAction
                 SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_DynamicPage where DynamicPage_ID=" + int.Parse(_id));
             }
             catch
-            { }
+            { throw; }
         }
 
         //修改动态页
