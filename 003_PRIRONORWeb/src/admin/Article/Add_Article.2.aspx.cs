@@ -172,7 +172,6 @@ namespace PRIRONOR.Web.admin.Article
                     }
                 }
             }
-            catch (System.Threading.ThreadAbortException) { throw; }
             catch { alert.show("出现异常！添加信息失败！"); }
             #endregion
         }

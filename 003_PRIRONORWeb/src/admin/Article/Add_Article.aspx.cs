@@ -238,10 +238,6 @@ namespace PRIRONOR.Web.admin.Article
 
 
             }
-            catch (System.Threading.ThreadAbortException)
-            {
-                throw;
-            }
             catch
             {
                 PRIRONOR.Common.alert.show("出现异常！添加信息失败！");

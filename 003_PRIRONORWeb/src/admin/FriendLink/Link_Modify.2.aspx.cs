@@ -95,10 +95,6 @@ namespace PRIRONOR.Web.admin.FriendLink
 
                     alert.showAndGo("修改成功！", "Link.aspx");
                 }
-                catch (System.Threading.ThreadAbortException)
-                {
-                    throw;
-                }
                 catch
                 {
                     ClientScript.RegisterStartupScript(GetType(), "modi_err", "alert('修改失败！');", true);

@@ -67,10 +67,6 @@ namespace PRIRONOR.Web.admin.FriendLink
                     _MT_LinkDAL.Update(_MT_LinkInfo);
                     Common.alert.showAndGo("修改成功！", "Link.aspx");
                 }
-                catch (System.Threading.ThreadAbortException)
-                {
-                    throw;
-                }
                 catch
                 {
                     ClientScript.RegisterStartupScript(GetType(), "modi_err", "alert('修改失败！');", true);

@@ -50,7 +50,6 @@ namespace PRIRONOR.Web.admin.Notice
                         }
 
                     }
-                    catch (System.Threading.ThreadAbortException) { throw; }
                     catch (Exception)
                     {
                         ClientScript.RegisterStartupScript(this.GetType(), "addError", "alert('添加失败！');", true);

@@ -67,10 +67,6 @@ namespace PRIRONOR.Web.admin.Notice
                         }
                     }
                 }
-                catch (System.Threading.ThreadAbortException)
-                {
-                    throw;
-                }
                 catch
                 {
                     alert.showAndGo("修改失败！", "Notice_Manage.aspx");

@@ -39,15 +39,13 @@ namespace PRIRONOR.Web.admin.Templates
                     {
                         alert.showAndGo("恭喜你！添加模板方案成功！", "Mo_Manage.aspx");
                     }
+                    else
+                    {
+                        Page.ClientScript.RegisterStartupScript(GetType(), "addTemplateError", "alert('添加模板方案失败！');", true);
+                    }
                 } 
-                catch (System.Threading.ThreadAbortException)
-                {
-                    throw;
-                }
                 catch
-                {
-                    Page.ClientScript.RegisterStartupScript(GetType(), "addTemplateError", "alert('添加模板方案失败！');", true);
-                }
+                { }
             }
         }
     }

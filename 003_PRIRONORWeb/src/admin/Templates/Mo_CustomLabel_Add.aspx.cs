@@ -64,10 +64,7 @@ namespace PRIRONOR.Web.admin.Templates
                                 msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
                             }
                         }
-                        catch
-                        {
-                            msg.Text = "<font color='red'>操作提示：添加</font><font color='blue'>{@MT_" + HttpUtility.HtmlEncode(CusLabelName.Text) + "}</font><font color='red'>用户自定义标签失败！</font>";
-                        }
+                        catch { }
                     }
                     else
                     {

@@ -32,9 +32,12 @@ namespace PRIRONOR.Web.admin.Templates
                     {
                         alert.showAndGo("恭喜你！添加自定义页面成功！", "Mo_Dynamic_Manage.aspx");
                     }
+                    else
+                    {
+                        alert.showAndGo("添加自定义页面失败！", Request.RawUrl);
+                    }
                 }
-                catch (System.Threading.ThreadAbortException) { throw; }
-                catch { alert.showAndGo("添加自定义页面失败！", Request.RawUrl); }
+                catch { }
             }
         }
     }

@@ -51,7 +51,7 @@ namespace PRIRONOR.Web.admin.Templates
                 }
                 catch
                 { 
-                    ClientScript.RegisterStartupScript(GetType(), "addError", "alert('添加模板方案失败！');", true);
+                
                 }
             }
 
