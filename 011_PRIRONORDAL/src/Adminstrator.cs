@@ -83,8 +83,8 @@ namespace PRIRONOR.DAL
 					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
 					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
 					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        sdr["isOnline"] != DBNull.Value && (bool)sdr["isOnline"],
-                        sdr["isManyUserLogin"] != DBNull.Value && (bool)sdr["isManyUserLogin"],
+                        (bool)sdr["isOnline"],
+                        (bool)sdr["isManyUserLogin"],
 					    GetSafeData.ValidateDataReader_N(sdr, "ID")
                         );
                         temList.Add(temModel);
@@ -162,8 +162,8 @@ namespace PRIRONOR.DAL
 					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
 					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
 					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        sdr["isOnline"] != DBNull.Value && (bool)sdr["isOnline"],
-                        sdr["isManyUserLogin"] != DBNull.Value && (bool)sdr["isManyUserLogin"],
+                        (bool)sdr["isOnline"],
+                        (bool)sdr["isManyUserLogin"],
 					    GetSafeData.ValidateDataReader_N(sdr, "ID")
                         );
                     }
@@ -227,7 +227,7 @@ namespace PRIRONOR.DAL
                 paras[0].Value = username;
                 paras[1].Value = FormsAuthentication.HashPasswordForStoringInConfigFile(password, "md5");
                 Object isFlag = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_admin where username=@UserName and Password=@password", paras);
-                if (isFlag != null && isFlag != DBNull.Value)
+                if (isFlag != null)
                 {
                     result = true;
                 }

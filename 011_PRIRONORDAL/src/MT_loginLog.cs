@@ -4,7 +4,6 @@ using System.Text;
 using System.Data.SqlClient;
 using PRIRONOR.IDAL;
 using PRIRONOR.DBUtility;
-using PRIRONOR.Common;
 using PRIRONOR.Model;
 
 namespace PRIRONOR.DAL

@@ -522,7 +522,7 @@ namespace SqlServerStandIn
                     conn.BackupDatabase(dest);
                 }
             }
-            catch (Exception e) when (!(e is SqlError))
+            catch (Exception e)
             {
                 throw new SqlError(3201, "Cannot open backup device '" + path + "'. " + e.Message);
             }
