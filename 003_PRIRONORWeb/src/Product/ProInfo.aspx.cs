@@ -143,9 +143,9 @@ namespace PRIRONOR.Web.Product {
                     proinfo = sb.ToString();
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                System.Diagnostics.Trace.TraceError("ProInfo.BindData failed for id '" + _id + "': " + ex.ToString());
+                proinfo = "<font color='red' >提示：数据加载失败，请稍后再试！</font>";
             }
 
         }

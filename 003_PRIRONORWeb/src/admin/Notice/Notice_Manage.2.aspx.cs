@@ -65,7 +65,7 @@ namespace PRIRONOR.Web.admin.Notice
                     texts = "未找到相关记录";
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         //删除单条

@@ -39,7 +39,7 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     {
-                        msg.Text = "订单状态更新失败！";
+                        PRIRONOR.Common.alert.show("订单状态更新失败！");
                         return;
                     }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);
@@ -54,7 +54,7 @@ namespace PRIRONOR.Web.admin.Order
                     }
                     catch
                     {
-                        msg.Text = "订单删除失败！";
+                        PRIRONOR.Common.alert.show("订单删除失败！");
                         return;
                     }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]);

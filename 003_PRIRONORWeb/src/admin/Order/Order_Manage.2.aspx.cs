@@ -132,7 +132,7 @@ namespace PRIRONOR.Web.admin.Order
 
                     }
                     catch
-                    { }
+                    { throw; }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                 }
