@@ -604,8 +604,7 @@ namespace PRIRONOR.Web.Shopping
                     if (_cartID != 0)
                     {
                         //生成订单号
-                        DateTime _orderTime = System.DateTime.Now;
-                        string _orderNo = _orderTime.ToString("yyyyMMddHHmmss") + _orderTime.Millisecond.ToString("000");
+                        string _orderNo = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
                         try
                         {
                             SqlHelper.ExecuteNonQuery(PRIRONOR.DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set cart_OrderNo='" + _orderNo + "'  where cart_ID=" + _cartID);//生成订单号

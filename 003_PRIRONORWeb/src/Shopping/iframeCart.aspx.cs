@@ -29,7 +29,7 @@ namespace PRIRONOR.Web.Shopping {
                 if (!String.IsNullOrEmpty(_pname)) {
                     _pname = WebUtility.replaceStr(_pname);
                     try {
-                        _pname = _pname.Replace(",", "，").Replace("&", "＆");
+                        _pname = _pname.Replace(",", "，");
                     }
                     catch {
                     }
@@ -77,7 +77,7 @@ namespace PRIRONOR.Web.Shopping {
                 string _brand = Request["brand"];
                 if (!String.IsNullOrEmpty(_brand)) {
                     _brand = WebUtility.replaceStr(_brand);
-                    _brand = _brand.Replace(",", "，").Replace("&", "＆");
+                    _brand = _brand.Replace(",", "，");
                 }
                 try {
                     BuyBindData(_pid,_pname,_psum,_brand,_pvipprice, _buybtn, _newsum, _pd);

@@ -76,9 +76,8 @@ namespace PRIRONOR.Web.Channel.news
                 newslist.DataSource = ds;
                 newslist.DataBind();
             }
-            catch (Exception ex)
+            catch
             {
-                System.Diagnostics.Trace.TraceError(ex.ToString());
                 ShowPageText = "<font color='red' >提示：数据加载失败，请稍后再试！</font>";
             }
         }

@@ -111,10 +111,7 @@ using PRIRONOR.DBUtility;
                 new SqlParameter("@dataUp", Request["dataUp"] ?? string.Empty),
                 new SqlParameter("@datadow", Request["datadow"] ?? string.Empty)
             };
-            using (SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql, parms))
-            {
-                ds.Load(reader);
-            }
+            ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql, parms).Tables[0];
             articles.DataSource = pager.GetPagedTable(ds ,Util.GetStringToInt32(Request["page"]), 20);
             articles.DataBind();
             if (articles.Items.Count > 0)

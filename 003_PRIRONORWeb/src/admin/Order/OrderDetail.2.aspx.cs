@@ -29,8 +29,7 @@ namespace PRIRONOR.Web.admin.Order
                        SqlHelper.ExecuteNonQuery("update MT_Order set o_IsDeal="+Util.GetStringToInt32(Request["deal"])+" where o_ID="+Util.GetStringToInt32(Request["oid"]));
                     }
                     catch { }
-                     if (Request.UrlReferrer != null)
-                         Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]); 
+                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]); 
                 }
 
                 if (Request["action"] == "del" && !string.IsNullOrEmpty(Request["oid"]))
@@ -40,8 +39,7 @@ namespace PRIRONOR.Web.admin.Order
                         SqlHelper.ExecuteNonQuery( "delete from  MT_Order where o_ID="+ Util.GetStringToInt32 (Request["oid"]));
                     }
                     catch { throw; }
-                    if (Request.UrlReferrer != null)
-                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]); 
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]); 
                 }
             }   
         }
