@@ -179,6 +179,9 @@ namespace PRIRONOR.Tests
             Assert.Contains("用户自定义标签名称已经存在", browser.PostBack("admin/Templates/Mo_CustomLabel_Add.aspx", page, add));
             int id = Newest("CusLabel_ID", "MT_CusLabels");
             Assert.Contains("<td>" + id + "</td><td>{@MT_greet10}</td><td>问候</td>", browser.Get("admin/Templates/Mo_CusLabelManage.aspx?LabelKindID=" + kind));
+            // the name is stored as typed, so a template's {@MT_a&b} finds it
+            Assert.Contains("用户自定义标签成功", browser.PostBack("admin/Templates/Mo_CustomLabel_Add.aspx", page, Form("CusLabelName", "a&b", "CusLabelKind", kind, "CusLabelContent", "x", "addBtn", "添加标签")));
+            Assert.Equal("{@MT_a&b}", SqlHelper.ExecuteScalar("select CusLabel_Name from MT_CusLabels where CusLabel_ID=" + Newest("CusLabel_ID", "MT_CusLabels")));
 
             string modi = "admin/Templates/Mo_ModiCusLabel.aspx?LabelID=" + id;
             page = browser.Get(modi);
@@ -229,7 +232,7 @@ namespace PRIRONOR.Tests
             Assert.Equal("", new Browser().Get("Dynamic.aspx?" + id));
         }
 
-        private static string Check(string page, string list, string value)
+        internal static string Check(string page, string list, string value)
         {
             return Regex.Match(page, "name=\"(" + list + "\\$\\d+)\" value=\"" + value + "\"").Groups[1].Value;
         }

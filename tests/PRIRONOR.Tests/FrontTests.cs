@@ -467,7 +467,7 @@ namespace PRIRONOR.Tests
             Browser admin = Browser.Admin();
             string generate = Href(admin.Get("admin/ManageCenter.aspx"), "生成静态页");
             string form = admin.Get("admin/" + generate);
-            string box = Regex.Match(form, "name=\"(indexpagelist\\$\\d+)\" value=\"integral\"").Groups[1].Value;
+            string box = AdminTemplateTests.Check(form, "indexpagelist", "integral");
             try
             {
                 Assert.Contains("更新完成", admin.PostBack("admin/" + generate, form, new Dictionary<string, string> { { box, "integral" }, { "actionbtn", "生成" } }));

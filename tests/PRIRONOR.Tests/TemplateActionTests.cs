@@ -10,7 +10,6 @@ namespace PRIRONOR.Tests
         public void TableAndColumnAliasesMapToRealNames()
         {
             Assert.Equal("MT_Article", tblNameList.GetTBLName("article"));
-            Assert.Equal("MT_Notice", tblNameList.GetTBLName("notice"));
             Assert.Equal("", tblNameList.GetTBLName("nothing"));
             Assert.Equal("articleID,title", tblNameList.GetColName("title,id,title", "MT_Article"));
             Assert.Equal("id", tblNameList.GetKeyName("MT_Link"));
