@@ -3,7 +3,8 @@
  * connection string. Categories live in MT_CusLabelKind and labels in MT_CusLabels, linked by
  * CusLabel_Kind holding the category ID. Every method takes IDs as strings and parses them with
  * int.Parse inside a try, so a non-numeric ID ends in the same fallback as a database error: -1,
- * 1 (the two Check methods, read as a duplicate), an empty string, an empty DataSet or nothing done. Duplicate names are detected by the two
+ * 1 (the two Check methods, read as a duplicate), an empty string, an empty DataSet or nothing done;
+ * DelCusLabel passes the error on to its page. Duplicate names are detected by the two
  * Check methods; the add and update methods write whatever name they get.
  */
 using System.Data;
