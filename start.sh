@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the site at http://127.0.0.1:8080/ : the SQL Server stand-in (stubs/SqlServer, port 14330),
-# fastcgi-mono-server4 serving 003_PRIRONORWeb/src with its built bin/ (port 9000), nginx in front, and the mail
+# fastcgi-mono-server4 serving PRIRONOR.Web/src with its built bin/ (port 9000), nginx in front, and the mail
 # server the site sends to (aiosmtpd on port 2525, keeping each mail in the Maildir run/mail).
 #   bash start.sh          build, then start on the database in run/PRIRONOR.db (made from db/schema.sql when missing)
 #   bash start.sh fresh    the same on a new, empty database
@@ -9,7 +9,7 @@ set -eu
 cd "$(dirname "$0")"
 root=$(pwd)
 run=$root/run
-site=$root/003_PRIRONORWeb/src
+site=$root/PRIRONOR.Web/src
 
 stop() {
   [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true

@@ -1,8 +1,8 @@
 -- =====================================================================================
 -- db/schema.sql -- the PRIRONOR shop and content site's database, in T-SQL
 --
--- The code (003_PRIRONORWeb, 004_PRIRONORDBUtility, 009_PRIRONORTemplateAction,
--- 011_PRIRONORDAL) talks to Microsoft SQL Server, but its schema and stored procedures
+-- The code (PRIRONOR.Web, PRIRONOR.DBUtility, PRIRONOR.TemplateAction,
+-- PRIRONOR.DAL) talks to Microsoft SQL Server, but its schema and stored procedures
 -- were never shipped. This file rebuilds them from what the code reads and writes:
 --   1. tables (column types as the readers expect them: bit where the code casts to
 --      bool, bigint where it casts to long, int where it casts to int or int.Parse()s),

@@ -34,10 +34,10 @@ namespace PRIRONOR.Tests
             }
         }
 
-        // A file or folder of the site (003_PRIRONORWeb/src); the tests run in tests/PRIRONOR.Tests/bin/Debug/net48.
+        // A file or folder of the site (PRIRONOR.Web/src); the tests run in tests/PRIRONOR.Tests/bin/Debug/net48.
         public static string SiteFile(string path)
         {
-            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_PRIRONORWeb/src/" + path);
+            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../PRIRONOR.Web/src/" + path);
         }
 
         // A browser signed in as the seeded administrator.
