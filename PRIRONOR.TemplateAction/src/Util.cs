@@ -252,7 +252,7 @@ namespace PRIRONOR.TemplateAction
             {
                 return string.Empty;
             }
-            byte[] data = Encoding.UTF8.GetBytes(_str ?? "");
+            byte[] data = Encoding.UTF8.GetBytes(_str);
             using (Aes aes = CreateAes())
             {
                 aes.GenerateIV();

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PRIRONOR.TemplateAction;
-using PRIRONOR.TemplateAction;
 using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 namespace PRIRONOR.Web

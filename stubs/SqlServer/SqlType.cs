@@ -75,7 +75,7 @@ namespace SqlServerStandIn
                             if (bs.Equals("false", StringComparison.OrdinalIgnoreCase)) return false;
                         }
                         return ToDecimal(v) != 0;
-                    case SqlKind.Float: return (double)ToDouble(v);
+                    case SqlKind.Float: return ToDouble(v);
                     case SqlKind.Real: return (float)ToDouble(v);
                     case SqlKind.DateTime:
                         if (v is DateTime dt) return dt;

@@ -119,7 +119,7 @@ namespace PRIRONOR.Web.Product {
                         protype = reader["pro_type"].ToString();
                         brand = reader["pro_brandName"].ToString();
                         score = reader["score"].ToString();
-                        //浏览记录：httphandler/ShowPro.ashx 读取的 showpro Cookie(同 ProInfo.2.aspx.cs)
+                        //浏览记录：httphandler/ShowPro.ashx 读取的 showpro Cookie
                         string ck = TemplateAction.Util.GetCookie("showpro");
                         if (string.IsNullOrEmpty(ck))
                         {

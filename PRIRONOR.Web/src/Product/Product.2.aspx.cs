@@ -10,7 +10,6 @@ using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 using PRIRONOR.Web.Old_App_Code;
 using PRIRONOR.TemplateAction;
-using PRIRONOR.TemplateAction;
 
 namespace PRIRONOR.Web.Product
 {

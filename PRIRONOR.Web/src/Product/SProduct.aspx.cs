@@ -311,7 +311,7 @@ namespace PRIRONOR.Web.Product
         }
         #endregion
 
-        #region 商品图片(SProduct.2.aspx.cs 的 GetPic；本页的 pid 是打印机下拉框)
+        #region 商品图片(本页的 pid 是打印机下拉框)
         public string GetPic()
         {
             System.Text.StringBuilder Str = new System.Text.StringBuilder();

@@ -43,21 +43,12 @@ namespace PRIRONOR.Web.httphandler
                 {
                     using (SqlDataReader dr = SqlHelper.ExecuteReader("select top " + num + " pro_id,pro_brandName,pro_type,pro_picpath,pro_vipprice,pro_price from MT_Pro where flag=1 and pro_id in (" + proids + ") "))
                     {
-                        //声明局部变量
-                        int A_3 = 1;//每行的计数增减变量
                         v_str.Append("<ul>");
                         while (dr.Read())
                         {
                             v_str.Append("<li >");
                             v_str.Append(" <div class='p-img'><a href='/Product/ProInfo.aspx?id=" + dr[0].ToString() + "&classid=" + weballname.GetClassid(dr[0].ToString()) + "&kindname=" + System.Web.HttpContext.Current.Server.UrlEncode(dr[1].ToString()) + "'> <IMG style=\"BORDER:#FDE7ED 1px solid;\"   onerror=\"this.src='/images/nopic.gif'\" height=" + height + " src=\"" + dr[3].ToString() + "\" width=" + width + " border=1  title='" + dr[2].ToString() + "'></a></div>");
                             v_str.Append("<div style='height:50px' class='p-name'><FONT><a target=_top href=\"/Product/ProInfo.aspx?id=" + dr[0].ToString() + "&classid=" + weballname.GetClassid(dr[0].ToString()) + "&kindname=" + Util.GetSomeString(System.Web.HttpContext.Current.Server.UrlEncode(dr[1].ToString()), 15) + "'\" style='line-height:17px;color:#ff7916;font-size:12px;' title='" + dr[2].ToString() + "'>" + Util.GetSomeString(dr[2].ToString(), 10) + "</a></FONT><br/><font style='line-height:17px; font-size:12px;'>市场价￥" + dr[4].ToString() + "</font><br/><font style='font-size:12px;'>商城价￥<font style='line-height:17px;font-size:12px;color:red;'>" + dr[5].ToString() + "</font></font></div></li>");
-
-
-                            if (A_3 % col == 0)
-                            {
-                                v_str.Append("");
-                            }
-                            A_3++;
                         }
                         v_str.Append(" </ul> ");
                     }

@@ -134,7 +134,7 @@ namespace PRIRONOR.Web.admin.Counter
         public string SpaceVal(string pid)
         {
             string strSql = string.Empty;
-            strSql = SqlHelper.ExecuteScalar("select sum(o_PPrice*o_PSum) from sysmcartBody where o_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
+            strSql = SqlHelper.ExecuteScalar("select sum(o_PPrice*o_PSum) from sysmcartBody where o_UID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString();
             if (string.IsNullOrEmpty(strSql))
             {
                 strSql = "0.00";
@@ -145,7 +145,7 @@ namespace PRIRONOR.Web.admin.Counter
         public string userOrder(string pid)
         {
             string uid = string.Empty;
-            uid = SqlHelper.ExecuteScalar("select top 1 u_grade  from MT_User where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString().ToString();
+            uid = SqlHelper.ExecuteScalar("select top 1 u_grade  from MT_User where u_ID=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(pid)).ToString();
             uid = weballname.getlever(uid);
             return uid;
         }

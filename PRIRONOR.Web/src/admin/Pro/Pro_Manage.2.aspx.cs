@@ -206,15 +206,6 @@ namespace PRIRONOR.Web.admin.Pro
                         }
                     }
 
-
-
-
-
-
-
-
-
-
                     //商品相关图片
                     using (SqlDataReader dr = PRIRONOR.DBUtility.SqlHelper.ExecuteReader("select propicUrl from MT_Propic where  proid=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_id)))
                     {
