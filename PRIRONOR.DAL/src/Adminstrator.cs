@@ -70,28 +70,24 @@ namespace PRIRONOR.DAL
         public override IList<MT_admin> GetAdministrators()
         {
             IList<MT_admin> temList = new List<MT_admin>();
-            try
+            using (SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select ID,username,realName,Sex,Password,lastLoginIP,lastLoginTime,isOnline,isManyUserLogin from MT_admin", null))
             {
-                using (SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select ID,username,realName,Sex,Password,lastLoginIP,lastLoginTime,isOnline,isManyUserLogin from MT_admin", null))
+                while (sdr.Read())
                 {
-                    while (sdr.Read())
-                    {
-                        MT_admin temModel = new MT_admin(
-                        GetSafeData.ValidateDataReader_S(sdr, "username"),
-					    GetSafeData.ValidateDataReader_S(sdr, "realName"),
-					    GetSafeData.ValidateDataReader_N(sdr, "Sex"),
-					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
-					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
-					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        (bool)sdr["isOnline"],
-                        (bool)sdr["isManyUserLogin"],
-					    GetSafeData.ValidateDataReader_N(sdr, "ID")
-                        );
-                        temList.Add(temModel);
-                    }
+                    MT_admin temModel = new MT_admin(
+                    GetSafeData.ValidateDataReader_S(sdr, "username"),
+					GetSafeData.ValidateDataReader_S(sdr, "realName"),
+					GetSafeData.ValidateDataReader_N(sdr, "Sex"),
+					GetSafeData.ValidateDataReader_S(sdr, "Password"),
+					GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
+					GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
+                    (bool)sdr["isOnline"],
+                    (bool)sdr["isManyUserLogin"],
+					GetSafeData.ValidateDataReader_N(sdr, "ID")
+                    );
+                    temList.Add(temModel);
                 }
             }
-            catch { throw; }
             return temList;
         }
         /// <summary>
@@ -149,27 +145,23 @@ namespace PRIRONOR.DAL
         public override MT_admin GetAdministratorById(int id)
         {
             MT_admin temModel = new MT_admin();
-            try
+            using (SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, string.Format("select ID,username,realName,Sex,Password,lastLoginIP,lastLoginTime,isOnline,isManyUserLogin from MT_admin where id={0}", id), null))
             {
-                using (SqlDataReader sdr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, string.Format("select ID,username,realName,Sex,Password,lastLoginIP,lastLoginTime,isOnline,isManyUserLogin from MT_admin where id={0}", id), null))
+                while (sdr.Read())
                 {
-                    while (sdr.Read())
-                    {
-                        temModel = new MT_admin(
-                        GetSafeData.ValidateDataReader_S(sdr, "username"),
-					    GetSafeData.ValidateDataReader_S(sdr, "realName"),
-					    GetSafeData.ValidateDataReader_N(sdr, "Sex"),
-					    GetSafeData.ValidateDataReader_S(sdr, "Password"),
-					    GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
-					    GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
-                        (bool)sdr["isOnline"],
-                        (bool)sdr["isManyUserLogin"],
-					    GetSafeData.ValidateDataReader_N(sdr, "ID")
-                        );
-                    }
+                    temModel = new MT_admin(
+                    GetSafeData.ValidateDataReader_S(sdr, "username"),
+					GetSafeData.ValidateDataReader_S(sdr, "realName"),
+					GetSafeData.ValidateDataReader_N(sdr, "Sex"),
+					GetSafeData.ValidateDataReader_S(sdr, "Password"),
+					GetSafeData.ValidateDataReader_S(sdr, "lastLoginIP"),
+					GetSafeData.ValidateDataReader_T(sdr, "lastLoginTime"),
+                    (bool)sdr["isOnline"],
+                    (bool)sdr["isManyUserLogin"],
+					GetSafeData.ValidateDataReader_N(sdr, "ID")
+                    );
                 }
             }
-            catch { throw; }
             return temModel;
         }
 

@@ -139,38 +139,31 @@ namespace PRIRONOR.DAL
         /// <param name="typeId"></param>
         public override void Action_Article(string articleId, string action, string typeId)
         {
-            try
+            string spName = "";
+            if (!string.IsNullOrEmpty(articleId) && !string.IsNullOrEmpty(action) && !string.IsNullOrEmpty(typeId))
             {
-                string spName = "";
-                if (!string.IsNullOrEmpty(articleId) && !string.IsNullOrEmpty(action) && !string.IsNullOrEmpty(typeId))
+                SqlParameter[] paras;
+                switch (typeId)
                 {
-                    SqlParameter[] paras;
-                    switch (typeId)
-                    {
-                        case "onTop":
-                            spName = "sp_Article_onTop";
-                            break;
-                        case "TJ":
-                            spName = "sp_Article_TJ";
-                            break;
-                        case "pass":
-                            spName = "sp_Article_Pass";
-                            break;
-                        default:
-                            break;
-                    }
-                    paras = new SqlParameter[]{ 
-                        new SqlParameter("@articleId",SqlDbType.Int),
-                        new SqlParameter("@action",SqlDbType.Int)
-                    };
-                    paras[0].Value = articleId;           //文章ID
-                    paras[1].Value = action;              //动作
-                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, spName, paras);
+                    case "onTop":
+                        spName = "sp_Article_onTop";
+                        break;
+                    case "TJ":
+                        spName = "sp_Article_TJ";
+                        break;
+                    case "pass":
+                        spName = "sp_Article_Pass";
+                        break;
+                    default:
+                        break;
                 }
-            }
-            catch
-            {
-                throw;
+                paras = new SqlParameter[]{ 
+                    new SqlParameter("@articleId",SqlDbType.Int),
+                    new SqlParameter("@action",SqlDbType.Int)
+                };
+                paras[0].Value = articleId;           //文章ID
+                paras[1].Value = action;              //动作
+                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, spName, paras);
             }
         } 
         #endregion
@@ -301,7 +294,6 @@ namespace PRIRONOR.DAL
                     rdr.Close();
                 }
             }
-            catch { throw; }
             finally
             {
                 if (rdr != null) rdr.Close();

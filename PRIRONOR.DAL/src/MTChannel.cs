@@ -74,14 +74,7 @@ namespace PRIRONOR.DAL
         public override string GetPicNameFront(string _channelId)
         {
             string _str = "";
-            try
-            {
-                _str = (string)SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "Select MT_DirName from MT_InforChannel where MT_ID=" + int.Parse(_channelId));
-            }
-            catch
-            {
-                throw;
-            }
+            _str = (string)SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "Select MT_DirName from MT_InforChannel where MT_ID=" + int.Parse(_channelId));
             return _str;
         }
 

@@ -2,7 +2,7 @@
  * Inserts, updates, deletes and loads single rows of the MT_Link table with SQL text built at run
  * time. Add and Update pass the four text columns as parameters but write MT_Type, MT_Order and
  * the ID directly into the statement text. Delete and GetModel build their WHERE clause the same
- * way. The write methods rethrow any exception, while GetModel catches all exceptions and returns
+ * way. The write methods let any exception through, while GetModel catches all exceptions and returns
  * an empty or partly filled model.
  */
 using System.Data;
@@ -26,72 +26,57 @@ namespace PRIRONOR.DAL
 		/// </summary>
 		public void Add(PRIRONOR.Model.MT_Link model)
 		{
-			try
-			{
-                StringBuilder strSql = new StringBuilder();
-                strSql.Append("insert into MT_Link(");
-                strSql.Append("MT_Http,MT_WebName,MT_ZhanZhang,MT_Type,MT_Order,MT_Pic");
-                strSql.Append(")");
-                strSql.Append(" values (");
-                strSql.Append("@MT_Http,");
-                strSql.Append("@MT_WebName,");
-                strSql.Append("@MT_ZhanZhang,");
-                // MT_Type and MT_Order go into the statement as their text form. For example,
-                // MT_Type 2 and MT_Order 5 produce "...@MT_ZhanZhang,2,5,@MT_Pic)".
-                strSql.Append(model.MT_Type + ",");
-                strSql.Append(model.MT_Order + ",");
-                strSql.Append("@MT_Pic");
-                strSql.Append(")");
-                // Nulls become empty strings because a parameter whose value is null counts as not
-                // supplied, and the command would fail.
-                SqlParameter[] parameters = {
-                    new SqlParameter("@MT_Http", model.MT_Http ?? ""),
-                    new SqlParameter("@MT_WebName", model.MT_WebName ?? ""),
-                    new SqlParameter("@MT_ZhanZhang", model.MT_ZhanZhang ?? ""),
-                    new SqlParameter("@MT_Pic", model.MT_Pic ?? "")};
-                // The using block closes the connection even if the insert throws, before the
-                // outer catch rethrows the error.
-                using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
-                {
-                    conn.Open();
-                    SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql.ToString(), parameters);
-                }
-			}
-			catch
-			{
-				throw;
-			}
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("insert into MT_Link(");
+            strSql.Append("MT_Http,MT_WebName,MT_ZhanZhang,MT_Type,MT_Order,MT_Pic");
+            strSql.Append(")");
+            strSql.Append(" values (");
+            strSql.Append("@MT_Http,");
+            strSql.Append("@MT_WebName,");
+            strSql.Append("@MT_ZhanZhang,");
+            // MT_Type and MT_Order go into the statement as their text form. For example,
+            // MT_Type 2 and MT_Order 5 produce "...@MT_ZhanZhang,2,5,@MT_Pic)".
+            strSql.Append(model.MT_Type + ",");
+            strSql.Append(model.MT_Order + ",");
+            strSql.Append("@MT_Pic");
+            strSql.Append(")");
+            // Nulls become empty strings because a parameter whose value is null counts as not
+            // supplied, and the command would fail.
+            SqlParameter[] parameters = {
+                new SqlParameter("@MT_Http", model.MT_Http ?? ""),
+                new SqlParameter("@MT_WebName", model.MT_WebName ?? ""),
+                new SqlParameter("@MT_ZhanZhang", model.MT_ZhanZhang ?? ""),
+                new SqlParameter("@MT_Pic", model.MT_Pic ?? "")};
+            // The using block closes the connection even if the insert throws.
+            using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
+            {
+                conn.Open();
+                SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql.ToString(), parameters);
+            }
 		}
 		/// <summary>
 		/// 更新一条数据
 		/// </summary>
 		public void Update(PRIRONOR.Model.MT_Link model)
 		{
-			try
-			{
-                StringBuilder strSql = new StringBuilder();
-                strSql.Append("update MT_Link set ");
-                strSql.Append("MT_Http=@MT_Http,");
-                strSql.Append("MT_WebName=@MT_WebName,");
-                strSql.Append("MT_ZhanZhang=@MT_ZhanZhang,");
-                strSql.Append("MT_Type=" + model.MT_Type + ",");
-                strSql.Append("MT_Order=" + model.MT_Order + ",");
-                strSql.Append("MT_Pic=@MT_Pic");
-                // An ID that matches no row updates nothing and raises no error.
-                strSql.Append(" where MT_LinkID=" + model.MT_LinkID);
-                SqlParameter[] parameters = {
-                    new SqlParameter("@MT_Http", model.MT_Http ?? ""),
-                    new SqlParameter("@MT_WebName", model.MT_WebName ?? ""),
-                    new SqlParameter("@MT_ZhanZhang", model.MT_ZhanZhang ?? ""),
-                    new SqlParameter("@MT_Pic", model.MT_Pic ?? "")};
-                // Unlike Add, this passes the connection string and leaves opening the connection
-                // to SqlHelper.
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql.ToString(), parameters);
-			}
-			catch
-			{
-				throw;
-			}
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("update MT_Link set ");
+            strSql.Append("MT_Http=@MT_Http,");
+            strSql.Append("MT_WebName=@MT_WebName,");
+            strSql.Append("MT_ZhanZhang=@MT_ZhanZhang,");
+            strSql.Append("MT_Type=" + model.MT_Type + ",");
+            strSql.Append("MT_Order=" + model.MT_Order + ",");
+            strSql.Append("MT_Pic=@MT_Pic");
+            // An ID that matches no row updates nothing and raises no error.
+            strSql.Append(" where MT_LinkID=" + model.MT_LinkID);
+            SqlParameter[] parameters = {
+                new SqlParameter("@MT_Http", model.MT_Http ?? ""),
+                new SqlParameter("@MT_WebName", model.MT_WebName ?? ""),
+                new SqlParameter("@MT_ZhanZhang", model.MT_ZhanZhang ?? ""),
+                new SqlParameter("@MT_Pic", model.MT_Pic ?? "")};
+            // Unlike Add, this passes the connection string and leaves opening the connection
+            // to SqlHelper.
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql.ToString(), parameters);
 		}
 
 		/// <summary>
@@ -99,20 +84,15 @@ namespace PRIRONOR.DAL
 		/// </summary>
 		public void Delete(int MT_LinkID)
 		{
-			try{
-                StringBuilder strSql = new StringBuilder();
-                strSql.Append("delete MT_Link ");
-                // Deleting an ID that does not exist affects no rows and is not reported.
-                strSql.Append(" where MT_LinkID=" + MT_LinkID);
-                using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
-                {
-                    conn.Open();
-                    SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql.ToString());
-                }
-			}
-			catch{
-				throw;
-			}
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("delete MT_Link ");
+            // Deleting an ID that does not exist affects no rows and is not reported.
+            strSql.Append(" where MT_LinkID=" + MT_LinkID);
+            using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
+            {
+                conn.Open();
+                SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql.ToString());
+            }
 		}
 
 		/// <summary>

@@ -109,12 +109,7 @@ namespace PRIRONOR.DAL
         /// </summary>
         public void Delete(int ID)
         {
-            try
-            {
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_loginLog  where ID=" + ID);
-            }
-            catch
-            { throw; }
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_loginLog  where ID=" + ID);
         }
 
         /// <summary>
@@ -123,37 +118,32 @@ namespace PRIRONOR.DAL
         public PRIRONOR.Model.MT_loginLog GetModel(int ID)
         {
             PRIRONOR.Model.MT_loginLog model = new PRIRONOR.Model.MT_loginLog();
-            try
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("select   ");
+            strSql.Append(" ID,userName,loginIP,loginInTime,loginOutTime,loginResult,tryPWD,operate ");
+            strSql.Append(" from MT_loginLog ");
+            strSql.Append(" where ID=" + ID + " ");
+            DataSet ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql.ToString());
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                StringBuilder strSql = new StringBuilder();
-                strSql.Append("select   ");
-                strSql.Append(" ID,userName,loginIP,loginInTime,loginOutTime,loginResult,tryPWD,operate ");
-                strSql.Append(" from MT_loginLog ");
-                strSql.Append(" where ID=" + ID + " ");
-                DataSet ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql.ToString());
-                if (ds.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows[0]["ID"].ToString() != "")
                 {
-                    if (ds.Tables[0].Rows[0]["ID"].ToString() != "")
-                    {
-                        model.ID = int.Parse(ds.Tables[0].Rows[0]["ID"].ToString());
-                    }
-                    model.userName = ds.Tables[0].Rows[0]["userName"].ToString();
-                    model.loginIP = ds.Tables[0].Rows[0]["loginIP"].ToString();
-                    if (ds.Tables[0].Rows[0]["loginInTime"].ToString() != "")
-                    {
-                        model.loginInTime = DateTime.Parse(ds.Tables[0].Rows[0]["loginInTime"].ToString());
-                    }
-                    if (ds.Tables[0].Rows[0]["loginOutTime"].ToString() != "")
-                    {
-                        model.loginOutTime = DateTime.Parse(ds.Tables[0].Rows[0]["loginOutTime"].ToString());
-                    }
-                    model.loginResult = ds.Tables[0].Rows[0]["loginResult"].ToString();
-                    model.tryPWD = ds.Tables[0].Rows[0]["tryPWD"].ToString();
-                    model.operate = ds.Tables[0].Rows[0]["operate"].ToString();
+                    model.ID = int.Parse(ds.Tables[0].Rows[0]["ID"].ToString());
                 }
+                model.userName = ds.Tables[0].Rows[0]["userName"].ToString();
+                model.loginIP = ds.Tables[0].Rows[0]["loginIP"].ToString();
+                if (ds.Tables[0].Rows[0]["loginInTime"].ToString() != "")
+                {
+                    model.loginInTime = DateTime.Parse(ds.Tables[0].Rows[0]["loginInTime"].ToString());
+                }
+                if (ds.Tables[0].Rows[0]["loginOutTime"].ToString() != "")
+                {
+                    model.loginOutTime = DateTime.Parse(ds.Tables[0].Rows[0]["loginOutTime"].ToString());
+                }
+                model.loginResult = ds.Tables[0].Rows[0]["loginResult"].ToString();
+                model.tryPWD = ds.Tables[0].Rows[0]["tryPWD"].ToString();
+                model.operate = ds.Tables[0].Rows[0]["operate"].ToString();
             }
-            catch
-            { throw; }
             return model;
         }
 
@@ -163,19 +153,14 @@ namespace PRIRONOR.DAL
         public DataSet GetList(string strWhere)
         {
             DataSet ds = new DataSet();
-            try
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("select ID,userName,loginIP,loginInTime,loginOutTime,loginResult,tryPWD,operate ");
+            strSql.Append(" FROM MT_loginLog ");
+            if (strWhere.Trim() != "")
             {
-                StringBuilder strSql = new StringBuilder();
-                strSql.Append("select ID,userName,loginIP,loginInTime,loginOutTime,loginResult,tryPWD,operate ");
-                strSql.Append(" FROM MT_loginLog ");
-                if (strWhere.Trim() != "")
-                {
-                    strSql.Append(" where " + strWhere);
-                }
-                ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql.ToString());
+                strSql.Append(" where " + strWhere);
             }
-            catch
-            { throw; }
+            ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql.ToString());
             return ds;
         }
 

@@ -21,34 +21,20 @@ namespace PRIRONOR.DAL
         /// <param name="_className">类名称</param>
         public void Class_Add(string _className)
         {
-            try
-            {
-                SqlParameter param = new SqlParameter("@className", SqlDbType.VarChar, 50);
-                param.Value = _className;
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClass_Add", param);
-            }
-            catch
-            {
-                throw;
-            }
+            SqlParameter param = new SqlParameter("@className", SqlDbType.VarChar, 50);
+            param.Value = _className;
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClass_Add", param);
         }
 
         public void Class_Add(string _className, string _parentClassId)
         {
-            try
-            {
-                SqlParameter[] parameters = {
-					new SqlParameter("@className", SqlDbType.VarChar,50),
-                    new SqlParameter("@parentClassId",SqlDbType.VarChar,50)
-					};
-                parameters[0].Value = _className;
-                parameters[1].Value = _parentClassId;
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Add", parameters);
-            }
-            catch
-            {
-                throw;
-            }
+            SqlParameter[] parameters = {
+				new SqlParameter("@className", SqlDbType.VarChar,50),
+                new SqlParameter("@parentClassId",SqlDbType.VarChar,50)
+				};
+            parameters[0].Value = _className;
+            parameters[1].Value = _parentClassId;
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Add", parameters);
         }
 
         /// <summary>
@@ -58,30 +44,16 @@ namespace PRIRONOR.DAL
         public DataSet Class_Select()
         {
             DataSet ds = new DataSet();
-            try
-            {
-                ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClass_Select");
-            }
-            catch
-            {
-                throw;
-            }
+            ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClass_Select");
             return ds;
         }
 
         public DataSet Class_Select(string _parentClassId)
         {
             DataSet ds = new DataSet();
-            try
-            {
-                SqlParameter parent = new SqlParameter("@parentId", SqlDbType.VarChar, 50);
-                parent.Value = _parentClassId;
-                ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Select", parent);
-            }
-            catch
-            {
-                throw;
-            }
+            SqlParameter parent = new SqlParameter("@parentId", SqlDbType.VarChar, 50);
+            parent.Value = _parentClassId;
+            ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Select", parent);
             return ds;
         }
 
@@ -98,16 +70,9 @@ namespace PRIRONOR.DAL
 
         public void ClassSec_Delete(string _classId)
         {
-            try
-            {
-                SqlParameter param = new SqlParameter("@classId", SqlDbType.VarChar, 50);
-                param.Value = _classId;
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Delete", param);
-            }
-            catch
-            {
-                throw;
-            }
+            SqlParameter param = new SqlParameter("@classId", SqlDbType.VarChar, 50);
+            param.Value = _classId;
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Delete", param);
         }
 
         /// <summary>
@@ -128,20 +93,13 @@ namespace PRIRONOR.DAL
 
         public void ClassSec_Update(string _classId, string _className)
         {
-            try
-            {
-                SqlParameter[] parameters = {
-					new SqlParameter("@classId", SqlDbType.VarChar,50),
-                    new SqlParameter("@className",SqlDbType.VarChar,50)
-					};
-                parameters[0].Value = _classId;
-                parameters[1].Value = _className;
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Update", parameters);
-            }
-            catch
-            {
-                throw;
-            }
+            SqlParameter[] parameters = {
+				new SqlParameter("@classId", SqlDbType.VarChar,50),
+                new SqlParameter("@className",SqlDbType.VarChar,50)
+				};
+            parameters[0].Value = _classId;
+            parameters[1].Value = _className;
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_TradeClassSec_Update", parameters);
         }
 
         /// <summary>

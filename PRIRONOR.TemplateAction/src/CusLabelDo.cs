@@ -312,13 +312,8 @@ namespace PRIRONOR.TemplateAction
         {
             if (!string.IsNullOrEmpty(_id))
             {
-                try
-                {
-                    // Removes only the label row; its kind row stays in MT_CusLabelKind.
-                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_CusLabels where CusLabel_ID=" + int.Parse(_id));
-                }
-                catch
-                { throw; }
+                // Removes only the label row; its kind row stays in MT_CusLabelKind.
+                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_CusLabels where CusLabel_ID=" + int.Parse(_id));
             }
 
         }

@@ -127,36 +127,25 @@ namespace PRIRONOR.TemplateAction
             public DataSet GetData(string _val, string _columns, string _total, string _where, string _orderName)
             {
                 DataSet ds = new DataSet();
-                try
+
+                if (!string.IsNullOrEmpty(_val) && !string.IsNullOrEmpty(_columns))
                 {
 
-                    if (!string.IsNullOrEmpty(_val) && !string.IsNullOrEmpty(_columns))
-                    {
-
-                        SqlParameter[] parms = new SqlParameter[] { 
+                    SqlParameter[] parms = new SqlParameter[] { 
                    new SqlParameter("@tblName", SqlDbType.VarChar,250),
                    new SqlParameter("@columns", SqlDbType.VarChar,1000),
                    new SqlParameter("@total", SqlDbType.VarChar,50),
                    new SqlParameter("@where", SqlDbType.VarChar,1000),
                    new SqlParameter("@orderName", SqlDbType.VarChar,255)
-                         };
-                        parms[0].Value = _val;
-                        parms[1].Value = _columns;
-                        parms[2].Value = _total;
-                        parms[3].Value = _where;
-                        parms[4].Value = _orderName;
+                     };
+                    parms[0].Value = _val;
+                    parms[1].Value = _columns;
+                    parms[2].Value = _total;
+                    parms[3].Value = _where;
+                    parms[4].Value = _orderName;
 
-                        try
-                        {
-                            ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Table_Select", parms);
-                        }
-                        catch
-                        {
-                            throw;
-                        }
-                    }
+                    ds = SqlHelper.ExecuteDataSet(SqlHelper.ConnectionStringLocalTransaction, CommandType.StoredProcedure, "sp_Table_Select", parms);
                 }
-                catch { throw; }
                 return ds;
             }
 

@@ -238,13 +238,8 @@ namespace PRIRONOR.TemplateAction
         //删除动态页
         public static void DelDynamicPage(string _id)
         {
-            try
-            {
-                // A null or non-numeric _id throws inside the try, and nothing is deleted.
-                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_DynamicPage where DynamicPage_ID=" + int.Parse(_id));
-            }
-            catch
-            { throw; }
+            // A null or non-numeric _id throws, and nothing is deleted.
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_DynamicPage where DynamicPage_ID=" + int.Parse(_id));
         }
 
         //修改动态页

@@ -22,21 +22,14 @@ namespace PRIRONOR.Web.Alipays
             string total_fee = "1";
             bool orderFound = false;
             string _sql = "select cart_Amount,cart_OrderNo from MT_Cart where cart_ID='" + int.Parse(cart_ID) + "'";
-            try
+            SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql);
+            while (reader.Read())//读取订单金额和订单号
             {
-                SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql);
-                while (reader.Read())//读取订单金额和订单号
-                {
-                    total_fee = reader["cart_Amount"].ToString();
-                    outs_trade_no = reader["cart_OrderNo"].ToString();
-                    orderFound = true;
-                }
-                reader.Close();
+                total_fee = reader["cart_Amount"].ToString();
+                outs_trade_no = reader["cart_OrderNo"].ToString();
+                orderFound = true;
             }
-            catch
-            {
-                throw;
-            }
+            reader.Close();
             if (!orderFound)
             {
                 return;

@@ -44,44 +44,37 @@ namespace PRIRONOR.Web.Product
 
         public void BindData(string _id)
         {
-            try
+            int num = 0;
+            int tyi = 0;
+            int proid = Util.GetStringToInt32(_id);
+            if (!string.IsNullOrEmpty(_id))
             {
-                int num = 0;
-                int tyi = 0;
-                int proid = Util.GetStringToInt32(_id);
-                if (!string.IsNullOrEmpty(_id))
+                using (SqlDataReader reader = SqlHelper.ExecuteReader("select top 1 classID,pro_kind,pro_type,Stock,points,proLiit from MT_Pro where   pro_id=" + Util.GetStringToInt32(_id)))
                 {
-                    using (SqlDataReader reader = SqlHelper.ExecuteReader("select top 1 classID,pro_kind,pro_type,Stock,points,proLiit from MT_Pro where   pro_id=" + Util.GetStringToInt32(_id)))
+                    while (reader.Read())
                     {
-                        while (reader.Read())
-                        {
-                            num = int.Parse(reader[1].ToString());
-                            this.protype = reader[2].ToString();
-                            tyi = int.Parse(reader[0].ToString());
-                            stro = int.Parse(reader[3].ToString());
-                            stror = int.Parse(reader[5].ToString());
-                            this.points = Util.GetStringToInt32(reader[4].ToString()).ToString();
-                        }
+                        num = int.Parse(reader[1].ToString());
+                        this.protype = reader[2].ToString();
+                        tyi = int.Parse(reader[0].ToString());
+                        stro = int.Parse(reader[3].ToString());
+                        stror = int.Parse(reader[5].ToString());
+                        this.points = Util.GetStringToInt32(reader[4].ToString()).ToString();
                     }
-                    this.reproinfo.DataSource = SqlHelper.ExecuteDataTable("select top 1  * from MT_Pro where  pro_id=" + Util.GetStringToInt32(_id));
-                    this.reproinfo.DataBind();
-                    if (_id.Length >= 4)
-                    {
-                        _id = _id.Substring(3);
-                    }
-                    if (tyi > 0)
-                    {
-                        this.listclass.DataSource = SqlHelper.ExecuteDataTable("select Class_ID,Class_Name from MT_Proclass where Parent_ID=" + tyi);
-                        this.listclass.DataBind();
-                        this.listname = this.GetP(num, proid);
-                    }
-                    this.repinpailist.DataSource = SqlHelper.ExecuteDataTable("select * from sysmtbang where classID=" + tyi);
-                    this.repinpailist.DataBind();
                 }
-            }
-            catch
-            {
-                throw;
+                this.reproinfo.DataSource = SqlHelper.ExecuteDataTable("select top 1  * from MT_Pro where  pro_id=" + Util.GetStringToInt32(_id));
+                this.reproinfo.DataBind();
+                if (_id.Length >= 4)
+                {
+                    _id = _id.Substring(3);
+                }
+                if (tyi > 0)
+                {
+                    this.listclass.DataSource = SqlHelper.ExecuteDataTable("select Class_ID,Class_Name from MT_Proclass where Parent_ID=" + tyi);
+                    this.listclass.DataBind();
+                    this.listname = this.GetP(num, proid);
+                }
+                this.repinpailist.DataSource = SqlHelper.ExecuteDataTable("select * from sysmtbang where classID=" + tyi);
+                this.repinpailist.DataBind();
             }
         }
 
@@ -125,29 +118,22 @@ namespace PRIRONOR.Web.Product
             int num2 = 0;
             num2 = col * row;
             string sQLString = "select top " + num2 + " * from MT_Pro where  pro_id in (" + str + ") ";
-            try
+            using (SqlDataReader reader = SqlHelper.ExecuteReader(sQLString))
             {
-                using (SqlDataReader reader = SqlHelper.ExecuteReader(sQLString))
+                int num3 = 1;
+                builder.Append("<ul style='font-size:12px; list-style:none;'>");
+                while (reader.Read())
                 {
-                    int num3 = 1;
-                    builder.Append("<ul style='font-size:12px; list-style:none;'>");
-                    while (reader.Read())
+                    builder.Append("<li style='margin-left:-20px;'>");
+                    builder.Append("<table ><tr><td style='text-align:left;'><a href='/Product/ProInfo.aspx?id=" + reader["pro_id"].ToString() + "&classid=" + weballname.GetClassid(reader["pro_id"].ToString()) + "&kindname=" + base.Server.UrlEncode(reader["pro_brandName"].ToString()) + "'> <IMG style=\"BORDER:#FDE7ED 1px solid;\"   onerror=\"this.src='/images/nopic.gif'\" height=" + height + " src=\"" + reader["pro_picpath"].ToString() + "\" width=" + width + " border=1  title='" + reader["pro_type"].ToString() + "'></a></td>\n");
+                    builder.Append("<td><FONT><a target=_top href=\"/Product/ProInfo.aspx?id=" + reader["pro_id"].ToString() + "&classid=" + weballname.GetClassid(reader["pro_id"].ToString()) + "&kindname=" + base.Server.UrlEncode(reader["pro_brandName"].ToString()) + "'\" style='color:#ff7916;font-size:12px;' title='" + reader["pro_type"].ToString() + "'>" + SafeString(reader["pro_type"].ToString(), 10) + "</a></FONT><br/><font style='font-size:12px;'>市场价￥" + reader["pro_vipprice"].ToString() + "</font><br/><font style='font-size:12px;'>商城价￥<font style='font-size:12px;color:red;'>" + reader["pro_price"].ToString() + "</font></font></td></tr></table></li>");
+                    if ((num3 % col) == 0)
                     {
-                        builder.Append("<li style='margin-left:-20px;'>");
-                        builder.Append("<table ><tr><td style='text-align:left;'><a href='/Product/ProInfo.aspx?id=" + reader["pro_id"].ToString() + "&classid=" + weballname.GetClassid(reader["pro_id"].ToString()) + "&kindname=" + base.Server.UrlEncode(reader["pro_brandName"].ToString()) + "'> <IMG style=\"BORDER:#FDE7ED 1px solid;\"   onerror=\"this.src='/images/nopic.gif'\" height=" + height + " src=\"" + reader["pro_picpath"].ToString() + "\" width=" + width + " border=1  title='" + reader["pro_type"].ToString() + "'></a></td>\n");
-                        builder.Append("<td><FONT><a target=_top href=\"/Product/ProInfo.aspx?id=" + reader["pro_id"].ToString() + "&classid=" + weballname.GetClassid(reader["pro_id"].ToString()) + "&kindname=" + base.Server.UrlEncode(reader["pro_brandName"].ToString()) + "'\" style='color:#ff7916;font-size:12px;' title='" + reader["pro_type"].ToString() + "'>" + SafeString(reader["pro_type"].ToString(), 10) + "</a></FONT><br/><font style='font-size:12px;'>市场价￥" + reader["pro_vipprice"].ToString() + "</font><br/><font style='font-size:12px;'>商城价￥<font style='font-size:12px;color:red;'>" + reader["pro_price"].ToString() + "</font></font></td></tr></table></li>");
-                        if ((num3 % col) == 0)
-                        {
-                            builder.Append("</li><li>");
-                        }
-                        num3++;
+                        builder.Append("</li><li>");
                     }
-                    builder.Append(" </li></ul> ");
+                    num3++;
                 }
-            }
-            catch
-            {
-                throw;
+                builder.Append(" </li></ul> ");
             }
             return builder.ToString();
         }

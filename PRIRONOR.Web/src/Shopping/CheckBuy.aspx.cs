@@ -578,15 +578,11 @@ namespace PRIRONOR.Web.Shopping
 
                             //回写订单号
                             string OrderNo = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                            try
-                            {
-                                SqlHelper.ExecuteNonQuery(
-                                SqlHelper.ConnectionStringLocalTransaction,
-                                CommandType.Text,
-                                "update MT_Cart set cart_OrderNo='" + OrderNo + "'" +
-                                "  where cart_ID=" + _cid);
-                            }
-                            catch { throw; }
+                            SqlHelper.ExecuteNonQuery(
+                            SqlHelper.ConnectionStringLocalTransaction,
+                            CommandType.Text,
+                            "update MT_Cart set cart_OrderNo='" + OrderNo + "'" +
+                            "  where cart_ID=" + _cid);
                             //执行子订单插入
 
                             bool _isOk = false;
@@ -618,15 +614,11 @@ namespace PRIRONOR.Web.Shopping
                                             System.Convert.ToDecimal(_prod.Split(',')[3]);
 
                                         int _oid = 0;
-                                        try
-                                        {
-                                            _oid = SqlHelper.ExecuteNonQuery(
-                                                       SqlHelper.ConnectionStringLocalTransaction,
-                                                       CommandType.Text,
-                                                       OrderInsert,
-                                                       prams); //提交执行
-                                        }
-                                        catch { throw; }
+                                        _oid = SqlHelper.ExecuteNonQuery(
+                                                   SqlHelper.ConnectionStringLocalTransaction,
+                                                   CommandType.Text,
+                                                   OrderInsert,
+                                                   prams); //提交执行
                                     }
                                 }
                                 _isOk = true;

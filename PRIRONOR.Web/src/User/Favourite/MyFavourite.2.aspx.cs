@@ -139,14 +139,7 @@ namespace PRIRONOR.Web.User.Favourite
         {
             if (!string.IsNullOrEmpty(_id))
             {
-                try
-                {
-                    SqlHelper.ExecuteNonQuery("delete from MT_Fav where id=" + Util.GetStringToInt32(_id) + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid")));
-                }
-                catch
-                {
-                    throw;
-                }
+                SqlHelper.ExecuteNonQuery("delete from MT_Fav where id=" + Util.GetStringToInt32(_id) + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid")));
             }
         }
     }

@@ -52,22 +52,13 @@ namespace PRIRONOR.Web.User.Favourite
 
         public void BindData(string Where)
         {
-            try
-            {
-                Pager pager = new Pager();
-                DataSet ds = new DataSet();
-                ds = pager.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Fav", "*", "id", 15, pageIndexNow, 1, Where);
-                ShowPageText = pager.PageText("MyFavourite.aspx");
-                orderlist.DataSource = ds;
-                orderlist.DataBind();
+            Pager pager = new Pager();
+            DataSet ds = new DataSet();
+            ds = pager.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Fav", "*", "id", 15, pageIndexNow, 1, Where);
+            ShowPageText = pager.PageText("MyFavourite.aspx");
+            orderlist.DataSource = ds;
+            orderlist.DataBind();
 
-            }
-            catch
-            {
-                throw;
-
-
-            }
         }
 
         public string GetPath(string id)

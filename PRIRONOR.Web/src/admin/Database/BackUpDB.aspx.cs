@@ -88,37 +88,30 @@ namespace PRIRONOR.Web.admin.Database
         }
         protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            try
-            {
-                string _url = (string)GridView1.DataKeys[e.RowIndex].Value;
-                _url =_url.Substring(_url.LastIndexOf('>') + 1);
+            string _url = (string)GridView1.DataKeys[e.RowIndex].Value;
+            _url =_url.Substring(_url.LastIndexOf('>') + 1);
 
-                if (string.IsNullOrEmpty(Request.QueryString["dirPath"])) //如果没在目录中
-                {
-                    string FilePath = Server.MapPath("~/App_Data/" + _url);
-                    if (IsInsideFolder(Server.MapPath("~/App_Data"), FilePath) && TemplateCategory.Delete(FilePath))
-                    {
-                        alert.showAndGo("恭喜你，删除成功！", "BackUpDB.aspx");
-                        this.Bind();
-                    }
-                }
-                else
-                {
-                    string MapPaths = TemplateCategory.TraversingCategorys(Request.QueryString["dirPath"]);
-                    string MapPath = TemplateCategory.TraversingCategorys(cutString(GridView1.DataKeys[e.RowIndex].Value.ToString()));
-                    MapPath = MapPaths + "\\" + cutString(GridView1.DataKeys[e.RowIndex].Value.ToString());
-                    if (IsInsideFolder(Server.MapPath("~/App_Data"), MapPath) && TemplateCategory.Delete(MapPath))
-                    {
-                        alert.showAndGo("恭喜你，删除成功！", "BackUpDB.aspx");
-                        this.Bind();
-                    }
-                }
-
-            }
-            catch
+            if (string.IsNullOrEmpty(Request.QueryString["dirPath"])) //如果没在目录中
             {
-                throw;
+                string FilePath = Server.MapPath("~/App_Data/" + _url);
+                if (IsInsideFolder(Server.MapPath("~/App_Data"), FilePath) && TemplateCategory.Delete(FilePath))
+                {
+                    alert.showAndGo("恭喜你，删除成功！", "BackUpDB.aspx");
+                    this.Bind();
+                }
             }
+            else
+            {
+                string MapPaths = TemplateCategory.TraversingCategorys(Request.QueryString["dirPath"]);
+                string MapPath = TemplateCategory.TraversingCategorys(cutString(GridView1.DataKeys[e.RowIndex].Value.ToString()));
+                MapPath = MapPaths + "\\" + cutString(GridView1.DataKeys[e.RowIndex].Value.ToString());
+                if (IsInsideFolder(Server.MapPath("~/App_Data"), MapPath) && TemplateCategory.Delete(MapPath))
+                {
+                    alert.showAndGo("恭喜你，删除成功！", "BackUpDB.aspx");
+                    this.Bind();
+                }
+            }
+
         }
         public string cutString(string value)
         {

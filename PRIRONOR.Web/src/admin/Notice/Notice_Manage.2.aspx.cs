@@ -46,26 +46,22 @@ namespace PRIRONOR.Web.admin.Notice
 
         public void BindData()
         {
-            try
+            PRIRONOR.DBUtility.Pager myPage = new PRIRONOR.DBUtility.Pager();
+            DataSet dataset = new DataSet();
+            //根据页码获得记录集
+            dataset = myPage.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Notice", "*", "MT_ID", 15, pageIndexNow, 1, Where);
+            //绑定到Repeater
+            notice.DataSource = dataset;
+            notice.DataBind();
+            if (dataset.Tables[0].Rows.Count > 0)
             {
-                PRIRONOR.DBUtility.Pager myPage = new PRIRONOR.DBUtility.Pager();
-                DataSet dataset = new DataSet();
-                //根据页码获得记录集
-                dataset = myPage.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Notice", "*", "MT_ID", 15, pageIndexNow, 1, Where);
-                //绑定到Repeater
-                notice.DataSource = dataset;
-                notice.DataBind();
-                if (dataset.Tables[0].Rows.Count > 0)
-                {
-                    ShowPageText = myPage.PageText("Notice_Manage.aspx");
-                    if (myPage.PageCount <= 1) ShowPageText = String.Empty;
-                }
-                else
-                {
-                    texts = "未找到相关记录";
-                }
+                ShowPageText = myPage.PageText("Notice_Manage.aspx");
+                if (myPage.PageCount <= 1) ShowPageText = String.Empty;
             }
-            catch { throw; }
+            else
+            {
+                texts = "未找到相关记录";
+            }
         }
 
         //删除单条

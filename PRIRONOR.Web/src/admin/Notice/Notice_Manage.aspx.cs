@@ -46,14 +46,10 @@ namespace PRIRONOR.Web.admin.Notice
         }
         public void BindData()
         {
-            try
-            {
-                Pager page = new Pager();
-                notice.DataSource = page.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Notice", "*", "MT_ID", 15, pageIndexNow, 1, "");
-                notice.DataBind();
-                ShowPageText = page.PageText("Notice_Manage.aspx");
-            }
-            catch { throw; }
+            Pager page = new Pager();
+            notice.DataSource = page.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Notice", "*", "MT_ID", 15, pageIndexNow, 1, "");
+            notice.DataBind();
+            ShowPageText = page.PageText("Notice_Manage.aspx");
         }
         public void DelBind()
         {

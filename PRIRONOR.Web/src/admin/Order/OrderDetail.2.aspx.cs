@@ -34,11 +34,7 @@ namespace PRIRONOR.Web.admin.Order
 
                 if (Request["action"] == "del" && !string.IsNullOrEmpty(Request["oid"]))
                 {
-                    try
-                    {
-                        SqlHelper.ExecuteNonQuery( "delete from  MT_Order where o_ID="+ Util.GetStringToInt32 (Request["oid"]));
-                    }
-                    catch { throw; }
+                    SqlHelper.ExecuteNonQuery( "delete from  MT_Order where o_ID="+ Util.GetStringToInt32 (Request["oid"]));
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path + "?cartid=" + Request["cartid"]); 
                 }
             }   

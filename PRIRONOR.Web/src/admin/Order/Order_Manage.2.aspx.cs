@@ -123,16 +123,11 @@ namespace PRIRONOR.Web.admin.Order
 
                 if (!string.IsNullOrEmpty(Request["fa"]) && !string.IsNullOrEmpty(Request["oid"]) && Request["action"] == "fa")
                 {
-                    try
-                    {
 
 
-                        SqlHelper.ExecuteNonQuery("update MT_Cart set isfa=" + Util.GetStringToInt32(Request["fa"]) + " where cart_ID=" + Util.GetStringToInt32(Request["oid"]));
+                    SqlHelper.ExecuteNonQuery("update MT_Cart set isfa=" + Util.GetStringToInt32(Request["fa"]) + " where cart_ID=" + Util.GetStringToInt32(Request["oid"]));
 
 
-                    }
-                    catch
-                    { throw; }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);
 
                 }

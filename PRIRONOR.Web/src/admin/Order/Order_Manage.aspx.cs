@@ -51,15 +51,8 @@ namespace PRIRONOR.Web.admin.Order
                 //发货
                 if (!string.IsNullOrEmpty(Request["fa"]) && !string.IsNullOrEmpty(Request["oid"]) && Request["action"] == "fa")
                 {
-                    try
-                    {
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set isfa=" + int.Parse(Request["fa"]) + " where cart_ID=" + int.Parse(Request["oid"]), null);
+                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Cart set isfa=" + int.Parse(Request["fa"]) + " where cart_ID=" + int.Parse(Request["oid"]), null);
 
-                    }
-                    catch
-                    {
-                        throw;
-                    }
                     Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "Order_Manage.aspx");
 
                 }
@@ -115,17 +108,10 @@ namespace PRIRONOR.Web.admin.Order
         }
         public void BindData(string Where)
         {
-            try
-            {
-                Pager pager=new Pager();
-                orderlist.DataSource = pager.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Cart", "*", "cart_ID", 15, pageIndexNow, 1, Where);
-                orderlist.DataBind();
-                ShowPageText = pager.PageText("Order_Manage.aspx?pay=" + Request["pay"]);
-            }
-            catch
-            {
-                throw;
-            }
+            Pager pager=new Pager();
+            orderlist.DataSource = pager.PageSelect(SqlHelper.ConnectionStringLocalTransaction, "MT_Cart", "*", "cart_ID", 15, pageIndexNow, 1, Where);
+            orderlist.DataBind();
+            ShowPageText = pager.PageText("Order_Manage.aspx?pay=" + Request["pay"]);
         }
         /// <summary>
         /// 显示订单用户昵称

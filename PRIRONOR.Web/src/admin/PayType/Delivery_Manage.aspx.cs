@@ -45,12 +45,7 @@ namespace PRIRONOR.Web.admin.PayType
         {
             if(!string.IsNullOrEmpty(id))
             {
-               try
-               {
-                   SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Delivery where id=" + int.Parse(id));
-               }
-               catch
-               { throw; }
+               SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Delivery where id=" + int.Parse(id));
             }
         }
         #endregion

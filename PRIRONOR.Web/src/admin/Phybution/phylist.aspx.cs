@@ -55,11 +55,8 @@ namespace PRIRONOR.Web.admin.Phybution
         {
             if (!string.IsNullOrEmpty(id))
             {
-                try
-                {
                   SqlHelper.ExecuteNonQuery( "delete from MT_phydion where id="+      Util.GetStringToInt32(id));
-               
-                }catch{ throw; }
+
             }
         }
   

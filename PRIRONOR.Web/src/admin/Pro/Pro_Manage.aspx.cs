@@ -107,15 +107,10 @@ namespace PRIRONOR.Web.admin.Pro
         #region 删除办公设备
         public void Pro_Del(string _id)
         {
-            try
+            if (!string.IsNullOrEmpty(_id))
             {
-                if (!string.IsNullOrEmpty(_id))
-                {
-                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Pro where pro_id=" + int.Parse(_id));
-                }
+                SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "delete from MT_Pro where pro_id=" + int.Parse(_id));
             }
-            catch
-            { throw; }
 
 
         }

@@ -52,60 +52,53 @@ namespace PRIRONOR.Web.admin.Pro
             string oldimg = string.Empty;
             if (!string.IsNullOrEmpty(id))
             {
-                try
+                using (SqlDataReader dr = SqlHelper.ExecuteReader(" select * from MT_Pro where pro_id=" + Util.GetStringToInt32(id)))
                 {
-                    using (SqlDataReader dr = SqlHelper.ExecuteReader(" select * from MT_Pro where pro_id=" + Util.GetStringToInt32(id)))
+                    while (dr.Read())
                     {
-                        while (dr.Read())
+                        if (this.brandnameList.Items.FindByValue(dr["bandID"].ToString()) != null) this.brandnameList.SelectedValue = dr["bandID"].ToString();
+                        this.type.Text = dr["pro_type"].ToString();
+                        this.type1.Text = dr["pro_type1"].ToString();
+                        this.txtbao.Text = dr["pro_oldtype"].ToString();
+                        this.sum.Text = dr["pro_sum"].ToString();
+                        this.vipprice.Text = dr["pro_vipprice"].ToString();
+                        this.price.Text = dr["pro_price"].ToString();
+                        this.FCKeditor1.Value = dr["pro_des"].ToString();
+                        using (SqlDataReader dr1 = SqlHelper.ExecuteReader(" select propicUrl from MT_Propic where proid=" + Util.GetStringToInt32(id)))
                         {
-                            if (this.brandnameList.Items.FindByValue(dr["bandID"].ToString()) != null) this.brandnameList.SelectedValue = dr["bandID"].ToString();
-                            this.type.Text = dr["pro_type"].ToString();
-                            this.type1.Text = dr["pro_type1"].ToString();
-                            this.txtbao.Text = dr["pro_oldtype"].ToString();
-                            this.sum.Text = dr["pro_sum"].ToString();
-                            this.vipprice.Text = dr["pro_vipprice"].ToString();
-                            this.price.Text = dr["pro_price"].ToString();
-                            this.FCKeditor1.Value = dr["pro_des"].ToString();
-                            using (SqlDataReader dr1 = SqlHelper.ExecuteReader(" select propicUrl from MT_Propic where proid=" + Util.GetStringToInt32(id)))
+                            while (dr1.Read())
                             {
-                                while (dr1.Read())
-                                {
-                                    oldimg += dr1[0].ToString() + ",";
+                                oldimg += dr1[0].ToString() + ",";
 
-                                    this.imgsd += "<div style=\"margin-left:3px;margin-bottom:5px;float:left;\"><img height=\"80\" width=\"100\" src='" + HttpUtility.HtmlEncode(dr1[0].ToString()) + "'><div style=\"background-color:#F2F2F2;line-height:15px;\">&nbsp;&nbsp;<span title=\"请谨慎操作！此操作是将图片从服务器中删除\" onclick=\"delpic('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(dr1[0].ToString())) + "')\" style=\"margin-top:5px;height:10px;  width:10px; cursor:pointer;\">删 除</span></div></div>";
-                                }
+                                this.imgsd += "<div style=\"margin-left:3px;margin-bottom:5px;float:left;\"><img height=\"80\" width=\"100\" src='" + HttpUtility.HtmlEncode(dr1[0].ToString()) + "'><div style=\"background-color:#F2F2F2;line-height:15px;\">&nbsp;&nbsp;<span title=\"请谨慎操作！此操作是将图片从服务器中删除\" onclick=\"delpic('" + HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(dr1[0].ToString())) + "')\" style=\"margin-top:5px;height:10px;  width:10px; cursor:pointer;\">删 除</span></div></div>";
                             }
-                            this.hidpic.Value = oldimg.TrimEnd(',');
-                            if (this.dbStock.Items.FindByValue(dr["Stock"].ToString()) != null) this.dbStock.SelectedValue = dr["Stock"].ToString();
-                            this.FCKeditor2.Text = dr["djguige"].ToString();
-                            this.txtshou.Text = dr["dxguige"].ToString();
-                            this.txtscore.Text = dr["score"].ToString();
-                            this.hidsoke.Value = dr["Stockst"].ToString();
-                            this.txtLiit.Text = dr["proLiit"].ToString();
-                            if (Convert.ToInt32(dr["status"]) == 1)
-                            {
-                                this.checkstatus.Checked = true;
-                            }
-                            if (Convert.ToInt32(dr["ishot"]) == 1)
-                            {
-                                this.checkhot.Checked = true;
-                            }
-                            if (Convert.ToInt32(dr["isRecomm"]) == 1)
-                            {
-                                this.checkRecomm.Checked = true;
-                            }
-                            types.Items.Add(new ListItem(PRIRONOR.Web.Old_App_Code.weballname.GettypeName(dr["protypeid"].ToString()), dr["protypeid"].ToString()));
-                            open = gettyoename(int.Parse(dr["protypeid"].ToString()), dr["btnid"].ToString());
-
-
                         }
-                    }
+                        this.hidpic.Value = oldimg.TrimEnd(',');
+                        if (this.dbStock.Items.FindByValue(dr["Stock"].ToString()) != null) this.dbStock.SelectedValue = dr["Stock"].ToString();
+                        this.FCKeditor2.Text = dr["djguige"].ToString();
+                        this.txtshou.Text = dr["dxguige"].ToString();
+                        this.txtscore.Text = dr["score"].ToString();
+                        this.hidsoke.Value = dr["Stockst"].ToString();
+                        this.txtLiit.Text = dr["proLiit"].ToString();
+                        if (Convert.ToInt32(dr["status"]) == 1)
+                        {
+                            this.checkstatus.Checked = true;
+                        }
+                        if (Convert.ToInt32(dr["ishot"]) == 1)
+                        {
+                            this.checkhot.Checked = true;
+                        }
+                        if (Convert.ToInt32(dr["isRecomm"]) == 1)
+                        {
+                            this.checkRecomm.Checked = true;
+                        }
+                        types.Items.Add(new ListItem(PRIRONOR.Web.Old_App_Code.weballname.GettypeName(dr["protypeid"].ToString()), dr["protypeid"].ToString()));
+                        open = gettyoename(int.Parse(dr["protypeid"].ToString()), dr["btnid"].ToString());
 
+
+                    }
                 }
-                catch
-                {
-                    throw;
-                }
+
             }
 
 

@@ -84,16 +84,9 @@ namespace RalreVan.Web.admin.Templates
 
             
             DataSelect page = new DataSelect();
-            try
-            {
-                this.Templates_List.DataSource = page.GetData("MT_Templates", pageIndexNow, 20, "Mo_ID,Mo_Name,Mo_Tp,Mo_Channel,Mo_Type,Mo_Content,Mo_IsDefault", "Mo_ID", strwhere, strorder);
-                this.Templates_List.DataBind();
-                this.ShowPageText = page.PageText("?TP_ID=" + Request["TP_ID"] + "&Channel_ID=" +Request["Channel_ID"]+ "&Type_ID=" +Request["Type_ID"]+"&IsDefault="+ Request["IsDefault"]);
-            }
-            catch
-            {
-                throw;
-            }
+            this.Templates_List.DataSource = page.GetData("MT_Templates", pageIndexNow, 20, "Mo_ID,Mo_Name,Mo_Tp,Mo_Channel,Mo_Type,Mo_Content,Mo_IsDefault", "Mo_ID", strwhere, strorder);
+            this.Templates_List.DataBind();
+            this.ShowPageText = page.PageText("?TP_ID=" + Request["TP_ID"] + "&Channel_ID=" +Request["Channel_ID"]+ "&Type_ID=" +Request["Type_ID"]+"&IsDefault="+ Request["IsDefault"]);
             #endregion
         }
 

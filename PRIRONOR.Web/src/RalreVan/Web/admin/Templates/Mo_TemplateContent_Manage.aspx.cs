@@ -71,17 +71,10 @@ namespace RalreVan.Web.admin.Templates
                 condition += "  and   Mo_IsDefault=1";
             }
             DataSelect ds = new DataSelect();
-            try
-            {
 
-                Templates_List.DataSource = ds.GetData("MT_Templates", pageIndexNow, 20, "Mo_ID,Mo_Name,Mo_Tp,Mo_Channel,Mo_Type,Mo_Content,Mo_IsDefault", "Mo_ID", condition, dataClumnName);
-                Templates_List.DataBind();
-                ShowPageText = ds.PageText("?TP_ID=" + Request["TP_ID"] + "&Channel_ID=" + Request["Channel_ID"] + "&Type_ID=" + Request["Type_ID"] + "&IsDefault=" + Request["IsDefault"]);
-            }
-            catch
-            {
-                throw;
-            }
+            Templates_List.DataSource = ds.GetData("MT_Templates", pageIndexNow, 20, "Mo_ID,Mo_Name,Mo_Tp,Mo_Channel,Mo_Type,Mo_Content,Mo_IsDefault", "Mo_ID", condition, dataClumnName);
+            Templates_List.DataBind();
+            ShowPageText = ds.PageText("?TP_ID=" + Request["TP_ID"] + "&Channel_ID=" + Request["Channel_ID"] + "&Type_ID=" + Request["Type_ID"] + "&IsDefault=" + Request["IsDefault"]);
         }
 
         protected void copyBTN_OnClick(object sender, EventArgs e)
