@@ -31,7 +31,7 @@ namespace PRIRONOR.DAL
             int result = -1;
             try
             {
-                SqlParameter[] paras = __SetPara();
+                SqlParameter[] paras = GetAddAdminParameters();
                 paras[0].Value = _info.username;
                 paras[1].Value = _info.realName;
                 paras[2].Value = _info.Sex;
@@ -44,7 +44,7 @@ namespace PRIRONOR.DAL
             return result;
         }
 
-        internal SqlParameter[] __SetPara()
+        internal SqlParameter[] GetAddAdminParameters()
         {
             SqlParameter[] paras = SqlHelper.GetCachedParameters(SQL_ADD_ADMIN);
             if (paras == null)

@@ -302,7 +302,7 @@ namespace PRIRONOR.DBUtility
         /// </summary>
         /// <param name="_hrefStr"></param>
         /// <returns></returns>
-        public string PageTextNumember(string _hrefStr)
+        public string PageTextNumber(string _hrefStr)
         {
             string strLink = "";
             string PageText = "";

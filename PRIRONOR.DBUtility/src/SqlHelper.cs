@@ -128,7 +128,7 @@ namespace PRIRONOR.DBUtility
         /// <summary>
         /// 备份数据库到指定文件，成功返回 "1"
         /// </summary>
-        public static string BcakUpDataBase(string fileName, string fullPath)
+        public static string BackUpDataBase(string fileName, string fullPath)
         {
             string database = new SqlConnectionStringBuilder(ConnectionStringLocalTransaction).InitialCatalog;
             ExecuteNonQuery(ConnectionStringLocalTransaction, CommandType.Text, "BACKUP DATABASE [" + database + "] TO DISK = @path",

@@ -30,14 +30,14 @@ namespace PRIRONOR.DBUtility
         /// 读文件
         /// </summary>
         /// <param name="path">文件位置</param>
-        /// <param name="kit">按行读取还是全部读?"L"为一行</param>
+        /// <param name="mode">按行读取还是全部读?"L"为一行</param>
         /// <returns>文本内容</returns>
-        public string Read(string path, string kit)
+        public string Read(string path, string mode)
         {
             StringBuilder builder = new StringBuilder();
             fs = File.Open(path, FileMode.Open, System.IO.FileAccess.Read);
             sr = new StreamReader(fs, System.Text.Encoding.Default);
-            if (kit == "L") //按行
+            if (mode == "L") //按行
             {
 
                 while (!sr.EndOfStream)

@@ -235,22 +235,22 @@ namespace PRIRONOR.TemplateAction
                 DataSet tempds = new DataSet();
                 tempds = this._dsTemp;
 
-                int countt = Convert.ToInt32(tempds.Tables[1].Rows[0][0].ToString());
-                if (countt > 0)
+                int recordCount = Convert.ToInt32(tempds.Tables[1].Rows[0][0].ToString());
+                if (recordCount > 0)
                 {
-                    if (countt <= pageSize)
+                    if (recordCount <= pageSize)
                     {
                         _tempStr2 = "<font color='#999999'>首页&nbsp;&nbsp;上一页&nbsp;&nbsp;下一页&nbsp;&nbsp;尾页</font>";
                     }
                     else
                     {
-                        if ((countt % pageSize) == 0)//整除，没有余数时的法则
+                        if ((recordCount % pageSize) == 0)//整除，没有余数时的法则
                         {
-                            pageCount = countt / pageSize;
+                            pageCount = recordCount / pageSize;
                         }
                         else//非整除，有余数时的法则
                         {
-                            pageCount = (countt / pageSize) + 1;
+                            pageCount = (recordCount / pageSize) + 1;
                         }
 
 
@@ -298,7 +298,7 @@ namespace PRIRONOR.TemplateAction
                                 _tempStr2 = "<a href='" + _pageText + "page=1'>首页</a>&nbsp;&nbsp;<a href='" + _pageText + "page=" + (pageIndex - 1) + "'>上一页</a>&nbsp;&nbsp;<a href='" + _pageText + "page=" + (pageIndex + 1) + "'>下一页</a>&nbsp;&nbsp;<a href='" + _pageText + "page=" + pageCount + "'>尾页</a>";
                         }
                     }
-                    _dTemp = "&nbsp;共<font color='red'>" + pageCount.ToString() + "</font>页&nbsp;&nbsp;共<font color='red'>" + countt.ToString() + "</font>条&nbsp;&nbsp;每页显示<font color='red'>" + pageSize.ToString() + "</font>条&nbsp;&nbsp;当前第<font color='red'>" + pageIndex.ToString() + "/" + pageCount.ToString() + "</font>页&nbsp;&nbsp;";
+                    _dTemp = "&nbsp;共<font color='red'>" + pageCount.ToString() + "</font>页&nbsp;&nbsp;共<font color='red'>" + recordCount.ToString() + "</font>条&nbsp;&nbsp;每页显示<font color='red'>" + pageSize.ToString() + "</font>条&nbsp;&nbsp;当前第<font color='red'>" + pageIndex.ToString() + "/" + pageCount.ToString() + "</font>页&nbsp;&nbsp;";
 
                     _tempStr2 = _dTemp + _tempStr2 + strOptionHref.ToString();
                 }
@@ -322,7 +322,7 @@ namespace PRIRONOR.TemplateAction
             /// </summary>
             /// <param name="_hrefStr">连接</param>
             /// <returns></returns>
-            public string PageTextNumember(string _hrefStr)
+            public string PageTextNumber(string _hrefStr)
             {
                 string _pageText = "";
                 string _dTemp = "";
@@ -340,16 +340,16 @@ namespace PRIRONOR.TemplateAction
 
                 DataSet _dsTemp = new DataSet();
                 _dsTemp = this._dsTemp;
-                int countt = Convert.ToInt32(_dsTemp.Tables[1].Rows[0][0].ToString());
-                if (countt > 0)
+                int recordCount = Convert.ToInt32(_dsTemp.Tables[1].Rows[0][0].ToString());
+                if (recordCount > 0)
                 {
                     if (pageIndex <= 0)//页数默认为1
                     {
                         pageIndex = 1;
                     }
 
-                    pageCount = countt / pageSize;
-                    if ((countt % pageSize) != 0)//非整除，有余数时加一页
+                    pageCount = recordCount / pageSize;
+                    if ((recordCount % pageSize) != 0)//非整除，有余数时加一页
                     {
                         pageCount++;
                     }
@@ -360,21 +360,21 @@ namespace PRIRONOR.TemplateAction
                         pageIndex = pageCount;
                     }
 
-                    int eePageMax = 9;//显示页码之最大数：前四、当前、后四
+                    int maxPageLinks = 9;//显示页码之最大数：前四、当前、后四
                     int pageCountPre = 4;//当前页前后显示之页数
-                    int eeSKipNumber = 2;
-                    int eeUpTransformMin = 4;//省略页数大于此数时显示省略号
-                    int eeStart = pageIndex - pageCountPre;
-                    int eeEnd = pageIndex + pageCountPre;
+                    int edgePageCount = 2;
+                    int minHiddenForEllipsis = 4;//省略页数大于此数时显示省略号
+                    int firstShown = pageIndex - pageCountPre;
+                    int lastShown = pageIndex + pageCountPre;
 
-                    if (eeStart < 1)
+                    if (firstShown < 1)
                     {
-                        eeStart = 1;
+                        firstShown = 1;
                     }
 
-                    if (eeEnd > pageCount)
+                    if (lastShown > pageCount)
                     {
-                        eeEnd = pageCount;
+                        lastShown = pageCount;
                     }
 
                     if (pageIndex > 1)
@@ -386,29 +386,29 @@ namespace PRIRONOR.TemplateAction
                         _tempStr += "【&nbsp;<b><font color='#999999'>←</font></b>&nbsp;";
                     }
 
-                    if ((eeStart - eeSKipNumber) > eeUpTransformMin)//起始页减去两页大于四时
+                    if ((firstShown - edgePageCount) > minHiddenForEllipsis)//起始页减去两页大于四时
                     {
-                        for (int ii = 1; ii <= eeSKipNumber; ii++)//显示前两页
+                        for (int ii = 1; ii <= edgePageCount; ii++)//显示前两页
                         {
                             _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (ii) + ">" + ii + "</a>&nbsp;";
                         }
                         _tempStr += "&nbsp;...&nbsp;";
-                        for (int pIi = pageCount - (eePageMax - 1); pIi < eeStart; pIi++)
+                        for (int page = pageCount - (maxPageLinks - 1); page < firstShown; page++)
                         {
                             //显示中段
-                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (pIi) + ">" + pIi + "</a>&nbsp;";
+                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (page) + ">" + page + "</a>&nbsp;";
                         }
                     }
                     else
                     {
-                        for (int pIi = 1; pIi < eeStart; pIi++)
+                        for (int page = 1; page < firstShown; page++)
                         {
                             //显示中段
-                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (pIi) + ">" + pIi + "</a>&nbsp;";
+                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (page) + ">" + page + "</a>&nbsp;";
                         }
                     }
 
-                    for (int pageI = eeStart; pageI <= eeEnd; pageI++)//当前页前后之页
+                    for (int pageI = firstShown; pageI <= lastShown; pageI++)//当前页前后之页
                     {
                         if (pageIndex != pageI)
                         {
@@ -420,26 +420,26 @@ namespace PRIRONOR.TemplateAction
                         }
                     }
 
-                    if ((pageCount - eeSKipNumber - eeEnd + 1) > eeUpTransformMin)//结束页后剩余页数减去两页大于四时
+                    if ((pageCount - edgePageCount - lastShown + 1) > minHiddenForEllipsis)//结束页后剩余页数减去两页大于四时
                     {
-                        for (int pIi = eeEnd + 1; pIi <= eePageMax; pIi++)
+                        for (int page = lastShown + 1; page <= maxPageLinks; page++)
                         {
                             //显示中段
-                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (pIi) + ">" + pIi + "</a>&nbsp;";
+                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (page) + ">" + page + "</a>&nbsp;";
                         }
                         _tempStr += "&nbsp;...&nbsp;";
 
-                        for (int pIi = pageCount - eeSKipNumber + 1; pIi <= pageCount; pIi++)//显示后两页
+                        for (int page = pageCount - edgePageCount + 1; page <= pageCount; page++)//显示后两页
                         {
-                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (pIi) + ">" + pIi + "</a>&nbsp;";
+                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (page) + ">" + page + "</a>&nbsp;";
                         }
                     }
                     else
                     {
-                        for (int pIi = eeEnd + 1; pIi <= pageCount; pIi++)
+                        for (int page = lastShown + 1; page <= pageCount; page++)
                         {
                             //显示中段
-                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (pIi) + ">" + pIi + "</a>&nbsp;";
+                            _tempStr += "&nbsp;<a href=" + _pageText + "page=" + (page) + ">" + page + "</a>&nbsp;";
                         }
                     }
 

@@ -106,21 +106,21 @@ namespace PRIRONOR.TemplateAction
 
             //获取判断符左侧的值
             int k = _val.IndexOf(tmpIfSplit);
-            string leftVale = _val.Substring(0, k);
+            string leftValue = _val.Substring(0, k);
 
             //获取判断符右侧的值
-            string rightVale = _val.Replace(leftVale + tmpIfSplit, "");
+            string rightValue = _val.Replace(leftValue + tmpIfSplit, "");
 
-            float ffsize = 0;
-            float offsets = 0;
+            float leftNumber = 0;
+            float rightNumber = 0;
 
             bool isFloat = false;
 
             //判断两个值均为数值,则把类型值变为数值型
             try
             {
-                ffsize = Convert.ToSingle(leftVale);
-                offsets = Convert.ToSingle(rightVale);
+                leftNumber = Convert.ToSingle(leftValue);
+                rightNumber = Convert.ToSingle(rightValue);
                 isFloat = true;
             }
             catch { isFloat = false; }
@@ -132,46 +132,46 @@ namespace PRIRONOR.TemplateAction
                 case ">=":
                     if (isFloat)
                     {
-                        flg = (ffsize >= offsets);
+                        flg = (leftNumber >= rightNumber);
 
                     }
                     break;
                 case "<=":
                     if (isFloat)
                     {
-                        flg = (ffsize <= offsets);
+                        flg = (leftNumber <= rightNumber);
                     }
                     break;
                 case "==":
                     if (isFloat)
                     {
-                        flg = (ffsize == offsets);
+                        flg = (leftNumber == rightNumber);
                     }
                     else
                     {
-                        flg = (leftVale == rightVale);
+                        flg = (leftValue == rightValue);
                     }
                     break;
                 case "!=":
                     if (isFloat)
                     {
-                        flg = (ffsize != offsets);
+                        flg = (leftNumber != rightNumber);
                     }
                     else
                     {
-                        flg = (leftVale != rightVale);
+                        flg = (leftValue != rightValue);
                     }
                     break;
                 case ">":
                     if (isFloat)
                     {
-                        flg = (ffsize > offsets);
+                        flg = (leftNumber > rightNumber);
                     }
                     break;
                 case "<":
                     if (isFloat)
                     {
-                        flg = (ffsize < offsets);
+                        flg = (leftNumber < rightNumber);
                     }
                     break;
                 default:
@@ -200,7 +200,7 @@ namespace PRIRONOR.TemplateAction
                         catch { }
                     }
                 }
-                resultStr = SystemLable.GetSysInfoStr(resultStr);
+                resultStr = SystemLabel.GetSysInfoStr(resultStr);
                 #region 处理IF标签
                 MatchCollection mifItem = ifItem.Matches(resultStr);
                 foreach (Match mif in mifItem)
@@ -441,7 +441,7 @@ namespace PRIRONOR.TemplateAction
                                                 if (pagerStyle == "0")
                                                     pageLink = ds.PageText(UrlPath);
                                                 else
-                                                    pageLink = ds.PageTextNumember(UrlPath);
+                                                    pageLink = ds.PageTextNumber(UrlPath);
                                             }
 
                                             if (dr.Count > 0)

@@ -57,9 +57,9 @@ namespace PRIRONOR.TemplateAction
         /// <summary>
         /// 数字页码链接，如 “←1 2 3 … 9 10→”，须在 PagerByKey 之后调用
         /// </summary>
-        public string PageTextNumember(string _hrefStr)
+        public string PageTextNumber(string _hrefStr)
         {
-            return pager.PageTextNumember(_hrefStr);
+            return pager.PageTextNumber(_hrefStr);
         }
     }
 }

@@ -199,15 +199,15 @@ namespace PRIRONOR.TemplateAction
             string sql = "insert into MT_DynamicPage(DynamicPage_Name,DynamicPage_Text,DynamicPage_Content,DynamicPage_Date)values(@DynamicPage_Name,@DynamicPage_Text,@DynamicPage_Content,getdate())";
             try
             {
-                SqlParameter[] mOjbParam ={
+                SqlParameter[] parameters ={
                     new SqlParameter("@DynamicPage_Name",SqlDbType.VarChar,50),
                     new SqlParameter("@DynamicPage_Text",SqlDbType.Text),
                     new SqlParameter("@DynamicPage_Content",SqlDbType.Text)
                                          };
-                mOjbParam[0].Value = _name;
-                mOjbParam[1].Value = _text;
-                mOjbParam[2].Value = _content;
-                return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, mOjbParam);
+                parameters[0].Value = _name;
+                parameters[1].Value = _text;
+                parameters[2].Value = _content;
+                return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, parameters);
             }
             catch
             {
@@ -281,7 +281,7 @@ namespace PRIRONOR.TemplateAction
             string sql = "insert into MT_DynamicPage(DynamicPage_Name,DynamicPage_Text,DynamicPage_Content,DynamicPage_Date,Dykindid,Dynamekey,Dyname_Name)values(@DynamicPage_Name,@DynamicPage_Text,@DynamicPage_Content,getdate(),@Dykindid,@Dynamekey,@Dyname_Name)";
             try
             {
-                SqlParameter[] mOjbParam ={
+                SqlParameter[] parameters ={
                     new SqlParameter("@DynamicPage_Name",SqlDbType.VarChar,50),
                     new SqlParameter("@DynamicPage_Text",SqlDbType.Text),
                     new SqlParameter("@DynamicPage_Content",SqlDbType.Text),
@@ -289,13 +289,13 @@ namespace PRIRONOR.TemplateAction
                     new SqlParameter("@Dynamekey",SqlDbType.NVarChar),
                     new SqlParameter("@Dyname_Name",SqlDbType.NVarChar)
                                          };
-                mOjbParam[0].Value = _name;
-                mOjbParam[1].Value = _text ?? "";
-                mOjbParam[2].Value = _content;
-                mOjbParam[3].Value = Util.GetStringToInt32(_kindid);
-                mOjbParam[4].Value = _key ?? "";
-                mOjbParam[5].Value = _dyname ?? "";
-                return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, mOjbParam);
+                parameters[0].Value = _name;
+                parameters[1].Value = _text ?? "";
+                parameters[2].Value = _content;
+                parameters[3].Value = Util.GetStringToInt32(_kindid);
+                parameters[4].Value = _key ?? "";
+                parameters[5].Value = _dyname ?? "";
+                return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, parameters);
             }
             catch
             {

@@ -28,14 +28,14 @@ public class tblNameList
         {
             if (tblNames.Contains(_val))
             {
-                string[] ee = tblNames.Split(',');
-                string e3 = "";
-                for (int e = 0; e < ee.Length; e++)
+                string[] pairs = tblNames.Split(',');
+                string pair = "";
+                for (int e = 0; e < pairs.Length; e++)
                 {
-                    e3 = ee[e];
-                    if (e3.Split('|')[0].Equals(_val))
+                    pair = pairs[e];
+                    if (pair.Split('|')[0].Equals(_val))
                     {
-                        realTBLName = e3.Split('|')[1];
+                        realTBLName = pair.Split('|')[1];
                         break;
                     }
                 }
@@ -58,27 +58,27 @@ public class tblNameList
         string colName = "";
         try
         {
-            StringBuilder eR = new StringBuilder();
+            StringBuilder columns = new StringBuilder();
             if ((!string.IsNullOrEmpty(_colVal)) && (!string.IsNullOrEmpty(_tblName)))
             {
-                string[] eeo = colNames.Split('$');
-                string e1 = "", e2 = "", e3 = "";
-                for (int e = 0; e < eeo.Length; e++)
+                string[] tableEntries = colNames.Split('$');
+                string tableEntry = "", columnPair = "", alias = "";
+                for (int e = 0; e < tableEntries.Length; e++)
                 {
-                    e1 = eeo[e];
-                    if (_tblName.Equals(e1.Split('#')[0]))
+                    tableEntry = tableEntries[e];
+                    if (_tblName.Equals(tableEntry.Split('#')[0]))
                     {
-                        string[] ees = _colVal.Split(',');
-                        for (int i = 0; i < ees.Length; i++)
+                        string[] aliases = _colVal.Split(',');
+                        for (int i = 0; i < aliases.Length; i++)
                         {
-                            e3 = ees[i];
-                            string[] eet = e1.Split('#')[1].Split(',');
-                            for (int j = 0; j < eet.Length; j++)
+                            alias = aliases[i];
+                            string[] columnPairs = tableEntry.Split('#')[1].Split(',');
+                            for (int j = 0; j < columnPairs.Length; j++)
                             {
-                                e2 = eet[j];
-                                if (e3.Equals(e2.Split('|')[0]))
+                                columnPair = columnPairs[j];
+                                if (alias.Equals(columnPair.Split('|')[0]))
                                 {
-                                    eR.Append("," + e2.Split('|')[1]);
+                                    columns.Append("," + columnPair.Split('|')[1]);
                                     break;
                                 }
                             }
@@ -87,7 +87,7 @@ public class tblNameList
                     }
                 }
             }
-            colName = eR.ToString();
+            colName = columns.ToString();
             if (colName.Length > 1)
             {
                 colName = colName.Substring(1);
@@ -119,11 +119,11 @@ public class tblNameList
              {
                  if (!string.IsNullOrEmpty(_tblName))
                  {
-                     foreach (string e1 in colNames.Split('$'))
+                     foreach (string tableEntry in colNames.Split('$'))
                      {
-                         if (_tblName.Equals(e1.Split('#')[0]))
+                         if (_tblName.Equals(tableEntry.Split('#')[0]))
                          {
-                             keyName = e1.Split('#')[1].Split(',')[0].Split('|')[1];
+                             keyName = tableEntry.Split('#')[1].Split(',')[0].Split('|')[1];
                              break;
                          }
                      }
@@ -140,16 +140,16 @@ public class tblNameList
     public static string replaceStr(string inputString)
     {
 
-        string SqlReplaStrNot = "document.write|;|dynsrc|exp|import|behavior|framset|object|embed|eval|+adw-|+ad4-|redirect|echo|cmd=|create|drop|abs|unicode|cmdshel|db_name|net user|exec|insert|xp_cmdshell|sysobjects|select|delete|update|count|chr|mid|master|net localgroup|truncate|declare|col_name|object_id|xtype|where|nchar|script";
+        string forbiddenWords = "document.write|;|dynsrc|exp|import|behavior|framset|object|embed|eval|+adw-|+ad4-|redirect|echo|cmd=|create|drop|abs|unicode|cmdshel|db_name|net user|exec|insert|xp_cmdshell|sysobjects|select|delete|update|count|chr|mid|master|net localgroup|truncate|declare|col_name|object_id|xtype|where|nchar|script";
         string before;
         do
         {
         before = inputString;
-        foreach (string s1 in SqlReplaStrNot.Split(char.Parse("|")))
+        foreach (string word in forbiddenWords.Split(char.Parse("|")))
         {
             try
             {
-                Regex r = new Regex(Regex.Escape(s1.ToString()), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                Regex r = new Regex(Regex.Escape(word.ToString()), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
                 inputString = r.Replace(inputString.Trim(), "");
             }
             catch { }
@@ -178,18 +178,18 @@ public class tblNameList
 
             if (!string.IsNullOrEmpty(realTBLName))
             {
-                string[] eeo = colNames.Split('$');
-                string e1 = "", e2 = "";
-                for (int e = 0; e < eeo.Length; e++)
+                string[] tableEntries = colNames.Split('$');
+                string tableEntry = "", columnPair = "";
+                for (int e = 0; e < tableEntries.Length; e++)
                 {
-                    e1 = eeo[e];
-                    if (realTBLName.Equals(e1.Split('#')[0]))
+                    tableEntry = tableEntries[e];
+                    if (realTBLName.Equals(tableEntry.Split('#')[0]))
                     {
-                        string[] ees = e1.Split('#')[1].Split(',');
-                        for (int i = 0; i < ees.Length; i++)
+                        string[] columnPairs = tableEntry.Split('#')[1].Split(',');
+                        for (int i = 0; i < columnPairs.Length; i++)
                         {
-                            e2 = ees[i];
-                            whereVal = whereVal.Replace("|" + e2.Split('|')[0] + "|", e2.Split('|')[1]);
+                            columnPair = columnPairs[i];
+                            whereVal = whereVal.Replace("|" + columnPair.Split('|')[0] + "|", columnPair.Split('|')[1]);
                         }
                         break;
                     }
@@ -248,15 +248,15 @@ public class tblNameList
             string qsStr = HttpContext.Current.Request.ServerVariables["QUERY_STRING"];
 
             #region
-            foreach (string ee1 in _qsval.Split(','))
+            foreach (string name in _qsval.Split(','))
             {
-                foreach (string ee2 in qsStr.Split('&'))
+                foreach (string pair in qsStr.Split('&'))
                 {
-                    if (ee1.Equals(ee2.Split('=')[0]))
+                    if (name.Equals(pair.Split('=')[0]))
                     {
                         try
                         {
-                            _wval = _wval.Replace("@" + ee1 + "@", ee2.Split('=')[1]);
+                            _wval = _wval.Replace("@" + name + "@", pair.Split('=')[1]);
                         }
                         catch
                         { }

@@ -46,7 +46,7 @@ namespace PRIRONOR.Web
                 infor.Password = FormsAuthentication.HashPasswordForStoringInConfigFile(PRIRONOR.Web.WebUtility.replaceStr(this.adminPassword.Text), "md5"); ;
                 infor.IsManyUserLogin = this.adminLogin.SelectedValue == "0" ? false : true;
                 infor.lastLoginIP = Request.UserHostAddress;
-                if (new PRIRONOR.BLL.AdminManger().AddAdmin(infor) != -1)
+                if (new PRIRONOR.BLL.AdminManager().AddAdmin(infor) != -1)
                 {
                     PRIRONOR.Common.alert.showAndGo("管理员注册成功", "Admin_Add.aspx");
                 }
@@ -66,7 +66,7 @@ namespace PRIRONOR.Web
 
         public void RaiseCallbackEvent(string eventArgument)
         {
-            if (new PRIRONOR.BLL.AdminManger().IsUserNameExists(eventArgument))
+            if (new PRIRONOR.BLL.AdminManager().IsUserNameExists(eventArgument))
             {
                 ReturnValue = "no";
             }
@@ -78,7 +78,7 @@ namespace PRIRONOR.Web
 
         internal void Bind()
         {
-            this.GridView1.DataSource = new PRIRONOR.BLL.AdminManger().GetAdministrators();
+            this.GridView1.DataSource = new PRIRONOR.BLL.AdminManager().GetAdministrators();
             this.GridView1.DataBind();
         }
         #endregion

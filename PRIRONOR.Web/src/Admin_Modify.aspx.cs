@@ -31,7 +31,7 @@ namespace PRIRONOR.Web
             {
                 if (user_id.ToString() != "")
                 {
-                    MT_admin model = new PRIRONOR.BLL.AdminManger().GetAdministratorById(user_id);
+                    MT_admin model = new PRIRONOR.BLL.AdminManager().GetAdministratorById(user_id);
                     adminn.Text = model.username;
                     adminRealName.Text = model.realName;
                     adminSex.SelectedValue = model.Sex.ToString();                    
@@ -51,7 +51,7 @@ namespace PRIRONOR.Web
                     model.Sex = int.Parse(adminSex.SelectedValue);
                     model.Password = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(adminPassword.Text), "MD5");
                     int id;
-                    if (new PRIRONOR.BLL.AdminManger().Update(user_id, model) == -1)
+                    if (new PRIRONOR.BLL.AdminManager().Update(user_id, model) == -1)
                     {
                         id = 0;
                     }

@@ -178,7 +178,7 @@ namespace PRIRONOR.Web
         /// <summary>
         /// 规置数据库所可存储的字符串长度，超过一定范围则截取
         /// </summary>
-        public static string GetLenghtAll(string Str, int N)
+        public static string GetLengthAll(string Str, int N)
         {
             if (Str.Length > N)
             {
@@ -243,7 +243,7 @@ namespace PRIRONOR.Web
         /// 得到首页主题图片链接
         /// </summary>
         /// <returns></returns>
-        public static string GetImgagesNews()
+        public static string GetImagesNews()
         {
             string sql = "select  top 10  articleID,title,picPath from MT_Article where isPic=1 and stateNow=1";
             SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql);

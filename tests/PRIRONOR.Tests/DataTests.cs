@@ -36,7 +36,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void AdministratorSignsInOnlyWithTheRightPassword()
         {
-            AdminManger admins = new AdminManger();
+            AdminManager admins = new AdminManager();
             Assert.True(admins.Login("admin", "admin888"));
             Assert.False(admins.Login("admin", "admin999"));
             Assert.False(admins.Login("nobody", "admin888"));

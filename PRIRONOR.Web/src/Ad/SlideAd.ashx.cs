@@ -17,7 +17,7 @@ namespace PRIRONOR.Web.Ad
         {
             context.Response.ContentType = "text/plain";
 
-            string returnStr = WebUtility.GetImgagesNews();
+            string returnStr = WebUtility.GetImagesNews();
 
             context.Response.Write(returnStr);
         }

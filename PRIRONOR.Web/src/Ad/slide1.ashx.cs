@@ -20,7 +20,7 @@ namespace PRIRONOR.Web.Ad
             context.Response.ContentType = "text/plain";
                 if (!string.IsNullOrEmpty(context.Request["adid"]) && Util.GetStringToInt32(context.Request["adid"]) > 0)
                 {
-                    context.Response.Write(WebUtility.GetImgagesNews(Util.GetStringToInt32(context.Request["adid"])));
+                    context.Response.Write(WebUtility.GetImagesNews(Util.GetStringToInt32(context.Request["adid"])));
                 }
                 context.Response.Write("");
         }

@@ -26,7 +26,7 @@ namespace PRIRONOR.Web.Old_App_Code
         {
             return HttpContext.Current.Server.UrlDecode(Util.GetCookie("VisitorU"));
         }
-        public static void ClearVistitorUID()
+        public static void ClearVisitorUID()
         {
             Util.ClearCookie("VisitorU");
         }

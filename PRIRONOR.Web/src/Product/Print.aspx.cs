@@ -20,7 +20,7 @@ namespace PRIRONOR.Web.Product
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            brandnames = GegPBrandName(Request["pbrandid"]);
+            brandnames = GetPrintBrandName(Request["pbrandid"]);
             if (!IsPostBack)
             {
                 if (!string.IsNullOrEmpty(Request["kindname"]))
@@ -35,7 +35,7 @@ namespace PRIRONOR.Web.Product
         }
 
         //获取品牌名称
-        public string GegPBrandName(string _id)
+        public string GetPrintBrandName(string _id)
         {
             string brandname = "";
             if (!string.IsNullOrEmpty(_id))

@@ -318,8 +318,8 @@ namespace PRIRONOR.Web.Product
             }
             if (!this.IsPostBack)
             {
-                SystemLable.GetSysInfo();
-                this.Websales = SystemLable.Websales;
+                SystemLabel.GetSysInfo();
+                this.Websales = SystemLabel.Websales;
                 if (pid > 0)
                 {
                     string ck = Util.GetCookie("showpro");
@@ -335,7 +335,7 @@ namespace PRIRONOR.Web.Product
                         Util.SetULoginCookie("showpro", pid.ToString());
                     }
                     this.BindData(base.Request["id"]);
-                    this.picpath = SystemLable.GetPropropicCPics(base.Request["id"]);
+                    this.picpath = SystemLabel.GetPropropicCPics(base.Request["id"]);
                 }
                 else
                 {

@@ -35,8 +35,8 @@ public class Pro : System.Web.UI.Page
     public string keys = ""; 
     protected void Page_Load(object sender, EventArgs e)
     {
-        SystemLable.GetSysInfo();
-        webname = SystemLable.WebName;
+        SystemLabel.GetSysInfo();
+        webname = SystemLabel.WebName;
         #region 获取当前页数
         if (!string.IsNullOrEmpty(Request["page"]))
         {

@@ -203,7 +203,7 @@ namespace PRIRONOR.Web.Product
                     {
                         SqlParameter[] kindpara = { new SqlParameter("@pkind", _pkindid) };
                         SqlDataReader sqldrp = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,p_type,pbrand from  MT_Print where p_flag=1 and p_kind=@pkind and  id in(" + _prints + ") order by p_type", kindpara);
-                        int idnex = 1;
+                        int index = 1;
                         strhtml.Append("<table border='0' width='100%'  style='border:solid 1px #DCDCDC;padding:2px 2px 2px 5px' bgcolor='#FCFCFC' cellpadding='0' cellspacing='0'><tr>");
                         while (sqldrp.Read())
                         {
@@ -219,11 +219,11 @@ namespace PRIRONOR.Web.Product
                             strhtml.Append(sqldrp[1].ToString());
                             strhtml.Append("</a>");
                             strhtml.Append("</td>");
-                            if ((idnex % 3 == 0))
+                            if ((index % 3 == 0))
                             {
                                 strhtml.Append("</tr><tr>");
                             }
-                            idnex = idnex + 1;
+                            index = index + 1;
                         }
                         sqldrp.Close();
                         strhtml.Append("</tr></table>");
@@ -267,7 +267,7 @@ namespace PRIRONOR.Web.Product
                     {
                         SqlParameter[] kindpara = { new SqlParameter("@kind", _kindid) };
                         SqlDataReader sqldrp = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select  id,hc_type from  MT_Hc where hc_flag=1 and  hc_kind=@kind and  id in(" + _hcs + ")", kindpara);
-                        int idnex = 1;
+                        int index = 1;
                         strhtml.Append("<table border='0' width='100%'  style='border:solid 1px #DCDCDC;padding:2px 2px 2px 5px' bgcolor='#FCFCFC' cellpadding='0' cellspacing='0'><tr>");
                         while (sqldrp.Read())
                         {
@@ -276,11 +276,11 @@ namespace PRIRONOR.Web.Product
                             strhtml.Append(sqldrp[1].ToString());
                             strhtml.Append("</a>");
                             strhtml.Append("</td>");
-                            if ((idnex % 3 == 0))
+                            if ((index % 3 == 0))
                             {
                                 strhtml.Append("</tr><tr>");
                             }
-                            idnex = idnex + 1;
+                            index = index + 1;
                         }
                         sqldrp.Close();
                         strhtml.Append("</tr></table>");

@@ -64,7 +64,7 @@ namespace PRIRONOR.Web.User
             {
                 string qst = WebUtility.replaceStr(passqst.Text);
                 string key = WebUtility.replaceStr(passkey.Text);
-                string emai = WebUtility.replaceTextareaStr(email.Text);
+                string userEmail = WebUtility.replaceTextareaStr(email.Text);
                 string user = WebUtility.replaceStr(uname.Text);
 
                 string strMsg = "很抱歉！你输入的信息有误，请检查修改后重试！";
@@ -75,7 +75,7 @@ namespace PRIRONOR.Web.User
                         new SqlParameter("@u_Name", user),
                         new SqlParameter("@passquestion", qst),
                         new SqlParameter("@passkey", key),
-                        new SqlParameter("@u_Email", emai)
+                        new SqlParameter("@u_Email", userEmail)
                     };
                     SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strsql, parms);
                     while (reader.Read())
@@ -100,7 +100,7 @@ namespace PRIRONOR.Web.User
             {
                 string qst = WebUtility.replaceStr(passqst.Text);
                 string key = WebUtility.replaceStr(passkey.Text);
-                string emai = WebUtility.replaceTextareaStr(email.Text);
+                string userEmail = WebUtility.replaceTextareaStr(email.Text);
                 string user = WebUtility.replaceStr(uname.Text);               
                 try
                 {
@@ -113,7 +113,7 @@ namespace PRIRONOR.Web.User
                         new SqlParameter("@u_Name", user),
                         new SqlParameter("@passquestion", qst),
                         new SqlParameter("@passkey", key),
-                        new SqlParameter("@u_Email", emai)
+                        new SqlParameter("@u_Email", userEmail)
                     };
                     int result = SqlHelper.ExecuteNonQuery(connStr, cmdType, "update MT_User set u_Pwd=@u_Pwd where u_Name=@u_Name and  passquestion=@passquestion  and passkey=@passkey  and u_Email=@u_Email", parms);
                     if (result > -1)

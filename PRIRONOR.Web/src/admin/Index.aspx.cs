@@ -1,7 +1,7 @@
 /*
  * Signs an administrator in. On first load the page title is set from Application["WebName"] and
  * the three inputs get their blur behaviour. login_Click compares the captcha with the CheckCode
- * cookie, then checks the name and password through AdminManger.Login. Every attempt with both
+ * cookie, then checks the name and password through AdminManager.Login. Every attempt with both
  * fields filled is written to the login log with its result and a masked password. On success the
  * session receives admin, adminID and roleList and the browser goes to ManageCenter.aspx; every
  * other outcome shows a message in msg.
@@ -83,7 +83,7 @@ namespace PRIRONOR.Web.admin
                     // "******", so the typed characters never reach the log.
                     int pwdLen = passWord.Length;
                     int len = 0;
-                    if (new PRIRONOR.BLL.AdminManger().Login(userName, passWord))
+                    if (new PRIRONOR.BLL.AdminManager().Login(userName, passWord))
                     {
                         try
                         {

@@ -32,9 +32,9 @@ namespace PRIRONOR.Web.admin
         {
             if (!Page.IsPostBack)
             {
-                DataBin();
-                SystemLable.GetSysInfo();
-                sysweb = SystemLable.WebName + ",网址："+SystemLable.WebUrl+",公司名称："+SystemLable.WebComTel;
+                BindData();
+                SystemLabel.GetSysInfo();
+                sysweb = SystemLabel.WebName + ",网址："+SystemLabel.WebUrl+",公司名称："+SystemLabel.WebComTel;
             }
         }
       /// <summary>
@@ -73,7 +73,7 @@ namespace PRIRONOR.Web.admin
         /// <summary>
         /// 绑定数据
         /// </summary>
-        public void DataBin()
+        public void BindData()
         {
 
             orderno = SqlHelper.ExecuteScalar("select count(cart_ID) from MT_Cart where cart_IsPay=0 and isfa=0").ToString();

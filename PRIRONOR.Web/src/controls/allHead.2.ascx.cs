@@ -26,7 +26,7 @@ namespace PRIRONOR.Web.controls
         {
             if (!IsPostBack)
             {
-                SystemLable.GetSysInfo();
+                SystemLabel.GetSysInfo();
                 BindData();
                 temp = getnum();
                 if (Util.GetStringToInt32(Request.QueryString["classid"]) > 0)
@@ -69,8 +69,8 @@ namespace PRIRONOR.Web.controls
 
 
 
-            webname = SystemLable.WebName;
-            webDir = SystemLable.WebDir;
+            webname = SystemLabel.WebName;
+            webDir = SystemLabel.WebDir;
         }
         public string getclass(int classid)
         {

@@ -16,7 +16,7 @@ namespace PRIRONOR.Web.httphandler
             context.Response.ContentType = "text/html";
             if (context.Request.UrlReferrer != null)
             {
-                context.Response.Write(getse(context.Request.Form["pid"]));
+                context.Response.Write(GetComments(context.Request.Form["pid"]));
             }
             else
             {
@@ -24,19 +24,19 @@ namespace PRIRONOR.Web.httphandler
                 context.Response.End();
             }
         }
-        public string getse(string proid)
+        public string GetComments(string proid)
         {
             StringBuilder str = new StringBuilder();
-            string getCount = string.Empty;
-            PageHelper ph = new PageHelper("datatime", 10, System.Web.HttpContext.Current.Request["page"]);
+            string pageLinks = string.Empty;
+            PageHelper pager = new PageHelper("datatime", 10, System.Web.HttpContext.Current.Request["page"]);
             DataTable dt = new DataTable("sondroom");
             string strWhere = " id<>0";
             if (Util.GetStringToInt32(HttpContext.Current.Request.Form["pid"]) > 0)
             {
                 strWhere += "and proid=" + Util.GetStringToInt32(proid) + " and flag=1 ";
-                dt = ph.PagerByKey("MT_ProCommen", "*", 1, strWhere);
+                dt = pager.PagerByKey("MT_ProCommen", "*", 1, strWhere);
 
-                getCount = ph.PageHref("?id=" + proid);
+                pageLinks = pager.PageHref("?id=" + proid);
 
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -44,7 +44,7 @@ namespace PRIRONOR.Web.httphandler
 
                 }
 
-                str.Append("<div class=\"foot_page\" style='text-align:center;'>" + getCount + "</div>");
+                str.Append("<div class=\"foot_page\" style='text-align:center;'>" + pageLinks + "</div>");
 
             }
 

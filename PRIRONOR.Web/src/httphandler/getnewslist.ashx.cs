@@ -12,30 +12,30 @@ namespace PRIRONOR.Web.httphandler
     [WebServiceBinding(ConformsTo=WsiProfiles.BasicProfile1_1)]
     public class getnewslist : IHttpHandler
     {
-        public string getse()
+        public string GetNewsList()
         {
-            string keyWord = " channelID=3 and stateNow=1";
-            string str2 = "商城资讯";
-            string str3 = string.Empty;
-            string str5 = string.Empty;
+            string where = " channelID=3 and stateNow=1";
+            string heading = "商城资讯";
+            string pageLinks = string.Empty;
+            string query = string.Empty;
             StringBuilder builder = new StringBuilder();
             if (!string.IsNullOrEmpty(HttpContext.Current.Request["classid"]))
             {
-                str5 = str5 + "&classid=" + HttpContext.Current.Request["classid"];
-                keyWord = keyWord + " and classID=" + Util.GetStringToInt32(HttpContext.Current.Request["classid"]);
-                str2 = weballname.ClassName(Util.GetStringToInt32(HttpContext.Current.Request["classid"]));
+                query = query + "&classid=" + HttpContext.Current.Request["classid"];
+                where = where + " and classID=" + Util.GetStringToInt32(HttpContext.Current.Request["classid"]);
+                heading = weballname.ClassName(Util.GetStringToInt32(HttpContext.Current.Request["classid"]));
             }
             if (!string.IsNullOrEmpty(HttpContext.Current.Request["keywords"]))
             {
-                str5 = str5 + "&keywords=" + HttpContext.Current.Request["keywords"];
-                keyWord = keyWord + " and title like '%" + Util.ClearUnSafeString(HttpContext.Current.Server.UrlDecode(HttpContext.Current.Request["keywords"])).Replace("'", "''") + "%'";
-                str2 = Util.ClearUnSafeString(Util.GetSomeString(HttpContext.Current.Request["keywords"], 6));
+                query = query + "&keywords=" + HttpContext.Current.Request["keywords"];
+                where = where + " and title like '%" + Util.ClearUnSafeString(HttpContext.Current.Server.UrlDecode(HttpContext.Current.Request["keywords"])).Replace("'", "''") + "%'";
+                heading = Util.ClearUnSafeString(Util.GetSomeString(HttpContext.Current.Request["keywords"], 6));
             }
             PageHelper helper = new PageHelper("articleID", 20, HttpContext.Current.Request["page"]);
             DataTable table = new DataTable("sondroom");
-            table = helper.PagerByKey("MT_Article", "articleID,title,classID,createTime", 1, keyWord);
-            str3 = helper.PageHref("?" + str5);
-            builder.Append("<div id='newlist' class='news_list'> <div class='news_list_t'><h3>" + str2 + "</h3><div class='page_t'><a href='?'>全部资讯</a></div> </div><div class='news_list_m'><h4><span>发表时间</span>标题</h4><ul>");
+            table = helper.PagerByKey("MT_Article", "articleID,title,classID,createTime", 1, where);
+            pageLinks = helper.PageHref("?" + query);
+            builder.Append("<div id='newlist' class='news_list'> <div class='news_list_t'><h3>" + heading + "</h3><div class='page_t'><a href='?'>全部资讯</a></div> </div><div class='news_list_m'><h4><span>发表时间</span>标题</h4><ul>");
             foreach (DataRow row in table.Rows)
             {
                 builder.Append("<li><div><a title='" + row[1].ToString() + "' target='_blank' href='newsinfo.html?arid=" + row[0].ToString() + "'>" + Util.GetSomeString(row[1].ToString(), 0x19) + "</a>&nbsp; [<a href='?classid=" + row[2].ToString() + "' style='color: Red'>" + Util.GetSomeString(weballname.ClassName(Convert.ToInt32(row[2].ToString())), 8) + "</a>]</div><span>" + Convert.ToDateTime(row[3]).ToString("yyyy-MM-dd") + "</span><div class='line'></div></li>");
@@ -44,14 +44,14 @@ namespace PRIRONOR.Web.httphandler
             {
                 builder.Append("<li style='text-align:center'>未找到相关记录</li>");
             }
-            builder.Append("</ul></div><div class='page_t'>" + str3 + "</div></div>");
+            builder.Append("</ul></div><div class='page_t'>" + pageLinks + "</div></div>");
             return builder.ToString();
         }
 
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
-            context.Response.Write(this.getse());
+            context.Response.Write(this.GetNewsList());
         }
 
         public bool IsReusable

@@ -10,15 +10,15 @@ namespace PRIRONOR.Web.httphandler
     [WebServiceBinding(ConformsTo=WsiProfiles.BasicProfile1_1), WebService(Namespace="http://tempuri.org/")]
     public class prosounr : IHttpHandler
     {
-        public string getse()
+        public string GetScoreProductList()
         {
             StringBuilder builder = new StringBuilder();
             string str = string.Empty;
             PageHelper helper = new PageHelper("addtime", 9, HttpContext.Current.Request["page"]);
             DataTable table = new DataTable("sondroom");
-            string keyWord = " score>0 and flag=1";
-            table = helper.PagerByKey("MT_Pro", "*", 1, keyWord);
-            str = helper.PageTextNumember("?");
+            string where = " score>0 and flag=1";
+            table = helper.PagerByKey("MT_Pro", "*", 1, where);
+            str = helper.PageTextNumber("?");
             builder.Append("<div class='mt'><h2>兑换专区</h2><div class='extra'></div></div><div class='mc list-h'><ul class='jifen clearfix'>");
             foreach (DataRow row in table.Rows)
             {
@@ -33,7 +33,7 @@ namespace PRIRONOR.Web.httphandler
             context.Response.ContentType = "text/plain";
             if (context.Request.UrlReferrer != null)
             {
-                context.Response.Write(this.getse());
+                context.Response.Write(this.GetScoreProductList());
             }
             else
             {

@@ -13,19 +13,19 @@ namespace PRIRONOR.Web.httphandler
         public string getusername()
         {
             string str = string.Empty;
-            string str2 = string.Empty;
+            string userName = string.Empty;
             try
             {
                 if (!string.IsNullOrEmpty(Util.GetCookie("username")) && !string.IsNullOrEmpty(Util.GetCookie("userid")))
                 {
-                    str2 = Util.GetCookie("username") + " ";
+                    userName = Util.GetCookie("username") + " ";
                 }
             }
             catch
             {
-                str2 = string.Empty;
+                userName = string.Empty;
             }
-            return str2;
+            return userName;
         }
 
         public void ProcessRequest(HttpContext context)

@@ -36,14 +36,14 @@ namespace PRIRONOR.Web.tenpay
                         strSql = "update MT_Cart set cart_IsPay=1 where cart_OrderNo='"+Util.ClearUnSafeString(resHandler.Mch_vno)+"' and isnull(cart_IsPay,0)<>1";
                         int rows = SqlHelper.ExecuteNonQuery(strSql);
                         info = "支付成功";
-                        SystemLable.GetSysInfo();
+                        SystemLabel.GetSysInfo();
 
                         if (rows > 0)
                         using (SqlDataReader dr = SqlHelper.ExecuteReader("select cart_Amount,cart_UID from MT_Cart where cart_OrderNo='"+Util.ClearUnSafeString(resHandler.Mch_vno)+"'"))
                         {
                             while (dr.Read())
                             {
-                                SqlHelper.ExecuteNonQuery("update MT_User set score=score+" + SystemLable.Getmoneytype(Convert.ToDouble(dr[0]), SystemLable.webmoneyper) + " where u_ID=" + Util.GetStringToInt32(dr[1].ToString()));
+                                SqlHelper.ExecuteNonQuery("update MT_User set score=score+" + SystemLabel.Getmoneytype(Convert.ToDouble(dr[0]), SystemLabel.webmoneyper) + " where u_ID=" + Util.GetStringToInt32(dr[1].ToString()));
                             }
                         }
                     }

@@ -19,8 +19,8 @@ namespace PRIRONOR.Web.Channel.about
         public string webname = "";
         protected void Page_Load(object sender, EventArgs e)
         {
-            SystemLable.GetSysInfo();
-            webname = SystemLable.WebName;
+            SystemLabel.GetSysInfo();
+            webname = SystemLabel.WebName;
             if (!IsPostBack)
             {
                 if (!string.IsNullOrEmpty(Request["adutid"]))

@@ -15,8 +15,8 @@ namespace PRIRONOR.Web.Channel.help
         public string webname = string.Empty;
         protected void Page_Load(object sender, EventArgs e)
         {
-            PRIRONOR.TemplateAction.SystemLable.GetSysInfo();
-            webname = PRIRONOR.TemplateAction.SystemLable.WebName;
+            PRIRONOR.TemplateAction.SystemLabel.GetSysInfo();
+            webname = PRIRONOR.TemplateAction.SystemLabel.WebName;
             if (!IsPostBack)
             {
                 BindData();

@@ -16,13 +16,13 @@ namespace PRIRONOR.Web.Channel.news
         public string webname = "";
         protected void Page_Load(object sender, EventArgs e)
         {
-            SystemLable.GetSysInfo();
-            webname = SystemLable.WebName;
+            SystemLabel.GetSysInfo();
+            webname = SystemLabel.WebName;
             if (!IsPostBack)
             {
                 if (Util.GetStringToInt32(Request["artid"]) > 0)
                 {
-                    BataBind(Util.GetStringToInt32(Request["artid"]));
+                    BindData(Util.GetStringToInt32(Request["artid"]));
                 }
                 else
                 {
@@ -34,7 +34,7 @@ namespace PRIRONOR.Web.Channel.news
         /// 新闻详细
         /// </summary>
         /// <param name="aid"></param>
-        public void BataBind(int aid)
+        public void BindData(int aid)
         {
             renewdateil.DataSource = DBUtility.SqlHelper.ExecuteDataTable("select articleID,title,content,createTime from MT_Article where articleID=" + aid + " and channelID=3");
             renewdateil.DataBind();

@@ -19,16 +19,16 @@ namespace PRIRONOR.Web.Channel.news
         public int pageIndexNow = 1;
         public string ShowPageText = string.Empty;
 
-        public string webname = SystemLable.WebName;
+        public string webname = SystemLabel.WebName;
         public string like = string.Empty;
         public string getkey = "商城资讯";
 
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            SystemLable.GetSysInfo();
-            webname = SystemLable.WebName;
-            like = SystemLable.GetImgagesNews(4);
+            SystemLabel.GetSysInfo();
+            webname = SystemLabel.WebName;
+            like = SystemLabel.GetImagesNews(4);
 
             if (Request.QueryString["page"] != null)
             {

@@ -15,13 +15,13 @@ namespace PRIRONOR.Web.Channel.service
         public string webname = string.Empty;
         protected void Page_Load(object sender, EventArgs e)
         {
-            SystemLable.GetSysInfo();
-            webname = SystemLable.WebName;
+            SystemLabel.GetSysInfo();
+            webname = SystemLabel.WebName;
             if (!IsPostBack)
             {
                 if (Util.GetStringToInt32(Request["notice"]) > 0)
                 {
-                    BataBind(Util.GetStringToInt32(Request["notice"]));
+                    BindData(Util.GetStringToInt32(Request["notice"]));
                 }
                 else
                 {
@@ -30,7 +30,7 @@ namespace PRIRONOR.Web.Channel.service
             }
         }
 
-        public void BataBind(int aid)
+        public void BindData(int aid)
         {
             renewdateil.DataSource = SqlHelper.ExecuteDataTable("select MT_ID,MT_Title,MT_Content,MT_Date from MT_Notice where MT_ID=" + aid);
             renewdateil.DataBind();

@@ -81,7 +81,7 @@ namespace PRIRONOR.Web.admin.AdminUser
                     myadmin.Password = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(adminPassword.Text), "md5");
                     myadmin.IsManyUserLogin = adminLogin.SelectedValue == "0" ? false : true;
                     myadmin.lastLoginIP = Request.UserHostAddress;
-                    if (new PRIRONOR.BLL.AdminManger().AddAdmin(myadmin) == -1 ? false : true)
+                    if (new PRIRONOR.BLL.AdminManager().AddAdmin(myadmin) == -1 ? false : true)
                     {
                         PRIRONOR.Common.alert.showAndGo("管理员注册成功", "Admin_Add.aspx");
                     }
@@ -120,7 +120,7 @@ namespace PRIRONOR.Web.admin.AdminUser
         protected string ReturnValue;
         public void RaiseCallbackEvent(string eventArgument)
         {
-            if (new PRIRONOR.BLL.AdminManger().IsUserNameExists(eventArgument))
+            if (new PRIRONOR.BLL.AdminManager().IsUserNameExists(eventArgument))
             {
                 ReturnValue = "no";
             }

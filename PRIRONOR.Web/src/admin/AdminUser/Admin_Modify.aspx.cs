@@ -46,7 +46,7 @@ namespace PRIRONOR.Web.admin.AdminUser
 
                 if (user_id.ToString() != "")
                 {
-                    AdminManger am = new AdminManger();
+                    AdminManager am = new AdminManager();
                     MT_admin amodel = am.GetAdministratorById(user_id);
                     adminn.Text = amodel.username;
                     adminRealName.Text = amodel.realName;
@@ -82,7 +82,7 @@ namespace PRIRONOR.Web.admin.AdminUser
                         modelAd.Password = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(adminPassword.Text), "MD5");
                         #endregion
                         #region 修改
-                        AdminManger adm = new AdminManger();
+                        AdminManager adm = new AdminManager();
                         //修改管理员
                         int i = adm.Update(user_id, modelAd);
                         if (i != -1)

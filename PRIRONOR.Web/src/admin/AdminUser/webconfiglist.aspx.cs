@@ -57,7 +57,7 @@ namespace PRIRONOR.Web.admin.AdminUser
 
         public void RaiseCallbackEvent(string eventArgument)
         {
-            PRIRONOR.BLL.AdminManger bll = new BLL.AdminManger();
+            PRIRONOR.BLL.AdminManager bll = new BLL.AdminManager();
             if (bll.IsUserNameExists(eventArgument))
             {
                 ReturnValue = "no";

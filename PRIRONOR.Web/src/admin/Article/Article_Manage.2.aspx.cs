@@ -270,11 +270,11 @@ namespace PRIRONOR.Web.admin.Article
             {
                 if (Util.GetStringToInt32(Request["channelID"]) == 3)
                 {
-                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/news/newsinfo.html?arid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLenghtAll(str, 10)) + "...</a>";
+                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/news/newsinfo.html?arid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLengthAll(str, 10)) + "...</a>";
                 }
                 else if (Util.GetStringToInt32(Request["channelID"]) == 4)
                 {
-                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/help/info.aspx?helpid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLenghtAll(str, 10)) + "...</a>";
+                    url = "<a style=\"margin-left:10px;\" target='_blank' href='/Channel/help/info.aspx?helpid=" + Util.GetStringToInt32(id) + "' title='" + HttpUtility.HtmlEncode(str) + "'>" + HttpUtility.HtmlEncode(WebUtility.GetLengthAll(str, 10)) + "...</a>";
                 }
             }
             return url;
@@ -300,8 +300,8 @@ namespace PRIRONOR.Web.admin.Article
                 if (typeId == "ch")
                 {
                     MT_Channel mtc = new MT_Channel();
-                    string sqlNmaeStr = "Select MT_Name from MT_InforChannel where MT_id=" + Util.GetStringToInt32(channelId);
-                    channelorclass = (SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlNmaeStr, null)).ToString();
+                    string channelNameSql = "Select MT_Name from MT_InforChannel where MT_id=" + Util.GetStringToInt32(channelId);
+                    channelorclass = (SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, channelNameSql, null)).ToString();
                     alink = "<a href='Article_Manage.aspx?channelID=" + channelId + "'><font color='gray'>" + channelorclass + "</font></a>";
                 }
                 else

@@ -209,8 +209,8 @@ namespace PRIRONOR.Web.admin.Article
         //截取字符串
         public string CutString(string str)
         {
-            // The ellipsis is added whatever GetLenghtAll returns.
-            return WebUtility.GetLenghtAll(str, 12) + "...";
+            // The ellipsis is added whatever GetLengthAll returns.
+            return WebUtility.GetLengthAll(str, 12) + "...";
         }
 
         //显示频道or类别

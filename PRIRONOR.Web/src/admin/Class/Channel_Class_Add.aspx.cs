@@ -90,7 +90,7 @@ namespace PRIRONOR.Web.admin.Class
             {
                 BLL.MT_ChannelClass dclass = new BLL.MT_ChannelClass();
                 string ClassName = ClassName_Text.Text.ToString();
-                string ClassDes = WebUtility.GetLenghtAll(WebUtility.InputText(ClassDes_Text.Text.ToString(), ClassDes_Text.Text.ToString().Length), 800);
+                string ClassDes = WebUtility.GetLengthAll(WebUtility.InputText(ClassDes_Text.Text.ToString(), ClassDes_Text.Text.ToString().Length), 800);
 
                 if (ParentID_List.SelectedIndex != -1)
                 {

@@ -41,24 +41,24 @@ namespace PRIRONOR.Web.admin.Class
         public void BindClass(String Class_ID)
         {
             PRIRONOR.BLL.MT_ChannelClass bll = new PRIRONOR.BLL.MT_ChannelClass();
-            PRIRONOR.Model.TBClass Classm = bll.GetSingleClassInfo(Class_ID);
+            PRIRONOR.Model.TBClass classInfo = bll.GetSingleClassInfo(Class_ID);
 
             PRIRONOR.BLL.MT_Channel myChannelBll=new PRIRONOR.BLL.MT_Channel();
-            string _getChannelName="Select MT_Name from MT_InforChannel where MT_ID="+int.Parse(Classm.Channel_ID.ToString());
+            string _getChannelName="Select MT_Name from MT_InforChannel where MT_ID="+int.Parse(classInfo.Channel_ID.ToString());
             string _ChannelName = DBUtility.SqlHelper.ExecuteScalar(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _getChannelName, null).ToString();
 
             Class_Channel.Text = _ChannelName;
-            channelBar = myChannelBll.ChannelNavigation(Classm.Channel_ID.ToString(),"class");
-            if (Classm.Parent_ID.ToString() == "0")
+            channelBar = myChannelBll.ChannelNavigation(classInfo.Channel_ID.ToString(),"class");
+            if (classInfo.Parent_ID.ToString() == "0")
                 Class_Kind.Text = "顶级栏目";
             else
-                Class_Kind.Text = bll.GetSingleClassInfo(Classm.Parent_ID.ToString()).Class_Name.ToString();
+                Class_Kind.Text = bll.GetSingleClassInfo(classInfo.Parent_ID.ToString()).Class_Name.ToString();
 
-            Class_Name.Text = Classm.Class_Name.ToString();
-            Class_Des.Text = Classm.Class_Des.ToString();
-            Parent_ID.Text = Classm.Parent_ID.ToString();
-            Class_Id.Text = Classm.Class_ID.ToString();
-            Class_Depth.Text = "该类别属于第:<b><font color='red'>" + Classm.Class_Depth.ToString() + "</font></b>级类别";
+            Class_Name.Text = classInfo.Class_Name.ToString();
+            Class_Des.Text = classInfo.Class_Des.ToString();
+            Parent_ID.Text = classInfo.Parent_ID.ToString();
+            Class_Id.Text = classInfo.Class_ID.ToString();
+            Class_Depth.Text = "该类别属于第:<b><font color='red'>" + classInfo.Class_Depth.ToString() + "</font></b>级类别";
 
 
          
@@ -68,7 +68,7 @@ namespace PRIRONOR.Web.admin.Class
         protected void modiBtn_Click(object sender, EventArgs e)
         {
             string Class_Name_ = Class_Name.Text.ToString();
-            string Class_Des_ = WebUtility.GetLenghtAll(WebUtility.InputText(Class_Des.Text.ToString(), Class_Des.Text.ToString().Length), 800);
+            string Class_Des_ = WebUtility.GetLengthAll(WebUtility.InputText(Class_Des.Text.ToString(), Class_Des.Text.ToString().Length), 800);
             string Parent_ID_ = WebUtility.InputText(Parent_ID.Text.ToString(), Parent_ID.Text.ToString().Length);
             string Class_Id_ = WebUtility.InputText(Class_Id.Text.ToString(), Class_Id.Text.ToString().Length);
 

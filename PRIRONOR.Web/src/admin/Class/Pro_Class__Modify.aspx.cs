@@ -61,19 +61,19 @@ namespace PRIRONOR.Web.admin.Class
 
         protected void modiBtn_Click(object sender, EventArgs e)
         {
-            string str = this.Class_Name.Text.ToString();
-            string lenght = WebUtility.GetLenghtAll(WebUtility.InputText(this.Class_Des.Text.ToString(), this.Class_Des.Text.ToString().Length), 800);
-            string str3 = WebUtility.InputText(this.Parent_ID.Text.ToString(), this.Parent_ID.Text.ToString().Length);
-            string str4 = WebUtility.InputText(this.Class_Id.Text.ToString(), this.Class_Id.Text.ToString().Length);
-            if (((str != "") && (str3 != "")) && (str4 != ""))
+            string className = this.Class_Name.Text.ToString();
+            string classDes = WebUtility.GetLengthAll(WebUtility.InputText(this.Class_Des.Text.ToString(), this.Class_Des.Text.ToString().Length), 800);
+            string parentId = WebUtility.InputText(this.Parent_ID.Text.ToString(), this.Parent_ID.Text.ToString().Length);
+            string classId = WebUtility.InputText(this.Class_Id.Text.ToString(), this.Class_Id.Text.ToString().Length);
+            if (((className != "") && (parentId != "")) && (classId != ""))
             {
                 MT_ChannelClass class2 = new MT_ChannelClass();
                 SqlParameter[] parameterArray;
                 SqlParameter[] commandParameters = new SqlParameter[] { new SqlParameter("@Class_ID", SqlDbType.Int), new SqlParameter("@Class_Name", SqlDbType.VarChar, 50), new SqlParameter("@Class_Des", SqlDbType.VarChar, 0x3e8), new SqlParameter("@Class_typeid", SqlDbType.Int) };
                 parameterArray = commandParameters;
-                parameterArray[0].Value = Convert.ToInt32(str4);
-                parameterArray[1].Value = str;
-                parameterArray[2].Value = lenght;
+                parameterArray[0].Value = Convert.ToInt32(classId);
+                parameterArray[1].Value = className;
+                parameterArray[2].Value = classDes;
                 parameterArray[3].Value = this.Dbtype.SelectedValue;
                 int num = SqlHelper.ExecuteNonQuery(CommandType.Text, "Update MT_Proclass Set Class_Name = @Class_Name,Class_Des = @Class_Des,Class_typeid=@Class_typeid Where Class_ID = @Class_ID", parameterArray);
                 if (num > 0)

@@ -92,31 +92,31 @@ namespace PRIRONOR.Web.admin.Counter
         public void InitBindData()
         {
             string strWhere = " where o_PID<>0";
-            string paramaer = string.Empty;
+            string queryParams = string.Empty;
             if (!string.IsNullOrEmpty(Request["classid"]))
             {
                 strWhere += " and classID=" + Util.GetStringToInt32(Request["classid"]);
                 if (kind.Items.FindByValue(Request["classid"]) != null) kind.SelectedValue = Request["classid"];
-                paramaer = paramaer + "&classid=" + Request["classid"];
+                queryParams = queryParams + "&classid=" + Request["classid"];
             }
             if (!string.IsNullOrEmpty(Request["dataUp"]))
             {
                 createDate.Text = Request["dataUp"];
-                paramaer = paramaer + "&dataUp=" + Request["dataUp"];
+                queryParams = queryParams + "&dataUp=" + Request["dataUp"];
             }
             if (!string.IsNullOrEmpty(Request["datadow"]))
             {
                 createDate_text.Text = Request["datadow"];
-                paramaer = paramaer + "&datadow=" + Request["datadow"];
+                queryParams = queryParams + "&datadow=" + Request["datadow"];
             }
             if (!string.IsNullOrEmpty(Request["Space"]))
             {
-                price = "<a href='?price=up" + paramaer + "'>商品分类销售量排行</a> | <a href='?Space=up" + paramaer + "' style='color: #FF6600'>商品分类销售额排行</a>";
+                price = "<a href='?price=up" + queryParams + "'>商品分类销售量排行</a> | <a href='?Space=up" + queryParams + "' style='color: #FF6600'>商品分类销售额排行</a>";
                 orders = "order by (select sum(o_PPrice*o_PSum) from sysmcartBody where classID=bodys.classID";
             }
             else
             {
-                price = "<a style='color: #FF6600' href='?price=up" + paramaer + "'>商品分类销售量排行</a> | <a href='?Space=up" + paramaer + "'>商品分类销售额排行</a>";
+                price = "<a style='color: #FF6600' href='?price=up" + queryParams + "'>商品分类销售量排行</a> | <a href='?Space=up" + queryParams + "'>商品分类销售额排行</a>";
                 orders = "order by (select sum(o_PSum) from sysmcartBody where classID=bodys.classID";
             }
             string strSqlCom = "SELECT row_number() over(" + orders + ") desc) as row_number,classID FROM sysmcartBody as bodys " + strWhere + " GROUP BY classID";
@@ -127,7 +127,7 @@ namespace PRIRONOR.Web.admin.Counter
             articles.DataBind();
             if (articles.Items.Count > 0)
             {
-                ShowPageText = page.PageHrefByDataTable("statiproclass.aspx?" + paramaer, ds.Rows.Count);
+                ShowPageText = page.PageHrefByDataTable("statiproclass.aspx?" + queryParams, ds.Rows.Count);
             }
             else
             {

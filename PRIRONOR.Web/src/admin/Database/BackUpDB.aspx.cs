@@ -42,7 +42,7 @@ namespace PRIRONOR.Web.admin.Database
                     {
                         try
                         {
-                            if (SqlHelper.BcakUpDataBase(FileName, FullPath) == "1")
+                            if (SqlHelper.BackUpDataBase(FileName, FullPath) == "1")
                             {
                                 txtBackFileName.Text = "";
                                 Bind();

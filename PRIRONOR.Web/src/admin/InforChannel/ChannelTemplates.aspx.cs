@@ -35,9 +35,9 @@ namespace PRIRONOR.Web.admin.InforChannel
 
             try
             {
-                string commandNamae = (sender as LinkButton).CommandName; //CommandName为操作命令
+                string commandName = (sender as LinkButton).CommandName; //CommandName为操作命令
                 string tempID = (sender as LinkButton).CommandArgument; //CommandArgument为模板ID
-                switch (commandNamae)
+                switch (commandName)
                 {
                     case "Del":
                         if (Del(tempID))

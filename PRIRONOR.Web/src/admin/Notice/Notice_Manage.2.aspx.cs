@@ -124,7 +124,7 @@ namespace PRIRONOR.Web.admin.Notice
         //截取字符串
         public string CutString(string str)
         {
-            return WebUtility.GetLenghtAll(str, 22) + "...";
+            return WebUtility.GetLengthAll(str, 22) + "...";
         }
 
     }

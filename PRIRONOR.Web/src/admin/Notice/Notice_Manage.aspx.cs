@@ -64,7 +64,7 @@ namespace PRIRONOR.Web.admin.Notice
         }
         public string CutString(string str)
         {
-            return WebUtility.GetLenghtAll(str, 22) + "...";
+            return WebUtility.GetLengthAll(str, 22) + "...";
         }
     }
 }

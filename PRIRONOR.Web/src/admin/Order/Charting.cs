@@ -31,7 +31,7 @@ namespace DalvoDor.ChartExtents
         /// <summary>
         /// 图片保存的目录（虚拟路径，如 /temp/）
         /// </summary>
-        public string PhaysicalImagePath { get; set; }
+        public string ImageDirectory { get; set; }
 
         /// <summary>
         /// 图片文件名（不含扩展名）
@@ -41,7 +41,7 @@ namespace DalvoDor.ChartExtents
         /// <summary>
         /// 图片高度（像素）
         /// </summary>
-        public int PicHight { get; set; }
+        public int PicHeight { get; set; }
 
         /// <summary>
         /// 图片宽度（像素）
@@ -73,10 +73,10 @@ namespace DalvoDor.ChartExtents
             chart.XAxisTitle = this.XTitle;
             chart.YAxisTitle = this.YTitle;
             chart.LegendTitle = this.SeriesName;
-            chart.TempDirectory = this.PhaysicalImagePath;
+            chart.TempDirectory = this.ImageDirectory;
             chart.FileName = this.FileName;
             chart.Width = Unit.Pixel(this.PicWidth);
-            chart.Height = Unit.Pixel(this.PicHight);
+            chart.Height = Unit.Pixel(this.PicHeight);
             chart.DefaultSeriesType = this.Type;
             chart.Use3D = this.Use3D;
             chart.SeriesCollection.Clear();

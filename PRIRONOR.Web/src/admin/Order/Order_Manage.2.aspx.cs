@@ -34,7 +34,7 @@ namespace PRIRONOR.Web.admin.Order
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            SystemLable.GetSysInfo();
+            SystemLabel.GetSysInfo();
             if (Request.QueryString["page"] != null)
             {
                 try

@@ -97,10 +97,10 @@ namespace PRIRONOR.Web.admin.Order
             charting.Title = year.ToString() + "年各月订单量";
             charting.XTitle = "月份";
             charting.YTitle = "订单量";
-            charting.PicHight = 300;
+            charting.PicHeight = 300;
             charting.PicWidth = 700;
             charting.SeriesName = "合计";
-            charting.PhaysicalImagePath = "/temp/";
+            charting.ImageDirectory = "/temp/";
             charting.FileName = "userreginfo";
             charting.Type = (dotnetCHARTING.SeriesType)3;
             charting.Use3D = false;

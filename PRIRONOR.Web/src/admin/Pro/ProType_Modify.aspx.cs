@@ -21,7 +21,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 if (Util.GetStringToInt32(Request["tid"]) > 0)
                 {
-                    BinData(Request["tid"]);
+                    BindData(Request["tid"]);
                 }
             }
         }
@@ -116,7 +116,7 @@ namespace PRIRONOR.Web.admin.Pro
         }
 
         //绑定数据
-        public void BinData(string id)
+        public void BindData(string id)
         {
             string str = "select typename,attributes from MT_type where id=" + Util.GetStringToInt32(id);
             using (SqlDataReader _sqlReader = SqlHelper.ExecuteReader(str))
@@ -138,11 +138,11 @@ namespace PRIRONOR.Web.admin.Pro
             string surl = "";
             if (!string.IsNullOrEmpty(sprc))
             {
-                surl = "<a style=\"margin-left:10px;\" href='space_Modify.aspx?spaceid=" + id + "'  title='" + str + "'>" + WebUtility.GetLenghtAll(str, 15) + "(" + WebUtility.GetLenghtAll(sprc, 10) + ")</a>";
+                surl = "<a style=\"margin-left:10px;\" href='space_Modify.aspx?spaceid=" + id + "'  title='" + str + "'>" + WebUtility.GetLengthAll(str, 15) + "(" + WebUtility.GetLengthAll(sprc, 10) + ")</a>";
             }
             else
             {
-                surl = "<a style=\"margin-left:10px;\" href='space_Modify.aspx?spaceid=" + id + "' title='" + str + "'>" + WebUtility.GetLenghtAll(str, 15) + "</a>";
+                surl = "<a style=\"margin-left:10px;\" href='space_Modify.aspx?spaceid=" + id + "' title='" + str + "'>" + WebUtility.GetLengthAll(str, 15) + "</a>";
             }
             return surl;
         }

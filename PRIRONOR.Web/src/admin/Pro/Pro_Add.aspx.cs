@@ -303,7 +303,7 @@ namespace PRIRONOR.Web.admin.Pro
                     while (dr.Read())
                     {
                         types.Items.Add(new ListItem(weballname.GettypeName(dr[0].ToString()), dr[0].ToString()));
-                        open = gettyoename(int.Parse(dr[0].ToString()));
+                        open = GetTypeAttributeSelects(int.Parse(dr[0].ToString()));
                         tpid = Util.GetStringToInt32(dr[0].ToString());
                     }
                 }
@@ -321,7 +321,7 @@ namespace PRIRONOR.Web.admin.Pro
         /// </summary>
         /// <param name="tid"></param>
         /// <returns></returns>
-        public string gettyoename(int tid)
+        public string GetTypeAttributeSelects(int tid)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("<th class=\"tabth\" align=\"right\" style=\"width:20%\"> 商品属性：</th><td class=\"style3\">");

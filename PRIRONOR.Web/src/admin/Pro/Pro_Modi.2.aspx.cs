@@ -93,7 +93,7 @@ namespace PRIRONOR.Web.admin.Pro
                             this.checkRecomm.Checked = true;
                         }
                         types.Items.Add(new ListItem(PRIRONOR.Web.Old_App_Code.weballname.GettypeName(dr["protypeid"].ToString()), dr["protypeid"].ToString()));
-                        open = gettyoename(int.Parse(dr["protypeid"].ToString()), dr["btnid"].ToString());
+                        open = GetTypeAttributeSelects(int.Parse(dr["protypeid"].ToString()), dr["btnid"].ToString());
 
 
                     }
@@ -384,7 +384,7 @@ namespace PRIRONOR.Web.admin.Pro
                     while (dr.Read())
                     {
                         types.Items.Add(new ListItem(PRIRONOR.Web.Old_App_Code.weballname.GettypeName(dr[0].ToString()), dr[0].ToString()));
-                        this.open = gettyoename(int.Parse(dr[0].ToString()), "0");
+                        this.open = GetTypeAttributeSelects(int.Parse(dr[0].ToString()), "0");
                     }
 
                 }
@@ -392,7 +392,7 @@ namespace PRIRONOR.Web.admin.Pro
         }
 
         //获得商品的属性
-        public string gettyoename(int tid, string temp)
+        public string GetTypeAttributeSelects(int tid, string temp)
         {
             StringBuilder getSelectOpet = new StringBuilder();
             getSelectOpet.Append("<th class=\"tabth\" align=\"right\" style=\"width:20%\"> 商品属性：</th><td class=\"style3\">");
@@ -440,20 +440,20 @@ namespace PRIRONOR.Web.admin.Pro
         //设置选定
         public string setopen(string name, string temp)
         {
-            StringBuilder setopne = new StringBuilder();
+            StringBuilder options = new StringBuilder();
             for (int i = 0; i < name.Split(new char[] { ',' }).Length; i++)
             {
                 if (Convert.ToInt32(temp) == i)
                 {
-                    setopne.Append("<option value='" + i + "' selected=\"selected\">" + HttpUtility.HtmlEncode(name.Split(new char[] { ',' })[i]) + "</option>");
+                    options.Append("<option value='" + i + "' selected=\"selected\">" + HttpUtility.HtmlEncode(name.Split(new char[] { ',' })[i]) + "</option>");
 
                 }
                 else
                 {
-                    setopne.Append("<option value='" + i + "'>" + HttpUtility.HtmlEncode(name.Split(new char[] { ',' })[i]) + "</option>");
+                    options.Append("<option value='" + i + "'>" + HttpUtility.HtmlEncode(name.Split(new char[] { ',' })[i]) + "</option>");
                 }
             }
-            return setopne.ToString();
+            return options.ToString();
 
         }
     }

@@ -104,11 +104,11 @@ namespace PRIRONOR.Web.admin.Pro
             string str_out = string.Empty;
             if (!string.IsNullOrEmpty(sprc))
             {
-                str_out = "<a style=\"margin-left:10px;\"  title='" + str + "'>" + WebUtility.GetLenghtAll(str,15) + "(" + WebUtility.GetLenghtAll(sprc,10) + ")</a>";
+                str_out = "<a style=\"margin-left:10px;\"  title='" + str + "'>" + WebUtility.GetLengthAll(str,15) + "(" + WebUtility.GetLengthAll(sprc,10) + ")</a>";
             }
             else
             {
-                str_out = "<a style=\"margin-left:10px;\"  href='' title='" + str + "'>" + WebUtility.GetLenghtAll(str,15) + "</a>";
+                str_out = "<a style=\"margin-left:10px;\"  href='' title='" + str + "'>" + WebUtility.GetLengthAll(str,15) + "</a>";
             }
             return str_out;
         }

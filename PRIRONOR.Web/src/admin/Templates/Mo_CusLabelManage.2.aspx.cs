@@ -79,7 +79,7 @@ namespace PRIRONOR.Web.admin.Templates
 
         public string CutString(string str)
         {
-            string _content = WebUtility.GetLenghtAll(str, 12) + "..";
+            string _content = WebUtility.GetLengthAll(str, 12) + "..";
 
             return _content;
         }

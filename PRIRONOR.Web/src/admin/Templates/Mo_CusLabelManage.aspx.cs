@@ -98,7 +98,7 @@ namespace PRIRONOR.Web.admin.Templates
         }
         public string CutString(string str)
         {
-            return WebUtility.GetLenghtAll(str, 12) + "..";
+            return WebUtility.GetLengthAll(str, 12) + "..";
         }
         public string GetKindName(string _kindId)
         {

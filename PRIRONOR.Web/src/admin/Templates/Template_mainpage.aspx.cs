@@ -28,7 +28,7 @@ namespace PRIRONOR.Web.admin.Templates
         {
             if (!IsPostBack)
             {
-                BinData();
+                BindData();
                 if (!string.IsNullOrEmpty(Request["action"]))
                 {
                     loading.Style.Add("display", "");
@@ -74,7 +74,7 @@ namespace PRIRONOR.Web.admin.Templates
         /// <summary>
         /// 生成项绑定
         /// </summary>
-        public void BinData()
+        public void BindData()
         {
 
             indexpagelist.Items.Clear();
@@ -183,7 +183,7 @@ namespace PRIRONOR.Web.admin.Templates
                                 {
 
 
-                                    SystemLable.pid = int.Parse(dr[0].ToString());
+                                    SystemLabel.pid = int.Parse(dr[0].ToString());
                                     GetStringData Pr = new GetStringData();
                                     Pagecontent = Pr.GetResultStr(dr[3].ToString());
                                     Util.WriteFileText(Server.MapPath("~/Dynamic/" + Convert.ToDateTime(dr[4]).ToString("yyyyMMddmm") + dr[0].ToString() + ".html"), Pagecontent, false);

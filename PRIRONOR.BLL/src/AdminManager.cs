@@ -13,7 +13,7 @@ namespace PRIRONOR.BLL
     /// <summary>
     /// 后台管理员管理类
     /// </summary>
-    public class AdminManger
+    public class AdminManager
     {
         private Adminstrator Idal = DataAccess.CreateAdminInstance();
 

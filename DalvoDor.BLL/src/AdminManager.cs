@@ -1,6 +1,6 @@
 namespace DalvoDor.BLL
 {
-    public partial class AdminManger
+    public partial class AdminManager
     {
         private readonly DalvoDor.IDAL.Adminstrator dal = new DalvoDor.DAL.Adminstrator();
     }

@@ -3,7 +3,7 @@ using System;
 namespace PRIRONOR.TemplateAction
 {
 
-    public class SystemLable
+    public class SystemLabel
     {
         /// <summary>
         /// Returns the input with every known token replaced, and null or empty input comes back
