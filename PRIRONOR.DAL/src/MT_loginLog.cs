@@ -50,11 +50,11 @@ namespace PRIRONOR.DAL
 			strSql.Append("@operate");
 			strSql.Append(")");
             SqlParameter[] parameters = {
-					new SqlParameter("@userName", (object)model.userName ?? ""),
-					new SqlParameter("@loginIP", (object)model.loginIP ?? ""),
-					new SqlParameter("@loginResult", (object)model.loginResult ?? ""),
-					new SqlParameter("@tryPWD", (object)model.tryPWD ?? ""),
-					new SqlParameter("@operate", (object)model.operate ?? "")
+					new SqlParameter("@userName", model.userName ?? ""),
+					new SqlParameter("@loginIP", model.loginIP ?? ""),
+					new SqlParameter("@loginResult", model.loginResult ?? ""),
+					new SqlParameter("@tryPWD", model.tryPWD ?? ""),
+					new SqlParameter("@operate", model.operate ?? "")
 					};
            
             try
@@ -88,13 +88,13 @@ namespace PRIRONOR.DAL
 			strSql.Append("operate=@operate");
 			strSql.Append(" where ID=" + model.ID + " ");
             SqlParameter[] parameters = {
-					new SqlParameter("@userName", (object)model.userName ?? ""),
-					new SqlParameter("@loginIP", (object)model.loginIP ?? ""),
-					new SqlParameter("@loginInTime", (object)model.loginInTime ?? DBNull.Value),
-					new SqlParameter("@loginOutTime", (object)model.loginOutTime ?? DBNull.Value),
-					new SqlParameter("@loginResult", (object)model.loginResult ?? ""),
-					new SqlParameter("@tryPWD", (object)model.tryPWD ?? ""),
-					new SqlParameter("@operate", (object)model.operate ?? "")
+					new SqlParameter("@userName", model.userName ?? ""),
+					new SqlParameter("@loginIP", model.loginIP ?? ""),
+					new SqlParameter("@loginInTime", model.loginInTime),
+					new SqlParameter("@loginOutTime", model.loginOutTime),
+					new SqlParameter("@loginResult", model.loginResult ?? ""),
+					new SqlParameter("@tryPWD", model.tryPWD ?? ""),
+					new SqlParameter("@operate", model.operate ?? "")
 					};
             SqlCommand cmd = new SqlCommand();
             using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))

@@ -210,7 +210,7 @@ namespace PRIRONOR.TemplateAction
                     SqlParameter pDes = new SqlParameter("@LabelDes", SqlDbType.NVarChar);
                     // A null description is stored as an empty string; _des is the one argument
                     // allowed to be empty.
-                    pDes.Value = (object)_des ?? "";
+                    pDes.Value = _des ?? "";
                     SqlParameter pKind = new SqlParameter("@LabelKind", SqlDbType.Int);
                     // The kind ID is parsed before the insert, so a non-numeric _kind throws here
                     // and the method returns -1 without writing anything.
@@ -340,7 +340,7 @@ namespace PRIRONOR.TemplateAction
                     SqlParameter pName = new SqlParameter("@LabelName", SqlDbType.NVarChar);
                     pName.Value = _name;
                     SqlParameter pDes = new SqlParameter("@LabelDes", SqlDbType.NVarChar);
-                    pDes.Value = (object)_des ?? "";
+                    pDes.Value = _des ?? "";
                     SqlParameter pKind = new SqlParameter("@LabelKind", SqlDbType.Int);
                     pKind.Value = int.Parse(_kind);
                     // The four values go in as parameters, CusLabel_Date is reset to the server

@@ -206,7 +206,7 @@ namespace PRIRONOR.TemplateAction
                 foreach (Match mif in mifItem)
                 {
                     string str;
-                    str = mif.Groups["IfLabel"].Value.ToString();//得到标签内容
+                    str = mif.Groups["IfLabel"].Value;//得到标签内容
 
                     if (!string.IsNullOrEmpty(str))
                     {
@@ -216,7 +216,7 @@ namespace PRIRONOR.TemplateAction
                             string strtop;
                             foreach (Match mTop in mtop)
                             {
-                                strtop = mTop.Groups["AllLabel"].Value.ToString();
+                                strtop = mTop.Groups["AllLabel"].Value;
                                 try
                                 {
                                     strtop = strtop.Replace("<!-->", "<!--IfTop>");
@@ -254,13 +254,13 @@ namespace PRIRONOR.TemplateAction
                                 catch { }
                                 try
                                 {
-                                    str = str.Replace(mTop.Groups["AllLabel"].Value.ToString(), strtop);
+                                    str = str.Replace(mTop.Groups["AllLabel"].Value, strtop);
                                 }
                                 catch { }
                             }
                         }
                     }
-                    resultStr = resultStr.Replace(mif.Groups["IfLabel"].Value.ToString(), str);
+                    resultStr = resultStr.Replace(mif.Groups["IfLabel"].Value, str);
                 }
                 #endregion
 
@@ -270,8 +270,8 @@ namespace PRIRONOR.TemplateAction
                 foreach (Match mc in mChildItem)
                 {
                     string str, cstr;
-                    str = mc.Groups["ChildLabel"].Value.ToString();//得到标签内容
-                    cstr = mc.Groups["ChildItem"].Value.ToString();
+                    str = mc.Groups["ChildLabel"].Value;//得到标签内容
+                    cstr = mc.Groups["ChildItem"].Value;
                     try
                     {
                         cstr = cstr.Replace("<!-->", "<!--Top>");
@@ -309,12 +309,12 @@ namespace PRIRONOR.TemplateAction
                     catch { }
                     try
                     {
-                        str = str.Replace(mc.Groups["ChildItem"].Value.ToString(), cstr);
+                        str = str.Replace(mc.Groups["ChildItem"].Value, cstr);
                     }
                     catch { }
                     try
                     {
-                        resultStr = resultStr.Replace(mc.Groups["ChildLabel"].Value.ToString(), str);
+                        resultStr = resultStr.Replace(mc.Groups["ChildLabel"].Value, str);
                     }
                     catch { }
 
@@ -327,10 +327,10 @@ namespace PRIRONOR.TemplateAction
                     string tableName;
                     string topNum;
                     string wheres;
-                    tableName = Regex.Match(m.Groups["label"].Value.ToString(), rxItem).Groups["TableName"].ToString();
-                    topNum = Regex.Match(m.Groups["label"].Value.ToString(), VItem).Groups["Total"].ToString();
-                    string splitNum = Regex.Match(m.Groups["label"].Value.ToString(), VItem).Groups["VValue"].ToString();
-                    wheres = Regex.Match(m.Groups["label"].Value.ToString(), VItem).Groups["Wheres"].ToString();
+                    tableName = Regex.Match(m.Groups["label"].Value, rxItem).Groups["TableName"].ToString();
+                    topNum = Regex.Match(m.Groups["label"].Value, VItem).Groups["Total"].ToString();
+                    string splitNum = Regex.Match(m.Groups["label"].Value, VItem).Groups["VValue"].ToString();
+                    wheres = Regex.Match(m.Groups["label"].Value, VItem).Groups["Wheres"].ToString();
 
                     string tblName = tblNameList.GetTBLName(tableName);
                     wheres = tblNameList.GetWhere(wheres, tblName);
@@ -357,21 +357,21 @@ namespace PRIRONOR.TemplateAction
                     string page = tblNameList.GetQueryStringParams("@page@", "page");
                     if (page.Equals("@page@")) page = "1";
                     #endregion
-                    string orderName = Regex.Match(m.Groups["label"].Value.ToString(), VItem).Groups["OrderName"].ToString();
+                    string orderName = Regex.Match(m.Groups["label"].Value, VItem).Groups["OrderName"].ToString();
 
-                    string pageStr = Regex.Match(m.Groups["label"].Value.ToString(), pageItem).Groups["AllPagerStr"].ToString();
-                    string pager = Regex.Match(m.Groups["label"].Value.ToString(), pageItem).Groups["Pager"].ToString();
-                    string pageSize = Regex.Match(m.Groups["label"].Value.ToString(), pageItem).Groups["PageSize"].ToString();
+                    string pageStr = Regex.Match(m.Groups["label"].Value, pageItem).Groups["AllPagerStr"].ToString();
+                    string pager = Regex.Match(m.Groups["label"].Value, pageItem).Groups["Pager"].ToString();
+                    string pageSize = Regex.Match(m.Groups["label"].Value, pageItem).Groups["PageSize"].ToString();
 
                     //如果内容页没有设置该值,则默认为0,即选用数字分页格式
-                    string pagerStyle = Regex.Match(m.Groups["label"].Value.ToString(), pageItem).Groups["PagerStyle"].ToString();
+                    string pagerStyle = Regex.Match(m.Groups["label"].Value, pageItem).Groups["PagerStyle"].ToString();
                     if (pagerStyle != "1") pagerStyle = "0";
 
                     string pageLink = "";
 
                     orderName = tblNameList.GetWhere(orderName, tblName);
-                    string strItem = (string)m.Groups["label"].Value.Clone();
-                    string aLabel = (string)m.Groups["AllLabel"].Value.Clone();
+                    string strItem = m.Groups["label"].Value;
+                    string aLabel = m.Groups["AllLabel"].Value;
                     strItem = Regex.Replace(strItem, rxItem, "");
                     strItem = Regex.Replace(strItem, VItem, "");
 
@@ -452,11 +452,11 @@ namespace PRIRONOR.TemplateAction
 
                                                     if (dr.Count == 1 || (itemCount == dr.Count))
                                                     {
-                                                        tstr = (string)strItem.Clone();
+                                                        tstr = strItem;
                                                     }
                                                     else
                                                     {
-                                                        tstr = (string)strItem.Clone();
+                                                        tstr = strItem;
                                                         try
                                                         {
                                                             tstr = tstr.Replace(pageStr, "");
@@ -489,7 +489,7 @@ namespace PRIRONOR.TemplateAction
                                             pErr++;
                                         }
                                         tmpRtnStr = rsb.ToString();
-                                        string tmpPageStr = (string)pageStr.Clone(); ;
+                                        string tmpPageStr = pageStr;
                                         try
                                         {
                                             tmpPageStr = tmpPageStr.Replace(pager, pageLink);
@@ -510,7 +510,7 @@ namespace PRIRONOR.TemplateAction
                                             foreach (Match mc in mChild)
                                             {
                                                 //转换回标识
-                                                string cstr = mc.Groups["ChildItem"].Value.ToString();
+                                                string cstr = mc.Groups["ChildItem"].Value;
                                                 if (!string.IsNullOrEmpty(cstr))
                                                 {
                                                     if (cstr.Contains("<!--Top>") && cstr.Contains("<Top-->"))
@@ -547,18 +547,18 @@ namespace PRIRONOR.TemplateAction
                                                         catch { }
                                                         try
                                                         {
-                                                            tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value.ToString(), GetResultStr(cstr));
+                                                            tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value, GetResultStr(cstr));
                                                         }
                                                         catch { }
                                                     }
                                                     else
                                                     {
-                                                        tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value.ToString(), cstr);
+                                                        tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value, cstr);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value.ToString(), "");
+                                                    tmpRtnStr = tmpRtnStr.Replace(mc.Groups["ChildLabel"].Value, "");
                                                 }
 
                                             }
@@ -570,17 +570,17 @@ namespace PRIRONOR.TemplateAction
                                             MatchCollection mifItem2 = ifItem.Matches(tmpRtnStr);
                                             foreach (Match mif in mifItem2)
                                             {
-                                                string ifValStr = mif.Groups["IfVal"].Value.ToString();
+                                                string ifValStr = mif.Groups["IfVal"].Value;
                                                 string ifItemStr = "";
 
                                                 //判断并处理
                                                 if (GetIfBool(ifValStr))
                                                 {
-                                                    ifItemStr = mif.Groups["IfItem"].Value.ToString();
+                                                    ifItemStr = mif.Groups["IfItem"].Value;
                                                 }
                                                 else
                                                 {
-                                                    ifItemStr = mif.Groups["ElseItem"].Value.ToString();
+                                                    ifItemStr = mif.Groups["ElseItem"].Value;
                                                 }
 
                                                 //开始还原if标签中的内容
@@ -620,18 +620,18 @@ namespace PRIRONOR.TemplateAction
                                                         catch { }
                                                         try
                                                         {
-                                                            tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value.ToString(), GetResultStr(ifItemStr));
+                                                            tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value, GetResultStr(ifItemStr));
                                                         }
                                                         catch { }
                                                     }
                                                     else
                                                     {
-                                                        tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value.ToString(), ifItemStr);
+                                                        tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value, ifItemStr);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value.ToString(), "");
+                                                    tmpRtnStr = tmpRtnStr.Replace(mif.Groups["IfLabel"].Value, "");
                                                 }
                                             }
                                         }
@@ -646,9 +646,9 @@ namespace PRIRONOR.TemplateAction
                 MatchCollection mrxCusVar = cusvar.Matches(resultStr);
                 foreach (Match m in mrxCusVar)
                 {
-                    string cusVarName = m.Groups["CusVarName"].Value.ToString();
-                    string cusVarVal = m.Groups["CusVarVal"].Value.ToString();
-                    string tmpCusVarVal = m.Groups["CustomVar"].Value.ToString();
+                    string cusVarName = m.Groups["CusVarName"].Value;
+                    string cusVarVal = m.Groups["CusVarVal"].Value;
+                    string tmpCusVarVal = m.Groups["CustomVar"].Value;
                     try
                     {
                         resultStr = resultStr.Replace(tmpCusVarVal, "");

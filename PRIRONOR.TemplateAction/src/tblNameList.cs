@@ -149,7 +149,7 @@ public class tblNameList
         {
             try
             {
-                Regex r = new Regex(Regex.Escape(word.ToString()), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                Regex r = new Regex(Regex.Escape(word), RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
                 inputString = r.Replace(inputString.Trim(), "");
             }
             catch { }

@@ -111,7 +111,7 @@ namespace PRIRONOR.Web
             {
                 try
                 {
-                    Regex r = new Regex(htmlname[i].ToString(), RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+                    Regex r = new Regex(htmlname[i], RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                     inputString = r.Replace(inputString.Trim(), "");
                 }
                 catch
@@ -134,7 +134,7 @@ namespace PRIRONOR.Web
             {
                 try
                 {
-                    Regex r = new Regex(htmlname[i].ToString(), RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+                    Regex r = new Regex(htmlname[i], RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                     inputString = r.Replace(inputString.Trim(), "");
                 }
                 catch
@@ -155,7 +155,7 @@ namespace PRIRONOR.Web
             {
                 try
                 {
-                    Regex r = new Regex(htmlname[i].ToString(), RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+                    Regex r = new Regex(htmlname[i], RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                     inputString = r.Replace(inputString.Trim(), "");
                 }
                 catch

@@ -124,7 +124,7 @@ namespace PRIRONOR.Web.Shopping {
                         bool blog = false;
                         foreach (string t0 in _cart.Split('&'))
                         {
-                            if (t0.Split(',')[0].ToString() == _pid)
+                            if (t0.Split(',')[0] == _pid)
                             {
                                 blog = true;
                                 break;
@@ -139,10 +139,10 @@ namespace PRIRONOR.Web.Shopping {
                             StringBuilder _button2 = new StringBuilder();
                             foreach (string t0 in _cart.Split('&'))
                             {
-                                if (t0.Split(',')[0].ToString() == _pid)
+                                if (t0.Split(',')[0] == _pid)
                                 {
                                     int sumaaa = int.Parse(_psum) + int.Parse(t0.Split(',')[4]);
-                                    _button2.Append("&" + t0.Split(',')[0].ToString() + "," + t0.Split(',')[1].ToString() + "," + t0.Split(',')[2].ToString() + "," + t0.Split(',')[3].ToString()
+                                    _button2.Append("&" + t0.Split(',')[0] + "," + t0.Split(',')[1] + "," + t0.Split(',')[2] + "," + t0.Split(',')[3]
                                     + "," + sumaaa);
                                 }
                                 else
@@ -180,7 +180,7 @@ namespace PRIRONOR.Web.Shopping {
                     string _cart = Session["cart"].ToString();
                     foreach (string t0 in _cart.Split('&'))
                     {
-                        if (t0.Split(',')[0].ToString() != _pd)
+                        if (t0.Split(',')[0] != _pd)
                         {
                             _button2.Append("&" + t0);
                         }
@@ -219,7 +219,7 @@ namespace PRIRONOR.Web.Shopping {
                         {
                             _newcart0.Append(
                             _cart.Split('&')[i0].Split(',')[0] + "," + _cart.Split('&')[i0].Split(',')[1] + "," + _cart.Split('&')[i0].Split(',')[2] + "," + _cart.Split('&')[i0].Split(',')[3]
-                            + "," + Math.Max(1, int.Parse(_newsum.Split(',')[i0].ToString())));
+                            + "," + Math.Max(1, int.Parse(_newsum.Split(',')[i0])));
                             if (i0 != length - 1)
                             {
                                 _newcart0.Append("&");

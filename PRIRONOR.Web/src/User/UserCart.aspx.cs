@@ -173,7 +173,7 @@ namespace PRIRONOR.Web.User
                         string[] arrCookie = cookiestring.Split('&');
                         foreach (string x in arrCookie)
                         {
-                            if (x.Split(',')[0].ToString() == _pid)
+                            if (x.Split(',')[0] == _pid)
                             {
                                 temp = true;
                                 break;
@@ -188,7 +188,7 @@ namespace PRIRONOR.Web.User
                             StringBuilder allstr = new StringBuilder();
                             foreach (string x in arrCookie)
                             {
-                                if (x.Split(',')[0].ToString() == _pid)
+                                if (x.Split(',')[0] == _pid)
                                 {
                                     nowsum = Util.GetStringToInt32(_psum) + Util.GetStringToInt32(x.Split(',')[4]);
                                     using (SqlDataReader rdrtype = SqlHelper.ExecuteReader("select top 1 protypeid from MT_Pro where pro_id=" + Util.GetStringToInt32(x.Split(',')[0])))
@@ -254,7 +254,7 @@ namespace PRIRONOR.Web.User
                     StringBuilder allstr = new StringBuilder();
                     foreach (string x in cookiestring.Split('&'))
                     {
-                        if (x.Split(',')[0].ToString() != _pd)
+                        if (x.Split(',')[0] != _pd)
                         {
                             allstr.Append("&" + x);
                         }
@@ -290,7 +290,7 @@ namespace PRIRONOR.Web.User
                                           cookiestring.Split('&')[i].Split(',')[1] + "," +
                                           cookiestring.Split('&')[i].Split(',')[2] + "," +
                                           cookiestring.Split('&')[i].Split(',')[3] + "," +
-                                          Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) + "," +
+                                          Util.GetStringToInt32(_newsum.Split(',')[i]) + "," +
                                           cookiestring.Split('&')[i].Split(',')[5] + "," +
                                           (itemFields.Length > 6 ? itemFields[6] : ""));
                             if (i != cookiestxt - 1)

@@ -245,7 +245,7 @@ namespace PRIRONOR.Web.httphandler
                     bool _isbol = false;
                     foreach (string _str in _getcooks.Split('&'))
                     {
-                        if (_str.Split(',')[0].ToString() == _pid)
+                        if (_str.Split(',')[0] == _pid)
                         {
                             _isbol = true;
                             break;
@@ -260,7 +260,7 @@ namespace PRIRONOR.Web.httphandler
                         StringBuilder sbhtml = new StringBuilder();
                         foreach (string _htmltr in _getcooks.Split('&'))
                         {
-                            if (_htmltr.Split(',')[0].ToString() == _pid)
+                            if (_htmltr.Split(',')[0] == _pid)
                             {
                                 _updateSum = PRIRONOR.TemplateAction.Util.GetStringToInt32(_psum) + PRIRONOR.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[4]);
                                 using (SqlDataReader dr = SqlHelper.ExecuteReader("select top 1 protypeid from MT_Pro where pro_id=" + PRIRONOR.TemplateAction.Util.GetStringToInt32(_htmltr.Split(',')[0])))
@@ -311,7 +311,7 @@ namespace PRIRONOR.Web.httphandler
                 StringBuilder sbhtml = new StringBuilder();
                 foreach (string _htmltr in _getcooks.Split('&'))
                 {
-                    if (_htmltr.Split(',')[0].ToString() != _pd)
+                    if (_htmltr.Split(',')[0] != _pd)
                     {
                         sbhtml.Append("&" + _htmltr);
                     }
@@ -338,14 +338,14 @@ namespace PRIRONOR.Web.httphandler
                         int cookid = _getcooks.Split('&').Length;
                         for (int i = 0; i < cookid; i++)
                         {
-                            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString()) > 20)
+                            if (PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i]) > 20)
                             {
                                 webconfigpage.Show_Msg("您选择的商品数量超过20，请重新选择", "?");
                             }
                         }
                         for (int i = 0; i < cookid; i++)
                         {
-                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + Math.Max(1, PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i].ToString())) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
+                            sbhtml.Append(_getcooks.Split('&')[i].Split(',')[0] + "," + _getcooks.Split('&')[i].Split(',')[1] + "," + _getcooks.Split('&')[i].Split(',')[2] + "," + _getcooks.Split('&')[i].Split(',')[3] + "," + Math.Max(1, PRIRONOR.TemplateAction.Util.GetStringToInt32(_newsum.Split(',')[i])) + "," + _getcooks.Split('&')[i].Split(',')[5] + "," + _getcooks.Split('&')[i].Split(',')[6]);
                             if (i != cookid - 1)
                             {
                                 sbhtml.Append("&");

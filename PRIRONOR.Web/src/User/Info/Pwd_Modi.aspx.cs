@@ -35,7 +35,7 @@ namespace PRIRONOR.Web.User.Info
                     while (odr.Read())
                     {
 
-                        string oldPwdEncrypt = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(oldpwd.Text.ToString()), "md5");
+                        string oldPwdEncrypt = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(oldpwd.Text), "md5");
                         if (odr[0].ToString().Equals(oldPwdEncrypt))
                         {
                             flag = true;
@@ -48,7 +48,7 @@ namespace PRIRONOR.Web.User.Info
                     {
                         if (newpwd.Text.Equals(newcpwd.Text))
                         {
-                            string newPwdEncrypt = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(newpwd.Text.ToString()), "md5");
+                            string newPwdEncrypt = FormsAuthentication.HashPasswordForStoringInConfigFile(WebUtility.replaceStr(newpwd.Text), "md5");
                             int ret2 = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
                             "update MT_User set u_Pwd='" + newPwdEncrypt + "'" + "  where u_ID=" + int.Parse(userID));
 

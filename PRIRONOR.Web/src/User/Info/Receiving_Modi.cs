@@ -86,9 +86,9 @@ namespace PRIRONOR.Web.User.Info
                     {
                         string sql = "update escdress set uemail=@u_Email,uname=@u_RName,uphont=@u_Tel,uades=@u_Addr,flag=@flag where id=" + Util.GetStringToInt32(Request["dressid"]) + " and uid=" + Util.GetStringToInt32(Util.GetCookie("userid"));
                         string u_Email = WebUtility.replaceTextareaStr(email.Text);
-                        string u_RName = WebUtility.replaceStr(txtname.Text.ToString());
-                        string u_Tel = WebUtility.replaceStr(tel.Text.ToString());
-                        string u_Addr = WebUtility.replaceStr(addr.Text.ToString());
+                        string u_RName = WebUtility.replaceStr(txtname.Text);
+                        string u_Tel = WebUtility.replaceStr(tel.Text);
+                        string u_Addr = WebUtility.replaceStr(addr.Text);
                         string flag = string.Empty;
                         if (chudess.Checked == true)
                         {

@@ -73,16 +73,16 @@ namespace PRIRONOR.Web.User.Info
                 {
                     string sqlStr = "update MT_User set u_Email=@u_Email,u_Sex=@u_Sex,u_RName=@u_RName,u_Tel=@u_Tel,u_Addr=@u_Addr,u_QQ=@u_QQ,u_MSN=@u_MSN,u_BornDate=@u_BornDate,u_Fax=@u_Fax,u_Post=@u_Post,u_HomeUrl=@u_HomeUrl,passquestion=@passquestion,passkey=@passkey where u_ID=" + int.Parse(userID) + "";
                     string mail = WebUtility.replaceTextareaStr(email.Text);
-                    string sextt = WebUtility.replaceStr(sex.SelectedValue.ToString());
-                    string rnames = WebUtility.replaceStr(rname.Text.ToString());
-                    string tels = WebUtility.replaceStr(tel.Text.ToString());
-                    string addrs = WebUtility.replaceStr(addr.Text.ToString());
-                    string qqs = WebUtility.replaceStr(qq.Text.ToString());
-                    string msns = WebUtility.replaceStr(msn.Text.ToString());
-                    string borndates = WebUtility.replaceStr(borndate.Text.ToString());
-                    string posts = WebUtility.replaceStr(post.Text.ToString());
-                    string faxs = WebUtility.replaceStr(fax.Text.ToString());
-                    string homeurls = WebUtility.replaceStr(homeurl.Text.ToString());
+                    string sextt = WebUtility.replaceStr(sex.SelectedValue);
+                    string rnames = WebUtility.replaceStr(rname.Text);
+                    string tels = WebUtility.replaceStr(tel.Text);
+                    string addrs = WebUtility.replaceStr(addr.Text);
+                    string qqs = WebUtility.replaceStr(qq.Text);
+                    string msns = WebUtility.replaceStr(msn.Text);
+                    string borndates = WebUtility.replaceStr(borndate.Text);
+                    string posts = WebUtility.replaceStr(post.Text);
+                    string faxs = WebUtility.replaceStr(fax.Text);
+                    string homeurls = WebUtility.replaceStr(homeurl.Text);
                     string questions = WebUtility.replaceTextareaStr(question.Text);
                     string keys = WebUtility.replaceTextareaStr(key.Text);
                     SqlParameter[] param = new SqlParameter[] {

@@ -56,7 +56,7 @@ namespace PRIRONOR.Web.admin.Ad
                     //上传缩略图
                     if (isPic.Checked)
                     {
-                        if (!string.IsNullOrEmpty(FileUpload1.FileName.ToString()))
+                        if (!string.IsNullOrEmpty(FileUpload1.FileName))
                         {
                             string newPicUrl = UploadFile.UploadPicFile(FileUpload1, "AdPic", "ad",Convert.ToInt32(PRIRONOR.DBUtility.UploadFile.AdMaxSize));
                             //判断文件格式和大小
@@ -72,7 +72,7 @@ namespace PRIRONOR.Web.admin.Ad
                         }
                         else
                         {
-                            if (string.IsNullOrEmpty(picPath.Text.ToString()))
+                            if (string.IsNullOrEmpty(picPath.Text))
                             {
                                 alert.show("你设置该信息为：包含缩略图片，但你当前尚未选择所要上传的图片或直接在 [缩略图片路径]中输入指定图片路径，请检查！");
                                 return;
@@ -93,14 +93,14 @@ namespace PRIRONOR.Web.admin.Ad
                                           new SqlParameter("@ad_Des", SqlDbType.NText,200),
                                           new SqlParameter("@ad_IsUse", SqlDbType.TinyInt)
                                            };
-                    parm[0].Value = WebUtility.replaceStr(ad_name.Text.ToString());
-                    parm[1].Value = WebUtility.replaceStr(ad_content.Text.ToString());
+                    parm[0].Value = WebUtility.replaceStr(ad_name.Text);
+                    parm[1].Value = WebUtility.replaceStr(ad_content.Text);
                     parm[2].Value = isPic.Checked ? 1 : 0;
-                    parm[3].Value = WebUtility.replaceTextareaStr(picPath.Text.ToString());
+                    parm[3].Value = WebUtility.replaceTextareaStr(picPath.Text);
                     int width = 100; int hight = 100;
                     try
                     {
-                        width = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_width.Text.ToString());
+                        width = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_width.Text);
                     }
                     catch
                     {
@@ -108,7 +108,7 @@ namespace PRIRONOR.Web.admin.Ad
                     }
                     try
                     {
-                        hight = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_height.Text.ToString());
+                        hight = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_height.Text);
                     }
                     catch
                     {
@@ -117,8 +117,8 @@ namespace PRIRONOR.Web.admin.Ad
 
                     parm[4].Value = width;
                     parm[5].Value = hight;
-                    parm[6].Value = WebUtility.replaceTextareaStr(ad_url.Text.ToString());
-                    parm[7].Value = WebUtility.replaceStr(ad_des.Text.ToString());
+                    parm[6].Value = WebUtility.replaceTextareaStr(ad_url.Text);
+                    parm[7].Value = WebUtility.replaceStr(ad_des.Text);
                     parm[8].Value = ad_isuse.Checked ? 1 : 0;
                     int count = SqlHelper.ExecuteNonQuery(CommandType.Text, strSql, parm);
                     if (count > -1)

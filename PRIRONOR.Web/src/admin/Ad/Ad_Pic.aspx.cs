@@ -51,7 +51,7 @@ namespace PRIRONOR.Web.admin.Ad
             }
             else
             {
-                bno1 = 15;
+                bno1 = perpagenum;
             }
             if (ano1 < 0 || ano1 > counts - 1)
             {
@@ -98,11 +98,11 @@ namespace PRIRONOR.Web.admin.Ad
             {
                 try
                 {
-                    File.Delete(GetAdPicPath(patharray[i].ToString()));//删除该文件
+                    File.Delete(GetAdPicPath(patharray[i]));//删除该文件
                 }
                 catch (Exception ex)
                 {
-                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(patharray[i].ToString()) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(patharray[i]) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
                 }
             }
         }

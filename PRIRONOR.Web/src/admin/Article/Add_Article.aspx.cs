@@ -169,10 +169,10 @@ namespace PRIRONOR.Web.admin.Article
 
                     if (isPic_text.Checked)//当包含图片的时候
                     {
-                        if (!string.IsNullOrEmpty(FileUpload1.FileName.ToString()))
+                        if (!string.IsNullOrEmpty(FileUpload1.FileName))
                         {
 
-                            string _perFix = new BLL.MT_Channel().GetPicNameFront(channelId_droplist.SelectedValue.ToString());
+                            string _perFix = new BLL.MT_Channel().GetPicNameFront(channelId_droplist.SelectedValue);
                             string _picResult = PRIRONOR.DBUtility.UploadFile.UploadPicFile(FileUpload1, "ArtUploadPic", _perFix, Convert.ToInt32(PRIRONOR.DBUtility.UploadFile.ArticleMaxSize));
 
                             if (_picResult.IndexOf("error") == -1)//没有error，正确
@@ -187,7 +187,7 @@ namespace PRIRONOR.Web.admin.Article
                         }
                         else
                         {
-                            if (string.IsNullOrEmpty(picPath.Text.ToString()) == true)
+                            if (string.IsNullOrEmpty(picPath.Text) == true)
                             {
                                 PRIRONOR.Common.alert.show("你设置该信息为：包含缩略图片，但你当前尚未选择所要上传的图片或直接在 [缩略图片路径]中输入指定图片路径，请检查！");
                                 return;
@@ -198,28 +198,28 @@ namespace PRIRONOR.Web.admin.Article
 
                     BLL.MT_Article _Bll = new BLL.MT_Article();
 
-                    int _intRes = _Bll.AddArticle(channelId_droplist.SelectedValue.ToString(),//所属频道- ID
-                        classId_droplistVal.Value.ToString(),//所属栏目- ID
-                        title_text.Text.ToString(),//标题
-                        subtitle_text.Text.ToString(),//副标题
-                        author_text.Text.ToString(),// 作者
-                        artFrom_text.Text.ToString(),//来源
-                        artUrl_text.Text.ToString(),//来源网址
-                        inputerl_text.Text.ToString(),//输入人
-                        cus1.Text.ToString(),//自定义属性1
-                        artKeyword_text.Text.ToString(),// 关键词
-                        hits_text.Text.ToString(),//点击数
-                        artDes_text.Text.ToString(),// 摘要
-                        createDate_text.Text.ToString(),//创建时间
-                        modiDate_text.Text.ToString(),//更新时间
+                    int _intRes = _Bll.AddArticle(channelId_droplist.SelectedValue,//所属频道- ID
+                        classId_droplistVal.Value,//所属栏目- ID
+                        title_text.Text,//标题
+                        subtitle_text.Text,//副标题
+                        author_text.Text,// 作者
+                        artFrom_text.Text,//来源
+                        artUrl_text.Text,//来源网址
+                        inputerl_text.Text,//输入人
+                        cus1.Text,//自定义属性1
+                        artKeyword_text.Text,// 关键词
+                        hits_text.Text,//点击数
+                        artDes_text.Text,// 摘要
+                        createDate_text.Text,//创建时间
+                        modiDate_text.Text,//更新时间
                         isTop_cbox.Checked ? "1" : "0",//是否置顶
                         isTj_cbox.Checked ? "1" : "0",// 是否被推荐
-                        FCKeditor1.Value.ToString(),// 正文
+                        FCKeditor1.Value,// 正文
                         isPic_text.Checked ? "1" : "0",//是否包含图片
-                        cus2.Text.ToString(),//自定义属性2
-                        cus3.Text.ToString(),
+                        cus2.Text,//自定义属性2
+                        cus3.Text,
                         stateNow_lable.Checked ? "1" : "0",
-                        isPic_text.Checked ? picPath.Text.ToString() : "");
+                        isPic_text.Checked ? picPath.Text : "");
 
 
                     if (_intRes == 1)

@@ -55,7 +55,7 @@ namespace PRIRONOR.Web.admin.Article
             }
             else
             {
-                bno1 = 15;
+                bno1 = perpagenum;
             }
             if ((ano1 < 0 || ano1 > i - 1))
             {
@@ -95,11 +95,11 @@ namespace PRIRONOR.Web.admin.Article
             {
                 try
                 {
-                    File.Delete(ResolveInDir(delfile[i].ToString()));
+                    File.Delete(ResolveInDir(delfile[i]));
                 }
                 catch (Exception ex)
                 {
-                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(delfile[i].ToString()) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
+                    Response.Write("<font color=red><b>删除文件失败！</b>删除" + HttpUtility.HtmlEncode(delfile[i]) + "文件时出错!</font>" + HttpUtility.HtmlEncode(ex.Message) + "<br>解决方法：请你检查文件名的书写是否合法！　");
                 }
             }
 

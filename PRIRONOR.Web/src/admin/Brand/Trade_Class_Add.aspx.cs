@@ -39,9 +39,9 @@ namespace PRIRONOR.Web.admin.Brand
                 Trade_Class tClass = new Trade_Class();
                 // The name is not trimmed, so a name made only of spaces passes this test and is
                 // stored.
-                if (!string.IsNullOrEmpty(tradeName.Text.ToString()))
+                if (!string.IsNullOrEmpty(tradeName.Text))
                 {
-                    tClass.Class_Add(tradeName.Text.ToString());
+                    tClass.Class_Add(tradeName.Text);
                     alert.GoHref("Trade_Info.aspx");
                 }
             }

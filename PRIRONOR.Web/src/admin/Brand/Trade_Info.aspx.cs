@@ -81,7 +81,7 @@ namespace PRIRONOR.Web.admin.Brand
                 // In edit mode the first control of cell 0 is taken to be a TextBox, and its
                 // trimmed text becomes the new name; a failed cast lands in the catch and leaves
                 // the row in edit mode.
-                tClass.Class_Update(GridView_Class.DataKeys[e.RowIndex].Value.ToString(),((TextBox)GridView_Class.Rows[e.RowIndex].Cells[0].Controls[0]).Text.ToString().Trim());
+                tClass.Class_Update(GridView_Class.DataKeys[e.RowIndex].Value.ToString(),((TextBox)GridView_Class.Rows[e.RowIndex].Cells[0].Controls[0]).Text.Trim());
                 // -1 takes the grid out of edit mode before the rebind.
                 GridView_Class.EditIndex = -1;
                 BindData();

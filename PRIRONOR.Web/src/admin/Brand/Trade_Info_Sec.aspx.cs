@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.Brand
 
             // The new name is read from the first cell's first control, which in edit mode must be
             // a TextBox; surrounding spaces are trimmed.
-            mt.ClassSec_Update(GridView_Class.DataKeys[e.RowIndex].Value.ToString(), ((TextBox)GridView_Class.Rows[e.RowIndex].Cells[0].Controls[0]).Text.ToString().Trim());
+            mt.ClassSec_Update(GridView_Class.DataKeys[e.RowIndex].Value.ToString(), ((TextBox)GridView_Class.Rows[e.RowIndex].Cells[0].Controls[0]).Text.Trim());
             // Setting EditIndex to -1 takes the grid out of edit mode before the rebind.
             GridView_Class.EditIndex = -1;
             BindData();

@@ -89,12 +89,12 @@ namespace PRIRONOR.Web.admin.Class
             try
             {
                 BLL.MT_ChannelClass dclass = new BLL.MT_ChannelClass();
-                string ClassName = ClassName_Text.Text.ToString();
-                string ClassDes = WebUtility.GetLengthAll(WebUtility.InputText(ClassDes_Text.Text.ToString(), ClassDes_Text.Text.ToString().Length), 800);
+                string ClassName = ClassName_Text.Text;
+                string ClassDes = WebUtility.GetLengthAll(WebUtility.InputText(ClassDes_Text.Text, ClassDes_Text.Text.Length), 800);
 
                 if (ParentID_List.SelectedIndex != -1)
                 {
-                    int result = dclass.AddChannelClass(ClassName, Convert.ToInt32(ParentID_List.SelectedValue.ToString()), ClassDes, Convert.ToInt32(channelID));
+                    int result = dclass.AddChannelClass(ClassName, Convert.ToInt32(ParentID_List.SelectedValue), ClassDes, Convert.ToInt32(channelID));
                     if (result > 0)
                     {
 

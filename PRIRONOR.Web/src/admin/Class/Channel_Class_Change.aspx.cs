@@ -62,7 +62,7 @@ namespace PRIRONOR.Web.admin.Class
             }
             else
             {
-                int num = this.Update_Class(this.ClassID, this.ClassList.SelectedValue.ToString(), this._channelID);
+                int num = this.Update_Class(this.ClassID, this.ClassList.SelectedValue, this._channelID);
                 if (num == 0)
                 {
                     alert.showAndGo("转换成功！", "Channel_Class_Manage.aspx?channelID=" + this.ChannelID);

@@ -44,12 +44,12 @@ namespace PRIRONOR.Web.admin.Class
             PRIRONOR.Model.TBClass classInfo = bll.GetSingleClassInfo(Class_ID);
 
             PRIRONOR.BLL.MT_Channel myChannelBll=new PRIRONOR.BLL.MT_Channel();
-            string _getChannelName="Select MT_Name from MT_InforChannel where MT_ID="+int.Parse(classInfo.Channel_ID.ToString());
+            string _getChannelName="Select MT_Name from MT_InforChannel where MT_ID="+classInfo.Channel_ID;
             string _ChannelName = DBUtility.SqlHelper.ExecuteScalar(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _getChannelName, null).ToString();
 
             Class_Channel.Text = _ChannelName;
             channelBar = myChannelBll.ChannelNavigation(classInfo.Channel_ID.ToString(),"class");
-            if (classInfo.Parent_ID.ToString() == "0")
+            if (classInfo.Parent_ID == 0)
                 Class_Kind.Text = "顶级栏目";
             else
                 Class_Kind.Text = bll.GetSingleClassInfo(classInfo.Parent_ID.ToString()).Class_Name.ToString();
@@ -67,10 +67,10 @@ namespace PRIRONOR.Web.admin.Class
         //修改栏目
         protected void modiBtn_Click(object sender, EventArgs e)
         {
-            string Class_Name_ = Class_Name.Text.ToString();
-            string Class_Des_ = WebUtility.GetLengthAll(WebUtility.InputText(Class_Des.Text.ToString(), Class_Des.Text.ToString().Length), 800);
-            string Parent_ID_ = WebUtility.InputText(Parent_ID.Text.ToString(), Parent_ID.Text.ToString().Length);
-            string Class_Id_ = WebUtility.InputText(Class_Id.Text.ToString(), Class_Id.Text.ToString().Length);
+            string Class_Name_ = Class_Name.Text;
+            string Class_Des_ = WebUtility.GetLengthAll(WebUtility.InputText(Class_Des.Text, Class_Des.Text.Length), 800);
+            string Parent_ID_ = WebUtility.InputText(Parent_ID.Text, Parent_ID.Text.Length);
+            string Class_Id_ = WebUtility.InputText(Class_Id.Text, Class_Id.Text.Length);
 
             if (Class_Name_ != "" && Parent_ID_ != "" && Class_Id_ != "")
             {

@@ -43,7 +43,7 @@ namespace PRIRONOR.Web.admin.Class
             MT_Channel channel = new MT_Channel();
             this.Class_Channel.Text = "商品分类";
             this.channelBar = channel.ChannelNavigation(proClassInfo.Channel_ID.ToString(), "class");
-            if (proClassInfo.Parent_ID.ToString() == "0")
+            if (proClassInfo.Parent_ID == 0)
             {
                 this.Class_Kind.Text = "顶级栏目";
             }
@@ -61,10 +61,10 @@ namespace PRIRONOR.Web.admin.Class
 
         protected void modiBtn_Click(object sender, EventArgs e)
         {
-            string className = this.Class_Name.Text.ToString();
-            string classDes = WebUtility.GetLengthAll(WebUtility.InputText(this.Class_Des.Text.ToString(), this.Class_Des.Text.ToString().Length), 800);
-            string parentId = WebUtility.InputText(this.Parent_ID.Text.ToString(), this.Parent_ID.Text.ToString().Length);
-            string classId = WebUtility.InputText(this.Class_Id.Text.ToString(), this.Class_Id.Text.ToString().Length);
+            string className = this.Class_Name.Text;
+            string classDes = WebUtility.GetLengthAll(WebUtility.InputText(this.Class_Des.Text, this.Class_Des.Text.Length), 800);
+            string parentId = WebUtility.InputText(this.Parent_ID.Text, this.Parent_ID.Text.Length);
+            string classId = WebUtility.InputText(this.Class_Id.Text, this.Class_Id.Text.Length);
             if (((className != "") && (parentId != "")) && (classId != ""))
             {
                 MT_ChannelClass class2 = new MT_ChannelClass();

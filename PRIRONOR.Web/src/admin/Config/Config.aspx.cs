@@ -76,26 +76,26 @@ namespace PRIRONOR.Web.admin.Config
         {
             if (Page.IsValid)
             {
-                if (!string.IsNullOrEmpty(webName.Text.ToString()) && !string.IsNullOrEmpty(webUrl.Text.ToString()) && !string.IsNullOrEmpty(webInstallDir.Text.ToString()) && !string.IsNullOrEmpty(companyName.Text.ToString()))
+                if (!string.IsNullOrEmpty(webName.Text) && !string.IsNullOrEmpty(webUrl.Text) && !string.IsNullOrEmpty(webInstallDir.Text) && !string.IsNullOrEmpty(companyName.Text))
                 {
                     try
                     {
                         PRIRONOR.Model.Config webConfig = new PRIRONOR.Model.Config();
-                        webConfig.WebName = webName.Text.ToString();
-                        webConfig.WebUrl = webUrl.Text.ToString();
-                        webConfig.WebInstallDir = webInstallDir.Text.ToString();
-                        webConfig.WebAdminName = webAdminName.Text.ToString();
-                        webConfig.WebAdminEmail = webAdminEmail.Text.ToString();
-                        webConfig.CompanyName = companyName.Text.ToString();
-                        webConfig.CompanyTel = companyTel.Text.ToString();
-                        webConfig.CompanyAddr = companyAddr.Text.ToString();
-                        webConfig.CompanyPost = companyPost.Text.ToString();
-                        webConfig.CompanyBankNo = companyBankNo.Text.ToString();
-                        webConfig.CompanyBankName = companyBankName.Text.ToString();
-                        webConfig.WebCopyRight = webCopyRight.Text.ToString();
+                        webConfig.WebName = webName.Text;
+                        webConfig.WebUrl = webUrl.Text;
+                        webConfig.WebInstallDir = webInstallDir.Text;
+                        webConfig.WebAdminName = webAdminName.Text;
+                        webConfig.WebAdminEmail = webAdminEmail.Text;
+                        webConfig.CompanyName = companyName.Text;
+                        webConfig.CompanyTel = companyTel.Text;
+                        webConfig.CompanyAddr = companyAddr.Text;
+                        webConfig.CompanyPost = companyPost.Text;
+                        webConfig.CompanyBankNo = companyBankNo.Text;
+                        webConfig.CompanyBankName = companyBankName.Text;
+                        webConfig.WebCopyRight = webCopyRight.Text;
                         webConfig.WebOpen = int.Parse(webOpen.SelectedValue);
-                        webConfig.WebCloseDes = webCloseDes.Text.ToString();
-                        webConfig.CompanyFax = companyFax.Text.ToString();
+                        webConfig.WebCloseDes = webCloseDes.Text;
+                        webConfig.CompanyFax = companyFax.Text;
                         webConfig.QQ = QQ.Text;
                         webConfig.emailpwd = emailpwd.Text;
                         webConfig.emailsmtp = emailsmtp.Text;

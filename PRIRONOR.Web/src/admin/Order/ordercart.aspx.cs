@@ -158,7 +158,7 @@ namespace PRIRONOR.Web.admin.Order
             {
                 element = new dotnetCHARTING.Element();
                 element.Name = i.ToString();
-                element.YValue = (double)this.GetUserCount(year, i);
+                element.YValue = this.GetUserCount(year, i);
                 element.YValueStart = 10.0;
                 series.Elements.Add(element);
             }

@@ -182,16 +182,16 @@ namespace PRIRONOR.Web.admin.Pro
                             int Class_ID = 0;
                             try
                             {
-                                Class_ID = Util.GetStringToInt32(kind.SelectedValue.ToString());
+                                Class_ID = Util.GetStringToInt32(kind.SelectedValue);
                             }
                             catch
                             { }
                             parameters[1].Value = Class_ID;
                             parameters[2].Value = SqlHelper.ExecuteScalar("select bandName from MT_band where ID=" + Util.GetStringToInt32(brandnameList.SelectedValue));
-                            parameters[3].Value = type.Text.ToString();
-                            parameters[4].Value = type1.Text.ToString();
+                            parameters[3].Value = type.Text;
+                            parameters[4].Value = type1.Text;
                             parameters[5].Value = Util.ClearUnSafeString(txtbao.Text);
-                            parameters[6].Value = sum.Text.ToString();
+                            parameters[6].Value = sum.Text;
                             decimal vipprice_1 = new decimal(0);
                             decimal price_1 = new decimal(0);
                             try
@@ -216,27 +216,27 @@ namespace PRIRONOR.Web.admin.Pro
                             parameters[14].Value = brandnameList.SelectedValue;
                             if (checkstatus.Checked)
                             {
-                                parameters[15].Value = (int)1;
+                                parameters[15].Value = 1;
                             }
                             else
                             {
-                                parameters[15].Value = (int)0;
+                                parameters[15].Value = 0;
                             }
                             if (checkhot.Checked)
                             {
-                                parameters[16].Value = (int)1;
+                                parameters[16].Value = 1;
                             }
                             else
                             {
-                                parameters[16].Value = (int)0;
+                                parameters[16].Value = 0;
                             }
                             if (checkRecomm.Checked)
                             {
-                                parameters[17].Value = (int)1;
+                                parameters[17].Value = 1;
                             }
                             else
                             {
-                                parameters[17].Value = (int)0;
+                                parameters[17].Value = 0;
                             }
                             if (!string.IsNullOrEmpty(txtscore.Text))
                             {

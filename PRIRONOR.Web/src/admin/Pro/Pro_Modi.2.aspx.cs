@@ -276,17 +276,17 @@ namespace PRIRONOR.Web.admin.Pro
                         string[] parentClassID = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select Class_Path from MT_Proclass where " + " Class_ID=" + Util.GetStringToInt32(this.kind.SelectedValue)).ToString().Split(new char[] { '|' });
                         try
                         {
-                            temp = Util.GetStringToInt32(this.kind.SelectedValue.ToString());
+                            temp = Util.GetStringToInt32(this.kind.SelectedValue);
                         }
                         catch
                         { }
                         parm[0].Value = parentClassID[0];
                         parm[1].Value = temp;
                         parm[2].Value = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select bandName from MT_band where ID=" + Util.GetStringToInt32(this.brandnameList.SelectedValue));
-                        parm[3].Value = type.Text.ToString();
-                        parm[4].Value = type1.Text.ToString();
-                        parm[5].Value = txtbao.Text.ToString();
-                        parm[6].Value = sum.Text.ToString();
+                        parm[3].Value = type.Text;
+                        parm[4].Value = type1.Text;
+                        parm[5].Value = txtbao.Text;
+                        parm[6].Value = sum.Text;
                         decimal vipprice1 = 0;
                         decimal price1 = 0;
                         try

@@ -43,7 +43,7 @@ namespace PRIRONOR.Web.admin.Pro
             bool flag = true;
             if (isPic.Checked)
             {
-                if (!string.IsNullOrEmpty(FileUpload1.FileName.ToString()))
+                if (!string.IsNullOrEmpty(FileUpload1.FileName))
                 {
                     string picExpr = UploadFile.UploadPicFile(FileUpload1, "ArtUploadPic", "propic", Convert.ToInt32(UploadFile.PrintMaxSize));
                     if (picExpr.IndexOf("error") == -1)
@@ -59,7 +59,7 @@ namespace PRIRONOR.Web.admin.Pro
                 }
                 else
                 {
-                    if (string.IsNullOrEmpty(picPath.Text.ToString()))
+                    if (string.IsNullOrEmpty(picPath.Text))
                     {
                         flag = false;
                         msg.Text = "你设置该耗材为：包含缩略图片，但你当前尚未选择所要上传的图片或直接在 [缩略图片路径]中输入指定图片路径，请检查！";

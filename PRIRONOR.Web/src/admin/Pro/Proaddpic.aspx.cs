@@ -113,7 +113,7 @@ namespace PRIRONOR.Web.admin.Pro
             {
                 bool okupload = true;
                 string reurl = "";
-                if (!String.IsNullOrEmpty(slupfile.FileName.ToString()))
+                if (!String.IsNullOrEmpty(slupfile.FileName))
                 {
                     reurl = PRIRONOR.DBUtility.UploadFile.UploadPicFile(slupfile, "UpFile/propic", "sl", 500);
                     if (reurl.IndexOf("error") == -1)

@@ -28,9 +28,9 @@ namespace PRIRONOR.Web.admin.Pro
                                            new SqlParameter("@standardtyoe",SqlDbType.NVarChar,200),
                                            new SqlParameter("@standardnote", SqlDbType.NVarChar,50)
                                        };
-                param[0].Value = WebUtility.replaceStr(ad_name.Text.ToString());
-                param[1].Value = WebUtility.replaceStr(txtspace.Text.ToString()).TrimEnd(',');//规格
-                param[2].Value = WebUtility.replaceStr(ad_des.Text.ToString());
+                param[0].Value = WebUtility.replaceStr(ad_name.Text);
+                param[1].Value = WebUtility.replaceStr(txtspace.Text).TrimEnd(',');//规格
+                param[2].Value = WebUtility.replaceStr(ad_des.Text);
                 int sum = SqlHelper.ExecuteNonQuery(CommandType.Text, str, param);
                 if (sum > -1)
                 {

@@ -28,10 +28,10 @@ namespace PRIRONOR.Web.admin.Pro
                                       new SqlParameter("@standardtyoe",SqlDbType.NVarChar,200),
                                       new SqlParameter("@standardnote",SqlDbType.NVarChar,50)
                                     };
-                _parms[0].Value = WebUtility.replaceStr(ad_name.Text.ToString()); 
+                _parms[0].Value = WebUtility.replaceStr(ad_name.Text); 
 
-                _parms[1].Value = WebUtility.replaceStr(txtspace.Text.ToString()).TrimEnd(',');
-                _parms[2].Value = WebUtility.replaceStr(ad_des.Text.ToString());
+                _parms[1].Value = WebUtility.replaceStr(txtspace.Text).TrimEnd(',');
+                _parms[2].Value = WebUtility.replaceStr(ad_des.Text);
                 int pr = SqlHelper.ExecuteNonQuery(CommandType.Text, _sql, _parms);
                 if (pr > -1)
                 {

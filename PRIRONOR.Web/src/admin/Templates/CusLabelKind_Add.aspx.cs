@@ -82,7 +82,7 @@ namespace PRIRONOR.Web.admin.Templates
         }
         protected void GridView_LabelKind_RowUpdating(object sender, GridViewUpdateEventArgs e)
         {
-            string LabelKindName = ((TextBox)GridView_LabelKind.Rows[e.RowIndex].Cells[0].Controls[0]).Text.ToString().Trim();
+            string LabelKindName = ((TextBox)GridView_LabelKind.Rows[e.RowIndex].Cells[0].Controls[0]).Text.Trim();
             string LabelKindNameID = GridView_LabelKind.DataKeys[e.RowIndex].Value.ToString();
             if (!string.IsNullOrEmpty(LabelKindName))
             {

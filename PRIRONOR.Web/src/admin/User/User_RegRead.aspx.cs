@@ -42,7 +42,7 @@ namespace PRIRONOR.Web.admin.User
                 try
                 {
                     SqlParameter para1 = new SqlParameter("@userReg", SqlDbType.NText);
-                    para1.Value = (object)FCKeditor1.Value;
+                    para1.Value = FCKeditor1.Value;
                     int isok = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "update MT_Config set userReg=@userReg", para1);
                     if (isok > -1)
                     {

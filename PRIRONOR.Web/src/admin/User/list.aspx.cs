@@ -131,15 +131,15 @@ namespace PRIRONOR.Web.admin.User
                             + "u_QQ=@u_QQ,u_MSN=@u_MSN,u_BornDate=@u_BornDate,u_Fax=@u_Fax,u_Post=@u_Post,u_grade=@u_grade,score=ISNULL(@score,score) where u_ID=" + Util.GetStringToInt32(Request["uid"]);
 
                         string u_Email = email.Text;
-                        string u_Sex = sex.SelectedValue.ToString();
-                        string u_RName = rname.Text.ToString();
-                        string u_Tel = tel.Text.ToString();
-                        string u_Addr = addr.Text.ToString();
-                        string u_QQ = qq.Text.ToString();
-                        string u_MSN = msn.Text.ToString();
-                        string u_BornDate = borndate.Text.ToString();
-                        string u_Post = post.Text.ToString();
-                        string u_Fax = fax.Text.ToString();
+                        string u_Sex = sex.SelectedValue;
+                        string u_RName = rname.Text;
+                        string u_Tel = tel.Text;
+                        string u_Addr = addr.Text;
+                        string u_QQ = qq.Text;
+                        string u_MSN = msn.Text;
+                        string u_BornDate = borndate.Text;
+                        string u_Post = post.Text;
+                        string u_Fax = fax.Text;
                         string u_grade = bdlever.SelectedValue;
                         SqlParameter[] parms = {
                                              new SqlParameter("@u_Email",SqlDbType.NVarChar,50) 

@@ -87,7 +87,7 @@ namespace PRIRONOR.Web.admin.User
                                                    };
                             paras[0].Value = WebUtility.replaceStr(ad_name.Text);
                             paras[1].Value = PRIRONOR.TemplateAction.Util.GetStringToInt32(ad_content.Text) / 100.0;
-                            paras[2].Value = WebUtility.replaceTextareaStr(ad_url.Text.ToString());
+                            paras[2].Value = WebUtility.replaceTextareaStr(ad_url.Text);
                             paras[3].Value = (ad_isuse.Checked) ? 1 : 0;
 
 

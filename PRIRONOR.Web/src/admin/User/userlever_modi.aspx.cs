@@ -81,7 +81,7 @@ namespace PRIRONOR.Web.admin.User
                                                 new SqlParameter("@gid",SqlDbType.Int)};
                                 sqlParameter[0].Value = WebUtility.replaceStr(ad_name.Text);
                                 sqlParameter[1].Value = Util.GetStringToInt32(ad_content.Text) / 100.0;
-                                sqlParameter[2].Value = WebUtility.replaceTextareaStr((ad_url.Text).ToString());
+                                sqlParameter[2].Value = WebUtility.replaceTextareaStr(ad_url.Text);
                                 sqlParameter[3].Value = ad_isuse.Checked ? 1 : 0;
                                 sqlParameter[4].Value = Util.GetStringToInt32(Request["gid"]);
                                 int UpCount = SqlHelper.ExecuteNonQuery(CommandType.Text, strUpdate, sqlParameter);

@@ -99,8 +99,8 @@ namespace PRIRONOR.Web.admin.about
             {
                 int nowReceipt = 0;
                 PRIRONOR.BLL.MT_ChannelClass mcbll = new PRIRONOR.BLL.MT_ChannelClass();
-                string catename = ClassName_Text.Text.ToString();
-                string catedis = WebUtility.GetLengthAll(WebUtility.InputText(ClassDes_Text.Text.ToString(), ClassDes_Text.Text.ToString().Length), 800);
+                string catename = ClassName_Text.Text;
+                string catedis = WebUtility.GetLengthAll(WebUtility.InputText(ClassDes_Text.Text, ClassDes_Text.Text.Length), 800);
                 SqlParameter[] parameters = { 
                                      new SqlParameter("@Class_Name",SqlDbType.NVarChar,30),
                                      new SqlParameter("@Class_Des",SqlDbType.NVarChar,1000),

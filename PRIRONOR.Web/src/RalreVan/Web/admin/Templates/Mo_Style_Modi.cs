@@ -95,7 +95,7 @@ namespace RalreVan.Web.admin.Templates
                             fileHelper.WriteTextFile(Server.MapPath("~/Skins/Css/" + cssFileName.Text + ".css"), cssContent.Text, false, false, System.Text.Encoding.Default);
                             string strsql = "update  MT_Css set Css_TP=@Css_TP,Css_Name=@Css_Name,Css_FileName=@Css_FileName,Css_IsDefault=" + (isDefault.Checked ? 1 : 0) + " where Css_ID=" + Util.GetStringToInt32(Request["Css_ID"]);
                             SqlParameter[] parameters = {
-                                new SqlParameter("@Css_TP", TP_List.SelectedValue.ToString()),
+                                new SqlParameter("@Css_TP", TP_List.SelectedValue),
                                 new SqlParameter("@Css_Name", cssName.Text),
                                 new SqlParameter("@Css_FileName", cssFileName.Text)
                             };
