@@ -27,7 +27,7 @@ namespace PRIRONOR.Web.Counters
             string from = "";
             try
             {
-                from = System.Web.HttpContext.Current.Request.UrlReferrer.ToString() + "";//上一跳
+                from = System.Web.HttpContext.Current.Request.UrlReferrer.ToString();//上一跳
             }
             catch
             {
