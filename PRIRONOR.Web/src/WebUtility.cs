@@ -70,7 +70,7 @@ namespace PRIRONOR.Web
         /// <summary>
         /// 系统内容转为HTML内容(保留空格)
         /// </summary>
-        public static string StringToHtml1(string strText)
+        public static string StringToHtmlKeepSpaces(string strText)
         {
             string strConvert = strText;
             strConvert = strConvert.Replace("<", "&lt;");

@@ -42,31 +42,31 @@ namespace PRIRONOR.Web
         /// <summary>
         /// 查找区域列表
         /// </summary>
-        public static void seacadd()
+        public static void WriteAreaList()
         {
             System.Data.DataTable dt = SqlHelper.ExecuteDataTable("select ProviceId from MT_Provice ");
             if (dt.Rows.Count > 0)
             {
-                System.Text.StringBuilder sb111 = new System.Text.StringBuilder();
+                System.Text.StringBuilder areaList = new System.Text.StringBuilder();
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
-                    sb111.Append(dt.Rows[i][0].ToString() + "#");
+                    areaList.Append(dt.Rows[i][0].ToString() + "#");
 
                     using (System.Data.SqlClient.SqlDataReader dr = SqlHelper.ExecuteReader("select CityId,CityName from MT_City where ProviceId=" + int.Parse(dt.Rows[i][0].ToString())))
                     {
                         while (dr.Read())
                         {
-                            sb111.Append("<option value=\"" + dr[0] + "\">" + dr[1] + "</option>");
+                            areaList.Append("<option value=\"" + dr[0] + "\">" + dr[1] + "</option>");
                         }
                     }
 
-                    sb111.Append(",");
+                    areaList.Append(",");
 
                 }
 
                 string Fn = HttpContext.Current.Server.MapPath("~/temp/secarealist.txt");
-                string shtml = sb111.ToString().Trim().TrimEnd(',').TrimStart(',');
+                string shtml = areaList.ToString().Trim().TrimEnd(',').TrimStart(',');
                 Util.WriteFileText(Fn, shtml, false);
             }
         }
