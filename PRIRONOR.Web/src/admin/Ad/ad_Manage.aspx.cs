@@ -72,7 +72,7 @@ namespace PRIRONOR.Web.admin.Ad
             }
             catch
             {
-                ClientScript.RegisterStartupScript(GetType(), "binderr", "alert('数据加载失败');", true);
+                PRIRONOR.Common.alert.showOnly("数据加载失败");
             }
         }
 
@@ -88,7 +88,7 @@ namespace PRIRONOR.Web.admin.Ad
             }
             catch
             {
-                ClientScript.RegisterStartupScript(GetType(), "delerr", "alert('删除失败');", true);
+                PRIRONOR.Common.alert.showOnly("删除失败");
             }
         }
     }

@@ -65,7 +65,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "bindError", "alert('数据加载失败');", true);
+                alert.showOnly("数据加载失败");
             }
         }
 
@@ -83,7 +83,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "delError", "alert('删除失败');", true);
+                alert.showOnly("删除失败");
             }
         }
         #endregion
@@ -103,7 +103,7 @@ namespace PRIRONOR.Web.admin.Counter
             }
             catch
             {
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "batchDelError", "alert('删除失败');", true);
+                alert.showOnly("删除失败");
             }
         }
     }

@@ -36,7 +36,7 @@ namespace PRIRONOR.Web.admin.FriendLink
                 }
                 catch
                 {
-                    ClientScript.RegisterStartupScript(this.GetType(), "add_error", "alert('添加失败！');", true);
+                    alert.showOnly("添加失败！");
                 }
             }
         }

@@ -41,7 +41,7 @@ namespace PRIRONOR.Web.admin.FriendLink
                 }
                 catch
                 {
-                    ClientScript.RegisterStartupScript(GetType(), "addFailed", "alert('添加失败，请检查输入！');", true);
+                    PRIRONOR.Common.alert.showOnly("添加失败，请检查输入！");
                 }
             }
 

@@ -97,7 +97,7 @@ namespace PRIRONOR.Web.admin.FriendLink
                 }
                 catch
                 {
-                    ClientScript.RegisterStartupScript(GetType(), "modi_err", "alert('修改失败！');", true);
+                    alert.showOnly("修改失败！");
                 }
             }
         }

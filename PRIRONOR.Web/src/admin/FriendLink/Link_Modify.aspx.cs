@@ -69,7 +69,7 @@ namespace PRIRONOR.Web.admin.FriendLink
                 }
                 catch
                 {
-                    ClientScript.RegisterStartupScript(GetType(), "modi_err", "alert('修改失败！');", true);
+                    PRIRONOR.Common.alert.showOnly("修改失败！");
                 }
             }
         }

@@ -52,7 +52,7 @@ namespace PRIRONOR.Web.admin.Notice
                     }
                     catch (Exception)
                     {
-                        ClientScript.RegisterStartupScript(this.GetType(), "addError", "alert('添加失败！');", true);
+                        PRIRONOR.Common.alert.showOnly("添加失败！");
                     }
 
 

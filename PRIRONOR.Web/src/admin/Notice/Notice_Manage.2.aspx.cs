@@ -114,7 +114,7 @@ namespace PRIRONOR.Web.admin.Notice
                 BindData();
                 if (failed)
                 {
-                    ClientScript.RegisterStartupScript(GetType(), "delFailed", "alert('部分记录删除失败');", true);
+                    alert.showOnly("部分记录删除失败");
                     return;
                 }
                 Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.Path);

@@ -31,7 +31,7 @@ namespace PRIRONOR.Web.admin.PayType
                     }
                     catch
                     {
-                        ClientScript.RegisterStartupScript(GetType(), "flagError", "alert('操作失败');", true);
+                        alert.showOnly("操作失败");
                     }
                 }
                 BindData();

@@ -41,7 +41,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     else
                     {
-                        Page.ClientScript.RegisterStartupScript(GetType(), "addTemplateError", "alert('添加模板方案失败！');", true);
+                        alert.showOnly("添加模板方案失败！");
                     }
                 } 
                 catch

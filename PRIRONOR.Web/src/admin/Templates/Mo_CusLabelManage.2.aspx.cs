@@ -41,7 +41,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     catch
                     {
-                        ClientScript.RegisterStartupScript(GetType(), "delErr", "alert('删除失败');", true);
+                        PRIRONOR.Common.alert.showOnly("删除失败");
                     }
                 }
                 //只有传递了指定的标签类型，则选择标签列表

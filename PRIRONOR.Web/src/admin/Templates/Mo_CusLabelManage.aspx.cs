@@ -46,7 +46,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     catch
                     {
-                        ClientScript.RegisterStartupScript(GetType(), "delErr", "alert('删除失败');", true);
+                        PRIRONOR.Common.alert.showOnly("删除失败");
                     }
                 }
 

@@ -32,7 +32,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     catch
                     {
-                        ClientScript.RegisterStartupScript(GetType(), "delerr", "alert('删除失败');", true);
+                        PRIRONOR.Common.alert.showOnly("删除失败");
                     }
                 }
                 BindData();

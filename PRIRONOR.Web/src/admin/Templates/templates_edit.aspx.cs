@@ -46,7 +46,7 @@ namespace PRIRONOR.Web.admin.Templates
                     }
                     else
                     {
-                        ClientScript.RegisterStartupScript(GetType(), "addError", "alert('添加模板方案失败！');", true);
+                        alert.showOnly("添加模板方案失败！");
                     }
                 }
                 catch

@@ -47,7 +47,7 @@ namespace RalreVan.Web.admin.Templates
             }
             catch
             {
-                ClientScript.RegisterStartupScript(GetType(), "delError", "alert('删除失败');", true);
+                PRIRONOR.Common.alert.showOnly("删除失败");
             }
         }
 
@@ -76,7 +76,7 @@ namespace RalreVan.Web.admin.Templates
             }
             catch
             {
-                ClientScript.RegisterStartupScript(GetType(), "bindError", "alert('读取样式列表失败');", true);
+                PRIRONOR.Common.alert.showOnly("读取样式列表失败");
             }
         }
 
