@@ -135,8 +135,6 @@ namespace PRIRONOR.DAL
                     model.emailpwd = reader["emailpwd"].ToString();
 
                 }
-                // This line is reached only when reading succeeds.
-                reader.Close();
             }
             catch
             {

@@ -225,7 +225,6 @@ namespace PRIRONOR.DAL
                     MT_Article temModel = new MT_Article(GetSafeData.ValidateDataReader_N(rdr, "articleID"), GetSafeData.ValidateDataReader_S(rdr, "title").Length > WordCount ? rdr.GetString(1).Substring(0, WordCount) + "..." : rdr.GetString(1));
                     __list.Add(temModel);
                 }
-                rdr.Close();
             }
             catch
             {
@@ -291,7 +290,6 @@ namespace PRIRONOR.DAL
 								GetSafeData.ValidateDataReader_S(rdr, "picPath")
                             );
                     }
-                    rdr.Close();
                 }
             }
             finally
