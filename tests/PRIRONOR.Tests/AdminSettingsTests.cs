@@ -213,6 +213,7 @@ namespace PRIRONOR.Tests
             string path = "admin/PayType/Delivery_Modi.aspx?id=" + id;
             page = browser.Get(path);
             Assert.Contains("修改成功", browser.PostBack(path, page, new Dictionary<string, string> { { "dname", "EMS" }, { "flag", "on" }, { "Button1", "保存" } }));
+            Assert.Contains("请重新登录", new Browser().Get("admin/PayType/Delivery_Manage.aspx?delid=" + id + "&action=del"));
             string list = browser.Get("admin/PayType/Delivery_Manage.aspx");
             Assert.Contains("<td>EMS</td><td>邮局寄送</td><td>是</td>", list);
             Assert.DoesNotContain("<td>EMS</td>", browser.Get("admin/PayType/Delivery_Manage.aspx?delid=" + id + "&action=del"));

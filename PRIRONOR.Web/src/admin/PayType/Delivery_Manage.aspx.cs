@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using PRIRONOR.TemplateAction;
 namespace PRIRONOR.Web.admin.PayType
 {
-    public partial class Delivery_Manage : System.Web.UI.Page
+    public partial class Delivery_Manage : PageBase
     {
         protected void Page_Load(object sender, EventArgs e)
         {

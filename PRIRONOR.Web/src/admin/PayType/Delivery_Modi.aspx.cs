@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 using PRIRONOR.DBUtility;
 namespace PRIRONOR.Web.admin.PayType
 {
-    public partial class Delivery_Modi : System.Web.UI.Page
+    public partial class Delivery_Modi : PageBase
     {
         protected void Page_Load(object sender, EventArgs e)
         {

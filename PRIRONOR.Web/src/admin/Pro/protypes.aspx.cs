@@ -11,7 +11,7 @@ using PRIRONOR.DBUtility;
 using System.Data.SqlClient;
 namespace PRIRONOR.Web.admin.Pro
 {
-    public partial class protypes : System.Web.UI.Page
+    public partial class protypes : PageBase
     {
         protected void Page_Load(object sender, EventArgs e)
         { 
