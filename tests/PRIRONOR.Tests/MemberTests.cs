@@ -358,6 +358,7 @@ namespace PRIRONOR.Tests
             Assert.Contains("<u>buyer1</u>&nbsp;您好", done);
             Assert.Contains("本次购物金额：<font color='red'>41.00</font>", done);
             string no = OrderNo(done);
+            Assert.DoesNotContain(no, new Browser().Get(browser.Url.Substring(Browser.Site.Length)));
             string home = browser.Get("User/index.aspx");
             Assert.Contains("<td>" + no + "</td><td>41.00</td>", home);
             Assert.Contains("未付款", home);

@@ -138,6 +138,7 @@ namespace PRIRONOR.Tests
             Browser browser = new Browser();
             string page = PlaceOrder(browser, "alibuyer1", 3);
             string link = WebUtility.HtmlDecode(Regex.Match(page, "<a href=\\.\\./(Alipays/StandardPay\\.aspx\\?[^>]*)>").Groups[1].Value);
+            Assert.DoesNotContain("alikey", link);
             string url = Location(browser, link);
             Assert.StartsWith("https://www.alipay.com/cooperate/gateway.do?", url);
             Dictionary<string, string> query = Query(url);

@@ -21,8 +21,8 @@ namespace PRIRONOR.Web.Alipays
             string outs_trade_no = "";
             string total_fee = "1";
             bool orderFound = false;
-            string _sql = "select cart_Amount,cart_OrderNo from MT_Cart where cart_ID='" + int.Parse(cart_ID) + "'";
-            SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql);
+            string _sql = "select cart_Amount,cart_OrderNo from MT_Cart where cart_ID='" + int.Parse(cart_ID) + "' and cart_UID=@uid";
+            SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql, new SqlParameter("@uid", TemplateAction.Util.GetStringToInt32(TemplateAction.Util.GetCookie("userid"))));
             while (reader.Read())//读取订单金额和订单号
             {
                 total_fee = reader["cart_Amount"].ToString();
@@ -44,10 +44,11 @@ namespace PRIRONOR.Web.Alipays
                 outs_trade_no = outs_trade_no.Replace(" ", "");
             }
             string _Trade_ID = outs_trade_no;
+            DataRow pay = DBUtility.SqlHelper.ExecuteDataTable("select * from MT_PayOnLine where pay_ID=3").Rows[0];//支付宝的账户信息
 
             string _gateway = "https://www.alipay.com/cooperate/gateway.do?";//支付网关
             string _service = "trade_create_by_buyer";//交易类型
-            string _partner = Request.QueryString["pay_PrentID"];//合作者ID
+            string _partner = pay["pay_PrentID"].ToString();//合作者ID
             string _sign_type = "MD5";//签名方式
             string _body = body + outs_trade_no;//交易描述
             string _subject = body + outs_trade_no; //交易名称
@@ -55,8 +56,8 @@ namespace PRIRONOR.Web.Alipays
             string _total_fee = total_fee;//总金额￥
             string _quantity = "1";//商品数量(非安全)
             string _show_url = "www.alipay.com";//商品地址(非安全)
-            string _seller_email = Request.QueryString["pay_Email"];//卖家支付宝账户
-            string _seller_account_name = Request.QueryString["pay_ZhangHao"];//卖家支付宝账户名(非安全)
+            string _seller_email = pay["pay_Email"].ToString();//卖家支付宝账户
+            string _seller_account_name = pay["pay_ZhangHao"].ToString();//卖家支付宝账户名(非安全)
             string _return_url = Application["webUrl"].ToString() + "/Alipays/Alipay_Return.aspx";//返回处理地址(用于系统完成后的自动跳转处理)
             string _notify_url = Application["webUrl"].ToString() + "/Alipays/Alipay_Notify.aspx";//通知处理地址
             string _input_charset = "gb2312";//字符集

@@ -25,7 +25,7 @@ namespace PRIRONOR.Web.Shopping
             {
                 if (!string.IsNullOrEmpty(Request["un"]))
                 {
-                    msg.Text = "您好！谢谢您在本站购物，您已成为&nbsp;" + cmodel.WebName + "&nbsp;会员！在此购物将拥有更多优惠，为您节省！<br>您的会员中心<a href='../User/Login.html?url=" + Request.RawUrl.ToString() + "' target='_blank'>登录</a>帐号(用户名)为&nbsp;<font color='#1069A1'>" + Request["un"] + "</font>&nbsp;<br>密码为&nbsp;<font color='#1069A1'>" + Request["un"] + "</font>&nbsp;<br>您可以<a href='../User/Login.html' target='_blank'>登录</a>会员中心修改您的基本资料细信息，查询订单处理情况,修改登录密码(提示：为安全考虑，请修改密码！)";
+                    msg.Text = "您好！谢谢您在本站购物，您已成为&nbsp;" + cmodel.WebName + "&nbsp;会员！在此购物将拥有更多优惠，为您节省！<br>您的会员中心<a href='../User/Login.html?url=" + HttpUtility.UrlEncode(Request.RawUrl) + "' target='_blank'>登录</a>帐号(用户名)为&nbsp;<font color='#1069A1'>" + HttpUtility.HtmlEncode(Request["un"]) + "</font>&nbsp;<br>密码为&nbsp;<font color='#1069A1'>" + HttpUtility.HtmlEncode(Request["un"]) + "</font>&nbsp;<br>您可以<a href='../User/Login.html' target='_blank'>登录</a>会员中心修改您的基本资料细信息，查询订单处理情况,修改登录密码(提示：为安全考虑，请修改密码！)";
                 }
             }
             else
@@ -36,7 +36,7 @@ namespace PRIRONOR.Web.Shopping
             {
                 try
                 {
-                    using (SqlDataReader dr = SqlHelper.ExecuteReader("select top 1 cart_OrderNo,cart_Amount,cart_ID from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["od"])))
+                    using (SqlDataReader dr = SqlHelper.ExecuteReader(System.Data.CommandType.Text, "select top 1 cart_OrderNo,cart_Amount,cart_ID from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["od"]) + " and cart_UID=@uid", new SqlParameter("@uid", Util.GetStringToInt32(Util.GetCookie("userid")))))
                     {
                         while (dr.Read())
                         {
@@ -108,7 +108,7 @@ namespace PRIRONOR.Web.Shopping
                         {
                             while (dr.Read())
                             {
-                                tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>支付宝支付</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入支付宝支付→&nbsp;&nbsp;&nbsp;</td><td><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + decMoney + "&proName=" + Request["od"] + "&proPost=" + delivery + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr><tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proPrice=" + decMoney + "&proName=" + Request["od"] + "&proPost=" + delivery + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br><img src=\"../images/bankpic/yzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jtbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/xybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/sfbank.gif\" border=0><br><img src=\"../images/bankpic/hxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gdbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/pdfzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gfbank.gif\" border=0></a></td></tr></table>");
+                                tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>支付宝支付</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入支付宝支付→&nbsp;&nbsp;&nbsp;</td><td><a href=../Alipays/StandardPay.aspx?proPrice=" + decMoney + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + delivery + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr><tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?proPrice=" + decMoney + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + delivery + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br><img src=\"../images/bankpic/yzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jtbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/xybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/sfbank.gif\" border=0><br><img src=\"../images/bankpic/hxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gdbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/pdfzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gfbank.gif\" border=0></a></td></tr></table>");
                             }
                         }
                     }
@@ -116,11 +116,11 @@ namespace PRIRONOR.Web.Shopping
                 }
                 if (Server.UrlDecode(Request["paytype"]) == "网银在线")
                 {
-                    tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>网银在线</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入网银在线支付→</td><td align='left'><a href=../99bill/send.aspx?v_amount=" + decMoney + "&v_oid=" + Request["od"] + " target='_blank'><img src='../images/bank.JPG'  border=0></a></td></tr></table>");
+                    tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>网银在线</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入网银在线支付→</td><td align='left'><a href=../99bill/send.aspx?v_amount=" + decMoney + "&v_oid=" + HttpUtility.UrlEncode(Request["od"]) + " target='_blank'><img src='../images/bank.JPG'  border=0></a></td></tr></table>");
                 }
                 if (Server.UrlDecode(Request["paytype"]) == "财付通")
                 {
-                    tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>财付通</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入财付通支付→&nbsp;&nbsp;&nbsp;</td><td align='left'><a href=../tenpay/md5_pay.aspx?v_amount=" + decMoney + "&v_oid=" + Request["od"] + " target='_blank'><img src='../images/caifutong.jpg'  border=0></a></td></tr></table>");
+                    tempstr.Append("<table border='0' cellpadding='0' cellspacing='0' align='center' width='99%'><tr><td colspan='2' height='40'></td></tr><tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>财付通</u></font>，请继续进行下一步操作：</td></tr><tr><td height='50' align='right' width='50%'>请点击按钮进入财付通支付→&nbsp;&nbsp;&nbsp;</td><td align='left'><a href=../tenpay/md5_pay.aspx?v_amount=" + decMoney + "&v_oid=" + HttpUtility.UrlEncode(Request["od"]) + " target='_blank'><img src='../images/caifutong.jpg'  border=0></a></td></tr></table>");
                 }
                 paymsg.Text = tempstr.ToString();
             }

@@ -35,7 +35,7 @@ namespace PRIRONOR.Web.Shopping
             {
                 try
                 { 
-                    SqlDataReader dr=   SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select top 1 cart_OrderNo,cart_Amount from MT_Cart where cart_ID=" + int.Parse(Request["od"]), null);
+                    SqlDataReader dr=   SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select top 1 cart_OrderNo,cart_Amount from MT_Cart where cart_ID=" + int.Parse(Request["od"]) + " and cart_UID=@uid", new SqlParameter("@uid", PRIRONOR.TemplateAction.Util.GetStringToInt32(Cookie.getCookie(0, "userid"))));
                     while (dr.Read())
                     {
                         ordermsg.Text = "本次购物的订单号为：<font color='red'><b><u>" + dr[0].ToString() + "</u></b></font>&nbsp;请记住该订单号！您可以使用该订单号查询此订单的处理情况等！";
@@ -130,8 +130,8 @@ namespace PRIRONOR.Web.Shopping
                        "<tr><td colspan='2' height='40'></td></tr>"+
                        "<tr><td colspan='2' height='40' align='center'>您选择的支付方式为<font color='#1D6CB9'><u>支付宝支付</u></font>，请继续进行下一步操作：</td></tr>"+
                        "<tr><td height='50' align='right' width='50%'>请点击按钮进入支付宝支付→&nbsp;&nbsp;&nbsp;</td>"+
-                       "<td><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr>"+
-                       "<tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?pay_ZhangHao=" + dr["pay_ZhangHao"] + "&pay_PrentID=" + dr["pay_PrentID"] + "&pay_Email=" + dr["pay_Email"] + "&proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br>"+
+                       "<td><a href=../Alipays/StandardPay.aspx?proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/Alipay1.gif\" border=0></a></td></tr>"+
+                       "<tr><td colspan='2' style='padding-top:40px' align='left'><a href=../Alipays/StandardPay.aspx?proName=" + HttpUtility.UrlEncode(Request["od"]) + "&proPost=" + PostType + "><img src=\"../images/bankpic/chinabank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jsbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/nybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zsbank.gif\" border=0><br>"+
                        "<img src=\"../images/bankpic/yzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/zxbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/jtbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/xybank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/sfbank.gif\" border=0><br><img src=\"../images/bankpic/hxbank.gif\" border=0>&nbsp;"+
                        "<img src=\"../images/bankpic/gdbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/pdfzbank.gif\" border=0>&nbsp;<img src=\"../images/bankpic/gfbank.gif\" border=0></a></td></tr></table>");
                     }

@@ -67,9 +67,10 @@ namespace PRIRONOR.Web.chinabank {
 
             //数据查询
             try {
-                using (dr = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["v_oid"]) + "'", null)) {
+                using (dr = DBUtility.SqlHelper.ExecuteReader(DBUtility.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + PRIRONOR.TemplateAction.Util.GetStringToInt32(Request["v_oid"]) + "' and cart_UID=@uid", new SqlParameter("@uid", PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))))) {
                     while (dr.Read()) {
                         v_oid = dr["cart_OrderNo"].ToString();
+                        v_amount = dr["cart_Amount"].ToString();
                         v_rcvname = dr["suser"].ToString();
                         v_rcvaddr = dr["saddr"].ToString();
                         v_rcvtel = dr["stel"].ToString();

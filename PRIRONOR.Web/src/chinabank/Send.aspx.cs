@@ -76,7 +76,7 @@ namespace PRIRONOR.Web.chinabank
             #region 提取订单信息
             try
             {
-                SqlDataReader Rea = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + int.Parse(Request["v_oid"]) + "'");
+                SqlDataReader Rea = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select * from MT_Cart where cart_ID='" + int.Parse(Request["v_oid"]) + "' and cart_UID=@uid", new SqlParameter("@uid", PRIRONOR.TemplateAction.Util.GetStringToInt32(PRIRONOR.TemplateAction.Util.GetCookie("userid"))));
                 while (Rea.Read())
                 {
                     v_oid = Rea["cart_OrderNo"].ToString();

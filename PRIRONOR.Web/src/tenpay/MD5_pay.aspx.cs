@@ -32,7 +32,7 @@ namespace PRIRONOR.Web.tenpay
                 webconfigpage.Show_Msg("参数无效！");
             }
 
-            using (SqlDataReader dr = SqlHelper.ExecuteReader("select * from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["v_oid"])))
+            using (SqlDataReader dr = SqlHelper.ExecuteReader(System.Data.CommandType.Text, "select * from MT_Cart where cart_ID=" + Util.GetStringToInt32(Request["v_oid"]) + " and cart_UID=@uid", new SqlParameter("@uid", Util.GetStringToInt32(Util.GetCookie("userid")))))
             {
                 while (dr.Read())
                 {
