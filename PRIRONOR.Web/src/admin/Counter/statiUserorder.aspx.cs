@@ -90,7 +90,7 @@ namespace PRIRONOR.Web.admin.Counter
 
                 strWhere += " and o_UID in(" + strSql + ")";
                 if (kind.Items.FindByValue(Request["grade"]) != null) kind.SelectedValue = Request["grade"];
-                url += "&grade=" + Request["grade"];
+                url += "&grade=" + System.Web.HttpUtility.UrlEncode(Request["grade"]);
             }
 
             if (!string.IsNullOrEmpty(Request["Space"]))

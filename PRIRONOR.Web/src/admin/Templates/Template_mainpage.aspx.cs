@@ -200,7 +200,7 @@ namespace PRIRONOR.Web.admin.Templates
                 {
 
 
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "dokey", " <script>location.href='mainpage.aspx?action=" + pagelist + "';</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "dokey", " <script>location.href='mainpage.aspx?action=" + HttpUtility.UrlEncode(pagelist) + "';</script>");
 
                 }
                 else
