@@ -200,6 +200,13 @@ namespace PRIRONOR.DBUtility
                     itemRtn.createTime = dr.GetDateTime(dr.GetOrdinal("createTime"));
                     lstRtn.Add(itemRtn);
                 }
+                //第二个结果集为总记录数，存入 _dsTemp 供 PageText 使用
+                if (dr.NextResult() && dr.Read())
+                    Int64.TryParse(dr[0].ToString(), out this.recordCount);
+                _dsTemp = new DataSet();
+                _dsTemp.Tables.Add(new DataTable());
+                _dsTemp.Tables.Add().Columns.Add("total", typeof(long));
+                _dsTemp.Tables[1].Rows.Add(recordCount);
             }
             return lstRtn;
         }

@@ -82,7 +82,7 @@ namespace PRIRONOR.DBUtility
             if (createDir)
             {
                 string dirName = Path.GetDirectoryName(fileName); //获得文件夹名字
-                if (!Directory.Exists(dirName))
+                if (!string.IsNullOrEmpty(dirName) && !Directory.Exists(dirName))
                 {
                     Directory.CreateDirectory(dirName);//没有就创建一个
                 }

@@ -137,7 +137,8 @@ namespace PRIRONOR.Web
                     string[] anySqlStr = SqlStr.Split(char.Parse("|"));
                     foreach (string ss in anySqlStr)
                     {
-                        if (Str.ToLower().IndexOf(ss) >= 0)
+                        //关键字不与字母相连时才算，如 account 中的 count 不算
+                        if (char.IsLetter(ss[0]) ? System.Text.RegularExpressions.Regex.IsMatch(Str.ToLower(), "(?<![a-z])" + ss + "(?![a-z])") : Str.ToLower().IndexOf(ss) >= 0)
                         {
                             ReturnValue = false;
                             break;

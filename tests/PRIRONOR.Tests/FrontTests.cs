@@ -95,6 +95,8 @@ namespace PRIRONOR.Tests
             Browser browser = new Browser();
             browser.Get("Product/Pro.aspx?keywords=select");
             Assert.EndsWith("/index.aspx", browser.Url);
+            browser.Get("Product/Pro.aspx?keywords=discount");
+            Assert.EndsWith("/Product/Pro.aspx?keywords=discount", browser.Url);
             string page = browser.Get("Channel/news/SNews.aspx");
             browser.PostBack("Channel/news/SNews.aspx", page, new Dictionary<string, string> { { "keywords", "1;delete" }, { "ImageButton1.x", "1" }, { "ImageButton1.y", "1" } });
             Assert.EndsWith("/index.aspx", browser.Url);
